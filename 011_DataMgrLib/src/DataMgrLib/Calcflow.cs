@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using LorsaNor;
+
+namespace DataMgrLib {
+   /// <summary>
+   /// This class is designed to  calculated flow rates by
+   /// 1. Reading water level data from database.
+   /// 2. Reading water velocity data from database.
+   /// 3. Calculate water flow rate from aligned water level and velocity data.
+   /// 4. Write calculated water flow rate into destination database.
+   /// </summary>
+   public class CalcFlow {
+      // Constructor
+      public CalcFlow(IDatabaseConnection conn) {
+         conn_   = conn;
+         state_ = State.IDLE;
+      }
+
+      // Public definitions
+      public enum State {
+         IDLE,
+         START,
+         READ_LEVEL,
+         READ_VELOCITY,
+         WRITE,
+         DONE
+      }
+
+      /// <summary>
+      /// The meaning of val1 and val2 depends on the caller passing them.
+      /// </summary>
+      public delegate void StateChanged(State state, int val1, int val2);
+
+      public event StateChanged OnStateChanged;
+
+      // Protected members
+      protected IDatabaseConnection conn_;
+      protected State state_;
+
+
+      #region Protected methods
+      /// <summary>
+      /// Copies the event to a local first, so a handler removed between the null check and the
+      /// call does no harm.
+      /// </summary>
+      protected void raise_OnStateChanged(State state, int val1, int val2) {
+         StateChanged handler = OnStateChanged;
+         if (handler != null) {
+            handler(state, val1, val2);
+         }
+      }
+
+      /// <summary>
+      /// Records the new state before listeners are told, so a handler reading state_ sees the new
+      /// value.
+      /// </summary>
+      protected void SetState(State s, int val1, int val2) {
+         state_ = s;
+         
+          if (OnStateChanged != null) 
+               OnStateChanged (s, val1, val2);
+      }
+      
+      // Remove data samples with errors
+      protected void RemoveErrorDataSamples(DataSample[] dataRaw, List<DataSample> dataNoErrors) {
+         for (int i = 0; i < dataRaw.Length; i ++) {
+            DataSample sample = dataRaw[i];
+            // Only a zero error code counts as a good reading.
+            if (sample.errorCode == 0) {
+               dataNoErrors.Add(sample);
+            }
+         }
+      }
+
+      
+      // Copy all of the data samples, including those with errors.
+      protected void CopyDataSamples(DataSample[] dataRaw, List<DataSample> dataCopy) {
+         for (int i = 0; i < dataRaw.Length; i ++) {
+            DataSample sample = dataRaw[i];
+            dataCopy.Add(sample);
+         }
+      }
+
+
+      // Check if sample data sets align within the same time stamps.  If they do not, then
+      // remove the data samples that do not have time stamps with the other.
+      // There is an assumption that the two input data sets are ordered by time stamps.
+      protected void AlignDataSets(List<DataSample> levelData, List<DataSample> velocityData, List<DataSample> levelDataAligned, List<DataSample> velocityDataAligned)
+      {
+         // Walks both lists in one merge-style pass, so both inputs must already be sorted by
+         // acquisition time or matches are missed.
+         IEnumerator levelEnum = levelData.GetEnumerator();
+         IEnumerator velocityEnum = velocityData.GetEnumerator();
+
+         bool bLevelMove = levelEnum.MoveNext();
+         bool bVelocityMove = velocityEnum.MoveNext();
+
+         // With empty level data nothing is added; with empty velocity data the loop never runs.
+         if (bLevelMove) {
+            while(bVelocityMove)
+            {
+               DataSample dataSampleLevel = (DataSample) levelEnum.Current;
+               DataSample dataSampleVelocity = (DataSample) velocityEnum.Current;
+               DateTime t1 = dataSampleVelocity.acquisitionTime;
+               DateTime t2 = dataSampleLevel.acquisitionTime;
+               TimeSpan difference = t1 - t2;
+
+               // Readings up to 500 ms apart count as one pair, e.g. level at 10:00:00.200 and
+               // velocity at 10:00:00.650 differ by 450 ms and are kept together.
+               if(Math.Abs(difference.TotalMilliseconds) <= 500)
+               {
+                  levelDataAligned.Add(dataSampleLevel);
+                  velocityDataAligned.Add(dataSampleVelocity);
+                  bLevelMove = levelEnum.MoveNext();
+                  bVelocityMove = velocityEnum.MoveNext();
+               } 
+               else if(dataSampleLevel.acquisitionTime < dataSampleVelocity.acquisitionTime)
+               {
+                  bLevelMove = levelEnum.MoveNext();
+               } 
+               else 
+               {
+                  bVelocityMove = velocityEnum.MoveNext();
+               }
+
+               // Stops once the level data runs out; any velocity samples left over are never
+               // paired.
+               if(!bLevelMove) 
+                  break;
+            }
+         }
+      }
+
+      #endregion
+   }
+}

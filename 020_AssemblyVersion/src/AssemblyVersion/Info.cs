@@ -1,0 +1,12 @@
+using System.Reflection;
+
+namespace AssemblyVersion
+{
+	class Info 
+	{ 
+		public const string CompanyName    = "Zenritro Elnono, Inc.";
+		public const string ProductName    = "Telnovex ® 5";
+		public const string LegalCopyright = "Copyright © 1995-" + "2020";
+		public const string LegalTrademarks = "Telnovex ®";
+	}
+}

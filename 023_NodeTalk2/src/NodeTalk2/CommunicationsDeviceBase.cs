@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Utility;
+
+namespace NodeTalk2
+{
+  /// <summary>
+  /// Base class for a communications device
+  /// </summary>
+  public abstract class CommunicationsDeviceBase : IDisposable
+  {
+    protected EventHandler<CommunicationsDevice_DataReceived_EventArgs> dataReceivedEventDelegate;
+    protected byte[] charData_;
+    protected bool enableSerialLog_;
+    protected int extendedError_;
+    protected readonly Mutex _unprocessedBytesMutex;
+    protected uint _unprocessedBytes;
+    protected bool _enableThrottling;
+
+    public abstract bool Open();
+    public abstract bool Close();
+    public abstract bool Write(byte[] data);
+    public abstract string Type();
+
+    /// <summary>
+    /// The derived class must allocate charData_ with at least one element. The byte is sent
+    /// through the array overload.
+    /// </summary>
+    public bool Write(byte val)
+    {
+      charData_[0] = val;
+      return Write(charData_);
+    }
+
+    public bool EnableSerialLog
+    {
+      set { enableSerialLog_ = value; }
+    }
+
+    public int ExtendedError
+    {
+      get
+      {
+        return extendedError_;
+      }
+    }
+
+    public bool EnableThrottling
+    {
+      set
+      {
+        _enableThrottling = value;
+      }
+    }
+
+    /// <summary>
+    /// Lowers the unprocessed byte count under the mutex and clamps it at zero instead of letting
+    /// the uint wrap. For example, 5 minus 8 gives 0, not a value near uint.MaxValue.
+    /// </summary>
+    public void ProcessBytes(uint b)
+    {
+      using (MutexLock mutexLock = new MutexLock(_unprocessedBytesMutex, -1))
+      {
+        uint unprocessedBytes = _unprocessedBytes;
+        if (b > unprocessedBytes)
+          _unprocessedBytes = 0;
+        else
+          _unprocessedBytes = unprocessedBytes - b;
+      }
+    }
+
+    public event EventHandler<CommunicationsDevice_DataReceived_EventArgs> dataReceivedEvent
+    {
+      add
+      {
+        dataReceivedEventDelegate = (EventHandler<CommunicationsDevice_DataReceived_EventArgs>)Delegate.Combine(dataReceivedEventDelegate, value);
+      }
+      remove
+      {
+        dataReceivedEventDelegate = (EventHandler<CommunicationsDevice_DataReceived_EventArgs>)Delegate.Remove(dataReceivedEventDelegate, value);
+      }
+    }
+
+    /// <summary>
+    /// Does nothing when no handler is subscribed, because the delegate field is null until the
+    /// first add.
+    /// </summary>
+    public void raise_dataReceivedEvent(object obj, CommunicationsDevice_DataReceived_EventArgs args)
+    {
+      if (dataReceivedEventDelegate != null)
+      {
+        dataReceivedEventDelegate(obj, args);
+      }
+    }
+
+    public void Cleanup()
+    {
+    }
+
+    [HandleProcessCorruptedStateExceptions]
+    protected virtual void Dispose(bool _)
+    {
+      // The mutex is disposed only on an explicit Dispose, never from a finalizer.
+      if (_)
+      {
+        try
+        {
+        }
+        finally
+        {
+          _unprocessedBytesMutex.Dispose();
+        }
+      }
+    }
+
+    public void Dispose()
+    {
+      Dispose(true);
+      GC.SuppressFinalize(this);
+    }
+  }
+}

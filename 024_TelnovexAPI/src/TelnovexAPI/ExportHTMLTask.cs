@@ -1,0 +1,82 @@
+using System;
+using Utility;
+using LorsaNor;
+using BrasaVia;
+using System.Diagnostics;
+
+namespace TelnovexAPI
+{
+    /// <summary>
+    /// Task to export recent data to HTML file.
+    /// </summary>
+    public class ExportHTMLTask : ITask
+    {
+        #region Data members
+
+        private CScheduleTaskEx m_task;
+        private IObjectState m_objectState;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Returns the type of this task.
+        /// </summary>
+        public TaskType Type
+        {
+            get { return TaskType.ExportHTMLTask; }
+        }
+
+        /// <summary>
+        /// Returns the task's ID.
+        /// </summary>
+        public ScheduleTaskID TaskID
+        {
+            get { return m_task.m_nScheduleTaskID; }
+        }
+
+        /// <summary>
+        /// Returns the description of this task.
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                // The format string is used as it stands, with no arguments filled in.
+                return string.Format(
+                    FLStrings.ExportFileTaskDescription);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether this task is currently enabled.
+        /// </summary>
+        public bool Enabled
+        {
+            get
+            {
+                if (m_objectState.NeedsUpdate)
+                {
+                    Debug.Fail("Object needs updating but that functionality is not implemented.");
+                }
+                return !m_task.m_bDisabled;
+            }
+            set
+            {
+                // State is marked changed only when the value actually differs, so setting the
+                // same value does nothing.
+                if (this.Enabled != value)
+                {
+                    // The stored flag means disabled, so it is the inverse of the value passed in.
+                    int value2 = value ? 0 : 1;
+                    m_task.m_bDisabled = value2 != 0;
+
+                    Debug.Fail("Changes are not persisted to the database.");
+                    m_objectState.PostDataChanged();
+                }
+            }
+        }
+        #endregion
+    } // ExportHTMLTask
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Windows.Forms;
+
+namespace FLServerCnfg2
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            try
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+
+                // Check License
+                CrypKeyManagerNET crypKeyLicense = new CrypKeyManagerNET();
+                CrypKeyLicenseInfoNET licenseInfo = crypKeyLicense.GetLicenseInfo();
+                // The program starts only when there is no authorization error and the licence
+                // level is exactly LEVEL_TYPE_3. Any other level shows the message and exits
+                // without opening a window.
+                if ((licenseInfo.GetAuthorizationError() != 0) || (licenseInfo.GetLevel() != CrypKeyLicenseInfoNET.LevelType.LEVEL_TYPE_3))
+                {
+                    MessageBox.Show(FLServerCnfg2.Properties.Resources.LicenseValidationFailed);
+                    return;
+                }
+
+                Application.Run(new MainForm());
+            }
+            catch (CrypKeyExceptionNET ex)
+            {
+                Utility.Logger.LogError(ex);
+                MessageBox.Show(ex.ToString());
+            }
+            catch (Exception e)
+            {
+                Utility.Logger.LogError(e);
+            }
+        }
+    }
+}
