@@ -24,6 +24,14 @@ namespace Utility
             get { return m_displayName; }
         }
 
+        /// <summary>
+        /// Lists show a zone by its display name.
+        /// </summary>
+        public override string ToString()
+        {
+            return m_displayName;
+        }
+
         public int Bias
         {
             get { return m_tzi.Bias; }

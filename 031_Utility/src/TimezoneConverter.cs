@@ -18,7 +18,7 @@ namespace Utility
         {
             try
             {
-                RegistryKey baseKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Time Zones");
+                RegistryKey baseKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Time Zones");
 
                 foreach (string keyName in baseKey.GetSubKeyNames())
                 {
@@ -59,6 +59,24 @@ namespace Utility
         {
             // Returns a copy so callers cannot alter the shared list.
             get { return m_timeZoneKeyNames.ToArray(); }
+        }
+
+        public int Count
+        {
+            get { return m_timeZoneKeyNames.Count; }
+        }
+
+        public TimeZoneInformation this[int index]
+        {
+            get { return m_timeZoneKeyNames[index]; }
+        }
+
+        /// <summary>
+        /// Index of the computer's own time zone (matched by standard name), or -1 if not listed.
+        /// </summary>
+        public int Current
+        {
+            get { return m_timeZoneKeyNames.FindIndex(tz => tz.StandardName == TimeZone.CurrentTimeZone.StandardName); }
         }
     }
 }

@@ -38,6 +38,16 @@ namespace Utility
                 CrypKeyNative.Delete((void*)ptr, 1u);
             }
         }
+        /// <summary>
+        /// Asks CrypKey for the licence of this product; the caller owns (disposes) the result.
+        /// </summary>
+        public unsafe CrypKeyLicenseInfoNET GetLicenseInfo()
+        {
+            CrypKeyLicenseInfo* info = CrypKeyNative.GetLicenseInfo(_crypKeyManager);
+            if (info == null)
+                throw new CrypKeyExceptionNET("CrypKey returned no licence information");
+            return new CrypKeyLicenseInfoNET(new IntPtr(info));
+        }
         protected virtual void Dispose(bool disposing)
         {
             if (disposing)
