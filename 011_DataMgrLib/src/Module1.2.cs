@@ -7,9 +7,7 @@ using LorsaNor;
 
 internal partial class Module1
 {
-  [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-  [SuppressUnmanagedCodeSecurity]
-  internal static extern unsafe void delete(void* ptr, uint size);
+  internal static unsafe void delete(void* ptr, uint size) => Marshal.FreeHGlobal((IntPtr)ptr);
 
   /// <summary>
   /// The first int of the holder is the which index. A negative value marks the alternative as held

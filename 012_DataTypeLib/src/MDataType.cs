@@ -103,6 +103,32 @@ namespace DataTypeLib
 
 			m_dDstConversionOffset = (0.0);
 		}
+		/// <summary>
+		/// Loads the data type uiwDataTypeID and sets the conversion from strSrcUnits to
+		/// strDstUnits, both units of the type's generic quantity; an empty name stands for the
+		/// type's own units. strPortName is kept for the callers' form: they all pass "", and the
+		/// type is always found by its id.
+		/// </summary>
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+		public bool bSetConversionType(IDatabaseTransaction trans, DataTypeID uiwDataTypeID, string strSrcUnits, string strDstUnits, string strPortName)
+		{
+			m_bConversionIsValid = (false);
+			if (bFind(trans, uiwDataTypeID) == default(bool))
+			{
+				Logger.LogError("DataTypeLib::MDataType::bSetConversionType(): cannot find data type " + uiwDataTypeID);
+				return false;
+			}
+			m_uilElnonoQuantityID = m_iqElnonoQuan.m_nElnonoQuantityID;
+			m_uilGenericQuantityID = m_gqGenericQuan.m_nGenericQuantityID;
+			m_bConversionIsValid = (true);
+
+			if (bChangeSourceUnits(trans, strSrcUnits == "" ? m_dtDataType.unitsLabel : strSrcUnits) &&
+				bChangeDestinationUnits(trans, strDstUnits == "" ? m_dtDataType.unitsLabel : strDstUnits))
+				return true;
+
+			m_bConversionIsValid = (false);
+			return false;
+		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool bChangeSourceUnits(IDatabaseTransaction trans, string strNewSource)
 		{

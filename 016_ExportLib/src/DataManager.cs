@@ -73,7 +73,7 @@ namespace ExportLib
 
         protected IEnumerable<KeyValuePair<DateTime, List<Tuple<int, int>>>> Indices()
         {
-            if (_timeInterval == TimeInterval.Actual)
+            if (_timeInterval == TimeInterval.Raw)
             {
                 foreach (var item in data)
                 {

@@ -79,7 +79,7 @@ namespace ExportLib {
                 _elnonoQuantity.m_strDescription = "Unknown";
                 _elnonoQuantity.m_strAbbrDescription = "Unknown";
                 _elnonoQuantity.m_nElnonoQuantityID = new ElnonoQuantityID(0);
-                _elnonoQuantity.m_nGenericQuantityID = new GenericQuantityID(0);
+                _elnonoQuantity.m_nGenericQuantityID = new GenericQuantityID(0L);
                 _elnonoQuantity.isPermanent_ = false;
             }
 
@@ -104,7 +104,7 @@ namespace ExportLib {
             // the revision properties read only the one for that type.
             _unitDef = conn.Cache.GetUnitByUnitID(trans, _dataSet.m_UnitID);
             switch (_unitDef.unitPointer.UnitType) {
-                case UNIT_TYPE.SINGLE_CHANNEL:
+                case UNIT_TYPE.DEVICE:
                     _deviceDef = conn.Cache.GetDeviceByUnitID(trans, _unitDef.id);
                     break;
                 case UNIT_TYPE.MODULE:
@@ -113,7 +113,7 @@ namespace ExportLib {
                 case UNIT_TYPE.MGD:
                     _mgdDeviceDef = conn.Cache.GetMGDDeviceByUnitID(trans, _unitDef.id);
                     break;
-                case UNIT_TYPE.CM:
+                case UNIT_TYPE.CMDEVICE:
                     _cmDeviceDef = conn.Cache.GetCMDeviceByUnitID(trans, _unitDef.id);
                     break;
             }
@@ -232,13 +232,13 @@ namespace ExportLib {
                 switch (_unitDef.unitPointer.UnitType) {
                     default:
                         return "";
-                    case UNIT_TYPE.SINGLE_CHANNEL:
+                    case UNIT_TYPE.DEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}", _deviceDef.m_sMajorSoftwareRev, _deviceDef.m_sMinorSoftwareRev, _deviceDef.m_sMicroSoftwareRev);
                     case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strSoftwareVersion;
                     case UNIT_TYPE.MGD:
                         return _mgdDeviceDef.m_szFirmwareRevision;
-                    case UNIT_TYPE.CM:
+                    case UNIT_TYPE.CMDEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}", _cmDeviceDef._majorSoftwareRev, _cmDeviceDef._minorSoftwareRev, _cmDeviceDef._microSoftwareRev);
                 }
             }
@@ -250,7 +250,7 @@ namespace ExportLib {
                         return "";
                     case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strHardwareVersion;
-                    case UNIT_TYPE.CM:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._hardwareRev;
                 }
             }
@@ -260,7 +260,7 @@ namespace ExportLib {
                 switch (_unitDef.unitPointer.UnitType) {
                     default:
                         return "";
-                    case UNIT_TYPE.CM:
+                    case UNIT_TYPE.CMDEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}", _cmDeviceDef._majorBootCodeRev, _cmDeviceDef._minorBootCodeRev, _cmDeviceDef._microBootCodeRev);
                 }
             }

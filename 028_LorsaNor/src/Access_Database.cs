@@ -22,22 +22,24 @@ namespace LorsaNor
 			this.enableQueryTimingLog = enableQueryTimingLog;
 		}
 
-		public void AddBlob (string paramName, byte[] blob)
+		public ISQLCommand AddBlob (string paramName, byte[] blob)
 		{
 			// The declared size is the array length, so a null blob throws here rather than at
 			// execution.
 			OleDbParameter param = new OleDbParameter(paramName, OleDbType.Binary, blob.Length,
 				ParameterDirection.Input,false,0,0,null,DataRowVersion.Current,blob);
 			parameters.Add(param);
+			return this;
 		}
 
-		public void AddString (string paramName, string s)
+		public ISQLCommand AddString (string paramName, string s)
 		{
 			// LongVarChar is used for every string, with size taken from the string length; a null
 			// string throws before any command is built.
 			OleDbParameter param = new OleDbParameter(paramName, OleDbType.LongVarChar, s.Length,
 				ParameterDirection.Input,false,0,0,null,DataRowVersion.Current,s);
 			parameters.Add(param);
+			return this;
 		}
 
 		public IDataAdapter GetAdapter ()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.OracleClient;
-using CMLibCPP;
 using Utility;
 using System.ComponentModel.Design;
 

@@ -423,7 +423,7 @@ namespace LorsaNor
 		public DataSetID GetDataSetIDFromNodeID(IDatabaseTransaction trans, NodeID nNodeID)
 		{
 			COmegaNode omNode=new COmegaNode(conn);
-			Pointer ptr= omNode.GetNodeInfo(trans, nNodeID ).Pointer;
+			INodeIDPointer ptr= omNode.GetNodeInfo(trans, nNodeID ).Pointer;
 			return new DataSetID(ptr.IDValue);
 		}
 		#endregion InternalMethods

@@ -109,7 +109,7 @@ namespace LorsaNor
 			// Defaults to success. Each port type that has no generic quantity clears the flag
 			// below, and the ID then stays 0.
 			bool bRet = true;
-			nGenericQuantityID = new GenericQuantityID(0);
+			nGenericQuantityID = new GenericQuantityID(0L);
 
 			switch(ePortType)
 			{
@@ -174,7 +174,7 @@ namespace LorsaNor
 			bool bRet = false;
 			try		// Catch any .Net errors
 			{
-				GenericQuantityID nGenericQuantityID = new GenericQuantityID(0);	// first see if we can get one from the port type
+				GenericQuantityID nGenericQuantityID = new GenericQuantityID(0L);	// first see if we can get one from the port type
 				// An unmapped port type returns early. It does not reach the "Cannot find type"
 				// log at the end.
 				if (! GetGenericQuantityFromPortType(ePortType, ref nGenericQuantityID) )
@@ -897,7 +897,7 @@ namespace LorsaNor
 		public bool GetNextGenericQuantityID(IDatabaseTransaction trans, ref GenericQuantityID nGenericQuantityID)
 		{
 			bool bReturn = true;
-			nGenericQuantityID = new GenericQuantityID(0);	// null it before usage
+			nGenericQuantityID = new GenericQuantityID(0L);	// null it before usage
 
 			try		// Catch any .Net errors
 			{
@@ -923,7 +923,7 @@ namespace LorsaNor
 				System.Diagnostics.Trace.WriteLine(e.ToString());
 				bReturn = false;
 				// On failure the output is reset to 0, so callers can treat 0 as "no ID".
-				nGenericQuantityID = new GenericQuantityID(0);
+				nGenericQuantityID = new GenericQuantityID(0L);
             }
 
 			return bReturn;
@@ -1146,7 +1146,7 @@ namespace LorsaNor
 		/// </summary>
 		public bool GetElnonoQuantity(IDatabaseTransaction trans, ENUM_PORT_TYPE ePortType, ref CElnonoQuanDataEx cElnonoQuanData)
 		{
-			GenericQuantityID nGanericQuantityID = new GenericQuantityID(0);	// first see if we can get one from the port type
+			GenericQuantityID nGanericQuantityID = new GenericQuantityID(0L);	// first see if we can get one from the port type
 			
 			try		// Catch any .Net errors
 			{

@@ -1,11 +1,7 @@
 using System;
 using System.Collections;
 using System.Data.OleDb;
-using FLSerialGlobalsLib;
 using CMLib;
-using FLCCOLib;
-using ChartDirector;
-using CommDataCalc;
 using webuiserialization;
 using System.Windows.Forms;
 using System.Xml.Serialization;

@@ -85,7 +85,7 @@ namespace LorsaNor
 						strModelName = conn.Cache.GetModuleByModuleID(trans, (ModuleID)unitDef.unitPointer).m_strModelNumber;
 					}
 
-					if (unitDef.unitPointer.UnitType == UNIT_TYPE.PRE_OMEGA)
+					if (unitDef.unitPointer.UnitType == UNIT_TYPE.DEVICE)
 					{
 						num_pre_omega++;
 					}
@@ -434,7 +434,7 @@ namespace LorsaNor
 				// Modules are kept only if their unit belongs to the site; a KeyNotFoundException
 				// yields whatever was collected, possibly an empty array.
 				List<UnitDef> units = conn.Cache.GetUnitsBySiteID(trans, siteID);
-				List<ModuleDef> allModules = conn.Cache.GetAllModules(trans);
+				ModuleDef[] allModules = conn.Cache.GetAllModules(trans);
 				foreach (ModuleDef module in allModules)
 				{
 					foreach (UnitDef unit in units)

@@ -41,7 +41,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matches = m_conn.Cache.GetNodesByName(trans, strNodeName);
+                List<NodeDef> matches = Connection.Cache.GetNodesByName(trans, strNodeName);
                 if (matches.Count == 0)
                     return new NodeID(Constants.UNKNOWN_VALUE);
                 else
@@ -65,7 +65,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matches = m_conn.Cache.GetNodesByName(trans, strNodeName);
+                List<NodeDef> matches = Connection.Cache.GetNodesByName(trans, strNodeName);
                 if (matches.Count == 0)
                     return new NodeID(Constants.UNKNOWN_VALUE);
 
@@ -93,7 +93,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matches = m_conn.Cache.GetNodesByName(trans, strNodeName);
+                List<NodeDef> matches = Connection.Cache.GetNodesByName(trans, strNodeName);
                 foreach (NodeDef nodeDef in matches)
                     if (nodeDef.ParentID == nParentID)
                         return nodeDef.ID;
@@ -125,7 +125,7 @@ namespace LorsaNor
         {
             try
             {
-                using (IDataReader reader = m_conn.CreateSQLCommand("SELECT * FROM Nodes WHERE ParentID = " +
+                using (IDataReader reader = Connection.CreateSQLCommand("SELECT * FROM Nodes WHERE ParentID = " +
                                                                     nParentID.ToString() +
                                                                     " AND Pointer = " +
                                                                     pointer.IDValue.ToString() +
@@ -164,7 +164,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matching_nodedefs = m_conn.Cache.GetNodesByType(trans, type);
+                List<NodeDef> matching_nodedefs = Connection.Cache.GetNodesByType(trans, type);
                 foreach (NodeDef nodeDef in matching_nodedefs)
                 {
                     if (nodeDef.Pointer.IDValue == pointer.IDValue)
@@ -192,7 +192,7 @@ namespace LorsaNor
         {
             try
             {
-                return Conn.Cache.GetNodesByParentID(trans, nNodeID);
+                return Connection.Cache.GetNodesByParentID(trans, nNodeID);
             }
             catch (KeyNotFoundException) { return new List<NodeDef>(); }
             catch (Exception ex) { Logger.LogError(ex); throw; }
@@ -223,7 +223,7 @@ namespace LorsaNor
                 lclSema = new System.Threading.Semaphore(n1stPart, n2ndPart, sLockName);
                 lclSema.WaitOne();  
 
-                using (TransGuard guard = new TransGuard(Conn, trans))
+                using (TransGuard guard = new TransGuard(Connection, trans))
                 {
                     // The next sequence is 1 for a parent with no children, otherwise the current
                     // maximum plus 1. For example, children with sequences 1, 2 and 5 give 6. The
@@ -259,7 +259,7 @@ namespace LorsaNor
                     // Create inserts the row with just the name and returns its ID. UpdateNode
                     // then writes the remaining fields of cNodeData, so the ID must be assigned
                     // first.
-                    cNodeData.ID = new Node(this.Conn).Create(guard.Trans, sNodeName);
+                    cNodeData.ID = new Node(this.Connection).Create(guard.Trans, sNodeName);
                     this.UpdateNode(guard.Trans, cNodeData);
                     // makeValid is reached only when every step above succeeded. Any exception
                     // skips it and propagates after logging.
@@ -285,7 +285,7 @@ namespace LorsaNor
         {
             try
             {
-                new Node(this.Conn).Update(trans, cNodeData);
+                new Node(this.Connection).Update(trans, cNodeData);
             }
             catch(Exception ex)
             {
@@ -312,7 +312,7 @@ namespace LorsaNor
                 //Check if the Node with the Same Name already exists, If so then append the Name
                 // with Name(2), check if Name(2) exists, then append with Name(3) and so on
 
-                string strParam = Conn.FormatParameter("param");
+                string strParam = Connection.FormatParameter("param");
 
                 string sCommandText =
                     "SELECT * FROM Nodes WHERE Name = " + strParam + " AND ";
@@ -327,7 +327,7 @@ namespace LorsaNor
                 sCommandText += " = " +
                     ((ENUM_NODE_TYPE_EX.NODE_TYPE_SITE == eNodeType) ? Convert.ToInt32(eNodeType) : nParentNodeID.IDValue).ToString();
 
-                ISQLCommand cmd = Conn.CreateSQLCommand(sCommandText);
+                ISQLCommand cmd = Connection.CreateSQLCommand(sCommandText);
                 cmd.AddString(strParam, strNodeName);
 
                 using (IDataReader reader = cmd.ExecuteReader(trans))
@@ -352,7 +352,7 @@ namespace LorsaNor
                         if (bRetStatus)
                         {
                             //Check if the Unique name exists
-                            strParam = Conn.FormatParameter("param");
+                            strParam = Connection.FormatParameter("param");
 
                             sCommandText = "SELECT * FROM Nodes WHERE Name = " + strParam + " AND ";
 
@@ -363,7 +363,7 @@ namespace LorsaNor
                             sCommandText += " = " +
                                 ((ENUM_NODE_TYPE_EX.NODE_TYPE_SITE == eNodeType) ? Convert.ToInt32(eNodeType) : nParentNodeID.IDValue).ToString();
 
-                            ISQLCommand cmd1 = Conn.CreateSQLCommand(sCommandText);
+                            ISQLCommand cmd1 = Connection.CreateSQLCommand(sCommandText);
                             cmd1.AddString(strParam, strUniqueName);
 
                             using (IDataReader reader = cmd1.ExecuteReader(trans))
@@ -454,7 +454,7 @@ namespace LorsaNor
         {
             // RemoveNode always returns true. A failure inside DeleteNode.Delete reaches the
             // caller only as an exception, and hasChanges is not passed back.
-            var op = new DeleteNode(this.Conn, trans, nodeID);
+            var op = new DeleteNode(this.Connection, trans, nodeID);
             bool hasChanges = false;
 
             op.Delete(ref hasChanges, deleteInfo);
@@ -497,7 +497,7 @@ namespace LorsaNor
                 if (strNewNodeName.Length > nodeNameLengthLimit)
                     strNewNodeName = strNewNodeName.Substring(0, nodeNameLengthLimit);
 
-                nNode = m_conn.Cache.GetNodeByNodeID(trans, nNodeID);
+                nNode = Connection.Cache.GetNodeByNodeID(trans, nNodeID);
 
                 //Verify whether the Node is Permanent, if it is, we cannot rename it
                 if (nNode.NodeIsPermanent)
@@ -516,7 +516,7 @@ namespace LorsaNor
                 if (nNode.Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE
                     && nNode.Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK)
                 {
-                    strParam = m_conn.FormatParameter("stringparam");
+                    strParam = Connection.FormatParameter("stringparam");
                     // For sites the duplicate check ignores case but only looks under the same
                     // parent. Both sides are upper-cased: the column in SQL and the parameter in
                     // .NET.
@@ -528,20 +528,20 @@ namespace LorsaNor
                             " AND ParentID=" + nNode.ParentID.ToString();
                         // Access uses Ucase instead of UPPER, so the query text differs only in
                         // that function name.
-                        if (m_conn.DatabaseType == DatabaseType.Access)
+                        if (Connection.DatabaseType == DatabaseType.Access)
                         {
                             sqlCmd = "SELECT COUNT(*) FROM Nodes WHERE Ucase(Name)=" + strParam +
                                 " AND Type=" + Convert.ToInt16(nNode.Pointer.NodeType).ToString() +
                                 " AND ParentID=" + nNode.ParentID.ToString();
                         }
-                        cmd = m_conn.CreateSQLCommand(sqlCmd);
+                        cmd = Connection.CreateSQLCommand(sqlCmd);
                         cmd.AddString(strParam, strNewNodeName.ToUpper());
                     }
                     else
                     {
                         // Other node types need an exact, case-sensitive match of name, type and
                         // parent to count as a duplicate.
-                        cmd = m_conn.CreateSQLCommand("SELECT COUNT(*) FROM Nodes WHERE Name=" + strParam +
+                        cmd = Connection.CreateSQLCommand("SELECT COUNT(*) FROM Nodes WHERE Name=" + strParam +
                             " AND Type=" + Convert.ToInt16(nNode.Pointer.NodeType).ToString() +
                             " AND ParentID=" + nNode.ParentID.ToString());
                         cmd.AddString(strParam, strNewNodeName);
@@ -573,9 +573,9 @@ namespace LorsaNor
 
                 // The node cache is invalidated before the UPDATE. Later cache reads, including
                 // those in the cleanup steps below, then reload the new name.
-                m_conn.Cache.Invalidate_Nodes();
-                strParam = m_conn.FormatParameter("stringparam2");
-                cmd = m_conn.CreateSQLCommand("UPDATE Nodes SET Name = " + strParam +
+                Connection.Cache.Invalidate_Nodes();
+                strParam = Connection.FormatParameter("stringparam2");
+                cmd = Connection.CreateSQLCommand("UPDATE Nodes SET Name = " + strParam +
                     " WHERE ID = " + nNode.ID.ToString());
                 cmd.AddString(strParam, strNewNodeName);
 
@@ -592,9 +592,9 @@ namespace LorsaNor
                 if (!bCleanup)
                     return true;
 
-                cDataSetArray = new CDataSets(Conn);
+                cDataSetArray = new CDataSets(Connection);
                 cData = new CDataSetEx();
-                cModArray = new CModules(Conn);
+                cModArray = new CModules(Connection);
                 // Each node type copies the new name into a different field of its backing record.
                 // Graph uses filename, dataset uses m_strDataSetName, site uses description,
                 // module uses m_strModuleName, MGD uses m_szSiteID and CMDevice uses _moduleName.
@@ -604,7 +604,7 @@ namespace LorsaNor
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH:
 
                         GraphDef ggd = new GraphDef();
-                        var graph = new Graph(Conn);
+                        var graph = new Graph(Connection);
                         graph.GetGraphByID(trans, (GraphID)nNode.Pointer, ref ggd);
                         ggd.filename = strNewNodeName;
                         graph.Update(trans, ggd);
@@ -625,7 +625,7 @@ namespace LorsaNor
                         }
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_SITE:
-                        SiteDef siteDef = new LorsaNor.UnitOp(Conn).GetSite(trans, (SiteID)nNode.Pointer);
+                        SiteDef siteDef = new LorsaNor.UnitOp(Connection).GetSite(trans, (SiteID)nNode.Pointer);
                         siteDef.description = strNewNodeName;
                         siteDef.id = (SiteID)nNode.Pointer;
                         cModArray.SetOmegaSiteData(trans, siteDef, logError);
@@ -645,7 +645,7 @@ namespace LorsaNor
                         }
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
-                        MGDDevice mgdDevice = new MGDDevice(this.Conn);
+                        MGDDevice mgdDevice = new MGDDevice(this.Connection);
                         // Read(...)[0] throws if no device matches the pointer. The catch below
                         // turns that into false with ERR_DM_CANT_FIND_NODE.
                         MGDDeviceDef device = mgdDevice.Read(trans, new QueryProperties(QueryProperty.ID, (MGDDeviceID)nNode.Pointer))[0];
@@ -653,7 +653,7 @@ namespace LorsaNor
                         mgdDevice.Update(trans, device);
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE:
-                        CMDevice cmDevice = new CMDevice(this.Conn);
+                        CMDevice cmDevice = new CMDevice(this.Connection);
                         CMDeviceDef cmDeviceDef = cmDevice.Read(trans, new QueryProperties(QueryProperty.ID, (CMDeviceID)nNode.Pointer))[0];
                         cmDeviceDef._moduleName = strNewNodeName;
                         cmDevice.Update(trans, cmDeviceDef);
@@ -685,7 +685,7 @@ namespace LorsaNor
             bool bSuccess = true;
             try
             {
-                IDatabaseConnection conn = this.Conn;
+                IDatabaseConnection conn = this.Connection;
                 // Only the reference node's parent is needed. The new node is first added as that
                 // parent's last child, then moved next to the reference node.
                 ISQLCommand cmd = conn.CreateSQLCommand("SELECT * FROM Nodes WHERE ID = " + nNodeID.ToString());
@@ -762,11 +762,11 @@ namespace LorsaNor
                 // Setup 
                 cnReferenceNode = GetNodeInfo(trans, nReferenceNodeID);
 
-                m_conn.Cache.Invalidate_Nodes();
+                Connection.Cache.Invalidate_Nodes();
 
                 // This might cause a Unique constraint violation, we don't mind it.
                 // Eventually the Sequence numbers will get fixed up
-                if (Convert.ToInt32(m_conn.CreateSQLCommand(
+                if (Convert.ToInt32(Connection.CreateSQLCommand(
                     "UPDATE Nodes SET Sequence = " +
                     cnReferenceNode.Sequence.ToString() + ", ParentID = " + cnReferenceNode.ParentID.ToString() +
                     " WHERE ID = " + nNodeIDtoMove.ToString()).
@@ -778,7 +778,7 @@ namespace LorsaNor
                 }
 
                 // Get Rest of the Sibling Nodes
-                ISQLCommand cmd = m_conn.CreateSQLCommand(
+                ISQLCommand cmd = Connection.CreateSQLCommand(
                     "SELECT * FROM Nodes WHERE ParentID = " + cnReferenceNode.ParentID.ToString() +
                     " ORDER BY Sequence ASC");
 
@@ -855,8 +855,8 @@ namespace LorsaNor
 
                     // The cache is invalidated before every write so no read sees stale sequences
                     // in between.
-                    m_conn.Cache.Invalidate_Nodes();
-                    if (Convert.ToInt32(m_conn.CreateSQLCommand(
+                    Connection.Cache.Invalidate_Nodes();
+                    if (Convert.ToInt32(Connection.CreateSQLCommand(
                         "UPDATE Nodes SET Sequence = " + nNewSeqNo.ToString() +
                         " WHERE ID = " + cnNode.ID.ToString()).
                         ExecuteNonQuery(trans)) < 0)
@@ -890,7 +890,7 @@ namespace LorsaNor
         {
             try
             {
-                return m_conn.Cache.GetRootNodeID(trans);
+                return Connection.Cache.GetRootNodeID(trans);
             }
             catch (Exception ex)
             {
@@ -910,7 +910,7 @@ namespace LorsaNor
             try
             {
                 // The match is by name only. The first node named "Sites" of any type is returned.
-                List<NodeDef> matches = m_conn.Cache.GetNodesByName(trans, "Sites");
+                List<NodeDef> matches = Connection.Cache.GetNodesByName(trans, "Sites");
                 if (matches.Count == 0)
                     return new NodeID(Constants.UNKNOWN_VALUE);
                 else
@@ -935,7 +935,7 @@ namespace LorsaNor
             {
                 // An unknown ID gives an empty NodeDef instead of throwing. Callers that read
                 // Pointer from it depend on what NodeDef's constructor sets.
-                return m_conn.Cache.GetNodeByNodeID(trans, nNodeID);
+                return Connection.Cache.GetNodeByNodeID(trans, nNodeID);
             }
             catch (KeyNotFoundException) { return new NodeDef(); }
             catch (Exception ex)
@@ -955,7 +955,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matching_nodedefs = m_conn.Cache.GetNodesByParentID(trans, nNodeID);
+                List<NodeDef> matching_nodedefs = Connection.Cache.GetNodesByParentID(trans, nNodeID);
                 if (matching_nodedefs.Count == 0)
                     return new NodeID(Constants.UNKNOWN_VALUE);
                 else
@@ -984,8 +984,8 @@ namespace LorsaNor
                 // The next sibling is whatever follows in the cache's list for the parent, so the
                 // order comes from GetNodesByParentID. The last child and a node missing from that
                 // list both give UNKNOWN_VALUE.
-                NodeDef myDef = m_conn.Cache.GetNodeByNodeID(trans, nNodeID);
-                List<NodeDef> siblings = m_conn.Cache.GetNodesByParentID(trans, myDef.ParentID);
+                NodeDef myDef = Connection.Cache.GetNodeByNodeID(trans, nNodeID);
+                List<NodeDef> siblings = Connection.Cache.GetNodesByParentID(trans, myDef.ParentID);
                 for (int i = 0; i < siblings.Count; i++)
                 {
                     if (siblings[i].ID == myDef.ID)
@@ -1014,7 +1014,7 @@ namespace LorsaNor
         {
             try
             {
-                List<NodeDef> matching_nodedefs = m_conn.Cache.GetNodesByParentID(trans, parentNodeID);
+                List<NodeDef> matching_nodedefs = Connection.Cache.GetNodesByParentID(trans, parentNodeID);
                 foreach (NodeDef nodeDef in matching_nodedefs)
                 {
                     // Both the pointer value and the node type must match, because different
@@ -1049,7 +1049,7 @@ namespace LorsaNor
             {
                 // This overload searches the whole tree and returns the first match found in cache
                 // order.
-                List<NodeDef> matching_nodedefs = m_conn.Cache.GetAllNodes(trans);
+                List<NodeDef> matching_nodedefs = Connection.Cache.GetAllNodes(trans);
                 foreach (NodeDef nodeDef in matching_nodedefs)
                 {
                     if (nodeDef.Pointer.IDValue == childPointerID.IDValue
@@ -1084,19 +1084,19 @@ namespace LorsaNor
             switch (unitPointer.UnitType)
             {
                 case UNIT_TYPE.DEVICE:
-                    DeviceDef deviceDef = m_conn.Cache.GetDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
+                    DeviceDef deviceDef = Connection.Cache.GetDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
                     deviceNodePointer = NodeIDFactory.CreateNodePointer(ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE, deviceDef.m_nDeviceID.IDValue);
                     break;
                 case UNIT_TYPE.MODULE:
-                    ModuleDef module = m_conn.Cache.GetModuleByUnitID(trans, new UnitID(unitPointer.IDValue));
+                    ModuleDef module = Connection.Cache.GetModuleByUnitID(trans, new UnitID(unitPointer.IDValue));
                     deviceNodePointer = NodeIDFactory.CreateNodePointer(ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE, module.m_nModuleID.IDValue);
                     break;
                 case UNIT_TYPE.MGD:
-                    MGDDeviceDef mgdDevice = m_conn.Cache.GetMGDDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
+                    MGDDeviceDef mgdDevice = Connection.Cache.GetMGDDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
                     deviceNodePointer = NodeIDFactory.CreateNodePointer(ENUM_NODE_TYPE_EX.NODE_TYPE_MGD, mgdDevice.m_nID.IDValue);
                     break;
                 case UNIT_TYPE.CMDEVICE:
-                    CMDeviceDef cmDevice = m_conn.Cache.GetCMDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
+                    CMDeviceDef cmDevice = Connection.Cache.GetCMDeviceByUnitID(trans, new UnitID(unitPointer.IDValue));
                     deviceNodePointer = NodeIDFactory.CreateNodePointer(ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE, cmDevice._id.IDValue);
                     break;
             }
@@ -1115,7 +1115,7 @@ namespace LorsaNor
             try
             {
                 List<NodeDef> matching_nodedefs =
-                    m_conn.Cache.GetNodesByType(trans, ENUM_NODE_TYPE_EX.NODE_TYPE_SITE);
+                    Connection.Cache.GetNodesByType(trans, ENUM_NODE_TYPE_EX.NODE_TYPE_SITE);
                 foreach (NodeDef nodeDef in matching_nodedefs)
                 {
                     if (nodeDef.Pointer.IDValue == siteID)
@@ -1147,8 +1147,8 @@ namespace LorsaNor
             {
                 QueryProperties qp = new QueryProperties(QueryProperty.PARENTID, deviceNodeID);
                 qp.Add(QueryProperty.TYPE, ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET);
-                NodeDef[] nodeDefs = new Node(m_conn).Read(trans, qp);
-                CDataSets cDataSetArray = new CDataSets(m_conn);
+                NodeDef[] nodeDefs = new Node(Connection).Read(trans, qp);
+                CDataSets cDataSetArray = new CDataSets(Connection);
 
                 CDataSetEx dataSet = new CDataSetEx();
 
@@ -1215,7 +1215,7 @@ namespace LorsaNor
 
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET:
                         {
-                            CDataSets cDataSetArray = new CDataSets(m_conn);
+                            CDataSets cDataSetArray = new CDataSets(Connection);
                             CDataSetEx cDS = new CDataSetEx();
                             if (cDataSetArray.GetDataSetOnDataSetID(trans, (DataSetID)cNode.Pointer, ref cDS))
                                 strName = cDS.m_strDataSetName;
@@ -1227,12 +1227,12 @@ namespace LorsaNor
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_SITE:
                         //After validating the node type, we can find the syprocname
                         //from sysproc table.
-                        strName = new UnitOp(m_conn).GetSiteName(trans, (SiteID)cNode.Pointer);
+                        strName = new UnitOp(Connection).GetSiteName(trans, (SiteID)cNode.Pointer);
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
                         //After validating the node type, we can find the module name
                         //from sysproc table.
-                        CModules cModArray = new CModules(m_conn);
+                        CModules cModArray = new CModules(Connection);
                         strName = cModArray.GetModuleNameOnModuleID(trans, (ModuleID)cNode.Pointer);
                         break;
                     default:
@@ -1288,7 +1288,7 @@ namespace LorsaNor
                 NodeDef nd;
                 // Only the first node with this dataset pointer is returned. UNKNOWN_VALUE means
                 // none was found.
-                if (new Node(m_conn).ReadFirst(trans, qp, out nd))
+                if (new Node(Connection).ReadFirst(trans, qp, out nd))
                     return nd.ID;
                 return new NodeID(Constants.UNKNOWN_VALUE);
             }
@@ -1312,7 +1312,7 @@ namespace LorsaNor
             try
             {
                 // Both plain and computed datasets are included, ordered by parent.
-                ISQLCommand cmd = m_conn.CreateSQLCommand("SELECT * FROM Nodes WHERE Type = " +
+                ISQLCommand cmd = Connection.CreateSQLCommand("SELECT * FROM Nodes WHERE Type = " +
                     Convert.ToInt32(ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET).ToString() + " OR Type = " +
                     Convert.ToInt32(ENUM_NODE_TYPE_EX.NODE_TYPE_COMPUTED_DATASET).ToString() +
                     " ORDER BY ParentID ASC");
@@ -1341,7 +1341,7 @@ namespace LorsaNor
                 {
                     List<int> nids = new List<int>();
 
-                    using (IDataReader reader = this.Conn.CreateSQLCommand(
+                    using (IDataReader reader = this.Connection.CreateSQLCommand(
                                                 "SELECT * FROM Nodes WHERE Type = " +
                                                 Convert.ToInt32(ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET).ToString() +
                                                 " OR Type = " +
@@ -1357,7 +1357,7 @@ namespace LorsaNor
                     cDataSetArray.m_cDataSet = new CDataSetEx[nNumberOfDatasets];
                     int nCounter = 0;
 
-                    CDataSets cDS = new CDataSets(this.Conn);
+                    CDataSets cDS = new CDataSets(this.Connection);
                     foreach (int nid in nids)
                     {
                         var dataSet = new CDataSetEx();
@@ -1407,7 +1407,7 @@ namespace LorsaNor
                 //match nodes w/o pointers
                 //sinc we wish to be able to specify both site datasets and module datasets using a concatenated
                 //name, or one can atleast specify either type.
-                foreach (NodeDef nd in m_conn.Cache.GetAllNodes(trans))
+                foreach (NodeDef nd in Connection.Cache.GetAllNodes(trans))
                 {
                     // Dataset names match case-insensitively and are trimmed when copied. The site
                     // and module names compared later must match exactly.
@@ -1429,7 +1429,7 @@ namespace LorsaNor
                     try
                     {
                         // A dataset whose parent is missing from the cache is skipped.
-                        tnode = m_conn.Cache.GetNodeByNodeID(trans, nd.ParentID);
+                        tnode = Connection.Cache.GetNodeByNodeID(trans, nd.ParentID);
                     }
                     catch (KeyNotFoundException) { continue; } // Try another one
                     // An empty module part means a dataset sitting directly under a site. The
@@ -1463,7 +1463,7 @@ namespace LorsaNor
 
                         string modulename = tnode.Name;
                         // The parent's parent is taken as the site and must carry sitename.
-                        tnode = m_conn.Cache.GetNodeByNodeID(trans, tnode.ParentID);
+                        tnode = Connection.Cache.GetNodeByNodeID(trans, tnode.ParentID);
                         if (tnode.Name == sitename)
                         {
                             ds.m_nDatasetID = (DataSetID)nd.Pointer;
@@ -1483,7 +1483,7 @@ namespace LorsaNor
                         // For MGD parents, the MGD node's name is reported as the module name,
                         // with module ID 0.
                         string sitename2 = tnode.Name;
-                        tnode = m_conn.Cache.GetNodeByNodeID(trans, tnode.ParentID);
+                        tnode = Connection.Cache.GetNodeByNodeID(trans, tnode.ParentID);
                         if (tnode.Name == sitename)
                         {
                             ds.m_nDatasetID = (DataSetID)nd.Pointer;
@@ -1626,13 +1626,13 @@ namespace LorsaNor
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
                         // Read(...)[0] throws if the record is missing. The exception is logged
                         // and rethrown like the ArgumentException for unsupported types.
-                        return new Device(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
+                        return new Device(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
-                        return new LorsaNor.Module(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
+                        return new LorsaNor.Module(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
-                        return new MGDDevice(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
+                        return new MGDDevice(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_UnitID;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET:
-                        CSysProcs sysProcs = new CSysProcs(this.Conn);
+                        CSysProcs sysProcs = new CSysProcs(this.Connection);
                         SysProcID procID;
                         CSysProcDataEx data;
                         // A dataset's unit comes from the sysproc that owns it, found in two
@@ -1671,11 +1671,11 @@ namespace LorsaNor
                 switch (nodeType)
                 {
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
-                        return new Device(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_strModelNumber;
+                        return new Device(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_strModelNumber;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
-                        return new LorsaNor.Module(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_strModuleName;
+                        return new LorsaNor.Module(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_strModuleName;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
-                        return new MGDDevice(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_szSiteID;
+                        return new MGDDevice(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer))[0].m_szSiteID;
                     default:
                         throw new System.ArgumentException("Cannot GetUnitName for node " + nNodeID);
                 }
@@ -1695,17 +1695,17 @@ namespace LorsaNor
                 switch (nodeType)
                 {
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
-                        DeviceDef[] devices = new LorsaNor.Device(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
+                        DeviceDef[] devices = new LorsaNor.Device(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
                         unitID = devices[0].m_UnitID;
                         unitName = devices[0].m_strModelNumber;
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
-                        ModuleDef[] modules = new LorsaNor.Module(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
+                        ModuleDef[] modules = new LorsaNor.Module(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
                         unitID = modules[0].m_UnitID;
                         unitName = modules[0].m_strModuleName;
                         break;
                     case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
-                        List<MGDDeviceDef> mgdDevices = new LorsaNor.MGDDevice(this.Conn).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
+                        List<MGDDeviceDef> mgdDevices = new LorsaNor.MGDDevice(this.Connection).Read(trans, new QueryProperties(QueryProperty.ID, nd.Pointer));
                         unitID = mgdDevices[0].m_UnitID;
                         unitName = mgdDevices[0].m_szSiteID;
                         break;
@@ -1739,7 +1739,7 @@ namespace LorsaNor
                 // type return false.
                 if (nd.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET)
                 {
-                    CDataSets cDataSets = new CDataSets(m_conn);
+                    CDataSets cDataSets = new CDataSets(Connection);
                     CDataSetEx cData = new CDataSetEx();
                     if (cDataSets.GetDataSetOnDataSetID(trans, (DataSetID)nd.Pointer, ref cData))
                     {
@@ -1773,7 +1773,7 @@ namespace LorsaNor
             {
                 if (cNode.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET)
                 {
-                    CDataSets cDataSets = new CDataSets(m_conn);
+                    CDataSets cDataSets = new CDataSets(Connection);
                     CDataSetEx cData = new CDataSetEx();
                     if (cDataSets.GetDataSetOnDataSetID(trans, (DataSetID)cNode.Pointer, ref cData))
                     {
@@ -1809,7 +1809,7 @@ namespace LorsaNor
 
                 if (nd.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET)
                 {
-                    CDataSets cDataSets = new CDataSets(m_conn);
+                    CDataSets cDataSets = new CDataSets(Connection);
                     CDataSetEx cData = new CDataSetEx();
                     if (cDataSets.GetDataSetOnDataSetID(trans, (DataSetID)nd.Pointer, ref cData))
                     {
@@ -1842,12 +1842,12 @@ namespace LorsaNor
             try
             {
                 bool bSuccess = false; //assume function fails
-                DataTypeID sDataTypeID = new DataTypeID(0);
+                DataTypeID sDataTypeID = new DataTypeID(0L);
                 // The label is the abbreviated standard unit for the node's data type. It is
                 // filled only when both the data type and the lookup succeed.
                 if (GetDataTypeID(trans, nNodeID, ref sDataTypeID))
                 {
-                    CLookUps cLookUp = new CLookUps(m_conn);
+                    CLookUps cLookUp = new CLookUps(Connection);
                     CDataUnitDataEx cDataUnit = new CDataUnitDataEx();
                     if (cLookUp.FindStandardDataUnitOnDataTypeID(trans, sDataTypeID, ref cDataUnit))
                     {
@@ -1873,7 +1873,7 @@ namespace LorsaNor
         {
             try
             {
-                return new Node(m_conn).Count(trans);
+                return new Node(Connection).Count(trans, new QueryProperties());
             }
             catch (Exception ex)
             {
@@ -1892,7 +1892,7 @@ namespace LorsaNor
         {
             try
             {
-                Node cNode = new Node(m_conn);
+                Node cNode = new Node(Connection);
                 QueryProperties qp = new QueryProperties(QueryProperty.PARENTID, nParentNodeID);
                 // Counting first avoids taking Max over an empty set, which would have no value to
                 // convert.
@@ -1918,7 +1918,7 @@ namespace LorsaNor
         {
             try
             {
-                Node cNode = new Node(m_conn);
+                Node cNode = new Node(Connection);
                 NodeDef nd;
                 //Get the Graphs Node
                 if (cNode.ReadFirst(trans, new QueryProperties(QueryProperty.NAME, "Graphs and Tables"), out nd))
@@ -1991,7 +1991,7 @@ namespace LorsaNor
 
                 cNodeData.Name = cNode.Name;
                 cNodeData.NodeIsPermanent = cNode.NodeIsPermanent;
-                using (IDataReader reader = m_conn.CreateSQLCommand("SELECT * FROM Nodes WHERE ParentID = " +
+                using (IDataReader reader = Connection.CreateSQLCommand("SELECT * FROM Nodes WHERE ParentID = " +
                       nParentNodeID.ToString() + " ORDER BY Sequence ASC").ExecuteReader(trans))
                 {
                     // The rows come back in sequence order, so this leaves the last sequence plus
@@ -2021,14 +2021,14 @@ namespace LorsaNor
 
                 try
                 {
-                    m_conn.Cache.Invalidate_Nodes();
-                    String strParam = m_conn.FormatParameter("nameParam");
+                    Connection.Cache.Invalidate_Nodes();
+                    String strParam = Connection.FormatParameter("nameParam");
                     // The new row points to -1 instead of the source graph's record, and the
                     // returned NodeDef carries GraphID(-1) to match.
-                    IIdentityCommand cmd = m_conn.CreateIdentityCommand(
+                    IIdentityCommand cmd = Connection.CreateIdentityCommand(
                         "INSERT INTO Nodes (%ID%, Name, Sequence, NodeIsPermanent, Type, Pointer, ParentID) VALUES (%%, " +
                         strParam + ", " + sSequence.ToString() + ", " +
-                        m_conn.FormatBoolean(false) + ", " + Convert.ToInt32(cNodeData.Pointer.NodeType).ToString() + ", " + (-1).ToString() + ", " + nParentNodeID.ToString() + ")");
+                        Connection.FormatBoolean(false) + ", " + Convert.ToInt32(cNodeData.Pointer.NodeType).ToString() + ", " + (-1).ToString() + ", " + nParentNodeID.ToString() + ")");
                     cmd.AddString(strParam, cNodeData.Name);
                     cmd.ExecuteNoReturn(trans);
 
@@ -2074,19 +2074,19 @@ namespace LorsaNor
                 // Source=srv;Initial Catalog=db;" gives the installation directory plus
                 // "\Local_srv_db\". Both keys must be present and each must be followed by ';',
                 // otherwise parsing throws and "" is returned.
-                int serverNameStart = m_conn.ConnectString.IndexOf("Data Source");
-                int equalPos = m_conn.ConnectString.IndexOf("=", serverNameStart);
-                int semiColonPos = m_conn.ConnectString.IndexOf(";", serverNameStart);
+                int serverNameStart = Connection.ConnectString.IndexOf("Data Source");
+                int equalPos = Connection.ConnectString.IndexOf("=", serverNameStart);
+                int semiColonPos = Connection.ConnectString.IndexOf(";", serverNameStart);
                 System.Console.WriteLine(serverNameStart.ToString() +
                     " " + equalPos.ToString() + " " + semiColonPos.ToString());
-                string strServer = m_conn.ConnectString.Substring(equalPos + 1, semiColonPos - equalPos - 1);
+                string strServer = Connection.ConnectString.Substring(equalPos + 1, semiColonPos - equalPos - 1);
                 strServer = strServer.Trim();
 
                 //Initial Catalog
-                int databaseNameStart = m_conn.ConnectString.IndexOf("Initial Catalog");
-                equalPos = m_conn.ConnectString.IndexOf("=", databaseNameStart);
-                semiColonPos = m_conn.ConnectString.IndexOf(";", databaseNameStart);
-                string strDatabase = m_conn.ConnectString.Substring(equalPos + 1, semiColonPos - equalPos - 1);
+                int databaseNameStart = Connection.ConnectString.IndexOf("Initial Catalog");
+                equalPos = Connection.ConnectString.IndexOf("=", databaseNameStart);
+                semiColonPos = Connection.ConnectString.IndexOf(";", databaseNameStart);
+                string strDatabase = Connection.ConnectString.Substring(equalPos + 1, semiColonPos - equalPos - 1);
                 strDatabase = strDatabase.Trim();
 
                 strRetStatus = Utility.Registry.InstallationDirectory + "\\Local_" + strServer +

@@ -3,7 +3,6 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using CommonClassLibraryCPP;
 using Utility;
 using System.Linq;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Utility;
 using System.Data;
+using webuiserialization;
 
 namespace LorsaNor
 {

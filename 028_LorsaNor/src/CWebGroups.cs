@@ -2,7 +2,6 @@ using Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using CustomParser;
 
 namespace LorsaNor
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Utility;
 using System.Data.SQLite;
-using Utility.SQLite;
 
 namespace LorsaNor
 {
@@ -118,7 +117,7 @@ namespace LorsaNor
             // not change these to && without accepting that behaviour.
             if(!(Populate(trans, ENUM_DATA_TYPE.FLOW_RATE, "cfs") &
                Populate(trans, ENUM_DATA_TYPE.LEVEL, "m") &
-               Populate(trans, ENUM_DATA_TYPE.RAINFALL, rainfallUnits == ENUM_RAINFALL_UNITS_EX.RFU_INCHES ? "in" : "mm") &
+               Populate(trans, ENUM_DATA_TYPE.RAINFALL, rainfallUnits == ENUM_RAINFALL_UNITS_EX.RAINFALL_UNITS_P01_INCHES ? "in" : "mm") &
                Populate(trans, ENUM_DATA_TYPE.CONDUCTIVITY, "uS/cm") &
                Populate(trans, ENUM_DATA_TYPE.DISSOLVED_OXYGEN, "mg/l") &
                Populate(trans, ENUM_DATA_TYPE.TEMPERATURE, "\u00B0C") &
@@ -216,7 +215,7 @@ namespace LorsaNor
                 case (int)ENUM_PORT_TYPE.LEVEL:
                     d = dataMapping[ENUM_DATA_TYPE.LEVEL];
                     return true;
-                case (int)ENUM_PORT_TYPE.AUX:
+                case (int)ENUM_PORT_TYPE.EVENT:
                     // Only subtypes 0 and 1 are mapped. Any other AUX subtype breaks out of the
                     // switch and returns false.
                     switch (portSubType)
@@ -229,22 +228,22 @@ namespace LorsaNor
                             return true;
                     }
                     break;
-                case (int)ENUM_PORT_TYPE.FLOW_RATE:
+                case (int)ENUM_PORT_TYPE.FLOW:
                     d = dataMapping[ENUM_DATA_TYPE.FLOW_RATE];
                     return true;
                 case (int)ENUM_PORT_TYPE.VELOCITY:
                     d = dataMapping[ENUM_DATA_TYPE.VELOCITY];
                     return true;
-                case (int)ENUM_PORT_TYPE.TEMPERATURE:
+                case (int)ENUM_PORT_TYPE.TEMP:
                     d = dataMapping[ENUM_DATA_TYPE.TEMPERATURE];
                     return true;
                 case (int)ENUM_PORT_TYPE.DO:
                     d = dataMapping[ENUM_DATA_TYPE.DISSOLVED_OXYGEN];
                     return true;
-                case (int)ENUM_PORT_TYPE.ACIDITY:
+                case (int)ENUM_PORT_TYPE.PH:
                     d = dataMapping[ENUM_DATA_TYPE.PH];
                     return true;
-                case (int)ENUM_PORT_TYPE.COND:
+                case (int)ENUM_PORT_TYPE.CONDUCTIVITY:
                     switch (portSubType)
                     {
                         // Subtypes 0 and 6 both give conductivity, and 7 gives specific
@@ -308,7 +307,7 @@ namespace LorsaNor
                             return true;
                     }
                     break;
-                case (int)ENUM_PORT_TYPE.RAIN:
+                case (int)ENUM_PORT_TYPE.RAINFALL:
                     d = dataMapping[ENUM_DATA_TYPE.RAINFALL];
                     return true;
             }

@@ -51,7 +51,7 @@ namespace LorsaNor
 
 			// An explicit type must agree with the one parsed from the string. A mismatch throws
 			// before Setup, so no connection is created.
-			if (databaseType != DatabaseType.Unknown)
+			if (databaseType != DatabaseType.None)
 			{
 				// they passed in the databaseType.
 				// verify 
@@ -300,7 +300,7 @@ namespace LorsaNor
 			m_connectionString = connectStr;
 
 			// The type is worked out from the string only while it is still Unknown.
-			if (m_databaseType == DatabaseType.Unknown)
+			if (m_databaseType == DatabaseType.None)
 			{
 				m_databaseType = Database.DetermineDatabaseType(connectStr);
 			}

@@ -2039,7 +2039,7 @@ namespace LorsaNor
 				try
 				{
 					// A data set still named "default" does not overwrite the node's own name.
-					string s = conn_.Cache.GetDataSetByDataSetID(trans, nd.Pointer).m_strDataSetName;
+					string s = conn_.Cache.GetDataSetByDataSetID(trans, new DataSetID(nd.Pointer.IDValue)).m_strDataSetName;
 					if ( s != "default" ) nd.Name = s;
 				}
 				catch ( Exception e )
@@ -2051,7 +2051,7 @@ namespace LorsaNor
 			{
 				try
 				{
-					nd.Name = conn_.Cache.GetSiteBySiteID(trans, nd.Pointer).description;
+					nd.Name = conn_.Cache.GetSiteBySiteID(trans, new SiteID(nd.Pointer.IDValue)).description;
 				}
 				catch ( Exception e )
 				{
@@ -2064,7 +2064,7 @@ namespace LorsaNor
 			{
 				try
 				{
-					nd.Name = conn_.Cache.GetModuleByModuleID(trans, nd.Pointer).m_strModuleName;
+					nd.Name = conn_.Cache.GetModuleByModuleID(trans, new ModuleID(nd.Pointer.IDValue)).m_strModuleName;
 				}
 				catch ( Exception e )
 				{

@@ -11,7 +11,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using ADOX;
 using ADODB;
 
-using LorsaNor.DatabaseSchema;
+using DatabaseSchema;
 using Utility;
 
 
@@ -106,7 +106,7 @@ namespace LorsaNor
 
 		private void PrepareDatabase(string connectString, DatabaseType dt, Populate populate) {
 
-			if(populate == Populate.NONE) return;
+			if(populate == Populate.EMPTY) return;
 
 			Logger.LogDebug("connectString='" + Regex.Replace(connectString ?? "", @"(?i)(password\s*=)[^;]*", "$1*****") + "'");
 
@@ -241,7 +241,7 @@ namespace LorsaNor
 			);
 			conn.Open();
 
-			if(populate != Populate.NONE) {
+			if(populate != Populate.EMPTY) {
 				using(TransGuard transGuard = new TransGuard(conn)) {
 
 					CreateSchema8(conn, transGuard.Trans, DatabaseType.SQLite);

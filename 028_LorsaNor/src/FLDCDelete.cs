@@ -59,7 +59,7 @@ namespace LorsaNor {
 
             // Delete units for site
             Unit u = new Unit(conn_);
-            List<UnitDef> udefs = u.Read(tg.Trans, new QueryProperties(QueryProperty.SITEID, siteID.IDValue));
+            UnitDef[] udefs = u.Read(tg.Trans, new QueryProperties(QueryProperty.SITEID, siteID.IDValue));
             // Each unit removes its own data sets, processes and nodes before the site row goes.
             foreach (UnitDef udef in udefs) {
                DeleteUnitByUnitDef(tg.Trans, udef);
@@ -144,7 +144,7 @@ namespace LorsaNor {
       /// </summary>
       public void DeleteUnitByUnitID(IDatabaseTransaction transaction, UnitID unitID) {
          Unit u = new Unit(conn_);
-         List<UnitDef> udefs = u.Read(transaction, new QueryProperties(QueryProperty.ID, unitID.IDValue));
+         UnitDef[] udefs = u.Read(transaction, new QueryProperties(QueryProperty.ID, unitID.IDValue));
          UnitDef udef = udefs[0];
          DeleteUnitByUnitDef(transaction, udef);
       }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel; // for ReadOnlyCollection
 using System.IO;
 using System.Runtime.InteropServices;
-using Fulcrum.BGDL;
 using System.Data.OleDb;
 using ADODB;
 using ADOX;

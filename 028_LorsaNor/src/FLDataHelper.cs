@@ -8,7 +8,6 @@ using ADOX;
 using System.Data.Common;
 using System.Security.Cryptography;
 using DatabaseSchema;
-using Fulcrum.BGDL;
 using System.Security.Principal; 
 using Newtonsoft.Json;
 using System.Security.AccessControl;

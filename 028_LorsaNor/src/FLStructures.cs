@@ -264,7 +264,8 @@ namespace LorsaNor
 		VOLUME = 8,
 		PERCENT = 9,
 		GENERIC = 10,
-		RAINFALL = 11
+		RAINFALL = 11,
+		NH4N = 12
     };
 
 
@@ -508,7 +509,11 @@ namespace LorsaNor
 		ELAPSED_TIME        =  99, 
 		FLAG_EVENT          = 100, 
 		MASS                = 102, 
-		LAST                = 103
+		LAST                = 103,
+		FFT_1_SENSOR        = 104,
+		FFT_2_SENSOR        = 105,
+		FFT_3_SENSOR        = 106,
+		FFT_4_SENSOR        = 107
     };
 
 

@@ -10,8 +10,8 @@ namespace LorsaNor
     public interface ISQLCommand
     {
         string CommandText { get; set; }
-        void AddBlob(string paramName, byte[] blob);
-        void AddString(string paramName, string s);
+        ISQLCommand AddBlob(string paramName, byte[] blob);
+        ISQLCommand AddString(string paramName, string s);
         Int32 ExecuteNonQuery(IDatabaseTransaction trans);
         object ExecuteScalar(IDatabaseTransaction trans);
         /// <summary>

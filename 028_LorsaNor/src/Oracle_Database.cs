@@ -19,19 +19,21 @@ namespace LorsaNor
 			this.command = new OracleCommand(command, connection);
 		}
 
-		public void AddBlob (string paramName, byte[] blob)
+		public ISQLCommand AddBlob (string paramName, byte[] blob)
 		{
 			OracleParameter param = new OracleParameter(paramName, OracleType.Blob, blob.Length,
 				ParameterDirection.Input,false,0,0,null,DataRowVersion.Current,blob);
 			parameters.Add(param);
+			return this;
 		}
 
-		public void AddString (string paramName, string s)
+		public ISQLCommand AddString (string paramName, string s)
 		{
 			// NVarChar sized to the string length; a null string throws before execution.
 			OracleParameter param = new OracleParameter(paramName, OracleType.NVarChar, s.Length,
 				ParameterDirection.Input,false,0,0,null,DataRowVersion.Current,s);
 			parameters.Add(param);
+			return this;
 		}
 
 		public IDataAdapter GetAdapter ()

@@ -19,19 +19,21 @@ namespace LorsaNor
             this.enableQueryTimingLog = enableQueryTimingLog;
         }
 
-        public void AddBlob(string paramName, byte[] blob)
+        public ISQLCommand AddBlob(string paramName, byte[] blob)
         {
             // A null blob throws here because of blob.Length. The size is set to the data length.
             SqlParameter param = new SqlParameter(paramName, SqlDbType.VarBinary, blob.Length, ParameterDirection.Input, false, 0, 0, null, System.Data.DataRowVersion.Current, blob);
             parameters.Add(param);
+            return this;
         }
 
-        public void AddString(string paramName, String s)
+        public ISQLCommand AddString(string paramName, String s)
         {
             // The NVarChar size matches the string length, so strings of different lengths give
             // differently sized parameters.
             SqlParameter param = new SqlParameter(paramName, System.Data.SqlDbType.NVarChar, s.Length, System.Data.ParameterDirection.Input, false, 0, 0, null, System.Data.DataRowVersion.Current, s);
             parameters.Add(param);
+            return this;
         }
 
         public IDataAdapter GetAdapter()

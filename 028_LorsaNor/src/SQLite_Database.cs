@@ -28,20 +28,22 @@ namespace LorsaNor
         }
 
 
-        public void AddBlob(string paramName, byte[] blob)
+        public ISQLCommand AddBlob(string paramName, byte[] blob)
         {
             // The size is taken from blob.Length, so a null blob throws NullReferenceException
             // here, before any parameter is added.
             SQLiteParameter param = new SQLiteParameter(paramName, System.Data.DbType.Binary, blob.Length, System.Data.ParameterDirection.Input, false, 0, 0, null, System.Data.DataRowVersion.Current, blob);
             parameters.Add(param);
+            return this;
         }
 
-        public void AddString(string paramName, String s)
+        public ISQLCommand AddString(string paramName, String s)
         {
             // The size is s.Length, so a null string throws here; a DBNull value needs a different
             // route.
             SQLiteParameter param = new SQLiteParameter(paramName, System.Data.DbType.String, s.Length, System.Data.ParameterDirection.Input, false, 0, 0, null, System.Data.DataRowVersion.Current, s);
             parameters.Add(param);
+            return this;
         }
 
         public IDataAdapter GetAdapter()

@@ -1,8 +1,6 @@
 using System;
 // Utility DLL
-using FLData;
 // table of string constants
-using FileGroupRes = global::FL.Resources.FileGroupRes;
 
 
 

@@ -49,7 +49,7 @@ namespace LorsaNor
             // %ID% and %% are the identity placeholders handled by CreateIdentityCommand. The new
             // row starts with an empty filename and no data, to be filled in later by Update.
             string sql = "INSERT INTO SiteInfo (%ID%, SiteID, Filename, Data) VALUES (%%, " + siteID.ToString() + ", '', NULL)";
-            ISQLCommand cmd = conn.CreateIdentityCommand(sql);
+            IIdentityCommand cmd = conn.CreateIdentityCommand(sql);
             // Returns the value produced by the identity command, which the caller uses as the new
             // row's ID.
             return cmd.Execute(trans);

@@ -1,6 +1,5 @@
 using System;
 
-using FieldLinkDbUtility;
 
 
 namespace LorsaNor

@@ -207,7 +207,7 @@ namespace LorsaNor
         /// </summary>
         public string GetUnitName(IDatabaseTransaction trans, UnitID unitID)
         {
-            CacheBase cache = conn.Cache;
+            DatabaseCache cache = conn.Cache;
 
             switch (cache.GetUnitByUnitID(trans, unitID).unitPointer.UnitType) {
                 case UNIT_TYPE.DEVICE:

@@ -16,7 +16,7 @@ namespace ReportGen
         static void Main(string[] args)
         {
             string connectionString = "";
-            DatabaseType databaseType = DatabaseType.Unknown;
+            DatabaseType databaseType = DatabaseType.None;
             CommandLineArguments commandLineArguments = new CommandLineArguments(args, CommandLineArgumentsStyle.Windows);
 
             // get database type

@@ -10,7 +10,7 @@ namespace DatabaseLib {
   /// </summary>
   public class AccessDatabase : DatabaseBase, IDatabase {
     public LorsaNor.DatabaseType DatabaseType {
-      get { return LorsaNor.DatabaseType.ACCESS; }
+      get { return LorsaNor.DatabaseType.Access; }
     }
 
     public AccessDatabase(string databaseName) {

@@ -6,7 +6,7 @@ using System.Linq;
 namespace DatabaseLib {
   public class OracleDatabase1 : DatabaseBase, IDatabase {
     public LorsaNor.DatabaseType DatabaseType {
-      get { return LorsaNor.DatabaseType.ORACLE1; }
+      get { return LorsaNor.DatabaseType.Oracle; }
     }
 
     public OracleDatabase1(string dataSource, string user, string password) {

@@ -12,7 +12,7 @@ namespace DatabaseLib
     /// </summary>
     public class OracleDatabase2 : DatabaseBase, IDatabase
     {
-        public DatabaseType DatabaseType { get { return DatabaseType.ORACLE;  }  }
+        public DatabaseType DatabaseType { get { return DatabaseType.Oracle;  }  }
 
         /// <summary>
         /// The connection is created here but not opened; callers open it through Open before

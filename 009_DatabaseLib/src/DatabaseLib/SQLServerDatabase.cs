@@ -7,7 +7,7 @@ namespace DatabaseLib
 {
     public class SQLServerDatabase : DatabaseBase, IDatabase
     {
-        public DatabaseType DatabaseType { get { return DatabaseType.SQLSERVER;  }  }
+        public DatabaseType DatabaseType { get { return DatabaseType.SQLServer;  }  }
 
         public SQLServerDatabase(string server, string database, string username, string password)
         {

@@ -10,7 +10,7 @@ namespace DatabaseLib
     /// </summary>
     public class SQLiteDatabase : DatabaseBase, IDatabase
     {
-        public DatabaseType DatabaseType { get { return DatabaseType.SQLITE;  }  }
+        public DatabaseType DatabaseType { get { return DatabaseType.SQLite;  }  }
 
         public SQLiteDatabase(string databaseName)
         {

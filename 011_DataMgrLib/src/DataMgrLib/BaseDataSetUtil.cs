@@ -39,7 +39,7 @@ namespace DataMgrLib
 			COmegaNode omegaNode = new COmegaNode( conn_ );	// OmegaNodeクラス
 			NodeDef node = new NodeDef( omegaNode.GetNodeInfo( trans, nodeID ) );	// 指定ノード
 			// A channel node is treated as a leaf: nodes below it are never visited.
-			if( node.Pointer.NodeType == ENUM_NODE_TYPE_EX.ENUM_NDT_DATASET )
+			if( node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET )
 			{
 				// 指定ノードがデータチャンネルならばリストに追加
 				CDataSetEx dataSetEx = new CDataSetEx();
@@ -51,7 +51,7 @@ namespace DataMgrLib
 				{
 					// A data type ID of 0 acts as a wildcard, so every channel node is listed
 					// whatever its type.
-					if( dataSetEx.m_sDataTypeID == dataTypeID || dataTypeID == new DataTypeID( 0 ) )
+					if( dataSetEx.m_sDataTypeID == dataTypeID || dataTypeID == new DataTypeID( 0L ) )
 					{
 						DataSetEnumItem dataSetItem = new DataSetEnumItem();
 						dataSetItem.siteID_ = dataSetEx.m_nSiteID;

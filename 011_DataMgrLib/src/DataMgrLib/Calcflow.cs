@@ -25,7 +25,9 @@ namespace DataMgrLib {
          READ_LEVEL,
          READ_VELOCITY,
          WRITE,
-         DONE
+         DONE,
+         PARAMS,
+         PointEnd
       }
 
       /// <summary>
@@ -38,6 +40,82 @@ namespace DataMgrLib {
       // Protected members
       protected IDatabaseConnection conn_;
       protected State state_;
+
+      /// <summary>
+      /// Calculates flow from the level samples (and velocity samples when velocityDataSetID is
+      /// not 0) of startTime..endTime with the primary device of the flow data set's sysproc, and
+      /// writes it to flowDataSetID. Returns the number of points written. States: START,
+      /// PARAMS, READ_LEVEL, READ_VELOCITY, then WRITE and PointEnd per point (val1 = points,
+      /// val2 = index), DONE.
+      /// </summary>
+      public unsafe int Calculate(IDatabaseTransaction trans, DataSetID levelDataSetID, DataSetID velocityDataSetID, DataSetID flowDataSetID, DateTime startTime, DateTime endTime) {
+         SetState(State.START, 0, 0);
+
+         SetState(State.PARAMS, 0, 0);
+         CPrimaryDeviceDataEx primaryDevice = new CPrimaryDeviceDataEx();
+         SysProcID sysProcID = CalcFlowUtil.GetSysProcID(conn_, trans, flowDataSetID);
+         if (!new CPrimaryDevices(conn_).GetPrimaryDeviceOnSysProcID(trans, sysProcID, ref primaryDevice, true)) {
+            SetState(State.DONE, 0, 0);
+            return 0;
+         }
+         CDataSetEx flowDataSet = conn_.Cache.GetDataSetByDataSetID(trans, flowDataSetID);
+         // Levels are stored in the level type's units and the device works in its own units; its
+         // flows are stored in the flow type's units.
+         DataTypeLib.MDataType levelIn = new DataTypeLib.MDataType(conn_);
+         DataTypeLib.MDataType flowOut = new DataTypeLib.MDataType(conn_);
+         if (!levelIn.bSetConversionType(trans, conn_.Cache.GetDataSetByDataSetID(trans, levelDataSetID).m_sDataTypeID, "", MFlowConversion.s_astrLevelUnits[(int)primaryDevice.m_eLevelUnits], "") ||
+             !flowOut.bSetConversionType(trans, flowDataSet.m_sDataTypeID, MFlowConversion.s_astrFlowUnits[(int)primaryDevice.m_eFlowUnits], "", "")) {
+            SetState(State.DONE, 0, 0);
+            return 0;
+         }
+
+         Data data = new Data(conn_);
+         SetState(State.READ_LEVEL, 0, 0);
+         List<DataSample> levelData = new List<DataSample>();
+         RemoveErrorDataSamples(data.GetDataEditedSupersedesOriginal(trans, levelDataSetID, startTime, endTime), levelData);
+
+         List<DataSample> levelAligned = levelData;
+         List<DataSample> velocityAligned = null;
+         if (velocityDataSetID != new DataSetID(0)) {
+            SetState(State.READ_VELOCITY, 0, 0);
+            List<DataSample> velocityData = new List<DataSample>();
+            RemoveErrorDataSamples(data.GetDataEditedSupersedesOriginal(trans, velocityDataSetID, startTime, endTime), velocityData);
+            levelAligned = new List<DataSample>();
+            velocityAligned = new List<DataSample>();
+            AlignDataSets(levelData, velocityData, levelAligned, velocityAligned);
+         }
+
+         // Levels fill the first half of one buffer and velocities the second, as vConvert reads them.
+         int count = levelAligned.Count;
+         double[] values = new double[count * 2];
+         for (int i = 0; i < count; i++) {
+            values[i] = levelIn.dConvert(levelAligned[i].reading, 1);
+            values[count + i] = (velocityAligned == null) ? 0.0 : velocityAligned[i].reading;
+         }
+         using (MFlowConversion conversion = new MFlowConversion(trans, conn_, &primaryDevice)) {
+            fixed (double* pValues = values) {
+               conversion.vConvert(pValues, count, pValues + count);
+            }
+         }
+
+         for (int i = 0; i < count; i++) {
+            SetState(State.WRITE, count, i);
+            DataSample flow = new DataSample();
+            flow.acquisitionTime = levelAligned[i].acquisitionTime;
+            flow.collectionTime = levelAligned[i].collectionTime;
+            flow.reading = flowOut.dConvert(values[i], 1);
+            flow.dataType = flowDataSet.m_sDataTypeID;
+            flow.unitID = flowDataSet.m_UnitID;
+            flow.dataSetID = flowDataSetID;
+            flow.source = DataSourceType.CALCULATED;
+            bool wasInserted;
+            data.WriteDataSample(trans, ref flow, InsertMode.OVERWRITE, out wasInserted, false);
+            SetState(State.PointEnd, count, i + 1);
+         }
+
+         SetState(State.DONE, count, count);
+         return count;
+      }
 
 
       #region Protected methods

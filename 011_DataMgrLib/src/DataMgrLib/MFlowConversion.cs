@@ -76,9 +76,9 @@ namespace DataMgrLib
 		/// </summary>
 		protected void vGeneralCoefficients(ENUM_PRIMARY_DEVICE_EX nDevice, int nType, int nSize)
 		{
-			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PD_FLUME)
+			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_FLUME)
 			{
-				if (nDevice != ENUM_PRIMARY_DEVICE_EX.PD_WEIR)
+				if (nDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_WEIR)
 				{
 					return;
 				}
@@ -138,11 +138,11 @@ namespace DataMgrLib
 		protected unsafe double dGeneralLevelToFlow(double dLevel, ENUM_PRIMARY_DEVICE_EX nDevice, int nType, int nSize)
 		{
 			double result = 0.0;
-			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PD_FLUME)
+			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_FLUME)
 			{
-				if (nDevice != ENUM_PRIMARY_DEVICE_EX.PD_WEIR)
+				if (nDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_WEIR)
 				{
-					if (nDevice == ENUM_PRIMARY_DEVICE_EX.PD_FLOW_INSERT)
+					if (nDevice == ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_FLOW_INSERT)
 					{
 						result = this.dFlowInsertLevelToFlow(dLevel, nType, nSize);
 					}
@@ -208,7 +208,7 @@ namespace DataMgrLib
 		protected unsafe double dUserEquationLevelToFlow(double dLevel, ENUM_PRIMARY_DEVICE_EX nDevice)
 		{
 			double result;
-			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PD_USER_EQUATION)
+			if (nDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_USER_EQUATION)
 			{
 				// The -1 lets a caller tell this case apart, because dFunc9 never returns a
 				// negative value.
@@ -223,7 +223,7 @@ namespace DataMgrLib
 
 		protected unsafe void vDataPointsCoefficients(IDatabaseTransaction trans)
 		{
-			if (this.m_cPrimaryDevice.m_ePrimaryDevice == ENUM_PRIMARY_DEVICE_EX.PD_BUBBLER)
+			if (this.m_cPrimaryDevice.m_ePrimaryDevice == ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_DATA_POINTS)
 			{
 				// The type stays -1, meaning no usable table, unless a later step sets it to 1 for
 				// a level-to-flow table or 0 for a table scaled by velocity.
@@ -248,7 +248,7 @@ namespace DataMgrLib
 						nDataUnitID = this.m_cDPSet.m_nLevelUnitID;
 						if (cLookUps.GetDataUnit(trans, cDataUnitDataEx.m_nDataUnitID, ref cDataUnitDataEx))
 						{
-							DataTypeID nDataTypeID = new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_STAGE);
+							DataTypeID nDataTypeID = new DataTypeID(ENUM_DATA_TYPE.LEVEL);
 							// This converts incoming levels from the device's source units into
 							// the table's level units.
 							if (this.m_cLevelConvert.bSetConversionType(trans, nDataTypeID, this.m_cLevelConvert.strGetSourceUnits(true), cDataUnitDataEx.m_strAbbrUnitsName, ""))
@@ -263,7 +263,7 @@ namespace DataMgrLib
 									{
 										return;
 									}
-									DataTypeID nDataTypeID2 = new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_FLOW);
+									DataTypeID nDataTypeID2 = new DataTypeID(ENUM_DATA_TYPE.FLOW_RATE);
 									// Table flow values are converted from the table's own flow
 									// units into the destination units.
 									if (!this.m_cFlowConvert.bSetConversionType(trans, nDataTypeID2, cDataUnitDataEx2.m_strAbbrUnitsName, this.m_cFlowConvert.strGetDestinationUnits(true), ""))
@@ -275,7 +275,7 @@ namespace DataMgrLib
 								else
 								{
 									this.m_cPrimaryDevice.m_nPrimaryDeviceType = 0;
-									DataTypeID nDataTypeID3 = new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_FLOW);
+									DataTypeID nDataTypeID3 = new DataTypeID(ENUM_DATA_TYPE.FLOW_RATE);
 									// A velocity table has no flow units of its own, so the flow
 									// conversion maps the destination units onto themselves.
 									if (!this.m_cFlowConvert.bSetConversionType(trans, nDataTypeID3, this.m_cFlowConvert.strGetDestinationUnits(true), this.m_cFlowConvert.strGetDestinationUnits(true), ""))
@@ -318,11 +318,11 @@ namespace DataMgrLib
 
 		protected unsafe double dDataPointsLevelToFlow(double dlevel, double dVelocity)
 		{
-			if (this.m_cPrimaryDevice.m_ePrimaryDevice != ENUM_PRIMARY_DEVICE_EX.PD_BUBBLER)
+			if (this.m_cPrimaryDevice.m_ePrimaryDevice != ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_DATA_POINTS)
 			{
 				return 0.0;
 			}
-			// Returns 0 when the device is not a bubbler or no usable table was loaded.
+			// Returns 0 when the device is not a data-points device or no usable table was loaded.
 			if (this.m_cPrimaryDevice.m_nPrimaryDeviceType == -1)
 			{
 				return 0.0;
