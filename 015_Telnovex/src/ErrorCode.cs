@@ -6,8 +6,6 @@
 
 // * * * * * * * * * * * * * *  I N C L U D E S * * * * * * * * * * * * * *
 
-using Utility;
-using MLFrame;
 
 // * * * * * * * * * * * * * *  N A M E S P A C E S * * * * * * * * * * * *
 

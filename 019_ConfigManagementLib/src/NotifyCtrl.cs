@@ -34,7 +34,7 @@ namespace ConfigManagementLib
             // "Auto" or "Latch".
             Validate.CheckRange(retryTime_, 0, 99999);
             Validate.CheckRange(retryLimit_, 0, 99);
-            Validate.CheckRange(notifyMode_, "Auto", "Latch");
+            Validate.CheckRange(notifyMode_, new[] { "Auto", "Latch" });
         }
 
         public void Clear()
@@ -102,7 +102,7 @@ namespace ConfigManagementLib
             }
             set
             {
-                Validate.CheckRange(value,"Auto", "Latch");
+                Validate.CheckRange(value, new[] { "Auto", "Latch" });
                 if (value != notifyMode_)
                 {
                     notifyMode_ = value;

@@ -37,7 +37,7 @@ public class Pager : IEquatable<Pager>
 
 		Validate.CheckRange(phoneNumber_.Length, 0, 13);
 
-		Validate.CheckRange(comm_, "7E1", "8N1");
+		Validate.CheckRange(comm_, new[] { "7E1", "8N1" });
 
 		Validate.CheckRange(pagerID_.Length, 0, 11);
 
@@ -111,7 +111,7 @@ public class Pager : IEquatable<Pager>
 		get { return comm_; }
 		set
 		{
-			Validate.CheckRange(value, "7E1", "8N1");
+			Validate.CheckRange(value, new[] { "7E1", "8N1" });
 			if (value != comm_)
 			{
 				comm_ = value;

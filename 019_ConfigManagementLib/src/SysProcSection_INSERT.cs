@@ -48,7 +48,7 @@ namespace ConfigManagementLib
       // Parse Insert Type.
       string insertType = ParseQStr(file, ref offset);
       // Only "VNOTCH" selects V-notch; the else below turns every other string into ROUND.
-      Validate.CheckRange(insertType, "VNOTCH", "ROUND");
+      Validate.CheckRange(insertType, new[] { "VNOTCH", "ROUND" });
       if (insertType == "VNOTCH")
         this.insertType_ = EnumInsertType.VNOTCH;
       else this.insertType_ = EnumInsertType.ROUND;

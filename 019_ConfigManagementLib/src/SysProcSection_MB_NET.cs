@@ -52,7 +52,7 @@ namespace ConfigManagementLib
 			ParseSectionName(file, ref offset);
 			ParseNL(file, ref offset);
 			string protocolStr = ParseQStr(file, ref offset);
-			Validate.CheckRange(protocolStr, "ASCII", "RTU");
+			Validate.CheckRange(protocolStr, new[] { "ASCII", "RTU" });
 			if (protocolStr == "ASCII")
 				protocol_ = EnumModbusProtocol.ASCII;
 			else

@@ -11,253 +11,253 @@ using Microsoft.Win32;
 internal static unsafe partial class NodeTalk2500
 {
    // FUNCTION PROTOTYPES...
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int SetCommState(void* p0, _DCB* p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int SetCommMask(void* p0, uint p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int CloseHandle(void* p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int GetCommState(void* p0, _DCB* p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint GetLastError();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void* CreateFileW(char* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int GetOverlappedResult(void* p0, _OVERLAPPED* p1, uint* p2, int p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int ClearCommError(void* p0, uint* p1, _COMSTAT* p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int ResetEvent(void* p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WaitCommEvent(void* p0, uint* p1, _OVERLAPPED* p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint FormatMessageW(uint p0, void* p1, uint p2, uint p3, char* p4, uint p5, sbyte** p6);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void Sleep(uint p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void* CreateEventW(_SECURITY_ATTRIBUTES* p0, int p1, int p2, char* p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint WaitForSingleObject(void* p0, uint p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int PurgeComm(void* p0, uint p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WriteFile(void* p0, void* p1, uint p2, uint* p3, _OVERLAPPED* p4);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int CancelIo(void* p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int ReadFile(void* p0, void* p1, uint p2, uint* p3, _OVERLAPPED* p4);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int TAPICall(uint p0, char* p1, int p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint TAPIGetCOMHandle();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint TAPIGetAddressCount();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void TAPIStop();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern TAPICS TAPICallState();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int wcscpy_s(char* p0, uint p1, char* p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    [return: MarshalAs(UnmanagedType.U1)]
    internal static extern bool TAPIGetAddressInfo(uint p0, char* p1, uint p2, int* p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void TAPIDisconnect();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("TAPI", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void TAPIGetConnectionInfo(uint p0, uint* p1, uint* p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WSACleanup();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int closesocket(uint p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int* _errno();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WSAStartup(ushort p0, WSAData* p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int __WSAFDIsSet(uint p0, fd_set* p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int select(int p0, fd_set* p1, fd_set* p2, fd_set* p3, timeval* p4);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int _wcserror_s(char* p0, uint p1, int p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int getaddrinfo(sbyte* p0, sbyte* p1, addrinfo* p2, addrinfo** p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int MultiByteToWideChar(uint p0, uint p1, sbyte* p2, int p3, char* p4, int p5);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int send(uint p0, sbyte* p1, int p2, int p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern uint socket(int p0, int p1, int p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int recv(uint p0, sbyte* p1, int p2, int p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int getsockopt(uint p0, int p1, int p2, sbyte* p3, int* p4);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern void freeaddrinfo(addrinfo* p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int ioctlsocket(uint p0, int p1, uint* p2);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int getnameinfo(sockaddr* p0, int p1, sbyte* p2, uint p3, sbyte* p4, uint p5, int p6);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+   [DllImport("ws2_32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int WSAGetLastError();
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int _itoa_s(int p0, sbyte* p1, uint p2, int p3);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int isdigit(int p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern sbyte* strchr(sbyte* p0, int p1);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int isxdigit(int p0);
 
-   [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+   [DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
    [SuppressUnmanagedCodeSecurity]
    [MethodImpl(MethodImplOptions.Unmanaged)]
    internal static extern int toupper(int p0);

@@ -22,7 +22,7 @@ namespace ConfigManagementValidateLib
                 throw new System.ArgumentOutOfRangeException(val.ToString() + " out of the allowed range of " + min?.ToString()
                     + " to " + max?.ToString());
         }
-        public static void CheckRange<T>(T val, T[] allowedVals)
+        public static void CheckRange<T>(T val, params T[] allowedVals)
         {
             // Uses Equals with no ordering; an empty array always throws.
             foreach (var item in allowedVals)

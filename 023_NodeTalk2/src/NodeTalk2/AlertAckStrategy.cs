@@ -29,6 +29,19 @@ namespace NodeTalk2
     /// read as a length byte.
     /// </summary>
     private bool expectingLength1Message_;
+
+    /// <summary>
+    /// alertAckTimeout is in milliseconds; maxRetries is how many alerts go unanswered before a send
+    /// gives up.
+    /// </summary>
+    public AlertAckStrategy(CommunicationsDeviceBase communicationsDevice, uint alertAckTimeout, uint maxRetries) :
+      base(communicationsDevice)
+    {
+      alertAckTimeout_ = alertAckTimeout;
+      maxRetries_ = maxRetries;
+      incomingData_ = new List<IncomingByte>();
+      incomingDataMutex_ = new Mutex();
+    }
     
     /// <summary>
     /// process incoming data; the caller holds the mutex

@@ -19,6 +19,11 @@ namespace NodeTalk2
     protected uint _unprocessedBytes;
     protected bool _enableThrottling;
 
+    protected CommunicationsDeviceBase()
+    {
+      _unprocessedBytesMutex = new Mutex();
+    }
+
     public abstract bool Open();
     public abstract bool Close();
     public abstract bool Write(byte[] data);
@@ -69,6 +74,24 @@ namespace NodeTalk2
         else
           _unprocessedBytes = unprocessedBytes - b;
       }
+    }
+
+    /// <summary>
+    /// Hands bytes read from the link to the subscribers and counts them as unprocessed until
+    /// ProcessBytes takes them off. With throttling on, the reader pauses a little after each read
+    /// while more than 4096 bytes wait to be processed.
+    /// </summary>
+    protected void DataRead(byte[] data)
+    {
+      if (enableSerialLog_)
+        Logger.LogDebug(string.Format("{0} read: {1}", Type(), BitConverter.ToString(data)));
+      using (MutexLock mutexLock = new MutexLock(_unprocessedBytesMutex, -1))
+      {
+        _unprocessedBytes += (uint)data.Length;
+      }
+      raise_dataReceivedEvent(this, new CommunicationsDevice_DataReceived_EventArgs(data));
+      if (_enableThrottling && _unprocessedBytes > 4096)
+        Thread.Sleep(50);
     }
 
     public event EventHandler<CommunicationsDevice_DataReceived_EventArgs> dataReceivedEvent

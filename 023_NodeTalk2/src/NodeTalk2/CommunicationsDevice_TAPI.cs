@@ -80,7 +80,7 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
 
     try
     {
-      Module1.du("ReadLoop enter, TID="+Thread.CurrentThread.ManagedThreadId);
+      NodeTalk2500.LogSerialOp("ReadLoop enter, TID="+Thread.CurrentThread.ManagedThreadId);
 
       // Releases Open(), which blocks on this event until the worker thread is running.
       comm.readThreadStartEvent_.Set();
@@ -96,8 +96,8 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
     }
     finally
     {
-      Module1.du("ReadLoop exit, TID="+Thread.CurrentThread.ManagedThreadId); // easily delineate the start/end of this method when multiple instances are running (multiple COM ports)
-      Utility.Logger.LogDebug(string.Format("ReadLoop(): _lastError = {0}: {1}",comm._lastError,Module1.dw(comm._lastError)));
+      NodeTalk2500.LogSerialOp("ReadLoop exit, TID="+Thread.CurrentThread.ManagedThreadId); // easily delineate the start/end of this method when multiple instances are running (multiple COM ports)
+      Utility.Logger.LogDebug(string.Format("ReadLoop(): _lastError = {0}: {1}",comm._lastError,NodeTalk2500.dw(comm._lastError)));
     }
 
   }
@@ -105,12 +105,12 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
   [return: MarshalAs(UnmanagedType.U1)]
   protected unsafe bool CancelIo(string msg)
   {
-    Module1.du(msg+" CancelIo");
+    NodeTalk2500.LogSerialOp(msg+" CancelIo");
 
     // cancel current IO
-    if( Module1.CancelIo(comPort_)==0)
+    if( NodeTalk2500.CancelIo((void*)comPort_)==0)
     {
-      Utility.Logger.LogError(string.Format("CancelIo error: {0}",Module1.dw(SetLastError(Module1.GetLastError()))));
+      Utility.Logger.LogError(string.Format("CancelIo error: {0}",NodeTalk2500.dw(SetLastError(NodeTalk2500.GetLastError()))));
       return false;
     }
 
@@ -120,12 +120,12 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
   [return: MarshalAs(UnmanagedType.U1)]
   protected unsafe bool PurgeComm(string msg)
   {
-    Module1.du(msg+" PurgeComm");
+    NodeTalk2500.LogSerialOp(msg+" PurgeComm");
 
     // abort pending IO
-    if( Module1.PurgeComm(comPort_, PURGE_TXABORT|PURGE_RXABORT)==0)
+    if( NodeTalk2500.PurgeComm((void*)comPort_, PURGE_TXABORT|PURGE_RXABORT)==0)
     {
-      Utility.Logger.LogError(string.Format("PurgeComm error: {0}",Module1.dw(SetLastError(Module1.GetLastError()))));
+      Utility.Logger.LogError(string.Format("PurgeComm error: {0}",NodeTalk2500.dw(SetLastError(NodeTalk2500.GetLastError()))));
       return false;
     }
 
@@ -169,8 +169,8 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
 
     if( pImpl!=null)
     {
-      Module1.ea(pImpl);
-      Module1.delete(pImpl);
+      NodeTalk2500.DisposeSerialBase(pImpl);
+      NodeTalk2500.delete(pImpl);
     }
   }
 
@@ -304,22 +304,23 @@ else base.Dispose(disposing);
 }
 }
 
-public class CommunicationsDevice_Serial : CommunicationsDevice_SerialBase
+public partial class CommunicationsDevice_Serial : CommunicationsDevice_SerialBase
 {
   // close the port
   protected override unsafe void ClosePort()
   {
-    var port = comPort_;
+    var port = serialPort_;
 
-    // UInt32.MaxValue marks a closed port, so calling ClosePort twice closes the handle only once.
-    if( port!=UInt32.MaxValue)
+    // A null port marks a closed port, so calling ClosePort twice closes the port only once.
+    if( port!=null)
     {
-      if( Module1.ba)
+      if( NodeTalk2500.ba)
       {
-        Utility.Logger.LogDebug("ClosePort>CloseHandle");
+        Utility.Logger.LogDebug("ClosePort>Close");
       }
-      Module1.CloseHandle(port);
-      comPort_ = UInt32.MaxValue;
+      port.Close();
+      serialPort_ = null;
+      portStream_ = null;
       }
   } // func ClosePort
 
@@ -337,12 +338,13 @@ public class CommunicationsDevice_Serial : CommunicationsDevice_SerialBase
   public UInt32 BaudRate
   {
     get { return baudRate_; }
+    set { baudRate_ = value; }
   }
 
 } // class CommunicationsDevice_Serial
 
 
-public class CommunicationsDevice_TAPI : CommunicationsDevice_SerialBase
+public partial class CommunicationsDevice_TAPI : CommunicationsDevice_SerialBase
 {
   protected string modem_ = null;
   protected string phoneNumber_ = null;
@@ -358,10 +360,11 @@ public class CommunicationsDevice_TAPI : CommunicationsDevice_SerialBase
 
       // The handle is closed before the TAPI call is dropped and TAPI is stopped; both run only if
       // a port handle was open.
-      Module1.CloseHandle(port);
+      portStream_.Close();
+      portStream_ = null;
       comPort_ = UInt32.MaxValue;
-      Module1.TAPIDisconnect();
-      Module1.TAPIStop();
+      NodeTalk2500.TAPIDisconnect();
+      NodeTalk2500.TAPIStop();
     }
   }
 

@@ -76,7 +76,7 @@ if( socket_ != unchecked((uint)-1) )
 
     // Closing the socket on timeout can end a blocked Read() so the thread can finish; readThread_
     // is left set.
-    Module1.closesocket(socket_);
+    tcpSocket_.Close();
     socket_ = unchecked((uint)-1);
 
 
@@ -88,7 +88,7 @@ if( socket_ != unchecked((uint)-1) )
   }
 
 
-  Module1.closesocket(socket_);
+  tcpSocket_.Close();
   socket_ = unchecked((uint)-1);
 }
 
@@ -103,10 +103,9 @@ return "TCP";
 
 
 unsafe void ReleaseResources() {
-// The thread must be stopped before the send buffer is freed and Winsock is shut down.
+// The thread must be stopped before the send buffer is freed.
 Close();
-Module1.hd( sendBuffer_);
-Module1.WSACleanup();
+NodeTalk2500.delete( sendBuffer_);
 }
 [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 protected override void Dispose( [MarshalAs(UnmanagedType.U1)]bool disposing )

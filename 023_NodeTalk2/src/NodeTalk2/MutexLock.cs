@@ -12,6 +12,10 @@ namespace NodeTalk2
   {
     private Mutex mutex_;
 
+    public MutexLock(Mutex mutex) : this(mutex, -1)
+    {
+    }
+
     public MutexLock(Mutex mutex, int ms)
     {
       mutex_ = mutex;

@@ -37,10 +37,9 @@ namespace NodeTalk2
 
     public ProtocolStrategy(CommunicationsDeviceBase communicationsDevice)
     {
-      // A new strategy starts out expecting a command byte, with the aggregator accumulating a
-      // command.
-      messageState_ = MessageState.ReceiveCommand;
-      aggregatorState_ = AggregatorState.AccumulatingCommand;
+      // A new strategy starts out waiting for the sync byte of a frame, with the aggregator idle.
+      messageState_ = MessageState.Sync;
+      aggregatorState_ = AggregatorState.Idle;
       communicationsDevice_ = communicationsDevice;
       badMessageCount_ = 0;
       goodMessageCount_ = 0;

@@ -191,7 +191,7 @@ namespace NodeTalk2
 	protected unsafe bool  SendSLTAMessage(byte command, LonMsg* m)
 	{
 
-        byte[] data = m->populate_data();
+        byte[] data = NodeTalk2500.LonMsgToBytes(m);
 
         return SendSLTAMessage(command, data);
 	}
@@ -239,7 +239,7 @@ namespace NodeTalk2
 	[return: MarshalAs(UnmanagedType.U1)]
 	protected unsafe bool  SendSLTAMessageExpectingResponse(byte command, LonMsg* m, uint* key)
 	{
-		var data = m->populate_data();
+		var data = NodeTalk2500.LonMsgToBytes(m);
 		var slta = new SLTAMessage(command, data);
 
         using (MutexLock ml = new MutexLock(pendingMessagesMutex_, -1))

@@ -15,7 +15,9 @@ namespace ConfigManagementCommonCSLib
     SYS_PROCS = 2,
     ADDRESS_CONFLICT = 3,
     SITE_CONFLICT = 4,
-    DB_STORE = 5
+    DB_STORE = 5,
+    STEP_DETERMINE_VIRTUAL_STACK = 6,
+    STEP_SYNCHRONIZE_VIRTUAL = 7
   }
 
   #endregion

@@ -41,7 +41,15 @@ namespace ConfigManagementCommonCSLib
     CANNOT_READ_PROXY_RANGE,                    // Cannot read proxy range
     MODULES_NOT_COMPATIBLE,                     // Infinet dynamically inserts SDB module under certain COU model
     CANNOT_GET_PC_ADDRESS,                      // Cannot retrieve Host PC address
-    CANNOT_GET_MODULE_CHECKSUM                  // Cannot retrieve module checksum
+    CANNOT_GET_MODULE_CHECKSUM,                 // Cannot retrieve module checksum
+    ERROR_NETWORK_BAD_CONNECTION,               // the network is not connected
+    ERROR_PARTIAL_RESOLUTION,                   // the user declined to finish resolving the stack
+    ERROR_READSTACK_RETURNED_NULL,              // the site's stack could not be read from the database
+    ERROR_AUTOMATIC_RESOLUTION_FAILED,          // a module cannot be configured like the other automatically
+    PROXY_FAILED,                               // file IDs for a new proxy sysproc could not be retrieved
+    SITE_NAME_MULTIPLE_MATCH,                   // the modules of a stack name more than one site
+    MODULE_NAME_MULTIPLE_MATCH_ONE_SITE,        // two modules of one site share a name
+    MODULE_PHYSICAL_SPA_DUPLICATED              // two modules share a physical address
   };
 
   public class TelnovexException : System.Exception
@@ -229,9 +237,6 @@ namespace ConfigManagementCommonCSLib
     private string SiteName { get { return siteName_; } }
     private string ModuleName { get { return moduleName_; } }
     private string NeuronID { get { return neuronID_; } }
-    /// <summary>
-    /// The getter is private, so code outside this class cannot read the error code through it.
-    /// </summary>
-    private TelnovexExceptionCode Code { get { return code_; } }
+    public TelnovexExceptionCode Code { get { return code_; } }
   };
 };
