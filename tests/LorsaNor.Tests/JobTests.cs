@@ -238,5 +238,16 @@ namespace LorsaNor.Tests
                 Assert.Single(webUsers.GetUsers(null));
             }
         }
+
+        [Fact]
+        public void HistoryTexts_ShowTheirArguments()
+        {
+            DateTime at = new DateTime(2020, 5, 1);
+            Assert.Equal("Firmware updated to version 5.03.007: Flow", new History_Firmware_Updated(at, 5, 3, 7, "Flow").ToString());
+            // Display strings come by number from the 72000 range; any other number is unknown.
+            Assert.Equal("Digital input DI1 saved: on text On, off text Unknown, on time 60, off time 0",
+                new History_Digital_Input_Saved(at, 72010, 71999, 60, 0, "DI1").ToString());
+            Assert.Equal("1 minute", new History_Firmware_Updated(at, 0, 0, 0, "").FormatSeconds(60));
+        }
     }
 }
