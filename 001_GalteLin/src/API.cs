@@ -12,6 +12,7 @@ namespace GalteLin
 {
     using System.Text;
     using WebSocketSharp;
+    using Logger = Utility.Logger;
 
     public class API
     {
@@ -347,7 +348,7 @@ namespace GalteLin
             //
             // Ignore events
             //
-            if (dataSet.m_sDataTypeID.value >= Convert.ToInt64(ENUM_DATA_TYPE.ENUM_DATA_TYPE_COUNT))
+            if (dataSet.m_sDataTypeID.value >= Convert.ToInt64(ENUM_DATA_TYPE.LAST))
             {
                 Logger.LogError("API.quantityFromDataSet(): DataTypeID of " + dataSet.m_sDataTypeID.value + " is out of range");
                 return null;
@@ -416,11 +417,11 @@ namespace GalteLin
             // These five types are exactly the ones the eventFromDataSample dispatchers handle. A
             // type added here with no matching branch there would yield neither a quantity nor an
             // event.
-            return dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE) ||
-                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC) ||
-                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_SUMMARY_REPORT) ||
-                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM_REPORT) ||
-                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY);
+            return dataTypeID == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT) ||
+                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT) ||
+                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT) ||
+                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT) ||
+                   dataTypeID == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT);
         }
 
         /// <summary>
@@ -489,7 +490,7 @@ namespace GalteLin
             //
             // Only process history events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT))
             {
                 return null;
             }
@@ -555,7 +556,7 @@ namespace GalteLin
             //
             // Only process history events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT))
             {
                 return null;
             }
@@ -605,7 +606,7 @@ namespace GalteLin
             //
             // Only process bottle sample events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT))
             {
                 return null;
             }
@@ -671,7 +672,7 @@ namespace GalteLin
             //
             // Only process bottle sample events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT))
             {
                 return null;
             }
@@ -725,7 +726,7 @@ namespace GalteLin
             //
             // Only process summary report events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_SUMMARY_REPORT))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT))
             {
                 return null;
             }
@@ -774,7 +775,7 @@ namespace GalteLin
             //
             // Only process summary report events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_SUMMARY_REPORT))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT))
             {
                 return null;
             }
@@ -817,7 +818,7 @@ namespace GalteLin
             //
             // Only process program report events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM_REPORT))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT))
             {
                 return null;
             }
@@ -865,7 +866,7 @@ namespace GalteLin
             //
             // Only process program report events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM_REPORT))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT))
             {
                 return null;
             }
@@ -908,7 +909,7 @@ namespace GalteLin
             //
             // Only process diagnostic events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))
             {
                 return null;
             }
@@ -950,7 +951,7 @@ namespace GalteLin
             //
             // Only process diagnostic events
             //
-            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC))
+            if (dataSample.dataType != new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))
             {
                 return null;
             }
@@ -986,23 +987,23 @@ namespace GalteLin
             //
             // Only history, bottle sample, summary, program, and diagnostic events are handled
             //
-            if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY))
+            if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT))
             {
                 return historyEventFromDataSample(siteName, deviceName, modelNumber, dataSample, a);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT))
             {
                 return bottleSampleEventFromDataSample(siteName, deviceName, dataSample, a);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_SUMMARY_REPORT))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT))
             {
                 return summaryReportEventFromDataSample(siteName, deviceName, dataSample, a);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM_REPORT))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT))
             {
                 return programReportEventFromDataSample(siteName, deviceName, dataSample, a);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))
             {
                 return diagnosticEventFromDataSample(siteName, deviceName, dataSample, a);
             }
@@ -1019,23 +1020,23 @@ namespace GalteLin
             //
             // Only history, bottle sample, summary, program, and diagnostic events are handled
             //
-            if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY))
+            if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT))
             {
                 return historyEventFromDataSample(trans, dataSample);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT))
             {
                 return bottleSampleEventFromDataSample(trans, dataSample);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_SUMMARY_REPORT))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT))
             {
                 return summaryReportEventFromDataSample(trans, dataSample);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM_REPORT))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT))
             {
                 return programReportEventFromDataSample(trans, dataSample);
             }
-            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC))
+            else if (dataSample.dataType == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))
             {
                 return diagnosticEventFromDataSample(trans, dataSample);
             }
@@ -1094,16 +1095,16 @@ namespace GalteLin
         {
             switch (type)
             {
-                case ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_RS232:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT:
                     // The RS232 and phone formats both give "value:baud", for example "COM3:9600";
                     // TCP/IP gives "address:port". Wireless has no detail string, and unknown
                     // types give null, which drops the field from the JSON.
                     return string.Format("{0}:{1}", comPort, comPortBaudRate);
-                case ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_PHONE:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_MODEM:
                     return string.Format("{0}:{1}", phoneNumber, phoneBaudRate);
-                case ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_TCPIP:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP:
                     return string.Format("{0}:{1}", tcpAddress, tcpPort);
-                case ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_WIRELESS:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_WIRELESS:
                     return "Wireless";
                 default:
                     return null;
@@ -1224,7 +1225,7 @@ namespace GalteLin
                 modelName = meterType == Telnovex.MGDIntegration.MGDMeterType.HADFM ? "HADFM" : meterType == Telnovex.MGDIntegration.MGDMeterType.ACCQMIN ? "ACCQMIN" : meterType == Telnovex.MGDIntegration.MGDMeterType.ADFM ? "ADFM" : "Pulse Doppler",
                 serialNumber = mgdDevice.m_szSerialNumber,
                 softwareVersion = mgdDevice.m_szFirmwareRevision,
-                connectionString = formatConnectionString(connectType == Telnovex.MGDIntegration.ConnectionType.PHONE ? ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_PHONE : connectType == Telnovex.MGDIntegration.ConnectionType.SERIAL ? ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_RS232 : ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TYPE_EX_TCPIP, mgdDevice.m_szPhoneNumber, mgdDevice.m_nModemBaud, "COM" + mgdDevice.m_nSerialPort, mgdDevice.m_nSerialBaud, mgdDevice.m_szExternalAddress, 23)
+                connectionString = formatConnectionString(connectType == Telnovex.MGDIntegration.ConnectionType.PHONE ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_MODEM : connectType == Telnovex.MGDIntegration.ConnectionType.SERIAL ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT : ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, mgdDevice.m_szPhoneNumber, mgdDevice.m_nModemBaud, "COM" + mgdDevice.m_nSerialPort, mgdDevice.m_nSerialBaud, mgdDevice.m_szExternalAddress, 23)
             };
         }
 

@@ -27,7 +27,7 @@ namespace GalteLin
         {
             if (connection == null) {
                 DatabaseManagement dbm = new DatabaseManagement();
-                Connection = dbm.CreateInMemorySQLiteDatabase(Populate.Seeds);
+                Connection = dbm.CreateInMemorySQLiteDatabase(Populate.FULL);
             }
             else {
                 Connection = connection;
@@ -69,7 +69,7 @@ namespace GalteLin
                             deviceName = modelNumber;
                             break;
 
-                        case UNIT_TYPE.MGD_DEVICE:
+                        case UNIT_TYPE.MGD:
                             deviceName = Connection.Cache.GetMGDDeviceByUnitID(trans, unitID).m_szSiteID;
                             modelNumber = "";
                             break;

@@ -50,7 +50,7 @@ namespace DatabaseConversion7to8
                             // Data units below still carry the unshifted IDs they were read with,
                             // so for shifted quantities their comparison against these IDs
                             // differs.
-                            if (this.source_database_.DatabaseType == DatabaseType.SqlServer && gqKVPairs.ContainsKey(cgenericQuanDataEx.m_nGenericQuantityID))
+                            if (this.source_database_.DatabaseType == DatabaseType.SQLServer && gqKVPairs.ContainsKey(cgenericQuanDataEx.m_nGenericQuantityID))
                                 cgenericQuanDataEx.m_nGenericQuantityID = gqKVPairs[cgenericQuanDataEx.m_nGenericQuantityID];
                             cgenericQuanDataEx.m_strDescription = Convert.ToString(dataReader["sDescription"]);
                             cgenericQuanDataExList1.Add(cgenericQuanDataEx);
@@ -283,7 +283,7 @@ namespace DatabaseConversion7to8
                                 dataTypeDef.elnonoQuantityID_ = new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"]));
                                 dataTypeDef.dataLabel = Convert.ToString(dataReader["sDataLabel"]);
                                 dataTypeDef.unitsLabel = Convert.ToString(dataReader["sOriginalUnitsLabel"]);
-                                dataTypeDef.type_ = DataTypeType.SensorData;
+                                dataTypeDef.type_ = DataTypeType.DATA;
                                 bool flag = true;
                                 // Groups source types by Elnono quantity. Each inner list is
                                 // never empty, so index 0 is always safe to read.
@@ -680,7 +680,7 @@ namespace DatabaseConversion7to8
                                         typeDef.id = new DataTypeID(Convert.ToInt64(dataReader["uiwDataTypeID"]));
                                         typeDef.dataLabel = Convert.ToString(dataReader["sDataLabel"]);
                                         typeDef.unitsLabel = Convert.ToString(dataReader["sOriginalUnitsLabel"]);
-                                        typeDef.type_ = DataTypeType.SensorData;
+                                        typeDef.type_ = DataTypeType.DATA;
                                         flag = true;
                                     }
                                 }

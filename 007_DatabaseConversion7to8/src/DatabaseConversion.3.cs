@@ -274,7 +274,7 @@ namespace DatabaseConversion7to8
                                     // Only an unresolved entry (0) is filled. The first sysproc
                                     // found using a given old data type decides its new type, and
                                     // later ones leave it unchanged.
-                                    if (kvp.Value.NewDataType == (DataTypeID)0)
+                                    if (kvp.Value.NewDataType == 0)
                                         kvp.Value.NewDataType = GetDataTypeBySubQual(cSysProcData.m_eSubQualifier);
                                     break;
                                 }
@@ -294,7 +294,7 @@ namespace DatabaseConversion7to8
                         // Always create any data type that was mapped to a non-existant
                         // data type.
 
-                        if ((long)kvp.Value.NewDataType == -1)
+                        if (kvp.Value.NewDataType == -1)
                         {
                             bool found = false;
                             DataTypeDef dataTypeDef = new DataTypeDef();
@@ -319,7 +319,7 @@ namespace DatabaseConversion7to8
                                         dataTypeDef.unitsLabel = Convert.ToString(reader["sOriginalUnitsLabel"]);
                                         // Every recreated type is stored as a double, whatever it
                                         // was in the source.
-                                        dataTypeDef.type_ = DataTypeType.eType_Double;
+                                        dataTypeDef.type_ = DataTypeType.DATA;
                                         found = true;
                                     }
                                 }
@@ -359,7 +359,7 @@ namespace DatabaseConversion7to8
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_SAMPLE_TIME:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_SAMPLE_TIME);
 
-                case ENUM_SUB_QUAL.TYPE_SUB_QUAL_VELOCITY:
+                case ENUM_SUB_QUAL.VELOCITY_SENSOR:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_TRAIN_SPEED);
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_SOLAR_ANGLE:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_TRAIN_SPEED);
@@ -375,8 +375,8 @@ namespace DatabaseConversion7to8
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_SNOW_WATER_DEPTH:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_SNOW_WATER_DEPTH);
 
-                case ENUM_SUB_QUAL.TYPE_SUB_QUAL_TEMPERATURE:
-                    return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_TEMPERATURE);
+                case ENUM_SUB_QUAL.TEMP_SENSOR:
+                    return new DataTypeID(ENUM_DATA_TYPE.TEMPERATURE);
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_VIBRATION_LEVEL:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_VIBRATION_LEVEL);
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_AT_LIMIT:
@@ -441,7 +441,7 @@ namespace DatabaseConversion7to8
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_SLOW_TEMP_VARIANCE:
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_INTERNAL_TEMP_AVG:
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_INTERNAL_TEMP_RMS:
-                    return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_TEMPERATURE);
+                    return new DataTypeID(ENUM_DATA_TYPE.TEMPERATURE);
 
                 case ENUM_SUB_QUAL.TYPE_SUB_QUAL_EXPERIMENTAL_EVENT:
                     return new DataTypeID(ENUM_DATA_TYPE.DATA_TYPE_EXPERIMENTAL_EVENT);
@@ -513,34 +513,34 @@ namespace DatabaseConversion7to8
         {
             switch (sysProcData.m_eSysProcType)
             {
-                case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_NONE:
+                case ENUM_SYS_PROC_TYPE_EX.SYS_PROC_TYPE_UNKNOWN:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_FFT:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_FFT;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_TRIGGER:
-                    sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_TRIGGER;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TRIGGER_SYS_PRO;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_ORDER:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_ORDER;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_ORDERTRACK:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_LOOKPERIOD:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_CHARACTERISTIC;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_LOOKBIN:
@@ -552,9 +552,9 @@ namespace DatabaseConversion7to8
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_WAVEFORM;
                     sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_SAMPLE_TIME;
                     break;
-                case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_VELOCITY:
+                case ENUM_SYS_PROC_TYPE_EX.SYS_PROC_TYPE_VELOCITY:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_WAVEFORM;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_VELOCITY;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.VELOCITY_SENSOR;
                     break;
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_FAST_TEMPERATURE:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_WAVEFORM;
@@ -563,17 +563,17 @@ namespace DatabaseConversion7to8
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_LOOKANGLE:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_VECTORSPEED_ACCELERATION:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_VECTOR_TAMI_TIMESTAMP:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_QUERY:
@@ -593,22 +593,22 @@ namespace DatabaseConversion7to8
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_LOOKVECTOR:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_VECTOR;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_SCALARLOOK:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_SCALAR;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_LOOKSTATUS:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_DISCRETE:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_DISCRETE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_SCALARSAMPLESPEC:
@@ -617,15 +617,15 @@ namespace DatabaseConversion7to8
                     break;
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_SCALARSAMPLETIME:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_VECTORTRAJECTORY:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_VECTORSPEED:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_VECTORSPEED;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_GPS:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_GPS;
@@ -649,7 +649,7 @@ namespace DatabaseConversion7to8
 
                 case ENUM_SYS_PROC_TYPE_EX.TYPE_SYS_PROC_SCALARTAMI_TIMESTAMP:
                     sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TYPE_SYS_PROC_NONE;
-                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TYPE_SUB_QUAL_NONE;
+                    sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                     break;
 
                 default:

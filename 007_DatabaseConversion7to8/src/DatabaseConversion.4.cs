@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 
 using LorsaNor;
-using FLUtilCS;
 using Utility;
 
 namespace DatabaseConversion7to8
@@ -584,7 +583,7 @@ namespace DatabaseConversion7to8
 
 				// read from MDB is different to that of .dat & .sql
 				// MDB is read from a folder containing IGD files, each of which is stored in the destination database
-				if (source_database_.DatabaseType == DatabaseType.MDB) // MDB
+				if (source_database_.DatabaseType == DatabaseType.Access) // MDB
 				{					
 					// For MDB sources, graphs come from .IGD files in the source's original
 					// directory, not from a table.

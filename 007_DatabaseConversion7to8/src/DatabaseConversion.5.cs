@@ -80,42 +80,42 @@ namespace DatabaseConversion7to8
                     short sNodeSequence = node.m_sNodeSequence;
                     bool bNodeIsPermanent = node.m_bNodeIsPermanent;
                     INodeIDPointer idPointer;
-                    if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_SITE )
+                    if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE )
                     {
-                        if( !m_OldNewSiteIDPairs.ContainsKey( node.m_nNodePointer as SiteID ) )
+                        if( !m_OldNewSiteIDPairs.ContainsKey( (SiteID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No SiteID found for Site-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewSiteIDPairs[ node.m_nNodePointer as SiteID ];
+                        idPointer = m_OldNewSiteIDPairs[ (SiteID)node.m_nNodePointer ];
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_MODULE )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE )
                     {
-                        if( !m_OldNewModuleIDPairs.ContainsKey( node.m_nNodePointer as ModuleID ) )
+                        if( !m_OldNewModuleIDPairs.ContainsKey( (ModuleID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No ModuleID found for Module-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewModuleIDPairs[ node.m_nNodePointer as ModuleID ];
+                        idPointer = m_OldNewModuleIDPairs[ (ModuleID)node.m_nNodePointer ];
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DEVICE )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE )
                     {
-                        if( !m_OldNewDeviceIDPairs.ContainsKey( node.m_nNodePointer as DeviceID ) )
+                        if( !m_OldNewDeviceIDPairs.ContainsKey( (DeviceID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No DeviceID found for Device-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewDeviceIDPairs[ node.m_nNodePointer as DeviceID ];
+                        idPointer = m_OldNewDeviceIDPairs[ (DeviceID)node.m_nNodePointer ];
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_GRAPH )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH )
                     {
                         // An Access source matches graphs by node name through the table filled
                         // while the IGD files were read. Any other source matches them by the old
                         // GraphID.
-                        if( DatabaseType.ACCESS == source_database_.DatabaseType )
+                        if( DatabaseType.Access == source_database_.DatabaseType )
                         {
                             if( !m_IGDFileNameGraphIDPairs.ContainsKey( node.m_strNodeName ) )
                             {
@@ -127,44 +127,44 @@ namespace DatabaseConversion7to8
                         }
                         else
                         {
-                            if( !m_OldNewGraphIDPairs.ContainsKey( node.m_nNodePointer as GraphID ) )
+                            if( !m_OldNewGraphIDPairs.ContainsKey( (GraphID)node.m_nNodePointer ) )
                             {
                                 LogTraceMessage( "No GraphID found for Graph-type tblNodes record" );
                                 continue;
                             }
 
-                            idPointer = m_OldNewGraphIDPairs[ node.m_nNodePointer as GraphID ];
+                            idPointer = m_OldNewGraphIDPairs[ (GraphID)node.m_nNodePointer ];
                         }
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DATASET )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET )
                     {
-                        if( !m_OldNewDataSetIDPairs.ContainsKey( node.m_nNodePointer as DataSetID ) )
+                        if( !m_OldNewDataSetIDPairs.ContainsKey( (DataSetID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No DataSetID found for DataSet-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewDataSetIDPairs[ node.m_nNodePointer as DataSetID ];
+                        idPointer = m_OldNewDataSetIDPairs[ (DataSetID)node.m_nNodePointer ];
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_SCHEDULETIME )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME )
                     {
-                        if( !m_OldNewScheduledTimeIDPairs.ContainsKey( node.m_nNodePointer as ScheduleTimeID ) )
+                        if( !m_OldNewScheduledTimeIDPairs.ContainsKey( (ScheduleTimeID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No ScheduleTimeID found for ScheduleTime-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewScheduledTimeIDPairs[ node.m_nNodePointer as ScheduleTimeID ];
+                        idPointer = m_OldNewScheduledTimeIDPairs[ (ScheduleTimeID)node.m_nNodePointer ];
                     }
-                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_SCHEDULETASK )
+                    else if( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK )
                     {
-                        if( !m_OldNewScheduledTaskIDPairs.ContainsKey( node.m_nNodePointer as ScheduleTaskID ) )
+                        if( !m_OldNewScheduledTaskIDPairs.ContainsKey( (ScheduleTaskID)node.m_nNodePointer ) )
                         {
                             LogTraceMessage( "No ScheduleTaskID found for ScheduleTask-type tblNodes record" );
                             continue;
                         }
 
-                        idPointer = m_OldNewScheduledTaskIDPairs[ node.m_nNodePointer as ScheduleTaskID ];
+                        idPointer = m_OldNewScheduledTaskIDPairs[ (ScheduleTaskID)node.m_nNodePointer ];
                     }
                     else
                     {
@@ -185,9 +185,9 @@ namespace DatabaseConversion7to8
                         // one named "Global".
                         if( newParentID == nodeIDParent )
                         {
-                            if( ( node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_SUBGRAPH && node.m_strNodeName != "Global" )
-                                || node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_GRAPH
-                                || node.m_eNodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_TABLE )
+                            if( ( node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER && node.m_strNodeName != "Global" )
+                                || node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH
+                                || node.m_eNodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_TABLE )
                             {
                                 newParentID = nodeIDGlobal;
                             }
@@ -260,14 +260,14 @@ namespace DatabaseConversion7to8
                     string siteName = Convert.ToString( destination_database_.CreateSQLCommand(
                         "SELECT Description FROM Sites WHERE ID = " + unitSiteID ).ExecuteScalar( tg.Trans ) );
                     int parentID = Convert.ToInt32( destination_database_.CreateSQLCommand(
-                        "SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_SITE ) +
+                        "SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_SITE ) +
                         " AND Pointer = " + unitSiteID ).ExecuteScalar( tg.Trans ) );
 
                     IDatabaseConnection c = destination_database_;
                     IIdentityCommand dest_sql = c.CreateIdentityCommand( "INSERT INTO Nodes (%ID%, Name, Sequence," +
                         " NodeIsPermanent, Type, Pointer, ParentID)" +
                         " VALUES (%%, NULL, " + 1 + ", " + destination_database_.FormatBoolean( false ) +
-                        ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DEVICE ) + ", " + newDeviceID +
+                        ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE ) + ", " + newDeviceID +
                         ", " + parentID + ")" );
                     int newDeviceNodeID = Convert.ToInt32( dest_sql.Execute( tg.Trans ) );
 
@@ -283,8 +283,8 @@ namespace DatabaseConversion7to8
                     // Device and module children are not moved. The new device node is itself a
                     // device child, so without this filter it would become its own parent.
                     using( IDataReader reader = destination_database_.CreateSQLCommand(
-                        "SELECT ID FROM Nodes WHERE Type <> " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DEVICE ) +
-                        " AND Type <> " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_MODULE )
+                        "SELECT ID FROM Nodes WHERE Type <> " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE ) +
+                        " AND Type <> " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE )
                         + " AND ParentID = " + parentID ).ExecuteReader( tg.Trans ) )
                     {
                         while( reader.Read() )
@@ -319,7 +319,7 @@ namespace DatabaseConversion7to8
             {
                 // This step is skipped for an Access source, because Populate_Nodes already
                 // resolved graph pointers there by file name.
-                if( DatabaseType.ACCESS == source_database_.DatabaseType ) return;
+                if( DatabaseType.Access == source_database_.DatabaseType ) return;
 
                 LogTraceMessage( "CorrectNodeTableGraphPointer" );
 
@@ -343,14 +343,14 @@ namespace DatabaseConversion7to8
                     {
                         if( m_Cancel ) break;
 
-                        if( kvp.Value == graphID )
+                        if( kvp.Value.IDValue == graphID.IDValue )
                         {
                             // The old node ID is used as a key into the old-to-new GraphID map. If
                             // there is no entry, this node is given up and the loop moves on.
-                            if( !m_OldNewGraphIDPairs.ContainsKey( kvp.Key ) ) break;
+                            if( !m_OldNewGraphIDPairs.ContainsKey( new GraphID( kvp.Key.IDValue ) ) ) break;
 
                             destination_database_.CreateSQLCommand( "UPDATE Nodes" +
-                                " SET Pointer = " + m_OldNewGraphIDPairs[ kvp.Key ] + " WHERE ID = " + graphID ).ExecuteNonQuery( tg.Trans );
+                                " SET Pointer = " + m_OldNewGraphIDPairs[ new GraphID( kvp.Key.IDValue ) ] + " WHERE ID = " + graphID ).ExecuteNonQuery( tg.Trans );
                             break;
                         }
                     }
@@ -373,7 +373,7 @@ namespace DatabaseConversion7to8
                 foreach( CDataSetEx datasetEx in m_NewSampleEventDatasets )
                 {
                     int deviceNodeID = Convert.ToInt32( destination_database_.CreateSQLCommand(
-                        "SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DEVICE ) +
+                        "SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE ) +
                         " AND Pointer = " + datasetEx.m_UnitID.IDValue ).ExecuteScalar( tg.Trans ) );
                     // ExecuteScalar on no row converts to 0, so a zero ID means the device has no
                     // node.
@@ -386,14 +386,14 @@ namespace DatabaseConversion7to8
 
                     string paramName = source_database_.FormatParameter( "param" );
                     ISQLCommand dest_sql = destination_database_.CreateSQLCommand( "SELECT COUNT(*) FROM Nodes" +
-                        " WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DATASET ) +
+                        " WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET ) +
                         " AND Name = " + paramName );
                     dest_sql.AddString( paramName, datasetEx.m_strDataSetName );
                     if( 0 < Convert.ToInt32( dest_sql.ExecuteScalar( tg.Trans ) ) ) continue;
 
                     int sequence = 0;
                     using( IDataReader reader = destination_database_.CreateSQLCommand( "SELECT * FROM Nodes" +
-                        " WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DATASET ) +
+                        " WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET ) +
                         " AND ParentID = " + deviceNodeID ).ExecuteReader( tg.Trans ) )
                     {
                         while( reader.Read() )
@@ -418,7 +418,7 @@ namespace DatabaseConversion7to8
                     IIdentityCommand new_id_sql = c.CreateIdentityCommand(
                         "INSERT INTO Nodes (%ID%, Name, Sequence, NodeIsPermanent, Type, Pointer, ParentID)" +
                         " VALUES (%%, NULL, " + sequence + ", " + destination_database_.FormatBoolean( false ) +
-                        ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.ENUM_NODE_TYPE_DATASET ) +
+                        ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET ) +
                         ", " + datasetEx.m_nDataSetID.IDValue + ", " + deviceNodeID + ")" );
                     int datasetNodeID = Convert.ToInt32( new_id_sql.Execute( tg.Trans ) );
 
@@ -441,8 +441,8 @@ namespace DatabaseConversion7to8
             {
                 // User accounts are copied only when the destination is SQL Server or PostgreSQL.
                 // For any other destination type this step does nothing.
-                if( DatabaseType.SQLSERVER != destination_database_.DatabaseType
-                    && DatabaseType.POSTGRESQL != destination_database_.DatabaseType ) return;
+                if( DatabaseType.SQLServer != destination_database_.DatabaseType
+                    && DatabaseType.PostgreSQL != destination_database_.DatabaseType ) return;
 
                 LogTraceMessage( "Populate_tblAuthorization" );
 
@@ -623,7 +623,7 @@ namespace DatabaseConversion7to8
 
                 // An Access source goes through the Access-specific dataset and event paths. Every
                 // other source type uses the generic ones.
-                if( DatabaseType.ACCESS == source_database_.DatabaseType )
+                if( DatabaseType.Access == source_database_.DatabaseType )
                 {
                     ProcessAccessDataSets( tg, SessionData );
                     ProcessAccessEvents( tg, SessionData );

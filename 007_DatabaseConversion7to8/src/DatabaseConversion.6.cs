@@ -28,7 +28,7 @@ namespace DatabaseConversion7to8
                                                            + "tblDataSets, tblSessions WHERE tblSessions.uilSessionID = " + SessionID
                                                            + " and tblSessions.uilModuleDeviceID = " + ModuleDeviceID
                                                            + " and tblSessions.uilModuleDeviceID = tblSysProcs.uilModuleDeviceID "
-                                                           + " and tblSysProcs.uilSysProcID = tblDataSets.uilSysProcID").ExecuteReader())
+                                                           + " and tblSysProcs.uilSysProcID = tblDataSets.uilSysProcID").ExecuteReader(null))
                 {
                     while (reader.Read())
                     {
@@ -66,7 +66,7 @@ namespace DatabaseConversion7to8
                     CDataSetEx cDataSet = (CDataSetEx)myEnumerator.Current;
 
                     //Get the module name.
-                    cDataSet.m_strModuleName = Convert.ToString(source_database_.CreateSQLCommand("SELECT sModuleName FROM tblModules WHERE uilModuleDeviceID = " + ModuleDeviceID).ExecuteScalar());
+                    cDataSet.m_strModuleName = Convert.ToString(source_database_.CreateSQLCommand("SELECT sModuleName FROM tblModules WHERE uilModuleDeviceID = " + ModuleDeviceID).ExecuteScalar(null));
 
                     //Add the datasets to the List collection.
                     lstDataSets.Add(cDataSet);
@@ -133,7 +133,7 @@ namespace DatabaseConversion7to8
                                                                             + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID "
                                                                             + "and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID "
                                                                             + "and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID "
-                                                                            + "and tblDataUnits.bStandard = " + source_database_.FormatBoolean(true)).ExecuteReader())
+                                                                            + "and tblDataUnits.bStandard = " + source_database_.FormatBoolean(true)).ExecuteReader(null))
                     {
                         if (!reader.Read())
                         {
@@ -228,7 +228,7 @@ namespace DatabaseConversion7to8
 
                     using (IDataReader reader = source_database_.CreateSQLCommand("SELECT * FROM tblOriginalData WHERE uiwDataTypeID = " + DataTypeID +
                                                                                 " AND uilModuleDeviceID = " + SessionData.m_nModuleDeviceID +
-                                                                                " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader())
+                                                                                " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader(null))
                     {
                         DataSample sample;
                         sample = new DataSample();
@@ -286,7 +286,7 @@ namespace DatabaseConversion7to8
                                                                             "(SELECT * FROM tblData Edited " +
                                                                             " WHERE Edited.uiwDataTypeID = " + DataTypeID +
                                                                             " AND Edited.uilModuleDeviceID = " + SessionData.m_nModuleDeviceID +
-                                                                            " AND Edited.dtTimeStamp = Original.dtTimeStamp)").ExecuteReader())
+                                                                            " AND Edited.dtTimeStamp = Original.dtTimeStamp)").ExecuteReader(null))
                     {
                         while (reader.Read())
                         {
@@ -336,7 +336,7 @@ namespace DatabaseConversion7to8
                                 DataSample tmp = tblOrigList[i];
                                 // The Source value carries the mark into the Data table, where
                                 // DataSampleExists also filters on it.
-                                tmp.source = DataSourceType.ELEVATION_CHANGE; //doing this so there's no conflict with a DataStatus enum.
+                                tmp.source = DataSourceType.CALCULATED; //doing this so there's no conflict with a DataStatus enum.
                                 tblOrigList[i] = tmp;
                             }
                         }
@@ -378,7 +378,7 @@ namespace DatabaseConversion7to8
                     // is written into the Data row.
                     if (tmp.dataType == 28) //event type means there is extended event reason text
                     {
-                        tmp.extendedInfoType = ExtendedDataInfoType.EVENT_REASON_TEXT;
+                        tmp.extendedInfoType = ExtendedDataInfoType.EVENT;
                         //Convert reading to int; turn it into 4 bytes.  Write those 4 bytes byte[] as the extended info and take the ID it returns and use it in the insert below.
                         byte[] infoBytes = BitConverter.GetBytes(Convert.ToInt32(tmp.reading));
 
@@ -653,6 +653,90 @@ namespace DatabaseConversion7to8
             {
                 throw new Exception("ConvertDataSampleListEventTypes - " + ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Reads the session's original events of its module device. The samples keep the old
+        /// event type and module device ID, which ProcessEvents maps afterwards.
+        /// </summary>
+        private List<DataSample> GetEvents(TransGuard tg, CSessionDataEx SessionData)
+        {
+            return ReadEvents(tg, SessionData, "SELECT * FROM tblOriginalEvents WHERE uilModuleDeviceID = " + SessionData.m_nModuleDeviceID
+                + " AND uilSessionID = " + SessionData.m_nSessionID + " ORDER BY dtTimeStamp");
+        }
+
+        private List<DataSample> ReadEvents(TransGuard tg, CSessionDataEx SessionData, string sql)
+        {
+            try
+            {
+                List<DataSample> DataList = new List<DataSample>();
+                using (IDataReader reader = source_database_.CreateSQLCommand(sql).ExecuteReader(null))
+                {
+                    while (reader.Read())
+                    {
+                        if (m_Cancel)
+                        {
+                            break;
+                        }
+                        DataSample sample = new DataSample();
+                        sample.id = new DataID(-1);
+                        sample.acquisitionTime = Convert.ToDateTime(reader["dtTimeStamp"]);
+                        sample.collectionTime = SessionData.m_DtSessionTime;
+                        sample.dataType = new DataTypeID(Convert.ToInt64(reader["uiwEventTypeID"]));
+                        sample.parentID = new DataID(-1);
+                        sample.source = DataSourceType.ORIGINAL;
+                        sample.unitID = SessionData.m_nModuleDeviceID;
+                        sample.extendedInfoType = ExtendedDataInfoType.EVENT;
+                        sample.extendedInfoID = new ExtendedInfoID(-1);
+
+                        DataTypeID newType = m_OldNewEventTypeIDPairs.ContainsKey(sample.dataType) ? m_OldNewEventTypeIDPairs[sample.dataType] : sample.dataType;
+                        // A sample event carries its bottle number, which WriteEvents stores as the
+                        // extended info.
+                        string text = Convert.ToString(reader["sEvent"]);
+                        if (newType == (long)ENUM_DATA_TYPE.SAMPLE_EVENT && text.IndexOfAny("0123456789".ToCharArray()) >= 0)
+                        {
+                            sample.reading = GetBottleNumber(text);
+                        }
+                        sample.dataSetID = GetEventDataSet(tg, SessionData, newType);
+                        DataList.Add(sample);
+                    }
+                }
+                return DataList;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("GetEvents - " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Events go to the data set of their new type on the session's new unit. A unit without
+        /// one gets a new data set, listed for AddSampleEventDataSetNodes.
+        /// </summary>
+        private DataSetID GetEventDataSet(TransGuard tg, CSessionDataEx SessionData, DataTypeID newType)
+        {
+            IDatabaseTransaction trans = tg == null ? null : tg.Trans;
+            UnitID unitID = m_ModuleDeviceIDUnitIDPairs[SessionData.m_nModuleDeviceID];
+            CDataSets dataSets = new CDataSets(destination_database_);
+            DataSetID dataSetID;
+            if (dataSets.GetDataSetID(trans, unitID, newType, out dataSetID))
+            {
+                return dataSetID;
+            }
+
+            CDataSetEx dataSet = new CDataSetEx();
+            dataSet.m_strDataSetName = Convert.ToString(destination_database_.CreateSQLCommand("SELECT DataLabel FROM DataTypes WHERE ID = " + newType).ExecuteScalar(trans));
+            dataSet.m_UnitID = unitID;
+            dataSet.m_nSiteID = m_OldNewSiteIDPairs[SessionData.m_nSiteID];
+            dataSet.m_sDataTypeID = newType;
+            dataSet.m_dResolution = 1;
+            dataSet.m_sSignificantDigits = 6;
+            if (!dataSets.CreateDataSet(trans, ref dataSet, false))
+            {
+                throw new Exception("Failed to create data set " + dataSet.m_strDataSetName);
+            }
+            m_NewSampleEventDatasets.Add(dataSet);
+            return dataSet.m_nDataSetID;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace DatabaseConversion7to8
                 LogTraceMessage("ProcessAccessDataSet - DataTypeID: " + Convert.ToString(DTypeID));
                 UpdateDataTypeIDCtrl(Convert.ToString(DTypeID));
                 string AccessDTable = GetAccessDataTableName(DbTableSource.TBLORIGINAL, SessionData.m_nModuleDeviceID);
-                long RecordCount = Convert.ToInt64(source_database_.CreateSQLCommand("SELECT COUNT(*) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteScalar());
+                long RecordCount = Convert.ToInt64(source_database_.CreateSQLCommand("SELECT COUNT(*) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteScalar(null));
                 // An empty set has no MIN or MAX, so the method leaves before running the
                 // time-range queries.
                 if (RecordCount == 0)
@@ -24,7 +24,7 @@ namespace DatabaseConversion7to8
                     return;
                 }
                 DateTime BeginTime = new DateTime(), EndTime = new DateTime();
-                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT MIN(dtTimeStamp) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader())
+                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT MIN(dtTimeStamp) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader(null))
                 {
                     if (Reader.Read())
                     {
@@ -37,7 +37,7 @@ namespace DatabaseConversion7to8
                         BeginTime = Convert.ToDateTime(Reader[0]);
                     }
                 }
-                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT MAX(dtTimeStamp) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader())
+                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT MAX(dtTimeStamp) FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DTypeID.IDValue + " AND uilSessionID = " + SessionData.m_nSessionID).ExecuteReader(null))
                 {
                     if (Reader.Read())
                     {
@@ -126,7 +126,7 @@ namespace DatabaseConversion7to8
                             ConvertDataSampleListDataTypes(ref Data, NewDataTypeID);
                         }
                         string sSourceAbbreviation = "";
-                        using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + DTypeID.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + source_database_.FormatBoolean(true)).ExecuteReader())
+                        using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + DTypeID.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + source_database_.FormatBoolean(true)).ExecuteReader(null))
                         {
                             // If no row is read and m_IgnoreProblems is set, the GetString call on
                             // the next line runs on a reader that has no current row.
@@ -191,7 +191,7 @@ namespace DatabaseConversion7to8
                 LogTraceMessage("GetAccessData - DataTypeID: " + Convert.ToString(DataTypeID));
                 string AccessDTable = GetAccessDataTableName(DbTableSource.TBLORIGINAL, SessionData.m_nModuleDeviceID);
                 List<DataSample> Data = new List<DataSample>();
-                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT * FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DataTypeID + " AND uilSessionID = " + SessionData.m_nSessionID + " AND dtTimeStamp >= " + source_database_.FormatDate(beg) + " AND dtTimeStamp <= " + source_database_.FormatDate(end)).ExecuteReader())
+                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT * FROM " + AccessDTable + " WHERE uiwDataTypeID = " + DataTypeID + " AND uilSessionID = " + SessionData.m_nSessionID + " AND dtTimeStamp >= " + source_database_.FormatDate(beg) + " AND dtTimeStamp <= " + source_database_.FormatDate(end)).ExecuteReader(null))
                 {
                     // One DataSample is reused for every row and every field is reassigned.
                     // Data.Add keeps separate samples only if DataSample is a value type, as the
@@ -212,7 +212,7 @@ namespace DatabaseConversion7to8
                         Sample.dataType = DataTypeID;
                         Sample.errorCode = Convert.ToInt32(Reader["uibErrorCode"]);
                         Sample.parentID = new DataID(-1);
-                        Sample.source = DataSourceType.DS_ORIGINAL;
+                        Sample.source = DataSourceType.ORIGINAL;
                         Sample.unitID = SessionData.m_nModuleDeviceID;
                         // The DataSetID check runs per row, so a missing mapping fails on the
                         // first row, and an empty result never fails.
@@ -221,7 +221,7 @@ namespace DatabaseConversion7to8
                             throw new Exception("DataSetID not found");
                         }
                         Sample.dataSetID = m_OldNewDataSetIDPairs[DataSetID];
-                        Sample.extendedInfoType = ExtendedDataInfoType.XINFO_NONE;
+                        Sample.extendedInfoType = ExtendedDataInfoType.NONE;
                         Sample.extendedInfoID = new ExtendedInfoID(-1);
                         // Readings are scaled here by the old-to-new unit label map keyed on the
                         // source data type. This happens before and separately from the MDataType
@@ -238,7 +238,7 @@ namespace DatabaseConversion7to8
                 // The NOT EXISTS subquery keeps only original rows that have no row in the edited
                 // table with the same data type and timestamp; it does not filter the edited table
                 // by session.
-                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT * FROM " + AccessDTable + " Original WHERE Original.uiwDataTypeID = " + DataTypeID + " AND Original.uilSessionID = " + SessionData.m_nSessionID + " AND Original.dtTimeStamp >= " + source_database_.FormatDate(beg) + " AND Original.dtTimeStamp <= " + source_database_.FormatDate(end) + " AND NOT EXISTS (SELECT * FROM " + AccessETable + " Edited  WHERE Edited.uiwDataTypeID = " + DataTypeID + " AND Edited.dtTimeStamp = Original.dtTimeStamp)").ExecuteReader())
+                using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT * FROM " + AccessDTable + " Original WHERE Original.uiwDataTypeID = " + DataTypeID + " AND Original.uilSessionID = " + SessionData.m_nSessionID + " AND Original.dtTimeStamp >= " + source_database_.FormatDate(beg) + " AND Original.dtTimeStamp <= " + source_database_.FormatDate(end) + " AND NOT EXISTS (SELECT * FROM " + AccessETable + " Edited  WHERE Edited.uiwDataTypeID = " + DataTypeID + " AND Edited.dtTimeStamp = Original.dtTimeStamp)").ExecuteReader(null))
                 {
                     DataSample Sample = new DataSample();
                     while (Reader.Read())
@@ -250,14 +250,14 @@ namespace DatabaseConversion7to8
                         Sample.dataType = DataTypeID;
                         Sample.errorCode = Convert.ToInt32(Reader["uibErrorCode"]);
                         Sample.parentID = new DataID(-1);
-                        Sample.source = DataSourceType.DS_ORIGINAL;
+                        Sample.source = DataSourceType.ORIGINAL;
                         Sample.unitID = SessionData.m_nModuleDeviceID;
                         if (!m_OldNewDataSetIDPairs.ContainsKey(DataSetID))
                         {
                             throw new Exception("DataSetID not found");
                         }
                         Sample.dataSetID = m_OldNewDataSetIDPairs[DataSetID];
-                        Sample.extendedInfoType = ExtendedDataInfoType.XINFO_NONE;
+                        Sample.extendedInfoType = ExtendedDataInfoType.NONE;
                         Sample.extendedInfoID = new ExtendedInfoID(-1);
                         if (m_DataTypeIDOldNewUnitLabelPairs.ContainsKey(Sample.dataType))
                         {
@@ -266,7 +266,7 @@ namespace DatabaseConversion7to8
                         EditedData.Add(Sample);
                     }
                 }
-                // Any row of Data that also appears in EditedData is re-flagged as DS_PROCESSED.
+                // Any row of Data that also appears in EditedData is re-flagged as CALCULATED.
                 // Both lists come from the same source table with the same conversions, so equal
                 // samples match field by field.
                 if (EditedData.Count > 0)
@@ -276,7 +276,7 @@ namespace DatabaseConversion7to8
                         if (EditedData.Contains(Data[i]))
                         {
                             DataSample Sample = Data[i];
-                            Sample.source = DataSourceType.DS_PROCESSED;
+                            Sample.source = DataSourceType.CALCULATED;
                             Data[i] = Sample;
                         }
                     }
@@ -307,6 +307,11 @@ namespace DatabaseConversion7to8
                 Logger.LogError(ex);
                 throw new Exception("ProcessAccessEvents - " + ex.Message);
             }
+        }
+        private List<DataSample> GetAccessEvents(TransGuard tg, CSessionDataEx SessionData)
+        {
+            return ReadEvents(tg, SessionData, "SELECT * FROM " + GetAccessEventTableName(DbTableSource.TBLORIGINAL, SessionData.m_nModuleDeviceID)
+                + " WHERE uilSessionID = " + SessionData.m_nSessionID + " ORDER BY dtTimeStamp");
         }
         private int GetBottleNumber(string s)
         {

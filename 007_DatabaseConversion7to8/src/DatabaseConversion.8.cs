@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using LorsaNor;
 using Utility;
 
-using FLUtilCS;
 
 namespace DatabaseConversion7to8
 {
@@ -68,7 +67,7 @@ namespace DatabaseConversion7to8
                 editedTableName = "tblData";
                 // Access sources keep a separate data table per module device, so the device
                 // filter is carried by the table name rather than by a WHERE clause.
-                if (source_database_.DatabaseType == LorsaNor.DatabaseType.ACCESS)
+                if (source_database_.DatabaseType == LorsaNor.DatabaseType.Access)
                 {
                     originalTableName =
                         GetAccessDataTableName(DbTableSource.TBLORIGINAL, ModuleDeviceID);
@@ -88,7 +87,7 @@ namespace DatabaseConversion7to8
                 // For version 7 sources only rows flagged as edited are read, in both tables.
                 if (m_Version == 7) strSQLCmd += " AND EditFlag = -1";
 
-                if (source_database_.DatabaseType != LorsaNor.DatabaseType.ACCESS)
+                if (source_database_.DatabaseType != LorsaNor.DatabaseType.Access)
                 {
                     strSQLCmd += " AND uilModuleDeviceID = " + ModuleDeviceID.ToString();
                 }
@@ -147,7 +146,7 @@ namespace DatabaseConversion7to8
                 strSQLCmd = "SELECT * FROM " + editedTableName + " WHERE uiwDataTypeID = " + DataTypeID.ToString();
                 if (m_Version == 7) strSQLCmd += " AND EditFlag = -1";
 
-                if (source_database_.DatabaseType != LorsaNor.DatabaseType.ACCESS)
+                if (source_database_.DatabaseType != LorsaNor.DatabaseType.Access)
                 {
                     strSQLCmd += " AND uilModuleDeviceID = " + ModuleDeviceID.ToString();
                 }
@@ -436,7 +435,7 @@ namespace DatabaseConversion7to8
         /// </summary>
         private class DataTypeConversionInfo
         {
-            public DataTypeID NewDataType = null;
+            public DataTypeID NewDataType;
             public long GenericQuantityID;
             public string SourceUnitAbbr;
             public string DestinationUnitsAbbr;

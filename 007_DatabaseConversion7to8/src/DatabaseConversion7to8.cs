@@ -35,111 +35,111 @@ namespace DatabaseConversion7to8
             // Device type sysprocs only
             if (sysProcName == "Router")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_DEVICE;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             else if (sysProcName == "Data Storage")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_MEMORY;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             else if (sysProcName == "Modbus")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_MODBUS;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             // Reading type sysprocs only
             else if (sysProcName == "Level")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_DIG_DL6N_LEVEL;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.LEVEL_SENSOR;
             }
             else if (sysProcName == "Velocity")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_DIG_DL6N_VELOCITY;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.VELOCITY_SENSOR;
             }
             else if (sysProcName == "Flow Rate")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_FLOWRATE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.FLOW_SENSOR;
             }
             else if (sysProcName == "Flow Rate 2")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_FLOWRATE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.FLOW_SENSOR;
             }
             else if (sysProcName == "Total Flow")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_DER_DL6S_TOTALFLOW;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.VOLUME_SENSOR;
             }
             else if (sysProcName == "Total Flow 2")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_DER_DL6S_TOTALFLOW;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.VOLUME_SENSOR;
             }
             else if (sysProcName == "Input Voltage")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_INPUTVOLTAGE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.VOLTAGE_SENSOR;
             }
             else if (sysProcName == "Time")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_TIME;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.TIME_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             // Additional ones for original system
             else if (sysProcName == "Temperature")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_TEMPERATURE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.TEMP_SENSOR;
             }
             else if (sysProcName == "Files")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_TRANS;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.FILE_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             else if (sysProcName == "EquEval")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_EQUEVAL;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
 
             else if (sysProcName == "Rainfall")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_DIG_DL6_RAINFALL;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.RAIN_GAUGE;
             }
             else if (sysProcName == "Sample bottle")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_DIGITAL;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_SWITCH;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SAMPLER_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SAMPLER_EVENT;
             }
             else if (sysProcName == "Sonde")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_SONDE;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_NONE;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SONDE_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
             }
             else if (sysProcName == "YSI SPCond")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_YSI_SPCOND;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SPECIFIC_COND_SENSOR;
             }
             else if (sysProcName == "YSI D.O.")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_YSI_DO;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.DISSOLVED_O2_SENSOR;
             }
             else if (sysProcName == "YSI pH")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_ANA_DL6S_YSI_PH;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.PH_SENSOR;
             }
             else if (sysProcName == "Wireless Signal")
             {
-                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PQUAL_READING;
-                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.SQUAL_INT_SIGNAL;
+                sysProcData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO;
+                sysProcData.m_eSubQualifier = ENUM_SUB_QUAL.WIRELESS_POWER;
             }
             else
             {
@@ -208,7 +208,7 @@ namespace DatabaseConversion7to8
                 List<PacketInfoStruct> PacketInfoList = new List<PacketInfoStruct>();
                 // All rows are read into memory before any insert, so the source reader is closed
                 // before destination commands run under the transaction.
-                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblPacketInfo").ExecuteReader())
+                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblPacketInfo").ExecuteReader(null))
                 {
                     int CurrentNumOfRecords = 0;
                     while (oSQLReader.Read())
@@ -292,7 +292,7 @@ namespace DatabaseConversion7to8
                 // Read
                 m_OldNewDataSetIDPairs.Clear();
                 List<DataSetDef> DataSetList = new List<DataSetDef>();
-                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblDataSets").ExecuteReader())
+                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblDataSets").ExecuteReader(null))
                 {
                     while (oSQLReader.Read())
                     {
@@ -388,7 +388,7 @@ namespace DatabaseConversion7to8
 
                 // Read
                 List<DescriptionStruct> DescriptionList = new List<DescriptionStruct>();
-                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblDescriptions").ExecuteReader())
+                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT * FROM tblDescriptions").ExecuteReader(null))
                 {
                     while (oSQLReader.Read())
                     {
@@ -455,7 +455,7 @@ namespace DatabaseConversion7to8
                 List<long> partitionIDs = new List<long>();
                 // IDs are gathered first and each partition is then read by its own query, so the
                 // outer reader is closed before the per-row readers open.
-                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT uilPartitionID FROM tblPartitions").ExecuteReader())
+                using (IDataReader oSQLReader = source_database_.CreateSQLCommand("SELECT uilPartitionID FROM tblPartitions").ExecuteReader(null))
                 {
                     while (oSQLReader.Read())
                     {
@@ -472,15 +472,15 @@ namespace DatabaseConversion7to8
                     PartitionDef prt = new PartitionDef();
                     prt.m_nPartitionID = nPartitionID;
                     string strSQLSelect = "SELECT uilDeviceID, uibPartitionNumber, sPartitionName, eLoggingType, uiwDataWidth, uiwTimeInterval, uiwNumDataBlocks, uibDataInputPort, uibExtRangeFactor, eRecordingMode, uibSlateStatus, dtLastInterrogationTime, dtLastStorageTime, eReadingType, sReadingType, dtTimePartitionCreated, dtTimeTriggerEnabled, uiwLastInterrogatedDataBlock, ";
-                    // SQL Server and multi-DB sources keep this column under a name one character
+                    // SQL Server and Oracle sources keep this column under a name one character
                     // shorter, so the column name depends on the source database type.
-                    if (source_database_.DatabaseType == DatabaseType.kSQLServer || source_database_.DatabaseType == DatabaseType.kMultiDB)
+                    if (source_database_.DatabaseType == DatabaseType.SQLServer || source_database_.DatabaseType == DatabaseType.Oracle)
                         strSQLSelect += "dtTimeLastInterrogatedDataBloc ";
                     else
                         strSQLSelect += "dtTimeLastInterrogatedDataBlock ";
 
                     strSQLSelect += "FROM tblPartitions WHERE uilPartitionID = " + nPartitionID;
-                    using (IDataReader oSQLReader = source_database_.CreateSQLCommand(strSQLSelect).ExecuteReader())
+                    using (IDataReader oSQLReader = source_database_.CreateSQLCommand(strSQLSelect).ExecuteReader(null))
                     {
                         // If no row comes back, prt keeps its defaults, including a default device
                         // ID, which then goes through the device map check below.
@@ -502,7 +502,7 @@ namespace DatabaseConversion7to8
                             prt.m_sLastInterrogatedDataBlock = Convert.ToInt16(oSQLReader["uiwLastInterrogatedDataBlock"]);
 
                             Object objColumn = null;
-                            if (source_database_.DatabaseType == DatabaseType.kSQLServer || source_database_.DatabaseType == DatabaseType.kMultiDB)
+                            if (source_database_.DatabaseType == DatabaseType.SQLServer || source_database_.DatabaseType == DatabaseType.Oracle)
                             {
                                 objColumn = oSQLReader["dtTimeLastInterrogatedDataBloc"];
                                 // A null date is replaced by the current time sent through

@@ -41,7 +41,7 @@ namespace DatabaseConversion7to8
                         dataTypeDef.elnonoQuantityID_ = new ElnonoQuantityID(28);
                         dataTypeDef.dataLabel = Convert.ToString(reader["sEventType"]);
                         dataTypeDef.unitsLabel = dataTypeDef.dataLabel;
-                        dataTypeDef.type_ = DataTypeType.eDataTypeBit;
+                        dataTypeDef.type_ = DataTypeType.EVENT;
 
                         dataTypeDefs.Add(dataTypeDef);
                     }
@@ -344,7 +344,7 @@ namespace DatabaseConversion7to8
                                 // The UnitDef constructor used above decides the type: entries
                                 // built from tblModules are modules, and those built from
                                 // tblDevices are devices.
-                                if (unitDef.unitPointer.UnitType == UNIT_TYPE.UNIT_MODULE)
+                                if (unitDef.unitPointer.UnitType == UNIT_TYPE.MODULE)
                                 {
                                     Populate_Modules(tg, SiteData, unitID);
                                 }
@@ -479,7 +479,7 @@ namespace DatabaseConversion7to8
                 m_OldNewModuleIDPairs.Add(moduleDef.m_nModuleID, moduleIDTemp);
                 moduleDef.m_nModuleID = moduleIDTemp;
 
-                Module module = new Module(destination_database_);
+                LorsaNor.Module module = new LorsaNor.Module(destination_database_);
                 module.Update(tg.Trans, moduleDef);
 
                 LogTraceMessage("Populate_Modules - Modules.UnitID: " + Convert.ToString(moduleDef.m_UnitID));
@@ -489,7 +489,7 @@ namespace DatabaseConversion7to8
                 // new pointer and type.
                 destination_database_.Cache.Invalidate_Units();
                 // Update the referencing units table row to use the proper type and module identifier.
-                destination_database_.CreateSQLCommand("UPDATE Units SET UnitPointer = " + moduleIDTemp.ToString() + ", UnitType = " + ((int)(UNIT_TYPE.UNIT_MODULE)).ToString() + " WHERE ID = " + moduleDef.m_UnitID.ToString()).ExecuteNonQuery(tg.Trans);
+                destination_database_.CreateSQLCommand("UPDATE Units SET UnitPointer = " + moduleIDTemp.ToString() + ", UnitType = " + ((int)(UNIT_TYPE.MODULE)).ToString() + " WHERE ID = " + moduleDef.m_UnitID.ToString()).ExecuteNonQuery(tg.Trans);
             }
             catch (System.Exception err)
             {
@@ -535,7 +535,7 @@ namespace DatabaseConversion7to8
                     // database.
                     deviceDef.m_oledtDeviceTime = DateTime.Now;
                     deviceDef.m_eProbeType = (ENUM_PROBE_TYPE_EX)Convert.ToInt16(reader["eProbeType"]);
-                    deviceDef.m_eBatteryType = ENUM_BATTYPE_EX.BT_9V_ALKALINE; // Assume 9V Alkaline
+                    deviceDef.m_eBatteryType = ENUM_BATTYPE_EX.BATTYPE_ALKALINE; // Assume 9V Alkaline
                     // Like the probe type, the stored integer is cast to the enum unchecked.
                     deviceDef.m_eDeviceStatus = (ENUM_DEVSTAT_EX)Convert.ToInt16(reader["eDeviceStatus"]);
                     deviceDef.m_strModemName = SiteData.m_strModemName;
@@ -582,7 +582,7 @@ namespace DatabaseConversion7to8
 
                 destination_database_.Cache.Invalidate_Units();
                 // Update the referencing units table row to use the proper type and device identifier.
-                destination_database_.CreateSQLCommand("UPDATE Units SET UnitPointer = " + deviceIDTemp.ToString() + ", UnitType = " + ((int)(UNIT_TYPE.UNIT_DEVICE)).ToString() + " WHERE ID = " + deviceDef.m_UnitID.ToString()).ExecuteNonQuery(tg.Trans);
+                destination_database_.CreateSQLCommand("UPDATE Units SET UnitPointer = " + deviceIDTemp.ToString() + ", UnitType = " + ((int)(UNIT_TYPE.DEVICE)).ToString() + " WHERE ID = " + deviceDef.m_UnitID.ToString()).ExecuteNonQuery(tg.Trans);
             }
             catch (System.Exception err)
             {

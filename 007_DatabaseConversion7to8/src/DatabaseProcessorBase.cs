@@ -116,6 +116,22 @@ namespace DatabaseConversion7to8
     }
 
     /// <summary>
+    /// Opens the newly created destination. The conversion writes version 9 data rows, whose edits
+    /// point at their original row through Data.ParentID; the schema 8 tables LorsaNor creates
+    /// (version 10) keep edits in the row instead, so the column is added here.
+    /// </summary>
+    /// <param name="connectString">Specifies the database connection string.</param>
+    /// <param name="type">Specifies the database type.</param>
+    /// <returns>The newly opened destination connection.</returns>
+    protected IDatabaseConnection OpenNewDestination(string connectString, DatabaseType type)
+    {
+      destination_ = CreateConnection(connectString, type);
+      destination_.Open();
+      destination_.CreateSQLCommand("ALTER TABLE Data ADD ParentID INTEGER").ExecuteNonQuery(null);
+      return destination_;
+    }
+
+    /// <summary>
     /// Execute the statements.
     /// </summary>
     /// <param name="c">Specifies the connection to use</param>

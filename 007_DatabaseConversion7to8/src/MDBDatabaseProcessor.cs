@@ -41,6 +41,8 @@ namespace DatabaseConversion7to8
             // and an existing file with that name is overwritten by the copy.
             tempFilePath_ =
                 Path.GetDirectoryName(originalFilePath_) + "\\" + Path.GetFileNameWithoutExtension(originalFilePath_) + "_TEMP.mdb";
+            // The converted database is written beside the original, e.g. C:\db\plant_8.mdb.
+            newFilePath_ = Path.Combine(OriginalDirectory, Path.GetFileNameWithoutExtension(originalFilePath_) + "_8.mdb");
             UpdateDatabaseCtrl(tempFilePath_);
             UpdateServerCtrl("");
             UpdateTypeCtrl("Access");
@@ -84,6 +86,18 @@ namespace DatabaseConversion7to8
             UpdateStatusCtrl(Properties.Resources.IDS_WORKING_COPY_CREATED);
 
             return source_;
+        }
+
+        override public IDatabaseConnection OpenDestination()
+        {
+            // A version 8 database with its lookup tables is created first; one left by an
+            // earlier run is replaced.
+            DatabaseManagement databaseManagement = new DatabaseManagement();
+            databaseManagement.DropAccessDatabase(newFilePath_);
+            databaseManagement.CreateAccessDatabase(newFilePath_, Populate.FULL);
+
+            string connString = "Provider=Microsoft.Jet.OLEDB.4.0; Jet OLEDB:Engine Type=5; Data Source=" + newFilePath_;
+            return OpenNewDestination(connString, DatabaseType.Access);
         }
 
         override public void CloseSource()

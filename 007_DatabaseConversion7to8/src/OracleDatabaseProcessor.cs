@@ -19,7 +19,7 @@ namespace DatabaseConversion7to8
         override public void Update()
         {
             // kvp_ must contain "User ID", "Data Source" and "Password". A missing key throws
-            // KeyNotFoundException.
+            // KeyNotFoundException. OpenDestination also reads "Admin User" and "Admin Password".
             UpdateDatabaseCtrl(kvp_["User ID"]);
             UpdateServerCtrl(kvp_["Data Source"]);
             UpdateTypeCtrl("Oracle");
@@ -42,6 +42,23 @@ namespace DatabaseConversion7to8
             UpdateStatusCtrl(Properties.Resources.IDS_SOURCE_DATABASE_OPENED);
 
             return source_;
+        }
+
+        override public IDatabaseConnection OpenDestination()
+        {
+            // The converted database is a new user (and tablespace) beside the source, e.g. PLANT
+            // gives PLANT_8 with the same password, created with the admin login.
+            string newUser = kvp_["User ID"] + "_8";
+            new DatabaseManagement().CreateOracleDatabase(kvp_["Data Source"], kvp_["Admin User"], kvp_["Admin Password"],
+                newUser, kvp_["Password"], newUser, Populate.FULL);
+
+            string connString =
+                "Data Source=" + kvp_["Data Source"] +
+                ";User ID=" + newUser +
+                ";Password=" + kvp_["Password"] +
+                ";Persist Security Info=True;Unicode=True";
+
+            return OpenNewDestination(connString, DatabaseType.Oracle);
         }
 
         override public void CloseSource()

@@ -31,7 +31,10 @@ namespace DatabaseConversion7to8
             // For example, D:\data\site.sdb gives D:\data\site_TEMP.sdb. An existing file with
             // that name is overwritten when the source is opened.
             tempFilePath_ =
-                Path.GetDirectoryName(originalFilePath_) + "\\" + Path.GetFileNameWithoutExtension(originalFilePath_) + "_TEMP.sdb";
+                Path.Combine(Path.GetDirectoryName(originalFilePath_), Path.GetFileNameWithoutExtension(originalFilePath_) + "_TEMP.sdb");
+            // The converted database is written beside the original, e.g. D:\data\site_8.sdb.
+            newFilePath_ =
+                Path.Combine(Path.GetDirectoryName(originalFilePath_), Path.GetFileNameWithoutExtension(originalFilePath_) + "_8.sdb");
             UpdateDatabaseCtrl(tempFilePath_);
             UpdateServerCtrl("");
             UpdateTypeCtrl("SQLite");
@@ -58,6 +61,17 @@ namespace DatabaseConversion7to8
             UpdateStatusCtrl(Properties.Resources.IDS_WORKING_COPY_CREATED);
 
             return source_;
+        }
+
+        override public IDatabaseConnection OpenDestination()
+        {
+            // A version 8 database with its lookup tables is created first; one left by an
+            // earlier run is replaced.
+            DatabaseManagement databaseManagement = new DatabaseManagement();
+            databaseManagement.DropSQLiteDatabase(newFilePath_);
+            databaseManagement.CreateSQLiteDatabase(newFilePath_, Populate.FULL);
+
+            return OpenNewDestination("Data Source=" + newFilePath_, DatabaseType.SQLite);
         }
 
         override public void CloseSource()

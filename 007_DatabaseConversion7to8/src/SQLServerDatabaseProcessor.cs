@@ -19,7 +19,8 @@ namespace DatabaseConversion7to8
         override public void Update()
         {
             // kvp_ must contain "Initial Catalog", "Data Source", "Admin User" and "Admin
-            // Password". A missing key throws KeyNotFoundException.
+            // Password". A missing key throws KeyNotFoundException. OpenDestination also reads
+            // "User ID" and "Password".
             UpdateDatabaseCtrl(kvp_["Initial Catalog"]);
             UpdateServerCtrl(kvp_["Data Source"]);
             UpdateTypeCtrl("SQLServer");
@@ -42,6 +43,23 @@ namespace DatabaseConversion7to8
             UpdateStatusCtrl(Properties.Resources.IDS_SOURCE_DATABASE_OPENED);
 
             return source_;
+        }
+
+        override public IDatabaseConnection OpenDestination()
+        {
+            // The converted database is a new catalog beside the source, e.g. Plant gives Plant_8,
+            // created with the admin login and owned by the source's user.
+            string newCatalog = kvp_["Initial Catalog"] + "_8";
+            new DatabaseManagement().CreateSQLServerDatabase(kvp_["Data Source"], kvp_["Admin User"], kvp_["Admin Password"],
+                kvp_["User ID"], kvp_["Password"], newCatalog, Populate.FULL);
+
+            string connString =
+                "Data Source=" + kvp_["Data Source"] +
+                ";User ID=" + kvp_["User ID"] +
+                ";Password=" + kvp_["Password"] +
+                ";Initial Catalog=" + newCatalog;
+
+            return OpenNewDestination(connString, DatabaseType.SQLServer);
         }
 
         override public void CloseSource()

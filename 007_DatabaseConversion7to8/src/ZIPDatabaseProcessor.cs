@@ -1,5 +1,6 @@
 using System.IO;
 using LorsaNor;
+using Utility;
 
 namespace DatabaseConversion7to8
 {
@@ -24,6 +25,25 @@ namespace DatabaseConversion7to8
             UpdateTypeCtrl("ZIP");
         }
 
+        override public IDatabaseConnection OpenSource()
+        {
+            Update();
+
+            // The archive must hold the one SQLite file, which is unpacked beside it.
+            ZipLib zipLib = new ZipLib();
+            string[] contents = zipLib.Contents(zipFilePath_);
+            if (contents.Length > 1)
+                throw new DatabaseConversionException(DatabaseConversionError.MULT_FILES_IN_ZIP_FILE, zipFilePath_);
+
+            originalFilePath_ = contents.Length == 1 ? Path.Combine(Path.GetDirectoryName(zipFilePath_), contents[0]) : "";
+            if (contents.Length == 0 || !zipLib.Unzip(zipFilePath_) || !File.Exists(originalFilePath_))
+                throw new DatabaseConversionException(DatabaseConversionError.UNZIP_FAILED, zipFilePath_);
+
+            sdbDatabaseProcessor = new SDBDatabaseProcessor(originalFilePath_);
+            sdbDatabaseProcessor.UpdateStatusEvent += (o, args) => UpdateStatusCtrl(args.Message);
+            return sdbDatabaseProcessor.OpenSource();
+        }
+
         override public void CloseSource()
         {
             // Does nothing until an inner processor exists. After that, closing also deletes the
@@ -39,6 +59,12 @@ namespace DatabaseConversion7to8
         {
             // Requires the inner SQLite processor to be set.
             return sdbDatabaseProcessor.OpenDestination();
+        }
+
+        override public void CloseDestination()
+        {
+            if (sdbDatabaseProcessor != null)
+                sdbDatabaseProcessor.CloseDestination();
         }
     }
 }

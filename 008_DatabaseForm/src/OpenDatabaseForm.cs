@@ -92,6 +92,15 @@ namespace DatabaseForm
         // Constructor
         public OpenDatabaseForm
         (
+            DatabaseConfig         databaseManager,
+            ENUM_DB_VERSION_SUPPORT reqSupport
+        ) : this( databaseManager, reqSupport, null )
+        {
+        }
+
+        // Constructor
+        public OpenDatabaseForm
+        (
             DatabaseConfig        databaseManager,
             System.Windows.Forms.Button   okButton
         )
@@ -156,7 +165,7 @@ namespace DatabaseForm
                     // Typed text with no selected item is treated as a file path. Reading this
                     // property then adds it to the list, selects it and saves the list.
                     AddFileDatabase( databaseComboBox.Text );
-                    dbInfo = (IDatabaseInfo)m_model.Databases[0];
+                    dbInfo = m_model.Databases[m_dbComboToModelMap[databaseComboBox.SelectedIndex]];
                 }
 
                 return dbInfo;

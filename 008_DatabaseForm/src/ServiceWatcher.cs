@@ -60,8 +60,10 @@ namespace DatabaseForm
 			m_serviceController = new ServiceController( serviceName );
 
 			System.Version minVersion = new Version( 5, 1, 2600 ); // XP 
-			// Version 5.1.2600 and later use WMI service events. Older systems poll.
-			if ( System.Environment.OSVersion.Version >= minVersion )
+			// Windows 5.1.2600 and later use WMI service events. Older systems, and systems
+			// without WMI (Mono on Linux), poll.
+			if ( System.Environment.OSVersion.Platform == PlatformID.Win32NT &&
+				 System.Environment.OSVersion.Version >= minVersion )
 			{	
 				// OS supports ManagementEventWatcher
 				string query = string.Format( 

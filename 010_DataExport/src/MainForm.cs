@@ -21,31 +21,31 @@ namespace DataExport
         {
             InitializeComponent();
             var config = new DatabaseForm.DatabaseConfig(true);
-            _odf = new DatabaseForm.OpenDatabaseForm(config, DatabaseForm.OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.FL10);
+            _odf = new DatabaseForm.OpenDatabaseForm(config, DatabaseForm.OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORTED_VERSION);
 
             _odf.Dock = DockStyle.Fill;
             databasePanel.Controls.Clear();
             databasePanel.Controls.Add(_odf);
 
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.RawData, Resources.RawData));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Raw, Resources.RawData));
             timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute1, Resources.Minute1));
             timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute5, Resources.Minute5));
             timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute15, Resources.Minute15));
             timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute30, Resources.Minute30));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Hour, Resources.Minute60));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute60, Resources.Minute60));
             timeInterval.SelectedIndex = 0;
 
             gapHandling.Items.Add(new ListItem<GapHandling>(GapHandling.Zero, Resources.ZeroReading));
             gapHandling.Items.Add(new ListItem<GapHandling>(GapHandling.FillForward, Resources.FillForward));
             gapHandling.Items.Add(new ListItem<GapHandling>(GapHandling.FillBackward, Resources.FillBackward));
-            gapHandling.Items.Add(new ListItem<GapHandling>(GapHandling.Interpolate, Resources.Interpolation));
+            gapHandling.Items.Add(new ListItem<GapHandling>(GapHandling.Interpolation, Resources.Interpolation));
             gapHandling.SelectedIndex = 0;
 
             errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.Zero, Resources.ZeroReading));
             errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.FillForward, Resources.FillForward));
             errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.FillBackward, Resources.FillBackward));
-            errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.Interpolate, Resources.Interpolation));
-            errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.Average, Resources.Approximated));
+            errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.Interpolation, Resources.Interpolation));
+            errorHandling.Items.Add(new ListItem<ErrorHandling>(ErrorHandling.Approximated, Resources.Approximated));
             errorHandling.SelectedIndex = 0;
 
             // This must run after the three lists are filled, because it sets SelectedIndex on

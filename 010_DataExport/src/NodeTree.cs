@@ -16,14 +16,14 @@ namespace DataExport {
     protected Dictionary<ENUM_NODE_TYPE_EX, int> _imageMap = new Dictionary<ENUM_NODE_TYPE_EX, int>();
 
     public NodeTree() {
-      _imageMap.Add(ENUM_NODE_TYPE_EX.NONE, 1);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.DACQ, 7);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.ESP, 8);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.EXPERIMENT, 9);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.INSTANCE, 11);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.POINT, 12);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.GENERIC, 13);
-      _imageMap.Add(ENUM_NODE_TYPE_EX.WAVEFORM, 15);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_UNKNOWN, 1);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE, 7);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE, 8);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET, 9);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_SITE, 11);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE, 12);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_GROUP, 13);
+      _imageMap.Add(ENUM_NODE_TYPE_EX.NODE_TYPE_MGD, 15);
 
       // The strip colour with alpha 255 and RGB 128, 0, 128 is treated as transparent.
       Bitmap bitmap = new Bitmap(Properties.Resources.TreeImageStrip);
@@ -231,7 +231,7 @@ namespace DataExport {
       foreach (TreeNode tn in tnc) {
         NodeDef n = (NodeDef)tn.Tag;
         // Only EXPERIMENT nodes contribute data sets; the HashSet drops duplicates.
-        if (n.Pointer.NodeType == ENUM_NODE_TYPE_EX.EXPERIMENT) {
+        if (n.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET) {
           dataSetIDs.Add((DataSetID)n.Pointer);
         }
 

@@ -242,7 +242,7 @@ namespace DatabaseTransfer
         /// </summary>
         protected UnitID FindUnitIDByMGDDeviceSerialNumber(IDatabaseTransaction trans, IDatabaseConnection conn, string SerialNumber)
         {
-            List<MGDDeviceDef> AllMGDDevices = conn.Cache.GetAllMGDDevices(trans);
+            MGDDeviceDef[] AllMGDDevices = conn.Cache.GetAllMGDDevices(trans);
 
             foreach (MGDDeviceDef currMGDDevice in AllMGDDevices)
             {
@@ -271,7 +271,7 @@ namespace DatabaseTransfer
         /// </summary>
         protected UnitID FindUnitIDByMGDDeviceSiteID(IDatabaseTransaction trans, IDatabaseConnection conn, string SiteID)
         {
-            List<MGDDeviceDef> AllMGDDevices = conn.Cache.GetAllMGDDevices(trans);
+            MGDDeviceDef[] AllMGDDevices = conn.Cache.GetAllMGDDevices(trans);
 
             foreach (MGDDeviceDef currMGDDevice in AllMGDDevices)
             {
@@ -497,7 +497,7 @@ namespace DatabaseTransfer
         {
             List<DataTypeID> DataTypeIDList = new List<DataTypeID>();
 
-            List<DataTypeDef> DataTypeList = conn.Cache.GetAllDataTypes(trans);
+            DataTypeDef[] DataTypeList = conn.Cache.GetAllDataTypes(trans);
 
             foreach (DataTypeDef dtd in DataTypeList)
             {
@@ -727,16 +727,16 @@ namespace DatabaseTransfer
 
             // Any source type other than original or edited falls through and yields an empty
             // array, never null, so callers can iterate the result without a check.
-            if ((SourceType == DataSourceType.DST_Original) || (SourceType == DataSourceType.DST_Edit))
+            if ((SourceType == DataSourceType.ORIGINAL) || (SourceType == DataSourceType.EDITED))
             {
                 Data DB = new Data(conn);
 
                 // The date range mode decides which overload runs: AllData ignores the window,
-                // ByCollectionTimeRange passes it to the plain getters, and ByCollectionTime uses
+                // ByAcquisitionTime passes it to the plain getters, and ByCollectionTime uses
                 // the collection-time getters.
                 if (m_DateRange == DateRangeType.AllData)
                 {
-                    if (SourceType == DataSourceType.DST_Edit)
+                    if (SourceType == DataSourceType.EDITED)
                     {
                         samples = DB.GetEditedData(trans, DataSetID);
                     }
@@ -745,9 +745,9 @@ namespace DatabaseTransfer
                         samples = DB.GetOriginalData(trans, DataSetID);
                     }
                 }
-                else if  (m_DateRange == DateRangeType.ByCollectionTimeRange)
+                else if  (m_DateRange == DateRangeType.ByAcquisitionTime)
                 {
-                    if (SourceType == DataSourceType.DST_Edit)
+                    if (SourceType == DataSourceType.EDITED)
                     {
                         samples = DB.GetEditedData(trans, DataSetID, m_DateTimeBegin, m_DateTimeEnd);
                     }
@@ -758,7 +758,7 @@ namespace DatabaseTransfer
                 }
                 else if (m_DateRange == DateRangeType.ByCollectionTime)
                 {
-                    if (SourceType == DataSourceType.DST_Edit)
+                    if (SourceType == DataSourceType.EDITED)
                     {
                         samples = DB.GetEditedDataByCollectionTime(trans, DataSetID, m_DateTimeBegin, m_DateTimeEnd);
                     }
@@ -792,7 +792,7 @@ namespace DatabaseTransfer
             {
                 DB.DeleteDataSamples(trans, DataSetID, true);
             }
-            else if (m_DateRange == DateRangeType.ByCollectionTimeRange)
+            else if (m_DateRange == DateRangeType.ByAcquisitionTime)
             {
                 DB.DeleteDataSamples(trans, DataSetID, m_DateTimeBegin, m_DateTimeEnd, true);
             }

@@ -385,12 +385,12 @@ namespace DatabaseTransfer
             List<NodeDef> nodegroups = new List<NodeDef>();
             foreach( NodeDef node in nodes)
             {
-                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_SITE && node.Name == siteName)
+                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE && node.Name == siteName)
                 {
                     return node;
                 }
                 
-                if (node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_GROUP)
+                if (node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                 {
                     nodegroups.Add(node);
                 }
@@ -401,7 +401,7 @@ namespace DatabaseTransfer
                 Node n = new Node(conn);
                 foreach( NodeDef nodegroup in nodegroups)
                 {
-                    QueryProperties qp = new QueryProperties( QueryProperty.NODEID, nodegroup.ID);
+                    QueryProperties qp = new QueryProperties( QueryProperty.PARENTID, nodegroup.ID);
                     NodeDef[] children = n.Read( trans, qp);
                     NodeDef siteNode = FindSite(trans, conn, siteName, children);
                     if( siteNode != null)
@@ -456,32 +456,32 @@ namespace DatabaseTransfer
                 }
 
                 // retrieve a list of nodes based on the node type
-                QueryProperties qp = new QueryProperties(QueryProperty.NODEID, srcSiteNode.ID);
+                QueryProperties qp = new QueryProperties(QueryProperty.PARENTID, srcSiteNode.ID);
                 // The node type searched for depends on the unit type. Unsupported types are
                 // logged and skipped.
                 switch (unitDef.unitPointer.UnitType)
                 {
-                    case LorsaNor.UNIT_TYPE.MOD5:
+                    case LorsaNor.UNIT_TYPE.MODULE:
                         {
-                            qp.Add(QueryProperty.NODETYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_MODULE);
+                            qp.Add(QueryProperty.TYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE);
                             break;
                         }
 
-                    case LorsaNor.UNIT_TYPE.TWODL:
+                    case LorsaNor.UNIT_TYPE.DEVICE:
                         {
-                            qp.Add(QueryProperty.NODETYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_DEVICE);
+                            qp.Add(QueryProperty.TYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE);
                             break;
                         }
 
                     case LorsaNor.UNIT_TYPE.MGD:
                         {
-                            qp.Add(QueryProperty.NODETYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_MGDDEVICE);
+                            qp.Add(QueryProperty.TYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_MGD);
                             break;
                         }
 
-                    case LorsaNor.UNIT_TYPE.CM:
+                    case LorsaNor.UNIT_TYPE.CMDEVICE:
                         {
-                            qp.Add(QueryProperty.NODETYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_CMDEVICE);
+                            qp.Add(QueryProperty.TYPE, LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE);
                             break;
                         }
 
@@ -522,7 +522,7 @@ namespace DatabaseTransfer
                 string name = srcUnitNode.Name;
                 NodeDef destUnitNodeMatchSrcUnit = new NodeDef();
                 qp.Clear();
-                qp.Add(QueryProperty.NODEID, destSiteNode.ID );
+                qp.Add(QueryProperty.PARENTID, destSiteNode.ID );
                 qp.Add(QueryProperty.NAME, name);
                 // A failed destination lookup is treated the same as no match, which leads to a
                 // new unit being created.
@@ -535,7 +535,7 @@ namespace DatabaseTransfer
                     found = false;
                 }
 
-                if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.MOD5)
+                if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.MODULE)
                 {
                     ModuleDef mod = GetSourceModule(unitDef.id);
                                         
@@ -546,7 +546,7 @@ namespace DatabaseTransfer
                     }
                     else
                     {
-                        mod.m_UnitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.MOD5);
+                        mod.m_UnitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.MODULE);
                         mod.m_nModuleID = AddDestinationModule(mod.m_UnitID);
                         m_destNodeTree.AddModuleNode(mod, destSiteID);
 
@@ -558,7 +558,7 @@ namespace DatabaseTransfer
 
                     m_SrcDestUnitIDPairs.Add(unitDef.id, mod.m_UnitID); // associate the source unitID with the destination unitID
                 }
-                else if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.TWODL)
+                else if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.DEVICE)
                 {
                     DeviceDef device = GetSourceDevice(unitDef.id);
                                         
@@ -569,7 +569,7 @@ namespace DatabaseTransfer
                     }
                     else
                     {
-                        device.m_UnitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.TWODL);
+                        device.m_UnitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.DEVICE);
                         device.m_nDeviceID = AddDestinationDevice(device.m_UnitID);
                         m_destNodeTree.AddDeviceNode(device, name, destSiteID);
 
@@ -604,7 +604,7 @@ namespace DatabaseTransfer
 
                     m_SrcDestUnitIDPairs.Add(unitDef.id, mgdDevice.m_UnitID); // associate the source unitID with the destination unitID
                 }
-                else if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.CM)
+                else if (unitDef.unitPointer.UnitType == LorsaNor.UNIT_TYPE.CMDEVICE)
                 {
                     // CM units are only mapped when both databases are version 9 or later.
                     // Otherwise they are skipped and get no unit mapping.
@@ -622,7 +622,7 @@ namespace DatabaseTransfer
                         }
                         else
                         {
-                            cmDeviceSource._unitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.CM);
+                            cmDeviceSource._unitID = AddDestinationUnit(destSiteID, LorsaNor.UNIT_TYPE.CMDEVICE);
                             cmDeviceSource._id = AddDestinationCMDevice(cmDeviceSource._unitID);
                             
                             m_destNodeTree.AddCMDeviceNode(cmDeviceSource, destSiteID);

@@ -44,7 +44,7 @@ namespace DatabaseTransfer
                     long dateDestId = exists ? existingData.ID : 0;
                     
                     bool created = !exists && destWebAlarms.InsertAlarm(m_TransDest, alarmData.siteID, alarmData.dateTime,
-                        alarmData.alarmID, alarmData.type == CWebAlarms.AlarmType.ALARM_ALERT, alarmData.message,
+                        alarmData.alarmID, alarmData.type == CWebAlarms.AlarmType.Standard, alarmData.message,
                         alarmData.acknowledged, alarmData.details, out dateDestId);
 
                     if (m_doLog)
@@ -421,7 +421,7 @@ namespace DatabaseTransfer
                 // get UnitDef
                 QueryProperties qpUnit = new QueryProperties();
                 qpUnit.Clear();
-                qpUnit.Add(QueryProperty.Site_ID, csvDB.SiteID);
+                qpUnit.Add(QueryProperty.SITEID, csvDB.SiteID);
                 UnitDef[] unitDefs = new Unit(db.Connection).Read(null, qpUnit);
                 if (unitDefs.Length == 0)
                     return false;
@@ -479,7 +479,7 @@ namespace DatabaseTransfer
                     string serialNumber = GetSerialNumber(null, db.Connection, ud);
 
 
-                    List<DataSetInfo> listDS = GetDataSetInfo(null, db.Connection, ud);
+                    DataSetInfo[] listDS = GetDataSetInfo(null, db.Connection, ud);
                     foreach (DataSetInfo ds in listDS)
                     {
                         string units = ds.Units;
@@ -815,7 +815,7 @@ namespace DatabaseTransfer
 
                 // get UnitDef
                 QueryProperties qpUnits = new QueryProperties();
-                qpUnits.Add(LorsaNor.QueryProperty.Site_ID, siteID);
+                qpUnits.Add(LorsaNor.QueryProperty.SITEID, siteID);
                 UnitDef[] unitDefs = new Unit(db.Connection).Read(null, qpUnits);
                 if (unitDefs.Length == 0)
                     return false;
@@ -878,7 +878,7 @@ namespace DatabaseTransfer
                     double dDiameter = primaryDeviceData.m_dDiameter;
 
                     String levelTypeString = GetLevelUnitString(primaryDeviceData.m_eUserEqLevelUnits);
-                    LorsaNor.DataTypeID levelTypeDataTypeID = new LorsaNor.DataTypeID(LorsaNor.ENUM_DATA_TYPE.DIST_TO_WATER_LEVEL);
+                    LorsaNor.DataTypeID levelTypeDataTypeID = new LorsaNor.DataTypeID(LorsaNor.ENUM_DATA_TYPE.LEVEL);
                     if (levelTypeString != "mm")
                     {
                         DataTypeLib.MDataType dataType = new DataTypeLib.MDataType(db.Connection);
@@ -935,7 +935,7 @@ namespace DatabaseTransfer
 
             levelSamples = new Queue<TimeReadingPair>();
             GetDataSamples(null, db.Connection, unitID, levelDataSetID, ref levelSamples, 
-                DateTimeBegin, DateTimeEnd, DateRange, new DataTypeID(ENUM_DATA_TYPE.DIST_TO_WATER_LEVEL), levelLabel, "mm");
+                DateTimeBegin, DateTimeEnd, DateRange, new DataTypeID(ENUM_DATA_TYPE.LEVEL), levelLabel, "mm");
 
             velocitySamples = new Queue<TimeReadingPair>();
             GetDataSamples(null, db.Connection, unitID, velocityDataSetID, ref velocitySamples, 

@@ -88,10 +88,10 @@ namespace DatabaseTransfer
             // Dequeue throws on an empty queue. ExportUnitFDV only calls this after the earlier
             // non-empty check, and CollateDataFDV yields at least one sample then.
             FDVSample lastSample = fdvSamples.Dequeue();
-            // The loop stops with one sample left unread, and that sample is never added to any
-            // set. A set is keyed by the gap from the previous sample, so a change in gap closes
+            // Every sample is read, the last one being added after the loop. A set is keyed by
+            // the gap from the previous sample, so a change in gap closes
             // the current set and opens a new one.
-            while (fdvSamples.Count > 1)  // Need the last sample
+            while (fdvSamples.Count > 0)
             {
                 if (m_Cancel) break;
                 
@@ -128,9 +128,11 @@ namespace DatabaseTransfer
 
             // Add the last set of two.
             currentSet.Enqueue(lastSample);
-            // If no interval change was seen, for example with only one or two samples, this key
-            // was never added. The indexer then throws KeyNotFoundException, which ExportUnitFDV
-            // logs before returning false.
+            // The last interval's key is added here when no earlier set opened it.
+            if (!fdvSampleSets.ContainsKey(currentAcquisitionInterval))
+            {
+                fdvSampleSets[currentAcquisitionInterval] = new Queue<Queue<FDVSample>>();
+            }
             fdvSampleSets[currentAcquisitionInterval].Enqueue(currentSet);
         }
 
@@ -348,10 +350,10 @@ namespace DatabaseTransfer
             FLResourceManager frm = new FLResourceManager();
             switch (eLevelUnits)
             {
-                case ENUM_LEVEL_UNITS_EX.FEET: return frm.GetString("1_1_0_5260");
-                case ENUM_LEVEL_UNITS_EX.INCH: return frm.GetString("1_1_0_5261");
-                case ENUM_LEVEL_UNITS_EX.CENTIMETER: return frm.GetString("1_1_0_5262");
-                case ENUM_LEVEL_UNITS_EX.METER: return frm.GetString("1_1_0_5263");
+                case ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_FEET: return frm.GetString("1_1_0_5260");
+                case ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_INCHES: return frm.GetString("1_1_0_5261");
+                case ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_MILLIMETERS: return frm.GetString("1_1_0_5262");
+                case ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_METERS: return frm.GetString("1_1_0_5263");
                 default: return frm.GetString("1_1_0_10242");
             }
         }
@@ -368,9 +370,9 @@ namespace DatabaseTransfer
         {
             if (FlowReading >= 0)
             {
-                FlowReading *= 1000;  //Convert M3/Sec to L/Sec
+                // The reading is already in L/S (GetDataFDV converts it).
                 // Subtracting 0.5 before Convert.ToInt32, which rounds half to even, gives roughly
-                // floor semantics. Example: 12.345 m3/s becomes 12345.0 L/s, which becomes 12344
+                // floor semantics. Example: 12345.0 L/s becomes 12344
                 // or 12345 depending on the fraction. Values outside 0 to 99999 are written as "
                 // -1".
                 int i = Convert.ToInt32(FlowReading - 0.5);
@@ -423,7 +425,7 @@ namespace DatabaseTransfer
             try
             {
                 QueryProperties qProp = new QueryProperties();
-                qProp.Add(QueryProperty.SITE_ID, siteID);
+                qProp.Add(QueryProperty.ID, siteID);
                 SiteDef[] sdArr = new Site(db.Connection).Read(null, qProp);
                 if (sdArr.Length != 1)
                 {
@@ -432,7 +434,7 @@ namespace DatabaseTransfer
                 PostUIUpdate(new UIDataRangeUpdateEventArgs(Utils.SiteNameFromSiteId(db, siteID), DateTimeBegin, DateTimeEnd, DateRange));
 
                 qProp.Clear();
-                qProp.Add(QueryProperty.UNIT_SITEID, siteID);
+                qProp.Add(QueryProperty.SITEID, siteID);
                 UnitDef[] unitArray = new Unit(db.Connection).Read(null, qProp);
                 // A site with no units counts as failure. Units with no rain data sets are skipped
                 // by ExportUnitRainfall returning false.
@@ -865,8 +867,8 @@ namespace DatabaseTransfer
             // exactly one record also returns empty.
             switch (ud.unitPointer.UnitType)
             {
-                case UNIT_TYPE.SITE:
-                    qProp.Add(QueryProperty.SITE_ID, ud.siteID);
+                case UNIT_TYPE.DEVICE:
+                    qProp.Add(QueryProperty.ID, ud.siteID);
                     SiteDef[] sdArr = new Site(conn).Read(trans, qProp);
                     if (sdArr.Length == 1)
                     {
@@ -874,8 +876,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.MGD_UNIT:
-                    qProp.Add(QueryProperty.MGD_UNITID, ud.id);
+                case UNIT_TYPE.MGD:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     List<MGDDeviceDef> mgdArr = new MGDDevice(conn).Read(trans, qProp);
                     if (mgdArr.Count == 1)
                     {
@@ -883,8 +885,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.SERIES_3:
-                    qProp.Add(QueryProperty.MODULE_DEVICEID, ud.id);
+                case UNIT_TYPE.MODULE:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     ModuleDef[] moduleArr = new Module(conn).Read(trans, qProp);
                     if (moduleArr.Length == 1)
                     {
@@ -892,8 +894,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.CMX:
-                    qProp.Add(QueryProperty.MODULE_DEVICEID, ud.id);
+                case UNIT_TYPE.CMDEVICE:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     CMDeviceDef[] cmArr = new CMDevice(conn).Read(trans, qProp);
                     if (cmArr.Length == 1)
                     {
@@ -912,8 +914,8 @@ namespace DatabaseTransfer
             // empty string.
             switch (ud.unitPointer.UnitType)
             {
-                case UNIT_TYPE.SITE:
-                    qProp.Add(QueryProperty.DEVICE_UNITID, ud.id);
+                case UNIT_TYPE.DEVICE:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     DeviceDef[] ddArr = new Device(conn).Read(trans, qProp);
                     if (ddArr.Length == 1)
                     {
@@ -921,8 +923,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.MGD_UNIT:
-                    qProp.Add(QueryProperty.MGD_UNITID, ud.id);
+                case UNIT_TYPE.MGD:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     List<MGDDeviceDef> mgdArr = new MGDDevice(conn).Read(trans, qProp);
                     if (mgdArr.Count == 1)
                     {
@@ -930,8 +932,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.SERIES_3:
-                    qProp.Add(QueryProperty.MODULE_DEVICEID, ud.id);
+                case UNIT_TYPE.MODULE:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     ModuleDef[] moduleArr = new Module(conn).Read(trans, qProp);
                     if (moduleArr.Length == 1)
                     {
@@ -939,8 +941,8 @@ namespace DatabaseTransfer
                     }
                     break;
 
-                case UNIT_TYPE.CMX:
-                    qProp.Add(QueryProperty.MODULE_DEVICEID, ud.id);
+                case UNIT_TYPE.CMDEVICE:
+                    qProp.Add(QueryProperty.UNITID, ud.id);
                     CMDeviceDef[] cmArr = new CMDevice(conn).Read(trans, qProp);
                     if (cmArr.Length == 1)
                     {

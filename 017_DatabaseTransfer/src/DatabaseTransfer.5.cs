@@ -233,7 +233,7 @@ namespace DatabaseTransfer
                     MyTimeReadingPair.Reading = MyDataType.dConvert(MyTimeReadingPair.Reading, 0);
                 }
 
-                if (DataTypeID == new DataTypeID(ENUM_DATA_TYPE.DE_PLS_EVENT_COUNT))
+                if (DataTypeID == new DataTypeID(ENUM_DATA_TYPE.EVENT))
                 {
                     int nEventCount = 0;
                     // An extended info ID of -1 means the count is in the reading itself. The cast
@@ -291,7 +291,7 @@ namespace DatabaseTransfer
             try
             {
                 QueryProperties QProps = new QueryProperties();
-                QProps.Add(QueryProperty.SiteName, siteID);
+                QProps.Add(QueryProperty.ID, siteID);
 
                 Site MySite = new Site(db.Connection);
                 SiteDef[] SitesFound = MySite.Read(null, QProps);
@@ -310,7 +310,7 @@ namespace DatabaseTransfer
                 
                 // Each unit gets a separate file
                 QProps.Clear();
-				QProps.Add(QueryProperty.SiteID, siteID);
+				QProps.Add(QueryProperty.SITEID, siteID);
 
 				Unit MyUnit = new Unit(db.Connection);
 				UnitDef[] UnitsFound = MyUnit.Read(null, QProps);
@@ -334,15 +334,15 @@ namespace DatabaseTransfer
                 int TotalDataPointCount = 0;
 				foreach (UnitDef ud in UnitsFound) {
                     Data MyData = new Data(db.Connection);
-                    int nCount = Convert.ToInt32(MyData.CountExtendedData(null, ud.id, ExtendedDataInfoType.Ensemble));
-                    nCount += Convert.ToInt32(MyData.CountExtendedData(null, ud.id, ExtendedDataInfoType.BoardCall));
+                    int nCount = Convert.ToInt32(MyData.CountExtendedData(null, ud.id, ExtendedDataInfoType.MGD));
+                    nCount += Convert.ToInt32(MyData.CountExtendedData(null, ud.id, ExtendedDataInfoType.EVENT));
                     TotalDataPointCount += nCount;
                 }
 
 				foreach (UnitDef ud in UnitsFound) {
                     Data MyData2 = new Data(db.Connection);
-                    int nMGDCount2 = Convert.ToInt32(MyData2.CountExtendedData(null, ud.id, ExtendedDataInfoType.Ensemble));
-                    int nPlatformCount2 = Convert.ToInt32(MyData2.CountExtendedData(null, ud.id, ExtendedDataInfoType.BoardCall));
+                    int nMGDCount2 = Convert.ToInt32(MyData2.CountExtendedData(null, ud.id, ExtendedDataInfoType.MGD));
+                    int nPlatformCount2 = Convert.ToInt32(MyData2.CountExtendedData(null, ud.id, ExtendedDataInfoType.EVENT));
                     // A unit with no extended data, or with no data sets, gets no file and adds no
                     // name to FileNames.
                     if ((nMGDCount2 + nPlatformCount2) == 0)
@@ -785,7 +785,7 @@ namespace DatabaseTransfer
             DeviceDef dd = new DeviceDef();
             Device MyDevice = new Device(conn);
             QueryProperties MyQProps = new QueryProperties();
-            MyQProps.Add(QueryProperty.UnitID, UnitID);
+            MyQProps.Add(QueryProperty.UNITID, UnitID);
             DeviceDef[] DevicesFound = MyDevice.Read(trans, MyQProps);
             if (DevicesFound.Length == 1)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorsaNor;
-using IDataTypeNameSpace;
 
 namespace DatabaseTransfer
 {
@@ -207,7 +206,7 @@ namespace DatabaseTransfer
                         DataID originalSampleID = DataSampleArray[i].id;
                         ExtendedInfoID originalExtendedInfoID = DataSampleArray[i].extendedInfoID;
                         // write the data sample to the database
-                        data.WriteDataSample(trans, ref DataSampleArray[i], (writeType == DataWriteType.ADD ? InsertMode.WRITE : InsertMode.CHECK_IF_EXISTS), out blnDataExists, needID);
+                        data.WriteDataSample(trans, ref DataSampleArray[i], (writeType == DataWriteType.ADD ? InsertMode.ALWAYS_INSERT : InsertMode.APPEND), out blnDataExists, needID);
                         // The existence flag from the write is passed on, so extended info is
                         // either copied or marked as already present.
                         WriteExtendedData(trans, conn, blnDataExists, ref DataSampleArray[i], 1);
@@ -224,7 +223,7 @@ namespace DatabaseTransfer
                             editedSample.parentID = DataSampleArray[i].id;
                             editedSample.dataSetID = DataSampleArray[i].dataSetID;
                             ExtendedInfoID oldEditedID = editedSample.extendedInfoID;
-                            data.WriteDataSample(trans, ref editedSample, (writeType == DataWriteType.ADD ? InsertMode.WRITE : InsertMode.CHECK_IF_EXISTS), out blnDataExists, needID);
+                            data.WriteDataSample(trans, ref editedSample, (writeType == DataWriteType.ADD ? InsertMode.ALWAYS_INSERT : InsertMode.APPEND), out blnDataExists, needID);
                             WriteExtendedData(trans, conn, blnDataExists, ref editedSample, 1);
                             if (oldEditedID != editedSample.extendedInfoID)
                                 data.UpdateExtendedInfoID(trans, editedSample);

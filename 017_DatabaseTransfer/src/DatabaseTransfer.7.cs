@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using LorsaNor;
-using DataTypeLib500;
-using MiriRio;
 using Utility;
 
 namespace DatabaseTransfer
@@ -465,12 +463,12 @@ namespace DatabaseTransfer
 			{
 				UnitDef UnitDest = new UnitDef(UnitDataSource.Unit.unitPointer.UnitType, SiteIDDestination);
 							
-				if(UnitDest.unitPointer.UnitType == UNIT_TYPE.UNIT_TYPE_REMOTE)
+				if(UnitDest.unitPointer.UnitType == UNIT_TYPE.MODULE)
 				{
 					ModuleDef ModuleSource = this.GetSourceModule(UnitDataSource.Unit.id);
 					// The order matters: the unit row must exist first, because the module is
 					// created under its id, and only then can the units table point at the module.
-					ModuleSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.UNIT_TYPE_REMOTE);
+					ModuleSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.MODULE);
 					ModuleSource.m_nModuleID = AddDestinationModule(ModuleSource.m_UnitID);
 					UnitDest.id = ModuleSource.m_UnitID;
 					UnitDest.unitPointer = ModuleSource.m_nModuleID;
@@ -479,10 +477,10 @@ namespace DatabaseTransfer
 					UpdateDestinationModule(ModuleSource);
 					this.m_destNodeTree.AddModuleNode(ModuleSource, SiteIDDestination);
 				}
-				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.UNIT_TYPE_STATION)
+				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.DEVICE)
 				{
 					DeviceDef DeviceSource = this.GetSourceDevice(UnitDataSource.Unit.id);
-					DeviceSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.UNIT_TYPE_STATION);
+					DeviceSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.DEVICE);
 					DeviceSource.m_nDeviceID = AddDestinationDevice(DeviceSource.m_UnitID);
 					UpdateDestinationDevice(DeviceSource);
 					UnitDest.id = DeviceSource.m_UnitID;
@@ -490,17 +488,17 @@ namespace DatabaseTransfer
 					UpdateDestinationUnitsTable(UnitDest);
 					this.m_destNodeTree.AddDeviceNode(DeviceSource, UnitDataSource.Unit.siteID, SiteIDDestination);
 				}
-				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.UNIT_TYPE_MGD)
+				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.MGD)
 				{
 					MGDDeviceDef MGDDeviceSource = this.GetSourceMGDDevice(UnitDataSource.Unit.id);
-					MGDDeviceSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.UNIT_TYPE_MGD);
+					MGDDeviceSource.m_UnitID = AddDestinationUnit(SiteIDDestination, UNIT_TYPE.MGD);
 					MGDDeviceSource.m_nID = AddDestinationMGDDevice(MGDDeviceSource.m_UnitID);
 					UnitDest.id = MGDDeviceSource.m_UnitID;
 					UnitDest.unitPointer = MGDDeviceSource.m_nID;
 					UpdateDestinationUnitsTable(UnitDest);
 
 					QueryProperties qp = new QueryProperties();
-					qp.Add(QueryProperty.MGDDeviceID, MGDDeviceSource.m_nID);
+					qp.Add(QueryProperty.ID, MGDDeviceSource.m_nID);
 					List<MGDDeviceDef> mgdDeviceDefList = new MGDDevice(m_DBSrc.Connection).Read(null, qp);
 					// If the MGD device cannot be read back from the source exactly once, the
 					// method returns. The unit row already exists, but its datasets are not copied
@@ -511,7 +509,7 @@ namespace DatabaseTransfer
 					UpdateDestinationMGDDevice(MGDDeviceSource);
 					this.m_destNodeTree.AddMGDDeviceNode(MGDDeviceSource, SiteIDDestination);
 				}
-				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.UNIT_TYPE_TELNOVEX)
+				else if(UnitDest.unitPointer.UnitType == UNIT_TYPE.CMDEVICE)
 				{
 					return;
 				}
@@ -557,7 +555,7 @@ namespace DatabaseTransfer
 					int DataCounter = 1;
 
 					//Copy "Data" data
-					DataSample[] SourceData = GetSourceData(ds, DataSourceType.DataSourceData);
+					DataSample[] SourceData = GetSourceData(ds, DataSourceType.ORIGINAL);
 					for(int i = 0; i < SourceData.GetLength(0); ++i)
 					{
 						// Samples are pointed at the new unit and dataset before they are written.
@@ -568,7 +566,7 @@ namespace DatabaseTransfer
 					WriteDestinationData(SourceData, false, (int)TotalNumberOfData, ref DataCounter, true);
 
 					//Copy "Event" data
-					SourceData = GetSourceData(ds, DataSourceType.DataSourceEvent);
+					SourceData = GetSourceData(ds, DataSourceType.EDITED);
 					for(int i = 0; i < SourceData.GetLength(0); ++i)
 					{
 						SourceData[i].unitID = ud.id;
@@ -630,7 +628,7 @@ namespace DatabaseTransfer
 				this.UpdateUI_DestinationSiteName(DestinationDatasetName);
 				
 				//Copy "Data" data
-				DataSample[] SourceData = GetSourceData(SourceDataset, DataSourceType.DataSourceData);
+				DataSample[] SourceData = GetSourceData(SourceDataset, DataSourceType.ORIGINAL);
 				
 				// Maps each source data id to the id it gets in the destination. Events are copied
 				// afterwards, so their parent ids can be pointed at the new rows.
@@ -641,14 +639,14 @@ namespace DatabaseTransfer
 				{
 					LorsaNor.DataID OriginalSampleID = SourceData[i].id;
 					PostDataPointUpdateOnInterval(new UIDataPointUpdateEventArgs(i+1, TotalNumberOfData, SourceData[i].acquisitionTime), 20);
-					this.MergeDataSampleToDataset(SourceData[i], DestinationDataset, DataSourceType.DataSourceData);
+					this.MergeDataSampleToDataset(SourceData[i], DestinationDataset, DataSourceType.ORIGINAL);
 					// This relies on MergeDataSampleToDataset changing SourceData[i].id, which it
 					// receives by value. Add throws if a source id repeats.
 					OriginalSampleToParent.Add(OriginalSampleID, SourceData[i].id);
 				}
 
 				//Copy "Event" data
-				DataSample[] SourceEvent = GetSourceData(SourceDataset, DataSourceType.DataSourceEvent);
+				DataSample[] SourceEvent = GetSourceData(SourceDataset, DataSourceType.EDITED);
 				
 				TotalNumberOfData = SourceEvent.Length;
 				for(int i = 0; i < SourceEvent.Length; ++i)
@@ -660,7 +658,7 @@ namespace DatabaseTransfer
 						SourceEvent[i].parentID = OriginalSampleToParent[SourceEvent[i].parentID];
 					}
 					PostDataPointUpdateOnInterval(new UIDataPointUpdateEventArgs(i+1, TotalNumberOfData, SourceEvent[i].acquisitionTime), 20);
-					this.MergeDataSampleToDataset(SourceEvent[i], DestinationDataset, DataSourceType.DataSourceEvent);
+					this.MergeDataSampleToDataset(SourceEvent[i], DestinationDataset, DataSourceType.EDITED);
 				}
 			
 				if(m_MoveData)
@@ -709,14 +707,14 @@ namespace DatabaseTransfer
 					// Reference counts are moved from the source record to the destination record,
 					// and this happens whether or not the row was overwritten. The source update
 					// runs outside any transaction.
-					if (Sample.extendedInfoID != ExtendedInfoID.InvalidID)
+					if (Sample.extendedInfoID != new ExtendedInfoID(-1))
 					{
 						if (Sample.extendedInfoType == ExtendedDataInfoType.MGD)
 						{
 							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
 							this.m_DBSrc.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(null);
 						}
-						if (Sample.extendedInfoType == ExtendedDataInfoType.Event)
+						if (Sample.extendedInfoType == ExtendedDataInfoType.EVENT)
 						{
 							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
 							this.m_DBSrc.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(null);
@@ -727,12 +725,12 @@ namespace DatabaseTransfer
 				{
 					Sample.unitID = DestinationDataset.m_UnitID;
 					Sample.dataSetID = DestinationDataset.m_nDataSetID;
-					if(SourceType == DataSourceType.DataSourceData)
+					if(SourceType == DataSourceType.ORIGINAL)
 					{
-						Sample.parentID = new DataID(DataIDPointer.InvalidID);
+						Sample.parentID = new DataID(-1);
 					}
 					bool success;
-					MergeDestinationDataReader.WriteDataSample(m_TransDest, ref Sample, InsertMode.MERGE, out success, true);
+					MergeDestinationDataReader.WriteDataSample(m_TransDest, ref Sample, InsertMode.ALWAYS_INSERT, out success, true);
 				}
 			}
 			catch(Exception e)

@@ -94,12 +94,12 @@ namespace DatabaseTransfer
 										// Any stale file is dropped before a new database with
 										// stock content is created.
 										mgr.DropSQLiteDatabase( this.m_DatabaseName );
-										mgr.CreateSQLiteDatabase( this.m_DatabaseName, Populate.StockRFC );
+										mgr.CreateSQLiteDatabase( this.m_DatabaseName, Populate.FULL );
 										break;
 
 									case DatabaseType.Access:
 										mgr.DropAccessDatabase( this.m_DatabaseName );
-										mgr.CreateAccessDatabase( this.m_DatabaseName, Populate.StockRFC );
+										mgr.CreateAccessDatabase( this.m_DatabaseName, Populate.FULL );
 										break;
 								}
 
@@ -240,7 +240,8 @@ namespace DatabaseTransfer
 							break;
 
 						case Operation.TelnovexCSV:
-							bRes = ArchiveSiteToCSV(m_DBSrc, m_DateTimeBegin, m_DateTimeEnd, m_DateRange, new CSVArchive(m_DBSrc,this.m_DatabaseName, siteID));
+							using (CSVArchive csvArchive = new CSVArchive(m_DBSrc,this.m_DatabaseName, siteID))
+								bRes = ArchiveSiteToCSV(m_DBSrc, m_DateTimeBegin, m_DateTimeEnd, m_DateRange, csvArchive);
 							break;
 
 						case Operation.ExportFlowDepthVelocity:
@@ -677,7 +678,7 @@ namespace DatabaseTransfer
 
 				for ( int i = 0; i < arrSrcSysProcs.Length; ++i )
 				{
-					if ( arrSrcSysProcs[i].m_eSysProcType == ENUM_SYS_PROC_TYPE_EX.ENUM_IVSYSPROCEX )
+					if ( arrSrcSysProcs[i].m_eSysProcType == ENUM_SYS_PROC_TYPE_EX.SYS_PROC_TYPE_FAKE_PRIMDEV )
 					{
 						arrIntvSrcSysProcs.Add( arrSrcSysProcs[i] );
 					}

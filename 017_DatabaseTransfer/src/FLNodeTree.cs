@@ -102,7 +102,7 @@ namespace DatabaseTransfer
             {
                 // Matches on both ID and type, because different node kinds can share an IDValue.
                 if (subNode.GetNode().Pointer.IDValue == siteID.IDValue &&
-                    subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_SITE_NODE)
+                    subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE)
                     return subNode;
 
                 // Descends into every child, sites and units included, not only groups.
@@ -154,17 +154,17 @@ namespace DatabaseTransfer
             NodeTree siteNode = FindNode(sitesNode, SiteID, ref success);
             if (success)
             {
-                // Unit types that are not mapped here stay NT_NODE_UNKNOWN and match no child.
-                ENUM_NODE_TYPE_EX NodeType = ENUM_NODE_TYPE_EX.NT_NODE_UNKNOWN;
+                // Unit types that are not mapped here stay NODE_TYPE_UNKNOWN and match no child.
+                ENUM_NODE_TYPE_EX NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_UNKNOWN;
 
-                if (UnitPointer.UnitType == UNIT_TYPE.UNIT_BMM)
-                    NodeType = ENUM_NODE_TYPE_EX.NT_BMM_UNIT_NODE;
-                else if (UnitPointer.UnitType == UNIT_TYPE.UNIT_FLOWMETER)
-                    NodeType = ENUM_NODE_TYPE_EX.NT_FLOWMETER_UNIT_NODE;
-                else if (UnitPointer.UnitType == UNIT_TYPE.UNIT_MOBILEONE)
-                    NodeType = ENUM_NODE_TYPE_EX.NT_MOBILEONE_UNIT_NODE;
-                else if (UnitPointer.UnitType == UNIT_TYPE.UNIT_COMMONMODULE)
-                    NodeType = ENUM_NODE_TYPE_EX.NT_COMMONMODULE_UNIT_NODE;
+                if (UnitPointer.UnitType == UNIT_TYPE.MODULE)
+                    NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE;
+                else if (UnitPointer.UnitType == UNIT_TYPE.DEVICE)
+                    NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE;
+                else if (UnitPointer.UnitType == UNIT_TYPE.MGD)
+                    NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_MGD;
+                else if (UnitPointer.UnitType == UNIT_TYPE.CMDEVICE)
+                    NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE;
 
                 foreach (NodeTree node in siteNode.GetChildren())
                 {
@@ -189,16 +189,16 @@ namespace DatabaseTransfer
         /// <returns>The UnitID of the selected unit.</returns>
         public IUnitIDPointer GetUnitID( SiteID SiteID, UNIT_TYPE Type, string UnitName )
         {
-            ENUM_NODE_TYPE_EX NodeType = ENUM_NODE_TYPE_EX.NT_NODE_UNKNOWN;
+            ENUM_NODE_TYPE_EX NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_UNKNOWN;
 
-            if (Type == UNIT_TYPE.UNIT_BMM)
-                NodeType = ENUM_NODE_TYPE_EX.NT_BMM_UNIT_NODE;
-            else if (Type == UNIT_TYPE.UNIT_FLOWMETER)
-                NodeType = ENUM_NODE_TYPE_EX.NT_FLOWMETER_UNIT_NODE;
-            else if (Type == UNIT_TYPE.UNIT_MOBILEONE)
-                NodeType = ENUM_NODE_TYPE_EX.NT_MOBILEONE_UNIT_NODE;
-            else if (Type == UNIT_TYPE.UNIT_COMMONMODULE)
-                NodeType = ENUM_NODE_TYPE_EX.NT_COMMONMODULE_UNIT_NODE;
+            if (Type == UNIT_TYPE.MODULE)
+                NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE;
+            else if (Type == UNIT_TYPE.DEVICE)
+                NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE;
+            else if (Type == UNIT_TYPE.MGD)
+                NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_MGD;
+            else if (Type == UNIT_TYPE.CMDEVICE)
+                NodeType = ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE;
 
             bool success = false;
 
@@ -276,12 +276,12 @@ namespace DatabaseTransfer
             {
                 // Unlike GetSiteNode, only group nodes are descended into, so sites under a site
                 // or unit are not reached.
-                if (subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_SITE_NODE &&
+                if (subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE &&
                     subNode.GetNode().Pointer.IDValue == siteID.IDValue)
                 {
                     return subNode;
                 }
-                else if (subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_GROUP_NODE)
+                else if (subNode.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                 {
                     NodeTree site = FindSiteNode(siteID, subNode);
                     if (site != null)
@@ -316,7 +316,7 @@ namespace DatabaseTransfer
 
                 parent = parent.GetParent();
                 // Stops at the first ancestor that is not a group, such as the source Sites node.
-                if (parent.GetNode().Pointer.NodeType != ENUM_NODE_TYPE_EX.NT_GROUP_NODE)
+                if (parent.GetNode().Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                     break;
 
                 NodeDef groupNodeDef = new NodeDef();
@@ -341,7 +341,7 @@ namespace DatabaseTransfer
                     // Reuses an existing group with the same name; otherwise the group is created,
                     // so repeated calls do not duplicate folders.
                     if(child.GetNode().Name == groupNode.GetNode().Name &&
-                        child.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_GROUP_NODE)
+                        child.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                     {
                         currNode = child;
                         found = true;
@@ -381,7 +381,7 @@ namespace DatabaseTransfer
             {
                 bool success = false;
                 NodeTree unitNode = FindNode( siteNode,
-                    unitIDPointer, ref success );
+                    (INodeIDPointer)unitIDPointer, ref success );
                 if (success)
                 {
                     AddNode( unitNode, def.m_strDataSetName, def.m_nDataSetID );
@@ -454,7 +454,7 @@ namespace DatabaseTransfer
         public bool AddDeviceNode(DeviceDef def, SiteID srcSiteID, SiteID destSiteID)
         {
             QueryProperties qp = new QueryProperties();
-            qp.Add(QueryProperty.SITEID, srcSiteID);
+            qp.Add(QueryProperty.ID, srcSiteID);
             SiteDef[] siteDefs = new Site(conn).Read(trans, qp);
 
             // Exactly one site must match the source SiteID; none or several throws.
@@ -544,7 +544,7 @@ namespace DatabaseTransfer
             {
                 // Group children are searched before the child itself is compared, giving a
                 // depth-first search.
-                if (child.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_GROUP_NODE)
+                if (child.GetNode().Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                 {
                     NodeTree node = FindNode( child, pointer, ref success );
                     if (success)
@@ -651,7 +651,7 @@ namespace DatabaseTransfer
                 node.SetNode(child);
 
                 // Walk recursively up the tree, building group and site nodes.
-                if (child.Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_GROUP_NODE)
+                if (child.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                 {
                     // A group is filled in before being attached to its parent.
                     AddSiteNodes(ref node);
@@ -660,7 +660,7 @@ namespace DatabaseTransfer
                 // Add site branches under this site node.
                 // Retrieve the child sites which are the different units under the site
                 // such as 910's, 640's, etc.
-                else if (child.Pointer.NodeType == ENUM_NODE_TYPE_EX.NT_SITE_NODE)
+                else if (child.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE)
                 {
                     List<NodeDef> siteNodes = conn.Cache.GetNodesByParentID(trans, node.GetNode().ID);
 

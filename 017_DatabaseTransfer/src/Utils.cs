@@ -19,7 +19,7 @@ namespace DatabaseTransfer
             // Filters the Site read by SiteID; the read runs with no transaction, so it sees only
             // committed rows.
             var qps = new QueryProperties();
-            qps.Add( QueryProperty.SITEID, site );
+            qps.Add( QueryProperty.ID, site );
             var sqlClause = new Site( db.Connection );
             var result = sqlClause.Read( (IDatabaseTransaction)null, qps );
             // Returns null, not an empty string, when no site matches the SiteID.

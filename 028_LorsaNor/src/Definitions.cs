@@ -177,7 +177,7 @@ namespace LorsaNor
     /// <summary>
     /// None is 0, so a default-initialized DatabaseType means no database has been chosen.
     /// </summary>
-    public enum DatabaseType {None, SQLServer, Oracle, SQLite, Access};
+    public enum DatabaseType {None, SQLServer, Oracle, SQLite, Access, Excel, PostgreSQL};
 
     public enum DataTypeType { DATA, EVENT };
 
@@ -429,6 +429,37 @@ namespace LorsaNor
         /// LAST always ends up one past the highest member, so loops bounded by LAST also visit the
         /// unused numbers between FLAG_EVENT and MASS.
         /// </summary>
-        LAST
+        LAST,
+        DATA_TYPE_LOOK_BIN,
+        DATA_TYPE_SAMPLE_TIME,
+        DATA_TYPE_TRAIN_SPEED,
+        DATA_TYPE_ALTITUDE,
+        DATA_TYPE_SERIAL_NUMBER,
+        DATA_TYPE_RAIN_WATER_DEPTH,
+        DATA_TYPE_SNOW_WATER_DEPTH,
+        DATA_TYPE_VIBRATION_LEVEL,
+        DATA_TYPE_AT_LIMIT,
+        DATA_TYPE_OUT_OF_LIMIT,
+        DATA_TYPE_INSIDE_LIMIT,
+        DATA_TYPE_DISCRETE,
+        DATA_TYPE_GPS_NORTHING,
+        DATA_TYPE_LOGGING_RATE,
+        DATA_TYPE_RECORD_SPEED,
+        DATA_TYPE_EXP_ON,
+        DATA_TYPE_EXP_OFF,
+        DATA_TYPE_EXP_ASF_ON,
+        DATA_TYPE_EXP_ASF_OFF,
+        DATA_TYPE_SPEED,
+        DATA_TYPE_EXP_EDC_TOP_ON,
+        DATA_TYPE_EXP_EDC_TOP_OFF,
+        DATA_TYPE_EXP_EDC_BOT_ON,
+        DATA_TYPE_EXP_EDC_BOT_OFF,
+        DATA_TYPE_EXP_DATA_COLLECTION_STATUS,
+        DATA_TYPE_SMS_ROTATIONAL_SPEED,
+        DATA_TYPE_SMS_NOZZLE_SPEED,
+        DATA_TYPE_SMS_NOZZLE_LOGGING_INTERVAL,
+        DATA_TYPE_SMS_NOZZLE_LOGGING_INTERVAL_ON,
+        DATA_TYPE_SMS_NOZZLE_POSITION,
+        DATA_TYPE_EXPERIMENTAL_EVENT
 };
 }

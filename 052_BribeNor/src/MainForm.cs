@@ -18,7 +18,7 @@ namespace BribeNor
         {
             InitializeComponent();
             DatabaseConfig config = new DatabaseConfig(true);
-            this._odf = new OpenDatabaseForm(config, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.Only_Current, null);
+            this._odf = new OpenDatabaseForm(config, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORTED_VERSION, null);
             this._odf.Dock = DockStyle.Fill;
             this._odf.HelpRequested += new HelpEventHandler(this.OnHelpRequested);
             // Replaces any designer content so the database picker fills the panel alone.

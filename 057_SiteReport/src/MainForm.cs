@@ -124,7 +124,7 @@ namespace SiteReport
         private void openDatabaseButton_Click(object sender, EventArgs e)
         {
             // Bring up the database form
-            DatabaseForm.OpenDatabaseForm odf = new DatabaseForm.OpenDatabaseForm(new DatabaseForm.DatabaseConfig(true), DatabaseForm.OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORT_NEW_ONLY, null);
+            DatabaseForm.OpenDatabaseForm odf = new DatabaseForm.OpenDatabaseForm(new DatabaseForm.DatabaseConfig(true), DatabaseForm.OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORTED_VERSION, null);
 
             // We create a dialog box to surround the control in the library
             Form f = new Form()
@@ -253,6 +253,8 @@ namespace SiteReport
                 return;
             }
 
+            // The checked fields are kept for the next run.
+            SaveFields();
             Export(sfd.FileName);
         }
 

@@ -34,16 +34,16 @@ namespace SiteReport
             // property must never read a definition outside its own type's case.
             switch (_unitDef.unitPointer.UnitType)
             {
-                case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                case UNIT_TYPE.DEVICE:
                     _deviceDef = conn.Cache.GetDeviceByUnitID(null, _unitDef.id);
                     break;
-                case UNIT_TYPE.UNIT_TYPE_MODULE:
+                case UNIT_TYPE.MODULE:
                     _moduleDef = conn.Cache.GetModuleByUnitID(null, _unitDef.id);
                     break;
-                case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                case UNIT_TYPE.MGD:
                     _mgdDeviceDef = conn.Cache.GetMGDDeviceByUnitID(null, _unitDef.id); ;
                     break;
-                case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                case UNIT_TYPE.CMDEVICE:
                     _cmDeviceDef = conn.Cache.GetCMDeviceByUnitID(null, _unitDef.id);
                     break;
             }
@@ -57,13 +57,13 @@ namespace SiteReport
                 // their site ID field.
                 switch (_unitDef.unitPointer.UnitType)
                 {
-                    case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                    case UNIT_TYPE.DEVICE:
                         return _deviceDef.m_strModelNumber;
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strModuleName;
-                    case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                    case UNIT_TYPE.MGD:
                         return _mgdDeviceDef.m_szSiteID;
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._moduleName;
                     default:
                         return "";
@@ -77,11 +77,11 @@ namespace SiteReport
             {
                 switch (_unitDef.unitPointer.UnitType)
                 {
-                    case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                    case UNIT_TYPE.DEVICE:
                         return _deviceDef.m_strModelNumber;
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strModelNumber;
-                    case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                    case UNIT_TYPE.MGD:
                         // Meter type codes 1 to 3 map to fixed names; any other code gives "".
                         // ModelName uses the same mapping, so change both together.
                         switch (_mgdDeviceDef.m_nMeterType)
@@ -95,7 +95,7 @@ namespace SiteReport
                             default:
                                 return "";
                         }
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._modelNumber;
                     default:
                         return "";
@@ -110,11 +110,11 @@ namespace SiteReport
                 switch (_unitDef.unitPointer.UnitType)
                 {
                     // Plain devices have one model string, so it serves as both number and name.
-                    case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                    case UNIT_TYPE.DEVICE:
                         return _deviceDef.m_strModelNumber;
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strModelName;
-                    case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                    case UNIT_TYPE.MGD:
                         switch (_mgdDeviceDef.m_nMeterType)
                         {
                             case 1:
@@ -126,7 +126,7 @@ namespace SiteReport
                             default:
                                 return "";
                         }
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._modelName;
                     default:
                         return "";
@@ -140,14 +140,14 @@ namespace SiteReport
             {
                 switch (_unitDef.unitPointer.UnitType)
                 {
-                    case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                    case UNIT_TYPE.DEVICE:
                         return _deviceDef.m_strSerialNumber;
                     // Modules have no serial number, so they give "".
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return "";
-                    case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                    case UNIT_TYPE.MGD:
                         return _mgdDeviceDef.m_szSerialNumber;
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._serialNumber;
                     default:
                         return "";
@@ -163,16 +163,16 @@ namespace SiteReport
                 {
                     // Each part is zero-padded to three digits: major 2, minor 10, micro 5 give
                     // "002.010.005". CM devices use the same format.
-                    case UNIT_TYPE.UNIT_TYPE_DEVICE:
+                    case UNIT_TYPE.DEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}",
                                 _deviceDef.m_sMajorSoftwareRev,
                                 _deviceDef.m_sMinorSoftwareRev,
                                 _deviceDef.m_sMicroSoftwareRev);
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strSoftwareVersion;
-                    case UNIT_TYPE.UNIT_TYPE_MGD_DEVICE:
+                    case UNIT_TYPE.MGD:
                         return _mgdDeviceDef.m_szFirmwareRevision;
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}",
                             _cmDeviceDef._majorSoftwareRev, 
                             _cmDeviceDef._minorSoftwareRev, 
@@ -191,9 +191,9 @@ namespace SiteReport
                 // "".
                 switch (_unitDef.unitPointer.UnitType)
                 {
-                    case UNIT_TYPE.UNIT_TYPE_MODULE:
+                    case UNIT_TYPE.MODULE:
                         return _moduleDef.m_strHardwareVersion;
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return _cmDeviceDef._hardwareRev;
                     default:
                         return "";
@@ -209,7 +209,7 @@ namespace SiteReport
                 // format as firmware.
                 switch (_unitDef.unitPointer.UnitType)
                 {
-                    case UNIT_TYPE.UNIT_TYPE_CM_DEVICE:
+                    case UNIT_TYPE.CMDEVICE:
                         return String.Format("{0:D3}.{1:D3}.{2:D3}",
                             _cmDeviceDef._majorBootCodeRev,
                             _cmDeviceDef._minorBootCodeRev,

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using LorsaNor;
 using LorsaNor.Tests;
 using ReportLib;
@@ -110,6 +111,27 @@ namespace ReportLib.Tests
                 Assert.Equal("An output file must be specified", e.InnerException.Message);
                 File.Delete(input);
                 File.Delete(output);
+            }
+        }
+
+        [Fact]
+        public void BribeNor_GeneratesTheReportFromItsWindow()
+        {
+            using (TestDatabase t = new TestDatabase("Site A"))
+            using (BribeNor.MainForm form = new BribeNor.MainForm())
+            {
+                form.Show();
+                // Pick the file in the open-database panel as its Open File button does.
+                TestDatabase.Call(form._odf, "AddFileDatabase", t.Path_);
+                string template = Path.Combine(t.Dir, "template.html"), output = Path.Combine(t.Dir, "report.html");
+                File.WriteAllText(template, "Count $$Count(\"Site A : Site A module : Level\")$$");
+                TestDatabase.Get<TextBox>(form, "selectTemplateText").Text = template;
+                TestDatabase.Get<TextBox>(form, "outputFileText").Text = output;
+                TestDatabase.Get<MonthCalendar>(form, "startDateCalendar").SelectionStart = TestDatabase.T0.Date;
+                TestDatabase.Get<MonthCalendar>(form, "endDateCalendar").SelectionStart = TestDatabase.T0.Date.AddDays(1);
+                Assert.Equal(new[] { "The report was generated." },
+                    TestDatabase.ClosingMessageBoxes(() => TestDatabase.Get<Button>(form, "generateReportButton").PerformClick()));
+                Assert.Equal("Count 4", File.ReadAllText(output));
             }
         }
     }

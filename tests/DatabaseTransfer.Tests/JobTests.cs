@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using LorsaNor;
+using LorsaNor.Tests;
+using Xunit;
+
+namespace DatabaseTransfer.Tests
+{
+    /// <summary>One test per DatabaseTransfer job, on SQLite files LorsaNor creates.</summary>
+    public class JobTests : IDisposable
+    {
+        private static readonly DateTime T0 = new DateTime(2021, 3, 1, 10, 0, 0);
+        private readonly string dir_ = Path.Combine(Path.GetTempPath(), "dbtransfer_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+
+        public JobTests()
+        {
+            Directory.CreateDirectory(dir_);
+        }
+
+        public void Dispose()
+        {
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            Directory.Delete(dir_, true);
+        }
+
+        // A site node under Sites, a module node under it, and one data set per type on the module.
+        private static SiteID MakeSite(IDatabaseConnection conn, string name, out UnitID unitID, params ENUM_DATA_TYPE[] types)
+        {
+            SiteID siteID = new Site(conn).Create(null, name);
+            COmegaNode nodes = new COmegaNode(conn);
+            NodeDef siteNode = new NodeDef { Name = name, Pointer = siteID };
+            nodes.AddNode(null, nodes.GetSitesNodeID(null), ref siteNode);
+            ModuleDef module = new ModuleDef();
+            new FLDCCreate(conn).CreateModule(null, siteID, ref module);
+            module.m_strModuleName = "Module";
+            new Module(conn).Update(null, module);
+            NodeDef moduleNode = new NodeDef { Name = "Module", Pointer = module.m_nModuleID };
+            nodes.AddNode(null, siteNode.ID, ref moduleNode);
+            unitID = module.m_UnitID;
+            foreach (ENUM_DATA_TYPE type in types)
+            {
+                DataSetID id = new DataSetID(0);
+                Assert.True(new CModules(conn).MakeDataSetOnUnitID(null, siteID, type.ToString(), new DataTypeID(type), unitID, 0.001, 3, ref id, false));
+            }
+            return siteID;
+        }
+
+        private static DataSetID DataSet(IDatabaseConnection conn, UnitID unitID, ENUM_DATA_TYPE type)
+        {
+            CDataSetEx ds = new CDataSetEx();
+            Assert.True(new CDataSets(conn).GetDataSetOnUnitIDAndSysProcName(null, unitID, type.ToString(), ref ds));
+            return ds.m_nDataSetID;
+        }
+
+        // Readings at T0 + minutes[i].
+        private static void Write(IDatabaseConnection conn, UnitID unitID, ENUM_DATA_TYPE type, int[] minutes, double[] readings)
+        {
+            DataSetID dataSetID = DataSet(conn, unitID, type);
+            for (int i = 0; i < minutes.Length; i++)
+            {
+                DataSample ds = new DataSample
+                {
+                    acquisitionTime = T0.AddMinutes(minutes[i]), collectionTime = T0.AddMinutes(minutes[i]), reading = readings[i],
+                    dataType = new DataTypeID(type), parentID = new DataID(-1), extendedInfoID = new ExtendedInfoID(-1),
+                    unitID = unitID, dataSetID = dataSetID, source = DataSourceType.ORIGINAL
+                };
+                bool inserted;
+                new Data(conn).WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+            }
+        }
+
+        private static double[] Readings(IDatabaseConnection conn, SiteID siteID, ENUM_DATA_TYPE type)
+        {
+            UnitID unitID = conn.Cache.GetUnitsBySiteID(null, siteID).Single().id;
+            return new Data(conn).GetAllData(null, DataSet(conn, unitID, type)).OrderBy(d => d.acquisitionTime).Select(d => d.reading).ToArray();
+        }
+
+        private static ScheduledArchiveDataStruct Scheduled(Operation op, IDatabase db, string name, params SiteID[] sites)
+        {
+            return new ScheduledArchiveDataStruct
+            {
+                Op = op, DB = db, DatabaseName = name, DatabaseType = DatabaseType.SQLite, SiteIDArray = sites,
+                TransferSiteInfo = true, TransferData = true, DateRange = DateRangeType.AllData,
+                DateTimeBegin = DateTime.MinValue, DateTimeEnd = DateTime.MaxValue
+            };
+        }
+
+        [Fact]
+        public void ArchiveSiteToNewDatabase_ThenRestore()
+        {
+            string archive = dir_ + "archive.sdb";
+            using (TempDatabase src = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(src.Conn, "Site A", out unitID, ENUM_DATA_TYPE.LEVEL);
+                Write(src.Conn, unitID, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1, 2 }, new[] { 1.0, 2.0, 3.0 });
+
+                DatabaseTransfer transfer = new DatabaseTransfer();
+                transfer.PrepareScheduledArchive(Scheduled(Operation.Archive, src.Db, archive, siteID));
+                Assert.True(transfer.RunScheduledArchive());
+            }
+
+            using (Database arc = new Database(archive))
+            using (TempDatabase dest = new TempDatabase())
+            {
+                arc.Open();
+                SiteID arcSite = arc.Connection.Cache.GetSiteByDescription(null, "Site A").id;
+                Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Readings(arc.Connection, arcSite, ENUM_DATA_TYPE.LEVEL));
+
+                Assert.True(new DatabaseTransfer().Restore(new[] { arcSite }, DateRangeType.AllData, DateTime.MinValue, DateTime.MaxValue, arc, dest.Db, true));
+                SiteID restored = dest.Conn.Cache.GetSiteByDescription(null, "Site A").id;
+                Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Readings(dest.Conn, restored, ENUM_DATA_TYPE.LEVEL));
+            }
+        }
+
+        // The destination already holds the site with readings at 1 and 2 minutes: those stay, the
+        // readings before and after them are added.
+        [Fact]
+        public void TransferIntoDatabaseHoldingTheSite_AddsOnlyNewSamples()
+        {
+            using (TempDatabase src = new TempDatabase())
+            using (TempDatabase dest = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(src.Conn, "Site A", out unitID, ENUM_DATA_TYPE.LEVEL);
+                Write(src.Conn, unitID, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1, 2, 3 }, new[] { 1.0, 2.0, 3.0, 4.0 });
+                UnitID destUnit;
+                SiteID destSite = MakeSite(dest.Conn, "Site A", out destUnit, ENUM_DATA_TYPE.LEVEL);
+                Write(dest.Conn, destUnit, ENUM_DATA_TYPE.LEVEL, new[] { 1, 2 }, new[] { 20.0, 30.0 });
+
+                Assert.True(new DatabaseTransfer().Archive(new[] { siteID }, true, true, false, false, DateRangeType.AllData,
+                    DateTime.MinValue, DateTime.MaxValue, src.Db, dest.Db));
+
+                Assert.Equal(new[] { 1.0, 20.0, 30.0, 4.0 }, Readings(dest.Conn, destSite, ENUM_DATA_TYPE.LEVEL));
+                Assert.Single(dest.Conn.Cache.GetUnitsBySiteID(null, destSite));
+            }
+        }
+
+        // Site A merged into site B of the same database: B's data set gains A's readings.
+        [Fact]
+        public void MergeSiteToSite_AddsSourceReadings()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID a, b;
+                SiteID siteA = MakeSite(t.Conn, "Site A", out a, ENUM_DATA_TYPE.LEVEL);
+                SiteID siteB = MakeSite(t.Conn, "Site B", out b, ENUM_DATA_TYPE.LEVEL);
+                Write(t.Conn, a, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1 }, new[] { 1.0, 2.0 });
+                Write(t.Conn, b, ENUM_DATA_TYPE.LEVEL, new[] { 2 }, new[] { 30.0 });
+
+                Assert.True(new DatabaseTransfer().Merge(new MergeDataStruct { SiteIDSource = siteA, SiteIDDestination = siteB }, t.Db, false));
+
+                Assert.Equal(new[] { 1.0, 2.0, 30.0 }, Readings(t.Conn, siteB, ENUM_DATA_TYPE.LEVEL));
+                Assert.Equal(new[] { 1.0, 2.0 }, Readings(t.Conn, siteA, ENUM_DATA_TYPE.LEVEL));
+            }
+        }
+
+        // The file is named for the exported site (the second of two) and holds its header and rows.
+        [Fact]
+        public void CsvExport_WritesSiteFile()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID a, b;
+                MakeSite(t.Conn, "Site A", out a, ENUM_DATA_TYPE.LEVEL);
+                SiteID siteB = MakeSite(t.Conn, "Site B", out b, ENUM_DATA_TYPE.LEVEL);
+                Write(t.Conn, b, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1 }, new[] { 1.5, 2.5 });
+
+                DatabaseTransfer transfer = new DatabaseTransfer();
+                transfer.PrepareScheduledArchive(Scheduled(Operation.TelnovexCSV, t.Db, dir_, siteB));
+                Assert.True(transfer.RunScheduledArchive());
+
+                string[] lines = File.ReadAllLines(dir_ + "Site B_1.csv");
+                string sep = transfer.PrimarySeparator;
+                Assert.Equal("Site Name" + sep + "Site B", lines[0]);
+                Assert.Equal("Label" + sep + "LEVEL", lines[2]);
+                Assert.Equal(new[] { T0 + sep + "1.5", T0.AddMinutes(1) + sep + "2.5" }, lines.Skip(12));
+            }
+        }
+
+        [Fact]
+        public void FlowDepthVelocityExport_WritesUnitFile()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(t.Conn, "Site A", out unitID, ENUM_DATA_TYPE.FLOW_RATE, ENUM_DATA_TYPE.LEVEL, ENUM_DATA_TYPE.VELOCITY);
+                int[] minutes = { 0, 5, 10, 15 };
+                Write(t.Conn, unitID, ENUM_DATA_TYPE.FLOW_RATE, minutes, new[] { 0.010, 0.020, 0.030, 0.040 });
+                Write(t.Conn, unitID, ENUM_DATA_TYPE.LEVEL, minutes, new[] { 0.1, 0.2, 0.3, 0.4 });
+                Write(t.Conn, unitID, ENUM_DATA_TYPE.VELOCITY, minutes, new[] { 0.5, 0.6, 0.7, 0.8 });
+
+                List<string> files = new List<string>();
+                new DatabaseTransfer().ExportSiteFDV(t.Db, siteID, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files);
+
+                Assert.Equal(new[] { dir_ + "Site A.Module.fdv" }, files);
+                // Flow in L/S, depth in MM, velocity in M/S, four samples a line, one set at 5 minutes.
+                string[] lines = File.ReadAllLines(files[0]).Select(l => l.TrimEnd()).ToArray();
+                Assert.Equal("2103011000 2103011015 5", lines[11]);
+                Assert.Equal(" 00010 0100 00.50 00020 0200 00.60 00030 0300 00.70 00040 0400 00.80", lines[13]);
+                Assert.Equal("*END", lines[14]);
+            }
+        }
+
+        [Fact]
+        public void RainfallExport_WritesUnitFile()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(t.Conn, "Site A", out unitID, ENUM_DATA_TYPE.RAINFALL);
+                Write(t.Conn, unitID, ENUM_DATA_TYPE.RAINFALL, new[] { 0, 5, 10, 15 }, new[] { 0.001, 0.002, 0.0, 0.001 });
+
+                List<string> files = new List<string>();
+                new DatabaseTransfer().ExportSiteRainfall(t.Db, siteID, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files);
+
+                Assert.Equal(new[] { dir_ + "Site A.Module.r" }, files);
+                // Readings in mm (1, 2, 0, 1) averaged per 5-minute slot into mm/hr.
+                string[] lines = File.ReadAllLines(files[0]);
+                Assert.Equal("**RECORD_LENGTH:             I2, 3", lines[5]);
+                Assert.Equal("2103011000 2103011015", lines[11]);
+                Assert.Equal("012.0 008.0 008.0 ", lines[13]);
+            }
+        }
+
+        [Fact]
+        public void PulseDopplerExport_WritesEnsembles()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(t.Conn, "Site A", out unitID, ENUM_DATA_TYPE.VELOCITY);
+                Data data = new Data(t.Conn);
+                for (int i = 0; i < 2; i++)
+                {
+                    DataSample ds = new DataSample
+                    {
+                        acquisitionTime = T0.AddMinutes(i), collectionTime = T0.AddMinutes(i), reading = i,
+                        dataType = new DataTypeID(ENUM_DATA_TYPE.VELOCITY), parentID = new DataID(-1),
+                        unitID = unitID, dataSetID = DataSet(t.Conn, unitID, ENUM_DATA_TYPE.VELOCITY), source = DataSourceType.ORIGINAL,
+                        extendedInfoType = ExtendedDataInfoType.MGD, extendedInfoID = data.WriteMGDExtendedData(null, new byte[] { (byte)(i + 1), 9 }, 0)
+                    };
+                    bool inserted;
+                    data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+                }
+
+                List<string> files = new List<string>();
+                Assert.True(new DatabaseTransfer().ExportSitePulseDoppler(t.Db, siteID, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files));
+
+                Assert.Equal(new[] { dir_ + "Site A_Module.000" }, files);
+                Assert.Equal(new byte[] { 1, 9, 2, 9 }, File.ReadAllBytes(files[0]));
+            }
+        }
+
+        [Fact]
+        public void RestoreFromMissingFile_FailsAndDoesNotRun()
+        {
+            using (TempDatabase dest = new TempDatabase())
+            {
+                DatabaseTransfer transfer = new DatabaseTransfer();
+                Exception e = Assert.Throws<Exception>(() => transfer.PrepareScheduledArchive(Scheduled(Operation.Restore, dest.Db, dir_ + "missing.sdb")));
+                Assert.Contains("File to restore from does not exist", e.Message);
+                Assert.False(transfer.RunScheduledArchive());
+            }
+        }
+    }
+}
