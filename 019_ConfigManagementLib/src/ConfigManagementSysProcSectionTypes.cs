@@ -1,6 +1,5 @@
 using System;
 using ConfigManagementValidateLib;
-using ConfigSerializationHelperLib;
 using ConfigManagementCommonCSLib;
 
 namespace ConfigManagementLib

@@ -60,7 +60,7 @@ namespace ConfigManagementLib
         {
             // 1 is the lowest valid SSIndex; 0 would fail the range check.
             _ssIndex = 1;
-            _subQual = ENUM_SUB_QUAL.MODEM; // default value in Dc008
+            _subQual = ENUM_SUB_QUAL.NO_SUB_TYPE; // default value in Dc008
             _identifier = 0;
             _resource = 0;
 

@@ -10,7 +10,6 @@ using LorsaNor;
 
 
 using ConfigManagementCommonCSLib;
-using ConfigManagementCommonCPPLib500;
 
 namespace ConfigManagementLib
 {
@@ -350,7 +349,7 @@ ENUM_COMM_PORT_TYPE_EX eCommPortType, int nCommPort, int nBaudRate, string strMo
             {
                 foreach (SysProcBase s in sysProcs_)
                 {
-                    if (s.PrimaryQual == ENUM_PRIMARY_QUAL.SPECIAL)
+                    if (s.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO)
                         return (SysProc_Router)s;
                 }
 

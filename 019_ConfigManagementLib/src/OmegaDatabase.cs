@@ -118,7 +118,7 @@ namespace ConfigManagementLib
                 foreach (UnitDef unit in units)
                 {
                     // skip every non OMEGA unit
-                    if (unit.unitPointer.UnitType != UNIT_TYPE.OMEGAUNIT) continue;
+                    if (unit.unitPointer.UnitType != UNIT_TYPE.MODULE) continue;
 
                     // grab the module
                     ModuleDef moduleDef = conn_.Cache.GetModuleByUnitID(trans_, unit.id);
@@ -163,7 +163,7 @@ namespace ConfigManagementLib
                             );
                         // Only a fixed-qualifier sysproc sets the module checksum. If more than
                         // one is present, the last one read wins.
-                        if (newProc.PrimaryQual == ENUM_PRIMARY_QUAL.QUALIFIER_FIXED)
+                        if (newProc.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO)
                             module.CheckSum = newProc.Aux_CheckSum;
                         newProc.DatabaseSysProcID = sp.m_nSysProcID;
                         newProc.IsPresent = backup.m_bIsPresent;
@@ -303,8 +303,8 @@ namespace ConfigManagementLib
         {
             try
             {
-                if (sp == null && dbSp == null) return true;
-                if (sp == null || dbSp == null) return false;
+                if (sp == null && (object)dbSp == null) return true;
+                if (sp == null || (object)dbSp == null) return false;
 
                 if (sp.IsPresent != dbSp.m_bIsPresent ||
                     sp.PrimaryQual != dbSp.m_ePrimaryQualifier ||
@@ -350,7 +350,7 @@ namespace ConfigManagementLib
                 dbModule.m_strSoftwareVersion = string.Empty;
                 dbModule.m_strModemName = string.Empty;
                 dbModule.m_strPhoneNumber = string.Empty;
-                dbModule.m_eCommPortType = ENUM_COMM_PORT_TYPE_EX.PORT_TYPE_ETHERNET;
+                dbModule.m_eCommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP;
                 dbModule.m_nCommPort = 1;
                 dbModule.m_nBaudRate = 38400;
                 dbModule.m_bPushed = false; 
@@ -464,7 +464,7 @@ namespace ConfigManagementLib
                         // Matching uses the database qualifier, not the module's, so a sysproc
                         // whose qualifier is changing to time is not covered by this pass.
                         if (omegaOmegaSP.DatabaseSysProcID == sp3.m_nSysProcID &&
-                            sp3.m_ePrimaryQualifier == ENUM_PRIMARY_QUAL.QUALIFIER_TIME)
+                            sp3.m_ePrimaryQualifier == ENUM_PRIMARY_QUAL.TIME_SYS_PRO)
                         {
                             sps.SetSubQualifier(trans_, module.DatabaseUnitID, sp3.m_nSysProcID, omegaOmegaSP.SubQual);
                         }

@@ -66,62 +66,62 @@ namespace ConfigManagementLib
             {
                 // Only some types receive the proxy range; the rest keep the default proxyByRange_
                 // of false and rely on !SPSTATE alone.
-                case ENUM_PRIMARY_QUAL.ROUTER: return new SysProc_Router(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO: return new SysProc_Router(omegaSPID, configFile, calibFile, auxDataFile);
 
                 // Sensors 
-                case ENUM_PRIMARY_QUAL.LEVEL: return new SysProc_Sonde(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.ADFM: return new SysProc_ADFM(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.MODBUS: return new SysProc_Modbus(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.SONDE_SYS_PRO: return new SysProc_Sonde(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.ADFM_SYS_PRO: return new SysProc_ADFM(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO: return new SysProc_Modbus(omegaSPID, configFile, calibFile, auxDataFile);
 
-                case ENUM_PRIMARY_QUAL.FILES: return new SysProc_Files(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.TIME: return new SysProc_Time(omegaSPID, subQual, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.DATASTORAGE: return new SysProc_DataStorage(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.CONSOLE: return new SysProc_Console(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.RETREIVE: return new SysProc_Retrieval(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.DIALOUT: return new SysProc_DialOutAlarms(omegaSPID, configFile, calibFile, auxDataFile);
-                case ENUM_PRIMARY_QUAL.EVAL: return new SysProc_EquationEval(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.FILE_SYS_PRO: return new SysProc_Files(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.TIME_SYS_PRO: return new SysProc_Time(omegaSPID, subQual, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO: return new SysProc_DataStorage(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.CONSOLE_SYS_PRO: return new SysProc_Console(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.RETRIEVAL_SYS_PRO: return new SysProc_Retrieval(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.ALARM_SYS_PRO: return new SysProc_DialOutAlarms(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO: return new SysProc_EquationEval(omegaSPID, configFile, calibFile, auxDataFile);
 
-                case ENUM_PRIMARY_QUAL.SENSOR:
-                    // DATAPU under SENSOR, and WPWRCN under POWER, get dedicated classes; every
+                case ENUM_PRIMARY_QUAL.DPUSH_SYS_PRO:
+                    // PUSH_1XRTT under DPUSH, and WIRELESS_POWER under ACTUATOR, get dedicated classes; every
                     // other sub-qualifier of these falls back to the generic sensor.
-                    if (subQual == ENUM_SUB_QUAL.DATAPU) return new SysProc_DataPush(omegaSPID, configFile, calibFile, auxDataFile);
+                    if (subQual == ENUM_SUB_QUAL.PUSH_1XRTT) return new SysProc_DataPush(omegaSPID, configFile, calibFile, auxDataFile);
                     return new SysProc_Sensor(omegaSPID, subQual, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
-                case ENUM_PRIMARY_QUAL.POWER:
-                    if (subQual == ENUM_SUB_QUAL.WPWRCN) return new SysProc_WirelessPowerControl(omegaSPID, configFile, calibFile, auxDataFile);
+                case ENUM_PRIMARY_QUAL.ACTUATOR_SYS_PRO:
+                    if (subQual == ENUM_SUB_QUAL.WIRELESS_POWER) return new SysProc_WirelessPowerControl(omegaSPID, configFile, calibFile, auxDataFile);
                     return new SysProc_Sensor(omegaSPID, subQual, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
 
                     
 
                 // Rather than have separate sysprocs for each, each type will determine how to apply the configuration
-                case ENUM_PRIMARY_QUAL.ANALOG:
+                case ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO:
                     switch (subQual)
                     {
                         
-                        case ENUM_SUB_QUAL.CUSTOM: return new SysProc_Level(omegaSPID, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.VELOC: return new SysProc_Velocity(omegaSPID, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.OPENCH:
-                        case ENUM_SUB_QUAL.PIPECH:
-                        case ENUM_SUB_QUAL.TBRKFL:  
+                        case ENUM_SUB_QUAL.LEVEL_SENSOR: return new SysProc_Level(omegaSPID, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
+                        case ENUM_SUB_QUAL.VELOCITY_SENSOR: return new SysProc_Velocity(omegaSPID, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
+                        case ENUM_SUB_QUAL.FLOW_SENSOR:
+                        case ENUM_SUB_QUAL.AV_FLOW_SENSOR:
+                        case ENUM_SUB_QUAL.HA_HB_FLOW_SENSOR:  
                             return new SysProc_Flow(omegaSPID, subQual, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.ENCROS: return new SysProc_Volume(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.RAIN: return new SysProc_Rainfall(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.SAMPLR: return new SysProc_Sampler(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
-                        case ENUM_SUB_QUAL.CINT: // Current loop
-                        case ENUM_SUB_QUAL.CLMON:
-                        case ENUM_SUB_QUAL.CLCON:
-                        case ENUM_SUB_QUAL.CLINT:
-                        case ENUM_SUB_QUAL.CLDEL:
-                        case ENUM_SUB_QUAL.CLASS:
-                        case ENUM_SUB_QUAL.CLSTM:
-                        case ENUM_SUB_QUAL.AVG:
-                        case ENUM_SUB_QUAL.MAX:
-                        case ENUM_SUB_QUAL.MIN:
-                        case ENUM_SUB_QUAL.SDM:
-                        case ENUM_SUB_QUAL.MED:
-                        case ENUM_SUB_QUAL.FIRST:
-                        case ENUM_SUB_QUAL.LAST:
-                        case ENUM_SUB_QUAL.SUB1:
-                        case ENUM_SUB_QUAL.SUB2:
+                        case ENUM_SUB_QUAL.VOLUME_SENSOR: return new SysProc_Volume(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
+                        case ENUM_SUB_QUAL.RAIN_GAUGE: return new SysProc_Rainfall(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
+                        case ENUM_SUB_QUAL.SAMPLER_EVENT: return new SysProc_Sampler(omegaSPID, configFile, calibFile, auxDataFile,  minProxySPID_, maxProxySPID_);
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_1: // Current loop
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_2:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_3:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_4:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_5:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_6:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_7:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_8:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_9:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_10:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_11:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_12:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_13:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_14:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_15:
+                        case ENUM_SUB_QUAL.ANALOG_4_20_OUT_16:
                             return new SysProc_AnalogOutput(omegaSPID, subQual, configFile, calibFile, auxDataFile, minProxySPID_, maxProxySPID_);
                         // Any ANALOG sub-qualifier not listed above is built as a generic sensor
                         // rather than an unknown process.

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DataComponent;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib

@@ -1,5 +1,4 @@
 using LorsaNor;
-using Telnovex.Utility;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib

@@ -1,7 +1,6 @@
 using System;
 
 using LorsaNor;
-using Telnovex.Utility;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib

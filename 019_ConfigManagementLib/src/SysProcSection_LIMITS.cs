@@ -1,7 +1,5 @@
 using LorsaNor;
-using Telnovex.Utility;
 using ConfigManagementValidateLib;
-using Telnovex.FL500;  
 using ConfigManagementSPALib;
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection.Emit;
 using System.Reflection;
 using ConfigManagementSPALib;
-using DataComponent;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ConfigManagementSPALib;
-using DataComponent;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib

@@ -1,13 +1,9 @@
 using System.Linq;
 using System.Text;
-using StringTable;
 using FLResources;
-using FileIO;
-using Validation;
 using Utility;
 using LorsaNor;
 using ConfigManagementSPALib;
-using ThermistorMeterSPA;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib {
@@ -17,7 +13,7 @@ namespace ConfigManagementLib {
     /// </summary>
     public class SysProc_ADFM : SysProcBase {
         public SysProc_ADFM(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.ADFM, ENUM_SUB_QUAL.NONE, configFile,
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.ADFM_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, configFile,
                    calibFile, auxDataFile) {
         }
 

@@ -1,12 +1,9 @@
 using System.Linq;
 using System.Text;
 using FLResources;
-using FileIO;
-using Validation;
 using Utility;
 using LorsaNor;
 using ConfigManagementSPALib;
-using ThermistorMeterSPA;
 
 namespace ConfigManagementLib {
     /// <summary>
@@ -37,13 +34,13 @@ namespace ConfigManagementLib {
                 // The resource is chosen by SubQual, not by the name. Any other sub-qual leaves s
                 // empty, so the English name is returned.
                 switch (SubQual) {
-                    case ENUM_SUB_QUAL.AO_CHANNEL_1:
+                    case ENUM_SUB_QUAL.ANALOG_4_20_OUT_1:
                         s = rm.GetString("1_1_0_15140");
                         break;
-                    case ENUM_SUB_QUAL.AO_CHANNEL_2:
+                    case ENUM_SUB_QUAL.ANALOG_4_20_OUT_2:
                         s = rm.GetString("1_1_0_15141");
                         break;
-                    case ENUM_SUB_QUAL.AO_CHANNEL_3:
+                    case ENUM_SUB_QUAL.ANALOG_4_20_OUT_3:
                         s = rm.GetString("1_1_0_15142");
                         break;
                 }

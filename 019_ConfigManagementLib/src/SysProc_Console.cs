@@ -1,14 +1,10 @@
 using System;
 using System.Linq;
 using System.Text;
-using StringTable;
 using FLResources;
-using FileIO;
-using Validation;
 using Utility;
 using LorsaNor;
 using ConfigManagementSPALib;
-using ThermistorMeterSPA;
 
 namespace ConfigManagementLib {
     /// <summary>
@@ -16,7 +12,7 @@ namespace ConfigManagementLib {
     /// </summary>
     public class SysProc_Console : SysProcBase {
         public SysProc_Console(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.CONSOLE, ENUM_SUB_QUAL.NONE, configFile,
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.CONSOLE_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, configFile,
                    calibFile, auxDataFile) {
         }
 

@@ -17,7 +17,7 @@ public class SysProc_DataPush : SysProcBase
 	/// <param name="auxDataFile">The system process's auxiliary data file (part of the device configuration file).</param>
 	/// <exception cref="ConfigFileFormatException">Either system process's configuration file, calibration file, or auxiliary data file is malformed.</exception>
 	public SysProc_DataPush(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-		:base(omegaSPID, ENUM_PRIMARY_QUAL.PRIM_QUAL_MODEM, ENUM_SUB_QUAL.SUB_QUAL_DATAPUSH, configFile, calibFile, auxDataFile)
+		:base(omegaSPID, ENUM_PRIMARY_QUAL.DPUSH_SYS_PRO, ENUM_SUB_QUAL.PUSH_1XRTT, configFile, calibFile, auxDataFile)
 	{
 	}
 	

@@ -17,7 +17,7 @@ public class SysProc_DataStorage : SysProcBase
 	/// <param name="auxDataFile">The system process's auxiliary data file (part of the device configuration file).</param>
 	/// <exception cref="ConfigFileFormatException">Either system process's configuration file, calibration file, or auxiliary data file is malformed.</exception>
 	public SysProc_DataStorage(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-		:base(omegaSPID, LorsaNor.ENUM_PRIMARY_QUAL.PRIM_QUAL_STORE, LorsaNor.ENUM_SUB_QUAL.SUB_QUAL_STORE_DB, configFile, calibFile, auxDataFile)
+		:base(omegaSPID, LorsaNor.ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO, LorsaNor.ENUM_SUB_QUAL.NODE_DATA_BASE, configFile, calibFile, auxDataFile)
 	{
 	}
 	

@@ -22,7 +22,7 @@ namespace ConfigManagementLib
 		/// <param name="calibFile">	The text for the calibration file, or null if not set (or for default). </param>
 		/// <param name="auxDataFile">	The text for the auxiliary data file, or null if not set (or for default).</param>
 		public SysProc_DialOutAlarms(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-			: base(omegaSPID, ENUM_PRIMARY_QUAL.ENUM_SYSPROC_ALARM, ENUM_SUB_QUAL.ENUM_ALARM_DIALOUTALARMPROCESSOR,
+			: base(omegaSPID, ENUM_PRIMARY_QUAL.ALARM_SYS_PRO, ENUM_SUB_QUAL.DIALOUT_ALARM,
 				  configFile, calibFile, auxDataFile) { }
 
 

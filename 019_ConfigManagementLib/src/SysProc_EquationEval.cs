@@ -20,7 +20,7 @@ namespace ConfigManagementLib
 		/// <param name="calibFile">	The text for the calibration file, or null if not set (or for default). </param>
 		/// <param name="auxDataFile">	The text for the auxiliary data file, or null if not set (or for default).</param>
 		public SysProc_EquationEval(short omegaSPID, string configFile, string calibFile, string auxDataFile)
-			: base(omegaSPID, ENUM_PRIMARY_QUAL.ENUM_SYSPROC_EQUATIONEVAL, ENUM_SUB_QUAL.ENUM_NOT_SPECIFIED,
+			: base(omegaSPID, ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 				  configFile, calibFile, auxDataFile) {}
 
 

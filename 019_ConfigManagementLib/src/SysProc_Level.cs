@@ -21,7 +21,7 @@ namespace ConfigManagementLib
 
 		#region Constructors
 		public SysProc_Level(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax)
-			: base(omegaSPID, ENUM_SUB_QUAL.SUBQUAL_LEVEL_LEV, configFile, calibFile, auxDataFile, proxyMin, proxyMax) { }
+			: base(omegaSPID, ENUM_SUB_QUAL.LEVEL_SENSOR, configFile, calibFile, auxDataFile, proxyMin, proxyMax) { }
 
 		public SysProc_Level(SysProc_Level s)
 			: base(s) { }
@@ -31,10 +31,10 @@ namespace ConfigManagementLib
 		/// or empty sensorName becomes "Level". The calibration and aux data files start empty.
 		/// </summary>
 		public SysProc_Level(Int16 omegaSPID, string sensorName, SysProcAddress modbusSPA, int deviceID, int deviceIndex)
-			: base(omegaSPID, ENUM_SUB_QUAL.SUBQUAL_LEVEL_LEV,
+			: base(omegaSPID, ENUM_SUB_QUAL.LEVEL_SENSOR,
 				new SysProcSection_SPN(string.IsNullOrEmpty(sensorName) ? "Level" : sensorName).ToString() +
 				new SysProcSection_SPSTATE(true).ToString() +
-				new SysProcSection_PTYPE(ENUM_SUB_QUAL.SUBQUAL_LEVEL_LEV).ToString() +
+				new SysProcSection_PTYPE(ENUM_SUB_QUAL.LEVEL_SENSOR).ToString() +
 				new SysProcSection_SOURCE(0, modbusSPA, "DEVICE", deviceID, deviceIndex).ToString() +
 				new SysProcSection_PPROP(SysProcSection_PPROP.ParameterProperty.NONE).ToString(),
 				"", "") { }
@@ -84,7 +84,7 @@ namespace ConfigManagementLib
 		/// other constructors supply.
 		/// </summary>
 		public SysProc_Level(Int16 omegaSPID, int proxyMin, int proxyMax) : 
-			base(omegaSPID, ENUM_SUB_QUAL.SUBQUAL_LEVEL_LEV, 
+			base(omegaSPID, ENUM_SUB_QUAL.LEVEL_SENSOR, 
 			new SysProcSection_SPN("Level").ToString() + new SysProcSection_LIMITS().ToString(), 
 			"", "", // wizard can't produce these normally
 

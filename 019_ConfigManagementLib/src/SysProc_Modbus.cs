@@ -14,7 +14,7 @@ namespace ConfigManagementLib
 	{
 		#region Constructors
 		public SysProc_Modbus(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile)
-			: base(omegaSPID, ENUM_PRIMARY_QUAL.PRIMARYQUAL_MODBUS, ENUM_SUB_QUAL.SUBQUAL_NONE,
+			: base(omegaSPID, ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 				configFile, calibFile, auxDataFile) { }
 
 		public SysProc_Modbus(SysProc_Modbus s)

@@ -12,7 +12,7 @@ namespace ConfigManagementLib
 	{
 		#region Constructors
 		public SysProc_Modem(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile)
-        : base(omegaSPID, ENUM_PRIMARY_QUAL.PRIMARYQUAL_MODEM, ENUM_SUB_QUAL.SUBQUAL_NONE,
+        : base(omegaSPID, ENUM_PRIMARY_QUAL.MODEM_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 				configFile, calibFile, auxDataFile) { }
 
 		public SysProc_Modem(SysProc_Modem s)

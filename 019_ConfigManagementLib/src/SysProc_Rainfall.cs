@@ -13,7 +13,7 @@ namespace ConfigManagementLib
 	{
 		#region Constructors
         public SysProc_Rainfall(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax)
-            : base(omegaSPID, ENUM_SUB_QUAL.SUBQUAL_RAIN, configFile, calibFile, auxDataFile, proxyMin, proxyMax) { }
+            : base(omegaSPID, ENUM_SUB_QUAL.RAIN_GAUGE, configFile, calibFile, auxDataFile, proxyMin, proxyMax) { }
 
 		public SysProc_Rainfall(SysProc_Rainfall s)
 			: base(s) { }

@@ -3,7 +3,6 @@ using System.Text;
 using System.IO;
 using FLResources;
 using LorsaNor;
-using CommonUtility;
 
 namespace ConfigManagementLib
 {
@@ -15,7 +14,7 @@ namespace ConfigManagementLib
 	{
 		#region Constructors
 		public SysProc_Retrieval(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile)
-			: base(omegaSPID, ENUM_PRIMARY_QUAL.PRIMARYQUAL_RETR, ENUM_SUB_QUAL.SUBQUAL_NONE,
+			: base(omegaSPID, ENUM_PRIMARY_QUAL.RETRIEVAL_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 				configFile, calibFile, auxDataFile) { }
 
 		public SysProc_Retrieval(SysProc_Retrieval s)

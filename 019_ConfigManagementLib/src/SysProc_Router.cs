@@ -13,7 +13,7 @@ namespace ConfigManagementLib
 	{
 		#region Constructors
 		public SysProc_Router(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile)
-			: base(omegaSPID, ENUM_PRIMARY_QUAL.PRIMARYQUAL_ROUTER, ENUM_SUB_QUAL.SUBQUAL_NONE,
+			: base(omegaSPID, ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 				configFile, calibFile, auxDataFile) { }
 		
 		public SysProc_Router(SysProc_Router s)
@@ -24,7 +24,7 @@ namespace ConfigManagementLib
 		/// the "Site Name" and "Module Name" used by DefaultConfigFile. The calibration and aux
 		/// data files start empty.
 		/// </summary>
-		public SysProc_Router(Int16 omegaSPID) : base(omegaSPID, ENUM_PRIMARY_QUAL.PRIMARYQUAL_ROUTER, ENUM_SUB_QUAL.SUBQUAL_NONE,
+		public SysProc_Router(Int16 omegaSPID) : base(omegaSPID, ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
 			new SysProcSection_SPN("Router").ToString() + new SysProcSection_SN("Default Site").ToString() + new SysProcSection_NN("Default Node Name").ToString(), 
 			"", "") { }
 

@@ -12,7 +12,7 @@ namespace ConfigManagementLib
     public class SysProc_Sampler : SysProc_Sensor
     {
         public SysProc_Sampler(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax)
-            : base(omegaSPID, ENUM_SUB_QUAL.QUAL_SUB_SAMPLER, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
+            : base(omegaSPID, ENUM_SUB_QUAL.SAMPLER_EVENT, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
         {
         }
 
@@ -42,9 +42,9 @@ namespace ConfigManagementLib
             // together.
             base.ValidateConfigFile();
             var v = new ValidateSysProcFile(configFile_);
-            v.Required(SysProcSection_SPN.SectionName);
-            v.Optional(SysProcSection_SAMP_ENAB.SectionName, SysProcSection_SAMP_PACE.SectionName);
-            v.Optional(SysProcSection_OUTPUT1.SectionName, SysProcSection_OUTPUT2.SectionName, SysProcSection_OUTPUT3.SectionName, SysProcSection_OUTPUT4.SectionName, SysProcSection_BC.SectionName, SysProcSection_DU.SectionName);
+            v.Required("!SPN");
+            v.Optional("!SAMP_ENAB", "!SAMP_PACE");
+            v.Optional("!OUTPUT1", "!OUTPUT2", "!OUTPUT3", "!OUTPUT4", "!BC", "!DU");
             ValidateIfProxy(ref v);
             v.End();
         }
@@ -61,7 +61,7 @@ namespace ConfigManagementLib
         {
             base.ValidateAuxDataFile();
             var v = new ValidateSysProcFile(auxDataFile_);
-            v.Optional(SysProcSection_SUBQUAL.SectionName, SysProcSection_DIAGNOSTIC.SectionName, SysProcSection_FILEIDS.SectionName, SysProcSection_LR.SectionName, SysProcSection_CKSUM.SectionName);
+            v.Optional("!SUBQUAL", "!DIAGNOSTIC", "!FILEIDS", "!LR", "!CKSUM");
             v.End();
         }
 

@@ -14,7 +14,7 @@ namespace ConfigManagementLib
     {
         public SysProc_Sensor(Int16 omegaSPID, ENUM_SUB_QUAL subQual,
             string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_SENSOR, subQual, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, subQual, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
         {
         }
 
@@ -23,7 +23,7 @@ namespace ConfigManagementLib
         /// empty.
         /// </summary>
         public SysProc_Sensor(Int16 omegaSPID, string name, ENUM_SUB_QUAL subQual, int proxyMin, int proxyMax)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_SENSOR, subQual,
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, subQual,
                    (new SysProcSection_SPN(name)).ToString(), "", "", proxyMin, proxyMax)
         {
         }
@@ -33,7 +33,7 @@ namespace ConfigManagementLib
         /// </summary>
         public SysProc_Sensor(Int16 omegaSPID, ENUM_SUB_QUAL subQual,
             string configFile, string calibFile, string auxDataFile)
-          : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_SENSOR, subQual,
+          : base(omegaSPID, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, subQual,
                  configFile, calibFile, auxDataFile, 0, 9999)
         {
         }
@@ -45,7 +45,7 @@ namespace ConfigManagementLib
         /// </summary>
         public SysProc_Sensor(Int16 omegaSPID, ENUM_SUB_QUAL subQual, string sensorName,
             SysProcAddress modbusSPA, int deviceID, int deviceIndex)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_SENSOR, subQual,
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, subQual,
                    (new SysProcSection_SPN(string.IsNullOrEmpty(sensorName) ? "Sensor" : sensorName)).ToString() +
                    (new SysProcSection_SPSTATE(true)).ToString() +
                    (new SysProcSection_PTYPE(subQual)).ToString() +
@@ -82,10 +82,10 @@ namespace ConfigManagementLib
             // The proxy sections are allowed only for a proxy. For other sensors the validator's
             // list is left unchanged.
             if (!IsProxy) return;
-            v.Optional(SysProcSection_PPROP.SectionName, SysProcSection_SPSTATE.SectionName,
-                SysProcSection_PTYPE.SectionName, SysProcSection_SOURCE.SectionName, SysProcSection_CONV.SectionName,
-                SysProcSection_DU.SectionName, SysProcSection_PCONV.SectionName, SysProcSection_LIMITS.SectionName,
-                SysProcSection_DFMT.SectionName);
+            v.Optional("!PPROP", "!SPSTATE",
+                "!PTYPE", "!SOURCE", "!CONV",
+                "!DU", "!PCONV", "!LIMITS",
+                "!DFMT");
         }
 
         protected override void ValidateConfigFile()
@@ -99,8 +99,8 @@ namespace ConfigManagementLib
         protected override void ValidateAuxDataFile()
         {
             var v = new ValidateSysProcFile(configFile_);
-            v.Optional(SysProcSection_SUBQUAL.SectionName, SysProcSection_DIAGNOSTIC.SectionName,
-                SysProcSection_FILEIDS.SectionName, SysProcSection_LR.SectionName, SysProcSection_CKSUM.SectionName);
+            v.Optional("!SUBQUAL", "!DIAGNOSTIC",
+                "!FILEIDS", "!LR", "!CKSUM");
         }
 
         public override string DefaultConfigFile

@@ -13,7 +13,7 @@ namespace ConfigManagementLib
     public class SysProc_Sonde : SysProcBase
     {
         public SysProc_Sonde(Int16 omegaSPID, string configFile, string calibFile, string auxDataFile)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_SONDE, ENUM_SUB_QUAL.QUAL_SUB_NONE,
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.SONDE_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE,
             configFile, calibFile, auxDataFile)
         {
         }
@@ -42,9 +42,9 @@ namespace ConfigManagementLib
             // No base call and no proxy sections here. The config may hold only the name, power
             // mode and the two probe sections.
             var v = new ValidateSysProcFile(configFile_);
-            v.Required(SysProcSection_SPN.SectionName);
-            v.Optional(SysProcSection_PMODE.SectionName);
-            v.Optional(SysProcSection_SONDE1.SectionName, SysProcSection_SONDE2.SectionName);
+            v.Required("!SPN");
+            v.Optional("!PMODE");
+            v.Optional("!SONDE1", "!SONDE2");
             v.End();
         }
 
@@ -58,8 +58,8 @@ namespace ConfigManagementLib
         {
             var v = new ValidateSysProcFile(auxDataFile_);
             // Unlike the sampler, the aux data file may not hold an LR section.
-            v.Optional(SysProcSection_SUBQUAL.SectionName, SysProcSection_DIAGNOSTIC.SectionName,
-                SysProcSection_FILEIDS.SectionName, SysProcSection_CKSUM.SectionName);
+            v.Optional("!SUBQUAL", "!DIAGNOSTIC",
+                "!FILEIDS", "!CKSUM");
             v.End();
         }
 

@@ -12,7 +12,7 @@ namespace ConfigManagementLib
     public class SysProc_Time : SysProcBase
     {
         public SysProc_Time(Int16 omegaSPID, ENUM_SUB_QUAL subQual, string configFile, string calibFile, string auxDataFile)
-            : base(omegaSPID, ENUM_PRIMARY_QUAL.QUAL_TIME, subQual, configFile, calibFile, auxDataFile)
+            : base(omegaSPID, ENUM_PRIMARY_QUAL.TIME_SYS_PRO, subQual, configFile, calibFile, auxDataFile)
         {
         }
 
@@ -38,15 +38,15 @@ namespace ConfigManagementLib
         protected override void ValidateConfigFile()
         {
             var v = new ValidateSysProcFile(configFile_);
-            v.Required(SysProcSection_SPN.SectionName);
-            v.Optional(SysProcSection_FLC.SectionName);
+            v.Required("!SPN");
+            v.Optional("!FLC");
             v.End();
         }
 
         protected override void ValidateCalibFile()
         {
             var v = new ValidateSysProcFile(calibFile_);
-            v.Optional(SysProcSection_TCD.SectionName);
+            v.Optional("!TCD");
             v.End();
         }
 
@@ -55,8 +55,8 @@ namespace ConfigManagementLib
             var v = new ValidateSysProcFile(auxDataFile_);
             // NETTIME is allowed only in the aux data file, which is where the NetTime property
             // reads it.
-            v.Optional(SysProcSection_SUBQUAL.SectionName, SysProcSection_DIAGNOSTIC.SectionName,
-                       SysProcSection_FILEIDS.SectionName, SysProcSection_NETTIME.SectionName, SysProcSection_CKSUM.SectionName);
+            v.Optional("!SUBQUAL", "!DIAGNOSTIC",
+                       "!FILEIDS", "!NETTIME", "!CKSUM");
             v.End();
         }
 

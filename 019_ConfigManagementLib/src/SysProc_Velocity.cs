@@ -16,7 +16,7 @@ namespace ConfigManagementLib
         /// the sensor base unchanged.
         /// </summary>
         public SysProc_Velocity(short omegaSPID, string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax) :
-            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.ENUM_VEL, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
+            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.VELOCITY_SENSOR, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
         {
         }
 
@@ -31,10 +31,10 @@ namespace ConfigManagementLib
         //-------------------------------------FACTORY------------------------------------------\\
 
         public SysProc_Velocity(short omegaSPID, string sensorName, SysProcAddress modbusSPA, int deviceID, int deviceIndex) :
-            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.ENUM_VEL,
+            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.VELOCITY_SENSOR,
                  new SysProcSection_SPN(string.IsNullOrEmpty(sensorName) ? "Velocity" : sensorName).ToString() +
                  new SysProcSection_SPSTATE(true).ToString() +
-                 new SysProcSection_PTYPE(LorsaNor.ENUM_SUB_QUAL.ENUM_VEL).ToString() +
+                 new SysProcSection_PTYPE(LorsaNor.ENUM_SUB_QUAL.VELOCITY_SENSOR).ToString() +
                  new SysProcSection_SOURCE(0, modbusSPA, "DEVICE", deviceID, deviceIndex).ToString(), // config file
                  "", // calib file
                  "") // aux data file

@@ -14,7 +14,7 @@ namespace ConfigManagementLib
         /// Wraps existing file text; proxyMin and proxyMax go to the sensor base unchanged.
         /// </summary>
         public SysProc_Volume(short omegaSPID, string configFile, string calibFile, string auxDataFile, int proxyMin, int proxyMax) :
-            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.ENUM_TF, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
+            base(omegaSPID, LorsaNor.ENUM_SUB_QUAL.VOLUME_SENSOR, configFile, calibFile, auxDataFile, proxyMin, proxyMax)
         {
         }
 

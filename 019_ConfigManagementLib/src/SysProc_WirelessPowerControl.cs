@@ -11,7 +11,7 @@ namespace ConfigManagementLib
     public class SysProc_WirelessPowerControl : SysProcBase
     {
         public SysProc_WirelessPowerControl(short omegaSPID, string configFile, string calibFile, string auxDataFile) :
-            base(omegaSPID, LorsaNor.ENUM_PRIMARY_QUAL.ENUM_SYSTEM, LorsaNor.ENUM_SUB_QUAL.ENUM_WPOWER_CONTROL,
+            base(omegaSPID, LorsaNor.ENUM_PRIMARY_QUAL.ACTUATOR_SYS_PRO, LorsaNor.ENUM_SUB_QUAL.WIRELESS_POWER,
                  configFile,
                  calibFile,
                  auxDataFile)

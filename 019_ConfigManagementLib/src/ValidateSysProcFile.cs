@@ -31,7 +31,7 @@ namespace ConfigManagementLib
         /// the working list of sections. Sections that are found are trusted to be ready to collect, 
         /// so they aren't validated in any way.
         /// </summary>
-        public void Required( string[] secArr )
+        public void Required( params string[] secArr )
         {
             foreach ( string s in secArr )
             {
@@ -43,7 +43,7 @@ namespace ConfigManagementLib
         }
 
         //=======================================================================================
-        public void Optional( string[] secArr )
+        public void Optional( params string[] secArr )
         {
             foreach ( string s in secArr )
             {
@@ -56,7 +56,7 @@ namespace ConfigManagementLib
         /// Throws an ArgumentException if none of the sections in the array exist, or if more 
         /// than one section exists. One of the sections is removed from the list of sections.
         /// </summary>
-        public void OneOf( string[] secArr )
+        public void OneOf( params string[] secArr )
         {
             // A copy is taken so the matched name can be dropped without touching the caller's
             // array.
@@ -102,7 +102,7 @@ namespace ConfigManagementLib
         /// Throws an ArgumentException if more than one section in the array exists. If one 
         /// exists, it is removed from the list of sections.
         /// </summary>
-        public void OneOfOptional( string[] secArr )
+        public void OneOfOptional( params string[] secArr )
         {
             List<string> arrList = new List<string>();
             foreach ( string s in secArr )

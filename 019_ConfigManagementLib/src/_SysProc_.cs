@@ -1,10 +1,3 @@
-using Utilities;
-using MeltaRia.Data;
-using MeltaRia.Resources;
-using MeltaRia.ConfigMgmt;
-using MeltaRia.StringResources;
-using Constants = ConfigManagementLib.DbConstants;
-using GlobalStrings = ConfigManagementLib.GlobalStringResource;
 
 namespace ConfigManagementLib
 {
