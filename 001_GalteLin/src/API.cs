@@ -1225,7 +1225,7 @@ namespace GalteLin
                 modelName = meterType == Telnovex.MGDIntegration.MGDMeterType.HADFM ? "HADFM" : meterType == Telnovex.MGDIntegration.MGDMeterType.ACCQMIN ? "ACCQMIN" : meterType == Telnovex.MGDIntegration.MGDMeterType.ADFM ? "ADFM" : "Pulse Doppler",
                 serialNumber = mgdDevice.m_szSerialNumber,
                 softwareVersion = mgdDevice.m_szFirmwareRevision,
-                connectionString = formatConnectionString(connectType == Telnovex.MGDIntegration.ConnectionType.PHONE ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_MODEM : connectType == Telnovex.MGDIntegration.ConnectionType.SERIAL ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT : ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, mgdDevice.m_szPhoneNumber, mgdDevice.m_nModemBaud, "COM" + mgdDevice.m_nSerialPort, mgdDevice.m_nSerialBaud, mgdDevice.m_szExternalAddress, 23)
+                connectionString = formatConnectionString(connectType == Telnovex.MGDIntegration.ConnectionType.Modem ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_MODEM : connectType == Telnovex.MGDIntegration.ConnectionType.Direct ? ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT : ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, mgdDevice.m_szPhoneNumber, mgdDevice.m_nModemBaud, "COM" + mgdDevice.m_nSerialPort, mgdDevice.m_nSerialBaud, mgdDevice.m_szExternalAddress, 23)
             };
         }
 

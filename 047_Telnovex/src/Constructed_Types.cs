@@ -85,7 +85,7 @@ public sealed partial class DataReadingHandle : System.IDisposable
         // Unlike Ptr, member access on an empty handle throws rather than returning null.
         if (lhs.m_pRefCounter != null)
             return *(CMGDDataReading**)((byte*)lhs.m_pRefCounter + sizeof(int));
-        throw new NullPointerException();
+        throw new System.NullReferenceException();
     }
 
     private void Xfinalize()
@@ -164,7 +164,7 @@ public sealed partial class CommunicationsHandle : System.IDisposable
             // The handle that brings the count to zero deletes the counter block and, with it,
             // ownership of the native object.
             if (*(int*)current == 0)
-                CNativeMethods.DeleteRefCounter(current, 1u);
+                Module1.DeleteRefCounter(current, 1u);
         }
         // After assignment both handles share rhs's block, and the increment accounts for this new
         // holder.
@@ -237,10 +237,10 @@ public sealed partial class EventDisplayHandle : System.IDisposable
     //
     // Returns a pointer to the native side of the object
     //
-    unsafe public MGDEventDisplay* Ptr()
+    unsafe public NORVIVOEventDisplay* Ptr()
     {
         if (m_pRefCounter != null)
-            return *(MGDEventDisplay**)((byte*)m_pRefCounter + sizeof(int));
+            return *(NORVIVOEventDisplay**)((byte*)m_pRefCounter + sizeof(int));
         return null;
     }
     
@@ -250,7 +250,7 @@ public sealed partial class EventDisplayHandle : System.IDisposable
         // The previous reference is released through the native helper before the handle takes on
         // rhs's counter.
         if (m_pRefCounter != null)
-            CNativeMethods.ReleaseRef(m_pRefCounter);
+            Module1.ReleaseRef(m_pRefCounter);
         // The shared count is incremented so this handle and rhs each hold their own reference.
         m_pRefCounter = rhs.m_pRefCounter;
         *(int*)m_pRefCounter += 1;
@@ -283,7 +283,7 @@ internal struct RefCountHolder
     [System.Runtime.CompilerServices.SpecialName]
     unsafe public static void ReleaseRef(RefCountHolder* dst)
     {
-        CNativeMethods.FreeHandle(dst);
+        Module1.FreeHandle(dst);
     }
 }
 
@@ -355,7 +355,7 @@ public sealed partial class FlowProfileHandle : System.IDisposable
         // pointer.
         if (lhs.m_pRefCounter != null)
             return *(CMGDFlowProfile**)((byte*)lhs.m_pRefCounter + sizeof(int));
-        throw new NullPointerException();
+        throw new System.NullReferenceException();
     }
 
     private void Xfinalize()

@@ -525,7 +525,7 @@ internal partial class Module1
             c->nManSLPolyArrayY[c->nManSLPolyArrayCount] = nY;
             c->nManSLPolyArrayCount++;
         }
-        else if (i < 20)
+        else if (c->nAdcpType != 1 && c->nAdcpType != 2 && i < 20)
         {
             c->nManSLPolyArrayX[i] = nX;
             c->nManSLPolyArrayY[c->nManSLPolyArrayCount] = nY;
@@ -689,14 +689,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Assignment that guards against self-assignment, since akl would clear the source before aki
+    /// Assignment that guards against self-assignment, since ClearReading would clear the source before aki
     /// copies from it.
     /// </summary>
     internal static unsafe CMGDDataReading* AssignReading(CMGDDataReading* c, CMGDDataReading* A_0)
     {
         if (c != A_0)
         {
-            akl(c);
+            ClearReading(c);
             aki(c, A_0);
         }
         return c;
@@ -1301,7 +1301,7 @@ internal partial class Module1
         return -32768;
     }
     /// <summary>
-    /// Reads the same byte as GetRawStatus.
+    /// The byte after the one GetRawStatus reads (offset 3 of the zda block).
     /// </summary>
     internal static unsafe int GetRawFlags(CMGDDataReading* c)
     {
@@ -1310,7 +1310,7 @@ internal partial class Module1
         nr = c->zda;
         if (nr != 0)
         {
-            nrVal = akr(c, nr + 2);
+            nrVal = akr(c, nr + 3);
             return nrVal;
         }
         return -32768;

@@ -7,17 +7,14 @@ using System.Windows.Forms;
 using DatabaseLib;
 using LorsaNor;
 using FLResourcesTypes;
-using Shared500;
-using StringTable70;
 using Utility;
 
 internal partial class Module1
 {
-		[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
-		internal unsafe static extern void delete(void* pointer, uint size);
+		// operator delete hands the block back to the native heap (free).
+		internal unsafe static void delete(void* pointer, uint size) { free(pointer); }
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
-		internal unsafe static extern void delete(void* pointer);
+		internal unsafe static void delete(void* pointer) { free(pointer); }
 
 		/// <summary>
 		/// Returns the sentinel -32768 when neither section is present.
@@ -145,10 +142,8 @@ internal partial class Module1
 
 		internal unsafe static double ReadBeamBinSignal(CMGDDataReading* reading, int nBeam, int nBin)
 		{
-			if (*(int*)((long)reading + 60L) != 0)
+			if (*(int*)((long)reading + 56L) != 0)
 			{
-				// Presence is checked on the field at 60 but the data is read from the offset at
-				// 56.
 				int value = Module1.akr(reading, nBeam + (nBin * 4 + *(int*)((long)reading + 56L)) + 2);
 				if (value != 0)
 				{
@@ -160,7 +155,7 @@ internal partial class Module1
 
 		internal unsafe static double ReadBeamBinEcho(CMGDDataReading* reading, int nBeam, int nBin)
 		{
-			int sectionOffset = *(int*)((long)reading + 60L);
+			int sectionOffset = *(int*)((long)reading + 64L);
 			if (sectionOffset != 0)
 			{
 				int value = Module1.akr(reading, nBeam + (nBin * 4 + sectionOffset) + 2);
@@ -716,15 +711,15 @@ internal partial class Module1
 
 		internal unsafe static void FeedBytes(CMGDDataReading* reading, byte* pData, int nSize)
 		{
-			// akl is called before any byte is fed, so each call starts a new decode and does not
+			// ClearReading is called before any byte is fed, so each call starts a new decode and does not
 			// add to earlier data; nSize of zero or less feeds nothing.
-			Module1.akl(reading);
+			Module1.ClearReading(reading);
 			int index = 0;
 			if (0 < nSize)
 			{
 				do
 				{
-					Module1.akm(reading, pData[index]);
+					Module1.AddReadingByte(reading, pData[index]);
 					index++;
 				}
 				while (index < nSize);
@@ -776,7 +771,7 @@ internal partial class Module1
 			uint buffer = (uint)(*(int*)((long)profile + 8L));
 			if (buffer != 0u)
 			{
-				Module1.auv((void*)buffer);
+				Module1.delete((void*)buffer);
 			}
 			*(int*)((long)profile + 4L) = 1;
 			*(int*)((long)profile + 8L) = 0;
@@ -859,12 +854,12 @@ internal partial class Module1
 					*(double*)((long)profile + 288L) = 0.0;
 					*(double*)((long)profile + 280L) = double.MaxValue;
 					*(double*)((long)profile + 272L) = 2.2250738585072014E-308;
-					*(double*)((long)profile + 296L) = Module1.anh(pData);
-					*(double*)((long)profile + 304L) = Module1.ani(pData);
-					*(double*)((long)profile + 312L) = Module1.anj(pData);
-					*(double*)((long)profile + 320L) = Module1.ank(pData);
-					*(double*)((long)profile + 328L) = Module1.anl(pData);
-					*(double*)((long)profile + 336L) = Module1.anm(pData);
+					*(double*)((long)profile + 296L) = Module1.ReadModelWD(pData);
+					*(double*)((long)profile + 304L) = Module1.ReadModelA(pData);
+					*(double*)((long)profile + 312L) = Module1.ReadModelBeta(pData);
+					*(double*)((long)profile + 320L) = Module1.ReadModelDelta(pData);
+					*(double*)((long)profile + 328L) = Module1.ReadModelGamma(pData);
+					*(double*)((long)profile + 336L) = Module1.ReadModelAK(pData);
 					*(double*)((long)profile + 344L) = Module1.ReadPitchAngle(pData);
 					*(double*)((long)profile + 352L) = Module1.ReadRollAngle(pData);
 					*(double*)((long)profile + 360L) = Module1.ReadHeadingAngle(pData);

@@ -3,6 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Telnovex.NORVIVOIntegration;
+using Telnovex.MGDIntegration;
 using System.Diagnostics;
 
 internal partial class Module1 {
@@ -40,13 +41,13 @@ internal partial class Module1 {
             // the shape byte is not 3, which raises the count to 3.
             case 2: {
                 *((int*)c + (nint)104 / 4) = 2;
-                *((double*)c + (nint)112 / 8) = GetConfigWidth(pConfig, 1) * 0.5;
-                *((double*)c + (nint)120 / 8) = GetConfigWidth(pConfig, 2) * 0.5;
-                *((double*)c + (nint)272 / 8) = GetConfigLevel(pConfig, 1);
-                *((double*)c + (nint)280 / 8) = GetConfigLevel(pConfig, 2);
+                *((double*)c + (nint)112 / 8) = GetTrapWidth(pConfig, 1) * 0.5;
+                *((double*)c + (nint)120 / 8) = GetTrapWidth(pConfig, 2) * 0.5;
+                *((double*)c + (nint)272 / 8) = GetTrapHeight(pConfig, 1);
+                *((double*)c + (nint)280 / 8) = GetTrapHeight(pConfig, 2);
                 if ((*((byte*)c + 5) != 3)) {
-                    *((double*)c + (nint)128 / 8) = GetConfigWidth(pConfig, 3) * 0.5;
-                    *((double*)c + (nint)288 / 8) = GetConfigLevel(pConfig, 3);
+                    *((double*)c + (nint)128 / 8) = GetTrapWidth(pConfig, 3) * 0.5;
+                    *((double*)c + (nint)288 / 8) = GetTrapHeight(pConfig, 3);
                     *((int*)c + (nint)104 / 4) = 3;
                 }
                 break;
@@ -61,8 +62,8 @@ internal partial class Module1 {
                 if ((1 <= num)) {
                     CMGDGeometry* i = (CMGDGeometry*)((byte*)c + 280);
                     while(true) {
-                        *((double*)((byte*)i - 160)) = GetConfigWidthA(pConfig, d);
-                        *((double*)i) = GetConfigLevelA(pConfig, d);
+                        *((double*)((byte*)i - 160)) = GetPointX(pConfig, d);
+                        *((double*)i) = GetPointY(pConfig, d);
                         d++;
                         // Both table pointers move 8 bytes each pass. The widths sit 160 bytes
                         // before the levels, so one pointer serves both.
@@ -75,12 +76,12 @@ internal partial class Module1 {
             // Shape 4 takes three radii and three angles from the configuration. The angles are
             // converted from degrees to radians, so 90 becomes about 1.5708.
             case 4: {
-                *((double*)c + (nint)32 / 8) = GetConfigRadius(pConfig, 1);
-                *((double*)c + (nint)40 / 8) = GetConfigRadius(pConfig, 2);
-                *((double*)c + (nint)48 / 8) = GetConfigRadius(pConfig, 3);
-                *((double*)c + (nint)56 / 8) = GetConfigAngle(pConfig, 1) * 3.141592654 / 180.0;
-                *((double*)c + (nint)64 / 8) = GetConfigAngle(pConfig, 2) * 3.141592654 / 180.0;
-                *((double*)c + (nint)72 / 8) = GetConfigAngle(pConfig, 3) * 3.141592654 / 180.0;
+                *((double*)c + (nint)32 / 8) = GetEllipseRadius(pConfig, 1);
+                *((double*)c + (nint)40 / 8) = GetEllipseRadius(pConfig, 2);
+                *((double*)c + (nint)48 / 8) = GetEllipseRadius(pConfig, 3);
+                *((double*)c + (nint)56 / 8) = GetEllipseAngle(pConfig, 1) * 3.141592654 / 180.0;
+                *((double*)c + (nint)64 / 8) = GetEllipseAngle(pConfig, 2) * 3.141592654 / 180.0;
+                *((double*)c + (nint)72 / 8) = GetEllipseAngle(pConfig, 3) * 3.141592654 / 180.0;
                 break;
             }
         }
@@ -899,7 +900,7 @@ internal partial class Module1 {
         // Only defined message ids are expected, and the assert fires only in debug builds.
         Debug.Assert(Enum.IsDefined(typeof(CommunicationsMessages), (object)nID));
         gDCommunications = GetCommunications((RefCountHolder*)((byte*)c + 8));
-        gDCommunications.raise_MessageReceived(gDCommunications, new NORVIVOCommunicationsEventArgs((CommunicationsMessages)nID, nParam));
+        gDCommunications.raise_MessageReceived(gDCommunications, new MGDCommunicationsEventArgs((CommunicationsMessages)nID, nParam));
     }
 
     [System.Security.SecuritySafeCritical]

@@ -715,7 +715,7 @@ internal unsafe partial class Module1
     internal static void ApplyDefaultMeterType(CMGDConfiguration* self)
     {
         // The default meter type is 1.
-        afz(self, (byte)1);
+        SetConfigMeterType(self, (byte)1);
     }
 
     // ====================================================================
@@ -744,7 +744,7 @@ internal unsafe partial class Module1
         {
             // Clears the slot before reassigning so the freed device is never reachable through
             // the field.
-            delete(device, 4u);
+            delete((void*)device, 4u);
             *(int*)((byte*)self + 12) = 0;
         }
         *(int*)((byte*)self + 12) = (int)pDevice;

@@ -1,9 +1,5 @@
 using System;
 #pragma warning disable 0105
-using MSS.Core;
-using MSS.Core.LoggerResults;
-using MSS.Types;
-using TelnoVex.Types;
 namespace Telnovex.MGDIntegration
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 #pragma warning disable 0105
-using MSS.Core;
 namespace Telnovex.MGDIntegration
 {
     /// <summary>

@@ -13,7 +13,7 @@ namespace Telnovex.MGDIntegration
     /// function rather than writing the field. Individual property changes are not announced;
     /// observers are refreshed as a whole through RefreshObservers.
     /// </summary>
-    public class MGDConfiguration : INotifyPropertyChanged, IDisposable
+    public partial class MGDConfiguration : INotifyPropertyChanged, IDisposable
     {
         #region Members
 
@@ -51,8 +51,8 @@ namespace Telnovex.MGDIntegration
         }
 
         /// <summary>
-        /// This property is read-only. A new MGDDeviceID is built from the record on each read, and
-        /// the same holds for DopplerUnitID below.
+        /// A new MGDDeviceID is built from the record on each read, and the same holds for
+        /// DopplerUnitID below.
         /// </summary>
         public MGDDeviceID DopplerID
         {
@@ -61,6 +61,13 @@ namespace Telnovex.MGDIntegration
                 unsafe
                 {
                     return new MGDDeviceID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dopOriginalId);
+                }
+            }
+            set
+            {
+                unsafe
+                {
+                    ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dopOriginalId = value.IDValue;
                 }
             }
         }
@@ -74,6 +81,13 @@ namespace Telnovex.MGDIntegration
                     return new UnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->unitId);
                 }
             }
+            set
+            {
+                unsafe
+                {
+                    ConfigurationPointer.op_MemberSelection(m_spConfiguration)->unitId = value.IDValue;
+                }
+            }
         }
 
         public MGDMeterType MeterType
@@ -82,7 +96,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (MGDMeterType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->meterType;
+                    return (MGDMeterType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAdcpType;
                 }
             }
 
@@ -95,7 +109,7 @@ namespace Telnovex.MGDIntegration
                     // runs. The enum is narrowed to sbyte, so a value above 127 wraps negative;
                     // 200, for example, is stored as -56. The getter casts that signed byte back
                     // to the enum.
-                    ConfigurationPointer.op_MemberSelection(m_spConfiguration)->meterType = (sbyte)value;
+                    ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAdcpType = (sbyte)value;
                 }
             }
         }
@@ -111,7 +125,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConnectionType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->connType;
+                    return (ConnectionType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nRecording;
                 }
             }
             set
@@ -129,7 +143,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->serialPort;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nStartPort;
                 }
             }
             set
@@ -147,7 +161,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->serialBaudRate;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nStartBaud;
                 }
             }
             set
@@ -165,7 +179,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->modemPort;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nRecordPort;
                 }
             }
             set
@@ -183,7 +197,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->modemBaudRate;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nRecordBaud;
                 }
             }
             set
@@ -201,7 +215,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ExternalDeviceType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->extDevice;
+                    return (ExternalDeviceType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDisplayType;
                 }
             }
             set
@@ -223,7 +237,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->fixedBaud == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bFixedFormat == 1);
                 }
             }
             set
@@ -241,7 +255,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->softBreak == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bSoftBreak == 1);
                 }
             }
             set
@@ -259,7 +273,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (DataFormat)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataFormat;
+                    return (DataFormat)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nFormat;
                 }
             }
             set
@@ -277,7 +291,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataQVD == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bQVDFormat == 1);
                 }
             }
             set
@@ -295,7 +309,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataVelocity == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bVelocity == 1);
                 }
             }
             set
@@ -313,7 +327,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataAmplitude == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bAmplitude == 1);
                 }
             }
             set
@@ -330,7 +344,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataCorrelation == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bCorrelation == 1);
                 }
             }
             set
@@ -347,7 +361,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataPercentGood == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bPercentGood == 1);
                 }
             }
             set
@@ -364,7 +378,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataHRW == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bHRW == 1);
                 }
             }
             set
@@ -381,7 +395,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->dataShape == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bShape == 1);
                 }
             }
             set
@@ -399,7 +413,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->recordInternal == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bRecord == 1);
                 }
             }
             set
@@ -416,7 +430,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->outputSerial == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bOutput == 1);
                 }
             }
             set
@@ -437,7 +451,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->reducedInterval;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nReduced;
                 }
             }
             set
@@ -455,7 +469,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->sampleInterval;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nSampleInterval;
                 }
             }
 
@@ -474,7 +488,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->mode12 == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bMode12 == 1);
                 }
             }
             set
@@ -492,7 +506,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->lastDownload;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDeployment;
                 }
             }
             set
@@ -508,14 +522,14 @@ namespace Telnovex.MGDIntegration
         /// itself does not clamp or reject values outside 0 to 10000 m; whatever is passed goes to
         /// Module1.SetDepth.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 10000.0)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 10000.0)]
         public double ForcedDepth
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->forcedDepth;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDepth;
                 }
             }
             set
@@ -532,7 +546,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->pingsPerEns;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nIceDepthAvgPings;
                 }
             }
             set
@@ -544,14 +558,14 @@ namespace Telnovex.MGDIntegration
             }
         }
 
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double MinDepth
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->minDepth;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nIceDepth;
                 }
             }
             set
@@ -562,14 +576,14 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_VELOCITY, Units.UNIT_METERS_PER_SECOND)]
+        [DataType(ENUM_DATA_TYPE.VELOCITY, Units.MetersPerSecond)]
         public double MaxVelocity
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->maxVelocity;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVelocity;
                 }
             }
             set
@@ -588,7 +602,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (BatteryType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->batteryType;
+                    return (BatteryType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nBarCorrType;
                 }
             }
             set
@@ -606,7 +620,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (SecondaryDepthSensor)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->secSensor;
+                    return (SecondaryDepthSensor)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nBarCorrSensor;
                 }
             }
             set
@@ -621,14 +635,14 @@ namespace Telnovex.MGDIntegration
         /// <summary>
         /// SecSpan is declared for 0 to 30 m, and the setter does not enforce that range.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 30.0)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 30.0)]
         public double SecSpan
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->secSpan;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nBarCorrSpan;
                 }
             }
             set
@@ -644,14 +658,14 @@ namespace Telnovex.MGDIntegration
         /// The declared range allows a negative offset, down to -0.5 m, so zero is not the lower
         /// limit.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = -0.5, MaxValue = 9.999)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = -0.5, MaxValue = 9.999)]
         public double SecOffset
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->secOffset;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nBarCorrOffset;
                 }
             }
             set
@@ -670,7 +684,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->modeShallow == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bShallow == 1);
                 }
             }
             set
@@ -688,7 +702,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->reverseInstall == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bReverse == 1);
                 }
             }
             set
@@ -706,7 +720,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->fishScreen == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bFish == 1);
                 }
             }
             set
@@ -724,7 +738,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->fishMaxAmp;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nConsecutivePings;
                 }
             }
             set
@@ -742,7 +756,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->fishMinAmp;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nMinimumPercentGood;
                 }
             }
             set
@@ -760,7 +774,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (Int16)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->qSampleAvg;
+                    return (Int16)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nNumberAverageIntervals;
                 }
             }
             set
@@ -781,7 +795,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->qDataGrid == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bGrid == 1);
                 }
             }
             set
@@ -799,7 +813,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->qDataConfig == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bConfigCells == 1);
                 }
             }
             set
@@ -815,14 +829,14 @@ namespace Telnovex.MGDIntegration
         /// The range is written with integer literals, so it is 0 to 2 m. As elsewhere, the setter
         /// does not enforce it.
         /// </summary>
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0, MaxValue = 2)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0, MaxValue = 2)]
         public double QFCPThickness
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->qFCPThickness;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nIceThickness;
                 }
             }
             set
@@ -840,7 +854,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (AccQMinRecorderMode)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->qRecordMode;
+                    return (AccQMinRecorderMode)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nComposition;
                 }
             }
             set
@@ -858,7 +872,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (HADFMInstallationOrientation)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMInstall ;
+                    return (HADFMInstallationOrientation)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nInstallation ;
                 }
             }
             set
@@ -870,14 +884,14 @@ namespace Telnovex.MGDIntegration
             }
         }
 
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double HADFMXOffset
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMXOffset;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDepthOffset;
                 }
             }
             set
@@ -895,7 +909,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (HADFMFrequency)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMFreq;
+                    return (HADFMFrequency)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nFrequency;
                 }
             }
             set
@@ -913,7 +927,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (HADFMProfilingMode)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMProfilingMode;
+                    return (HADFMProfilingMode)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nMode;
                 }
             }
             set
@@ -931,7 +945,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMVelRangeStart;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nStartAddress;
                 }
             }
             set
@@ -949,7 +963,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMVelRangeStop;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nStopAddress;
                 }
             }
             set
@@ -971,7 +985,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMVelModelA;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nA;
                 }
             }
             set
@@ -989,7 +1003,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMVelModelB;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nB;
                 }
             }
             set
@@ -1007,7 +1021,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->haDFMVelModelC;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nC;
                 }
             }
             set
@@ -1025,7 +1039,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->doBurst == 1);
+                    return (ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nBurst == 1);
                 }
             }
             set
@@ -1046,7 +1060,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstSampleAvg;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAverage;
                 }
             }
 
@@ -1068,7 +1082,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstSampleInterval;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nInterval;
                 }
             }
 
@@ -1085,14 +1099,14 @@ namespace Telnovex.MGDIntegration
         /// BurstFlowEnter and BurstFlowExit share the same 0 to 10.515 m³/s range. Nothing here
         /// checks how the enter threshold relates to the exit threshold.
         /// </summary>
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_FLOW_RATE, Units.UNIT_CUBIC_METERS_PER_SECOND, MinValue = 0.0, MaxValue = 10.515)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.FLOW_RATE, Units.CubicMetersPerSecond, MinValue = 0.0, MaxValue = 10.515)]
         public double BurstFlowEnter
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstFlowEnter;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nHighFlowEnter;
                 }
             }
             set
@@ -1103,14 +1117,14 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_FLOW_RATE, Units.UNIT_CUBIC_METERS_PER_SECOND, MinValue = 0.0, MaxValue = 10.515)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.FLOW_RATE, Units.CubicMetersPerSecond, MinValue = 0.0, MaxValue = 10.515)]
         public double BurstFlowExit
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstFlowExit;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nHighFlowExit;
                 }
             }
             set
@@ -1126,14 +1140,14 @@ namespace Telnovex.MGDIntegration
         /// BurstDepthEnter and BurstDepthExit share the same 0 to 50 m range. As with the flow
         /// thresholds, their order relative to each other is not checked here.
         /// </summary>
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 50.0)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 50.0)]
         public double BurstDepthEnter
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstDepthEnter;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAvgCellHighEnter;
                 }
             }
             set
@@ -1145,14 +1159,14 @@ namespace Telnovex.MGDIntegration
             }
         }
 
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 50.0)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 50.0)]
         public double BurstDepthExit
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstDepthExit;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAvgCellHighExit;
                 }
             }
             set
@@ -1168,14 +1182,14 @@ namespace Telnovex.MGDIntegration
         /// BurstVelocityEnter and BurstVelocityExit share the same 0 to 30.48 m/s range, with no
         /// check here on their order.
         /// </summary>
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_VELOCITY, Units.UNIT_METERS_PER_SECOND, MinValue = 0.0, MaxValue = 30.48)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.VELOCITY, Units.MetersPerSecond, MinValue = 0.0, MaxValue = 30.48)]
         public double BurstVelocityEnter
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstVelociyEnter;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDepthHighEnter;
                 }
             }
             set
@@ -1187,14 +1201,14 @@ namespace Telnovex.MGDIntegration
             }
         }
 
-        [LorsaNor.DataType(ENUM_DATA_TYPE.DATA_VELOCITY, Units.UNIT_METERS_PER_SECOND, MinValue = 0.0, MaxValue = 30.48)]
+        [LorsaNor.DataType(ENUM_DATA_TYPE.VELOCITY, Units.MetersPerSecond, MinValue = 0.0, MaxValue = 30.48)]
         public double BurstVelocityExit
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->burstVelocityExit;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nDepthHighExit;
                 }
             }
             set
@@ -1216,7 +1230,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->flowUnits);
+                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVICold);
                 }
             }
             set
@@ -1234,7 +1248,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->velocityUnits);
+                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVIRough);
                 }
             }
             set
@@ -1253,7 +1267,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->levelUnits);
+                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVIPipe);
                 }
             }
             set
@@ -1275,7 +1289,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                     return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->volumeUnits) ;
+                     return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVIOther) ;
                 }
             }
             set
@@ -1293,7 +1307,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->temperatureUnits);
+                    return new DataUnitID(ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nVISolid);
                 }
             }
             set
@@ -1311,7 +1325,7 @@ namespace Telnovex.MGDIntegration
             {
                 unsafe
                 {
-                    return (ChannelType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->channelType;
+                    return (ChannelType)ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nAvgCellHighSelect;
                 }
             }
             set
@@ -1326,14 +1340,14 @@ namespace Telnovex.MGDIntegration
         /// <summary>
         /// BedLevel is declared for 0 to 2 m, and the setter does not enforce that range.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 2.0)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 2.0)]
         public double BedLevel
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->bedLevel;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nManSLDepth;
                 }
             }
             set
@@ -1349,14 +1363,14 @@ namespace Telnovex.MGDIntegration
         /// As with SecOffset, the declared range starts at -0.5 m, so negative offsets are valid
         /// input here.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = -0.5, MaxValue = 3.0)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = -0.5, MaxValue = 3.0)]
         public double ZeroOffset
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->zeroOffset;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nManSLDepthOffset;
                 }
             }
             set
@@ -1372,14 +1386,14 @@ namespace Telnovex.MGDIntegration
         /// The upper bound is 9.999 * 2.0 = 19.998 m, twice the 9.999 m limit placed on RectWidth
         /// and RectHeight.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0, MaxValue = 9.999 * 2.0 )]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0, MaxValue = 9.999 * 2.0 )]
         public double CircDiameter
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->circDiameter;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nManSLCircDiameter;
                 }
             }
             set
@@ -1394,14 +1408,14 @@ namespace Telnovex.MGDIntegration
         /// <summary>
         /// RectWidth and RectHeight share the 0 to 9.999 m declared range.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue=0.0, MaxValue = 9.999)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue=0.0, MaxValue = 9.999)]
         public double RectWidth
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->rectWidth;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nManSLRectWidth;
                 }
             }
             set
@@ -1413,14 +1427,14 @@ namespace Telnovex.MGDIntegration
             }
         }
 
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS, MinValue = 0.0, MaxValue = 9.999)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters, MinValue = 0.0, MaxValue = 9.999)]
         public double RectHeight
         {
             get
             {
                 unsafe
                 {
-                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->rectHeight;
+                    return ConfigurationPointer.op_MemberSelection(m_spConfiguration)->nManSLRectHeight;
                 }
             }
             set
@@ -1437,7 +1451,7 @@ namespace Telnovex.MGDIntegration
         /// They go through Module1 getters and setters that take a segment index, and the indices
         /// used are 1, 2 and 3.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapWidth1
         {
             get
@@ -1455,7 +1469,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapWidth2
         {
             get
@@ -1477,7 +1491,7 @@ namespace Telnovex.MGDIntegration
         /// <summary>
         /// TrapWidth4 reads and writes segment index 3, in both its getter and its setter.
         /// </summary>
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapWidth4
         {
             get
@@ -1495,7 +1509,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapHeight1
         {
             get
@@ -1513,7 +1527,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapHeight2
         {
             get
@@ -1531,7 +1545,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double TrapHeight3
         {
             get
@@ -1549,7 +1563,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double EllipseRadius1
         {
             get
@@ -1567,7 +1581,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double EllipseRadius2
         {
             get
@@ -1585,7 +1599,7 @@ namespace Telnovex.MGDIntegration
                 }
             }
         }
-        [DataType(ENUM_DATA_TYPE.DATA_DISTANCE, Units.UNIT_METERS)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Meters)]
         public double EllipseRadius3
         {
             get

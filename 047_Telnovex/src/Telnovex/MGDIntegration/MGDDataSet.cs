@@ -1,12 +1,11 @@
 #pragma warning disable 0105
-using MSS.Core;
-using MSS.Core.CommunicationsDataReading;
+using Telnovex.NORVIVOIntegration;
 namespace Telnovex.MGDIntegration
 {
     /// <summary>
     /// Collection of data readings
     /// </summary>
-    public class MGDDataSet
+    public partial class MGDDataSet
     {
         /// <summary>
         /// Native pointer to the native CMGDDataSet object
@@ -31,7 +30,7 @@ namespace Telnovex.MGDIntegration
         {
             // Every call asks the native set for its count, so the value reflects changes made on
             // the native side as well.
-            get { return CNativeMethods.GetReadingCount(m_pDataSet); }
+            get { return Module1.GetReadingCount(m_pDataSet); }
         }
 
         /// <summary>
@@ -41,26 +40,26 @@ namespace Telnovex.MGDIntegration
         {
             // This empties the native set in place, and every holder of the same native pointer
             // sees the result.
-            CNativeMethods.ClearReadings(m_pDataSet);
+            Module1.ClearReadings(m_pDataSet);
         }
 
         /// <summary>
         /// Add the given data reading to the native data set.
         /// </summary>
         /// <param name="dataReading">Data reading to add</param>
-        unsafe public void AddDataReading(MGDDataReading dataReading)
+        unsafe public void AddDataReading(NORVIVODataReading dataReading)
         {
             // The handle starts as null and is filled through the ref argument, so the reading
             // supplies its own counted reference.
             DataReadingHandle r = null;
-            dataReading.get_NativeDataReading(ref r);
+            r = dataReading.NativeDataReading;
             // The using block releases this wrapper's reference once the add returns, so the
             // handle is not left for the finalizer.
             using (r)
             {
                 // Only the raw native pointer is passed, and it stays valid while the handle is
                 // held inside the using block.
-                CNativeMethods.AddReading(m_pDataSet, r.Ptr());
+                Module1.AddReading(m_pDataSet, r.Ptr());
             }
         }
 
@@ -71,7 +70,7 @@ namespace Telnovex.MGDIntegration
         {
             // The sort reorders the native set in place, so earlier indexes into it no longer
             // point to the same readings.
-            CNativeMethods.SortReadingsByDate(m_pDataSet);
+            Module1.SortReadingsByDate(m_pDataSet);
         }
 
         /// <summary>
@@ -79,7 +78,7 @@ namespace Telnovex.MGDIntegration
         /// </summary>
         unsafe public void SortByReadingNumber()
         {
-            CNativeMethods.SortReadingsByNumber(m_pDataSet);
+            Module1.SortReadingsByNumber(m_pDataSet);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using Telnovex.NORVIVOIntegration;
 
 namespace Telnovex.MGDIntegration
 {
@@ -8,7 +9,7 @@ namespace Telnovex.MGDIntegration
     /// Wraps one native flow profile handle. Every accessor passes that same native object to the
     /// native routines, so none of them should be used after Dispose.
     /// </summary>
-    public unsafe class MGDFlowProfile : IDisposable
+    public unsafe partial class MGDFlowProfile : IDisposable
     {
         private readonly FlowProfileHandle m_flowProfile;
 
@@ -18,12 +19,12 @@ namespace Telnovex.MGDIntegration
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        public bool CreateTable(MGDDataReading reading)
+        public bool CreateTable(NORVIVODataReading reading)
         {
             // Gets the reading's native handle as a local copy. It is disposed in the finally
             // block, so it is released even if LoadFlowProfile throws.
             DataReadingHandle readingNative = default(DataReadingHandle);
-            reading.get_NativeDataReading(ref readingNative);
+            readingNative = reading.NativeDataReading;
 
             bool rtn;
             try

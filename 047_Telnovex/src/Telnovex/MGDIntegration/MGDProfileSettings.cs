@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace Telnovex.MGDIntegration
 {
-    public unsafe class MGDProfileSettings : IDisposable
+    public unsafe partial class MGDProfileSettings : IDisposable
     {
         private readonly ProfileSettingsHandle m_settings;
 
@@ -31,9 +31,9 @@ namespace Telnovex.MGDIntegration
         public int PingCount { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 4); } }
         public int BinCount { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 12); } }
         public int Mode { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 40); } }
-        [DataType(ENUM_DATA_TYPE.ENUM_DATA_DISTANCE, Units.U_MILLIMETER)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Millimeters)]
         public double BinSize { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 16) * 0.01; } }
-        [DataType(ENUM_DATA_TYPE.ENUM_DATA_DISTANCE, Units.U_MILLIMETER)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Millimeters)]
         public double BlankSize { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 8) * 0.01; } }
 
         /// <summary>
@@ -47,10 +47,10 @@ namespace Telnovex.MGDIntegration
         public int VelocityRangeStart { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 20); } }
         public int VelocityRangeStop { get { return *(int*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 24); } }
         public double QVelocityPrecision { get { return *(double*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 56); } }
-        [DataType(ENUM_DATA_TYPE.ENUM_DATA_DISTANCE, Units.U_MILLIMETER)]
+        [DataType(ENUM_DATA_TYPE.LEVEL, Units.Millimeters)]
         public double MinDepth { get { return *(double*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 72) * 0.01; } }
         public double BatteryLife { get { return *(double*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 48); } }
-        [DataType(ENUM_DATA_TYPE.ENUM_DATA_VELOCITY, Units.U_METERS_PER_SECOND)]
+        [DataType(ENUM_DATA_TYPE.VELOCITY, Units.MetersPerSecond)]
         public double VelocityPrecision { get { return *(double*)((byte*)ProfileSettingsHandle.op_MemberSelection(m_settings) + 64) * 0.001; } }
 
         public IntPtr NativePointer { get { return new IntPtr(m_settings.Ptr()); } }

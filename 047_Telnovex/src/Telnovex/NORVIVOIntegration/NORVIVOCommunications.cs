@@ -4,6 +4,7 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using Telnovex.MGDIntegration;
 
 namespace Telnovex.NORVIVOIntegration {
   public partial class NORVIVOCommunications : IMGDDeviceCommunications, IDisposable {
@@ -20,26 +21,26 @@ namespace Telnovex.NORVIVOIntegration {
     /// <summary>
     /// Subscribers are combined by hand into this field; it is null while nobody is subscribed.
     /// </summary>
-    EventHandler<NORVIVOCommunicationsEventArgs> messageReceivedDelegate;
+    EventHandler<MGDCommunicationsEventArgs> messageReceivedDelegate;
     #endregion // Delegates
 
     #region Events
     /// <summary>
     /// Raised when a message is received
     /// </summary>
-    public virtual event EventHandler<NORVIVOCommunicationsEventArgs> MessageReceived {
+    public virtual event EventHandler<MGDCommunicationsEventArgs> MessageReceived {
       add {
-        messageReceivedDelegate = (EventHandler<NORVIVOCommunicationsEventArgs>)Delegate.Combine (messageReceivedDelegate, value);
+        messageReceivedDelegate = (EventHandler<MGDCommunicationsEventArgs>)Delegate.Combine (messageReceivedDelegate, value);
       }
       remove {
-        messageReceivedDelegate = (EventHandler<NORVIVOCommunicationsEventArgs>)Delegate.Remove (messageReceivedDelegate, value);
+        messageReceivedDelegate = (EventHandler<MGDCommunicationsEventArgs>)Delegate.Remove (messageReceivedDelegate, value);
       }
     }
 
     /// <summary>
     /// With no subscribers the call is skipped, so raising is harmless before anyone subscribes.
     /// </summary>
-    public virtual void raise_MessageReceived (object obj, NORVIVOCommunicationsEventArgs args) {
+    public virtual void raise_MessageReceived (object obj, MGDCommunicationsEventArgs args) {
       if (messageReceivedDelegate != null) {
         messageReceivedDelegate (obj, args);
       }
@@ -51,7 +52,7 @@ namespace Telnovex.NORVIVOIntegration {
     /// <summary>
     /// Reads configuration.NativePointer, so a null configuration throws before the native call.
     /// </summary>
-    public unsafe void Reset (NORVIVOConfiguration configuration) {
+    public unsafe void Reset (MGDConfiguration configuration) {
       IntPtr pNorvivoConfiguration = configuration.NativePointer;
 
       Module1.NORVIVOCommunications_Reset (m_pNorvivoCommunications, (CMGDConfiguration*)pNorvivoConfiguration.ToPointer ());
@@ -238,19 +239,19 @@ namespace Telnovex.NORVIVOIntegration {
     /// <summary>
     /// Returns the downloaded data
     /// </summary>
-    public virtual unsafe NORVIVODataSet DownloadData {
+    public virtual unsafe MGDDataSet DownloadData {
       // The data set is built from the address of a field inside the native communications object,
       // so it is only usable while that object lives.
       get {
-        return new NORVIVODataSet (&m_pNorvivoCommunications->downloadedData);
+        return new MGDDataSet (&m_pNorvivoCommunications->downloadedData);
       }
     }
     /// <summary>
     /// Returns the real time data
     /// </summary>
-    public virtual unsafe NORVIVODataSet RealTimeData {
+    public virtual unsafe MGDDataSet RealTimeData {
       get {
-        return new NORVIVODataSet (&m_pNorvivoCommunications->realtimeData);
+        return new MGDDataSet (&m_pNorvivoCommunications->realtimeData);
       }
     }
     #endregion // Properties (Public)
@@ -306,7 +307,7 @@ namespace Telnovex.NORVIVOIntegration {
     /// The sender passed to subscribers is always this instance.
     /// </summary>
     internal unsafe void FireMessageReceivedEvent (CommunicationsMessages message, uint nParam) {
-      raise_MessageReceived (this, new NORVIVOCommunicationsEventArgs (message, nParam));
+      raise_MessageReceived (this, new MGDCommunicationsEventArgs (message, nParam));
     }
 
     unsafe void

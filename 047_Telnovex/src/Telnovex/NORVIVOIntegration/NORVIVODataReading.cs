@@ -8,7 +8,7 @@ namespace Telnovex.NORVIVOIntegration {
   /// Wraps one native reading held by m_spDataReading. Every member goes through that handle, so
   /// none of them may be used after Dispose.
   /// </summary>
-  public class NORVIVODataReading : IDisposable {
+  public partial class NORVIVODataReading : IDisposable {
     unsafe public void Clear () {
       Module1.ClearReading (DataReadingHandle.op_MemberSelection (m_spDataReading));
     }
@@ -49,31 +49,31 @@ namespace Telnovex.NORVIVOIntegration {
     unsafe public bool HasVelocityProfile {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pVelocity != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pVelocity != 0;
       }
     }
     unsafe public bool HasCorrelationProfile {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pCorrelation != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pCorrelation != 0;
       }
     }
     unsafe public bool HasAmplitudeProfile {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pAmplitude != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pAmplitude != 0;
       }
     }
     unsafe public bool HasPercentGoodProfile {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pPercentGood != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pPercentGood != 0;
       }
     }
     unsafe public bool HasGridProfile {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pGridProfile != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pGridProfile != 0;
       }
     }
     unsafe public bool HasUnknownTypes {
@@ -85,13 +85,13 @@ namespace Telnovex.NORVIVOIntegration {
     unsafe public bool HasIHRWModel {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pModelChannelRecord != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pModelChannelRecord != 0;
       }
     }
     unsafe public bool HasHRWModel {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pModelFlowRecord != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pModelFlowRecord != 0;
       }
     }
     /// <summary>
@@ -107,7 +107,7 @@ namespace Telnovex.NORVIVOIntegration {
     unsafe public bool HasHADFMDischarge {
       [return: MarshalAs (UnmanagedType.U1)]
       get {
-        return DataReadingHandle.op_MemberSelection (m_spDataReading)->pDischarge != null;
+        return DataReadingHandle.op_MemberSelection (m_spDataReading)->vtg != 0;
       }
     }
     unsafe public bool HasFlowRate {
@@ -440,7 +440,7 @@ namespace Telnovex.NORVIVOIntegration {
     /// </summary>
     unsafe public byte [] Data {
       get {
-        byte [] b = new byte [DataReadingHandle.op_MemberSelection (m_spDataReading)->dataSize];
+        byte [] b = new byte [DataReadingHandle.op_MemberSelection (m_spDataReading)->nData];
         IntPtr pResult = new IntPtr (DataReadingHandle.op_MemberSelection (m_spDataReading)->pData);
         Marshal.Copy (pResult, b, 0, b.Length);
         return b;
@@ -450,13 +450,13 @@ namespace Telnovex.NORVIVOIntegration {
       // anything is allocated.
       set {
         int size = value.Length;
-        byte* pArray = (byte*)Module1.AllocateMemory ((uint)size);
+        byte* pArray = (byte*)Module1.@new ((uint)size);
         // If the native allocation returns null, the bytes are dropped without an error.
         if (pArray != null) {
           IntPtr pDestination = new IntPtr ((void*)pArray);
           Marshal.Copy (value, 0, pDestination, size);
           Module1.FeedBytes (DataReadingHandle.op_MemberSelection (m_spDataReading), pArray, size);
-          Module1.FreeMemory2 ((void*)pArray);
+          Module1.free ((void*)pArray);
         }
       }
     }
