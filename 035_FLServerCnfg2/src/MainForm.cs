@@ -380,7 +380,7 @@ namespace FLServerCnfg2
             String service;
             Controller.CREATE_IPLISTENER_RESULT result = _controller.CreateIPListener(connectString, port, out service,
                 CipherAuthServerURL, CipherAuthService,flicUsernameEdit.Text, flicPasswordEdit.Text, CipherDataServerURL, CipherDataService);
-            if (result == Controller.CREATE_IPLISTENER_RESULT.SUCCESS)
+            if (result == Controller.CREATE_IPLISTENER_RESULT.OK)
                 UpdateServiceList();
             else if (result == Controller.CREATE_IPLISTENER_RESULT.GENERAL_ERROR)
                 MessageBox.Show(Resources.ErrorRegisteringService);
@@ -581,14 +581,14 @@ namespace FLServerCnfg2
                 if (cb_d_DatabaseType.SelectedItem.ToString() == _MSSQLServer)
                 {
                     dm.CreateSQLServerDatabase(tb_d_ServerLocation.Text.Trim(), tb_d_AdminUserName.Text.Trim(), tb_d_AdminUserPassword.Text.Trim(),
-                        tb_d_DatabaseUserName.Text.Trim(), tb_d_DatabaseUserPassword.Text.Trim(), tb_d_DatabaseName.Text.Trim(), Populate.ALL);
+                        tb_d_DatabaseUserName.Text.Trim(), tb_d_DatabaseUserPassword.Text.Trim(), tb_d_DatabaseName.Text.Trim(), Populate.FULL);
                 }
                 else
                 {
                     // The Oracle path passes the database user name where SQL Server takes the
                     // database name, because the name box is disabled for Oracle.
                     dm.CreateOracleDatabase(tb_d_ServerLocation.Text.Trim(), tb_d_AdminUserName.Text.Trim(), tb_d_AdminUserPassword.Text.Trim(),
-                        tb_d_DatabaseUserName.Text.Trim(), tb_d_DatabaseUserPassword.Text.Trim(), tb_d_DatabaseUserName.Text.Trim(), Populate.ALL);
+                        tb_d_DatabaseUserName.Text.Trim(), tb_d_DatabaseUserPassword.Text.Trim(), tb_d_DatabaseUserName.Text.Trim(), Populate.FULL);
                 }
                 MessageBox.Show(Resources.DatabaseCreatedSuccessfully);
             }

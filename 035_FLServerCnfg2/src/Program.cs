@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Utility;
 
 namespace FLServerCnfg2
 {
@@ -20,9 +21,9 @@ namespace FLServerCnfg2
                 CrypKeyManagerNET crypKeyLicense = new CrypKeyManagerNET();
                 CrypKeyLicenseInfoNET licenseInfo = crypKeyLicense.GetLicenseInfo();
                 // The program starts only when there is no authorization error and the licence
-                // level is exactly LEVEL_TYPE_3. Any other level shows the message and exits
+                // level is exactly LET_PRO (level 3). Any other level shows the message and exits
                 // without opening a window.
-                if ((licenseInfo.GetAuthorizationError() != 0) || (licenseInfo.GetLevel() != CrypKeyLicenseInfoNET.LevelType.LEVEL_TYPE_3))
+                if ((licenseInfo.GetAuthorizationError() != 0) || (licenseInfo.GetLevel() != CrypKeyLicenseInfoNET.LevelType.LET_PRO))
                 {
                     MessageBox.Show(FLServerCnfg2.Properties.Resources.LicenseValidationFailed);
                     return;
