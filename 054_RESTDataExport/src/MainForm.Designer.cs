@@ -44,10 +44,10 @@ namespace RESTDataExport
             this.dateDataEnd = new System.Windows.Forms.DateTimePicker();
             this.dateDataStart = new System.Windows.Forms.DateTimePicker();
             this.tabData = new System.Windows.Forms.TabPage();
-            this.selectedData = new RESTDataExport.NodeTree();
+            this.selectedData = new DataExport.NodeTree();
             this.bRemoveData = new System.Windows.Forms.Button();
             this.bAddData = new System.Windows.Forms.Button();
-            this.nodeTree = new RESTDataExport.NodeTree();
+            this.nodeTree = new DataExport.NodeTree();
             this.timeIntervalLabel = new System.Windows.Forms.Label();
             this.timeInterval = new System.Windows.Forms.ComboBox();
             this.emitSiteInfo = new System.Windows.Forms.CheckBox();
@@ -445,13 +445,13 @@ namespace RESTDataExport
         private System.Windows.Forms.TabPage tabDatabase;
         private System.Windows.Forms.TabPage tabDateRange;
         private System.Windows.Forms.TabPage tabData;
-        private NodeTree nodeTree;
+        private DataExport.NodeTree nodeTree;
         private System.Windows.Forms.Button bRemoveData;
         private System.Windows.Forms.Button bAddData;
         private System.Windows.Forms.Label timeIntervalLabel;
         private System.Windows.Forms.ComboBox timeInterval;
         private System.Windows.Forms.Button bOpenDatabase;
-        private NodeTree selectedData;
+        private DataExport.NodeTree selectedData;
         private System.Windows.Forms.CheckBox emitSiteInfo;
         private System.Windows.Forms.CheckBox emitDeviceInfo;
         private System.Windows.Forms.TextBox authUrlText;

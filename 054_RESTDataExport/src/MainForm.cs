@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DatabaseForm;
+using DataExport;
 using LorsaNor;
 using RESTDataExportLib;
 using ExportLib;
@@ -55,7 +56,7 @@ namespace RESTDataExport
             InitializeComponent();
             DatabaseConfig conf = new DatabaseForm.DatabaseConfig(true);
 
-            _odf = new OpenDatabaseForm(conf, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORT_ALL_DB_VERSION, null);
+            _odf = new OpenDatabaseForm(conf, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.ANY_VERSION, null);
             _odf.Dock = DockStyle.Fill;
             databasePanel.Controls.Clear();
             databasePanel.Controls.Add(_odf);
@@ -63,12 +64,12 @@ namespace RESTDataExport
             // The item order defines the index that SaveControls stores and LoadControls restores.
             // Reordering or inserting items changes the meaning of every saved TimeInterval
             // setting.
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Raw, Properties.Resources.RawData));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute1, Properties.Resources.Minute1));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute5, Properties.Resources.Minute5));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute15, Properties.Resources.Minute15));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute30, Properties.Resources.Minute30));
-            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute60, Properties.Resources.Minute60));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Raw, DataExport.Properties.Resources.RawData));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute1, DataExport.Properties.Resources.Minute1));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute5, DataExport.Properties.Resources.Minute5));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute15, DataExport.Properties.Resources.Minute15));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute30, DataExport.Properties.Resources.Minute30));
+            timeInterval.Items.Add(new ListItem<TimeInterval>(TimeInterval.Minute60, DataExport.Properties.Resources.Minute60));
             timeInterval.SelectedIndex = 0;
 
             LoadControls();
@@ -271,7 +272,7 @@ namespace RESTDataExport
             catch (Exception ex)
             {
                 Logger.LogError(ex);
-                MessageBox.Show(string.Format(Properties.Resources.ExportFailed, ex.Message));
+                MessageBox.Show(string.Format(DataExport.Properties.Resources.ExportFailed, ex.Message));
             }
         }
 
@@ -473,7 +474,7 @@ namespace RESTDataExport
                 listBox1.Enabled = true;
 
                 // A new timer is created each time the box becomes checked.
-                SetTimer();
+                SetTimer(this);
 
             }
             else
@@ -487,10 +488,11 @@ namespace RESTDataExport
                 timeStopExport.Enabled = false;
                 intervalLabel.Enabled = false;
                 listBox1.Enabled = false;
+                aTimer.Stop();
 
             }
         }
-        private static void SetTimer()
+        private static void SetTimer(MainForm form)
         {
             aTimer = new System.Timers.Timer(300000);
             aTimer = new System.Timers.Timer(60000);//Always do it every minute
@@ -500,11 +502,13 @@ namespace RESTDataExport
             aTimer.Elapsed += OnTimedEvent;
 
             aTimer.AutoReset = true;
+            // Ticks are raised on the window's thread, for the export of the window's selection.
+            aTimer.SynchronizingObject = form;
             aTimer.Enabled = true;
         }
 
         /// <summary>
-        /// This is raised by System.Timers.Timer on a thread-pool thread, not the UI thread. Being
+        /// This is raised by System.Timers.Timer on the window's thread (its SynchronizingObject). Being
         /// static, it has no access to the form's controls and reads its range from the settings
         /// store instead.
         /// </summary>
@@ -527,12 +531,13 @@ namespace RESTDataExport
 
                 start = start.AddTicks(start_time.Ticks);
                 stop = stop.AddTicks((stop_time.Ticks));
+                OLDTimedEvent(source, e);
 
             }
             catch (Exception ex)
             {
                 Logger.LogError(ex);
-                MessageBox.Show(string.Format(Properties.Resources.ExportFailed, ex.Message));
+                MessageBox.Show(string.Format(DataExport.Properties.Resources.ExportFailed, ex.Message));
             }
 
         }
@@ -551,13 +556,13 @@ namespace RESTDataExport
                 {
                     if (0 >= DateTime.Compare(ldtNow, RESTDataExportRegistry.GetDate(null, EndRunDateKey, ldtNow)))
                     {
-                        if (0 <= DateTime.Compare(ldtNow, RESTDataExportRegistry.GetTime(null, EndRunTimeKey, ldtNow)))
+                        if (0 >= DateTime.Compare(ldtNow, RESTDataExportRegistry.GetTime(null, EndRunTimeKey, ldtNow)))
                         {
                             if (iCurrentPassCount >= iMaxPassCount)
                             {
                                 string url = RESTDataExportRegistry.AuthUrl;
 
-                                MainForm mainForm = new MainForm();
+                                MainForm mainForm = (MainForm)((Timer)source).SynchronizingObject;
                                 iCurrentPassCount = 0;
                                 mainForm.ExecuteExport();
                             }
