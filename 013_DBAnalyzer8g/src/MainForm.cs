@@ -51,7 +51,7 @@ namespace DBAnalyzer8g
             }
             catch (Exception ex)
             {
-                Logger.LogError(ex);
+                Utility.Logger.LogError(ex);
             }
         }
 
@@ -228,7 +228,7 @@ namespace DBAnalyzer8g
             }
             catch (Exception ex)
             {
-                Logger.LogError(ex);
+                Utility.Logger.LogError(ex);
             }
         }
     }

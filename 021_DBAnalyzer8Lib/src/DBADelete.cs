@@ -17,19 +17,19 @@ namespace DBAnalyzer8Lib
         /// </summary>
         static void DeleteAlarm(IDatabaseConnection conn, SiteID siteID)
         {
-            try { conn.CreateSQLCommand("DELETE FROM Alarms WHERE SiteID = " + siteID.ToString()).ExecuteNonQuery(); }
+            try { conn.CreateSQLCommand("DELETE FROM Alarms WHERE SiteID = " + siteID.ToString()).ExecuteNonQuery(null); }
             catch (Exception) { }
         }
 
         static void DeleteAlarmGeneration(IDatabaseConnection conn, SiteID siteID)
         {
-            try { conn.CreateSQLCommand("DELETE FROM tblAlarmGeneration WHERE uilSiteID = " + siteID.ToString()).ExecuteNonQuery(); }
+            try { conn.CreateSQLCommand("DELETE FROM tblAlarmGeneration WHERE uilSiteID = " + siteID.ToString()).ExecuteNonQuery(null); }
             catch (Exception) { }
         }
 
         static void DeleteAlarmNotification(IDatabaseConnection conn, SiteID siteID)
         {
-            try { conn.CreateSQLCommand("DELETE FROM tblAlarmNotification WHERE uilSiteID = " + siteID.ToString()).ExecuteNonQuery(); }
+            try { conn.CreateSQLCommand("DELETE FROM tblAlarmNotification WHERE uilSiteID = " + siteID.ToString()).ExecuteNonQuery(null); }
             catch (Exception) { }
         }
 
@@ -41,7 +41,7 @@ namespace DBAnalyzer8Lib
             Site site = new Site(conn);
             try
             {
-                QueryProperties qp = new QueryProperties(QueryProperty.PK, siteID.IDValue);
+                QueryProperties qp = new QueryProperties(QueryProperty.ID, siteID.IDValue);
                 site.Delete(null, qp);
             }
             catch (Exception) { }
@@ -53,7 +53,7 @@ namespace DBAnalyzer8Lib
         static void DeleteUnit(IDatabaseConnection conn, SiteID siteID)
         {
             Unit unit = new Unit(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.SiteID, siteID.IDValue);
+            QueryProperties qp = new QueryProperties(QueryProperty.SITEID, siteID.IDValue);
             UnitDef[] unitdefs = unit.Read(null, qp);
 
             foreach (UnitDef unitdef in unitdefs)
@@ -65,7 +65,7 @@ namespace DBAnalyzer8Lib
         static void DeleteUnit(IDatabaseConnection conn, UnitID unitID)
         {
             Unit unit = new Unit(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.UnitID, unitID.IDValue);
+            QueryProperties qp = new QueryProperties(QueryProperty.UNITID, unitID.IDValue);
             UnitDef[] unitdefs = unit.Read(null, qp);
 
             foreach (UnitDef unitdef in unitdefs)
@@ -87,10 +87,10 @@ namespace DBAnalyzer8Lib
                 case UNIT_TYPE.MODULE:
                     DeleteModuleByUnitID(conn, unitdef.id);
                     break;
-                case UNIT_TYPE.MGD_DEVICE:
+                case UNIT_TYPE.MGD:
                     DeleteMGDDeviceByUnitID(conn, unitdef.id);
                     break;
-                case UNIT_TYPE.CONTROL_MODULE:
+                case UNIT_TYPE.CMDEVICE:
                     DeleteCMDeviceByUnitID(conn, unitdef.id);
                     break;
             }
@@ -102,7 +102,7 @@ namespace DBAnalyzer8Lib
         static List<SysProcID> GetSysProcIDs(IDatabaseConnection conn, UnitID unitID)
         {
             List<SysProcID> sysprocids = new List<SysProcID>();
-            using (IDataReader reader = conn.CreateSQLCommand("SELECT * FROM tblSysProcs WHERE UnitID = " + unitID.ToString()).ExecuteReader())
+            using (IDataReader reader = conn.CreateSQLCommand("SELECT * FROM tblSysProcs WHERE UnitID = " + unitID.ToString()).ExecuteReader(null))
             {
                 while (reader.Read())
                 {
@@ -115,7 +115,7 @@ namespace DBAnalyzer8Lib
         static void DeleteDataSetByID(IDatabaseConnection conn, DataSetID id)
         {
             conn.Cache.Invalidate_DataSets();
-            conn.CreateSQLCommand("DELETE FROM tblDataSets WHERE uilDataSetID = " + id.ToString()).ExecuteNonQuery();
+            conn.CreateSQLCommand("DELETE FROM tblDataSets WHERE uilDataSetID = " + id.ToString()).ExecuteNonQuery(null);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace DBAnalyzer8Lib
             conn.Cache.Invalidate_tblSysProcs();
             foreach (SysProcID sysprocid in sysprocids)
             {
-                conn.CreateSQLCommand("DELETE FROM tblSysProcs WHERE uilSysProcID = " + sysprocid.ToString()).ExecuteNonQuery();
+                conn.CreateSQLCommand("DELETE FROM tblSysProcs WHERE uilSysProcID = " + sysprocid.ToString()).ExecuteNonQuery(null);
             }
         }
 
@@ -141,7 +141,7 @@ namespace DBAnalyzer8Lib
             List<PrimaryDeviceID> PrimaryDevIDList = new List<PrimaryDeviceID>();
             foreach (SysProcID sysprocid in sysprocids)
             {
-                using (IDataReader reader = conn.CreateSQLCommand("SELECT uilPrimaryDeviceID FROM tblPrimaryDevices WHERE uilSysProcID = " + sysprocid.ToString()).ExecuteReader())
+                using (IDataReader reader = conn.CreateSQLCommand("SELECT uilPrimaryDeviceID FROM tblPrimaryDevices WHERE uilSysProcID = " + sysprocid.ToString()).ExecuteReader(null))
                 {
                     while (reader.Read())
                     {
@@ -154,7 +154,7 @@ namespace DBAnalyzer8Lib
 
             foreach (PrimaryDeviceID primarydevicesID in PrimaryDevIDList)
             {
-                using (IDataReader reader = conn.CreateSQLCommand("SELECT uilDataPointsSetID FROM tblDataPointsSets WHERE uilPrimaryDeviceID = " + primarydevicesID.ToString()).ExecuteReader())
+                using (IDataReader reader = conn.CreateSQLCommand("SELECT uilDataPointsSetID FROM tblDataPointsSets WHERE uilPrimaryDeviceID = " + primarydevicesID.ToString()).ExecuteReader(null))
                 {
                     while (reader.Read())
                     {
@@ -167,14 +167,14 @@ namespace DBAnalyzer8Lib
             // survive the conversion.
             foreach (int uilDataPointsSetID in dataPointSetIDList)
             {
-                conn.CreateSQLCommand("DELETE FROM tblDataPoints WHERE uilDataPointsSetID = " + uilDataPointsSetID.ToString()).ExecuteNonQuery();
-                conn.CreateSQLCommand("DELETE FROM tblDataPointsSets WHERE uilDataPointsSetID = " + uilDataPointsSetID.ToString()).ExecuteNonQuery();
+                conn.CreateSQLCommand("DELETE FROM tblDataPoints WHERE uilDataPointsSetID = " + uilDataPointsSetID.ToString()).ExecuteNonQuery(null);
+                conn.CreateSQLCommand("DELETE FROM tblDataPointsSets WHERE uilDataPointsSetID = " + uilDataPointsSetID.ToString()).ExecuteNonQuery(null);
             }
 
             conn.Cache.Invalidate_tblPrimaryDevices();
             foreach (PrimaryDeviceID primarydevicesID in PrimaryDevIDList)
             {
-                conn.CreateSQLCommand("DELETE FROM tblPrimaryDevices WHERE uilPrimaryDeviceID = " + primarydevicesID.ToString()).ExecuteNonQuery();
+                conn.CreateSQLCommand("DELETE FROM tblPrimaryDevices WHERE uilPrimaryDeviceID = " + primarydevicesID.ToString()).ExecuteNonQuery(null);
             }
         }
 
@@ -185,7 +185,7 @@ namespace DBAnalyzer8Lib
         static void DeleteModuleByUnitID(IDatabaseConnection conn, UnitID unitID)
         {
             Module module = new Module(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.UnitID, unitID);
+            QueryProperties qp = new QueryProperties(QueryProperty.UNITID, unitID);
             ModuleDef[] moduledefs = module.Read(null, qp);
 
             if (moduledefs.Length == 0)
@@ -204,7 +204,7 @@ namespace DBAnalyzer8Lib
             module.Delete(null, qp);
 
             conn.Cache.Invalidate_Units();
-            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.PK, unitID));
+            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.ID, unitID));
 
             // The node tree is keyed by the module ID, not the unit ID.
             DeleteNode(conn, moduledef.m_nModuleID, true);
@@ -217,7 +217,7 @@ namespace DBAnalyzer8Lib
         static void DeleteDeviceByUnitID(IDatabaseConnection conn, UnitID unitID)
         {
             Device device = new Device(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.UnitID, unitID);
+            QueryProperties qp = new QueryProperties(QueryProperty.UNITID, unitID);
             DeviceDef[] devicedefs = device.Read(null, qp);
 
             if (devicedefs.Length == 0)
@@ -225,8 +225,8 @@ namespace DBAnalyzer8Lib
 
             DeviceDef devicedef = devicedefs[0];
 
-            conn.CreateSQLCommand("DELETE FROM tblPartitions WHERE uilDeviceID = " + devicedef.m_nDeviceID.ToString()).ExecuteNonQuery();
-            conn.CreateSQLCommand("DELETE FROM tblDescriptions WHERE uilDeviceID = " + devicedef.m_nDeviceID.ToString()).ExecuteNonQuery();
+            conn.CreateSQLCommand("DELETE FROM tblPartitions WHERE uilDeviceID = " + devicedef.m_nDeviceID.ToString()).ExecuteNonQuery(null);
+            conn.CreateSQLCommand("DELETE FROM tblDescriptions WHERE uilDeviceID = " + devicedef.m_nDeviceID.ToString()).ExecuteNonQuery(null);
             
             DeleteDataByUnitID(conn, unitID);
 
@@ -237,7 +237,7 @@ namespace DBAnalyzer8Lib
             device.Delete(null, qp);
 
             conn.Cache.Invalidate_Units();
-            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.PK, unitID));
+            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.ID, unitID));
 
             DeleteNode(conn, devicedef.m_nDeviceID, true);
         }
@@ -248,7 +248,7 @@ namespace DBAnalyzer8Lib
         static void DeleteMGDDeviceByUnitID(IDatabaseConnection conn, UnitID unitID)
         {
             MGDDevice mgdDevice = new MGDDevice(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.UnitID, unitID);
+            QueryProperties qp = new QueryProperties(QueryProperty.UNITID, unitID);
             List<MGDDeviceDef> mgddevicedefs = mgdDevice.Read(null, qp);
 
             if (mgddevicedefs.Count == 0)
@@ -264,7 +264,7 @@ namespace DBAnalyzer8Lib
             mgdDevice.Delete(null, qp);
 
             conn.Cache.Invalidate_Units();
-            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.PK, unitID));
+            new Unit(conn).Delete(null, new QueryProperties(LorsaNor.QueryProperty.ID, unitID));
 
             DeleteNode(conn, mgddevicedef.m_nID, true);
         }
@@ -275,7 +275,7 @@ namespace DBAnalyzer8Lib
         static void DeleteCMDeviceByUnitID(IDatabaseConnection conn, UnitID unitID)
         {
             CMDevice cmDevice = new CMDevice(conn);
-            QueryProperties qp = new QueryProperties(QueryProperty.UnitID, unitID);
+            QueryProperties qp = new QueryProperties(QueryProperty.UNITID, unitID);
             CMDeviceDef[] cmdevicedefs = cmDevice.Read(null, qp);
 
             if (cmdevicedefs.Length == 0)
@@ -291,7 +291,7 @@ namespace DBAnalyzer8Lib
             cmDevice.Delete(null, qp);
 
             conn.Cache.Invalidate_Units();
-            new Unit(conn).Delete(null, new QueryProperties(QueryProperty.PK, unitID));
+            new Unit(conn).Delete(null, new QueryProperties(QueryProperty.ID, unitID));
 
             DeleteNode(conn, cmdevicedef._id, true);
         }
@@ -303,7 +303,7 @@ namespace DBAnalyzer8Lib
         static void DeleteDataByUnitID(IDatabaseConnection conn, UnitID unitID)
         {
             List<DataSetID> datasetids = new List<DataSetID>();
-            using (IDataReader reader = conn.CreateSQLCommand("SELECT tblDataSets.uilDataSetID AS DataSetID FROM tblDataSets, tblSysProcs WHERE tblDataSets.uilSysProcID = tblSysProcs.uilSysProcID AND tblSysProcs.UnitID = " + unitID.ToString()).ExecuteReader())
+            using (IDataReader reader = conn.CreateSQLCommand("SELECT tblDataSets.uilDataSetID AS DataSetID FROM tblDataSets, tblSysProcs WHERE tblDataSets.uilSysProcID = tblSysProcs.uilSysProcID AND tblSysProcs.UnitID = " + unitID.ToString()).ExecuteReader(null))
             {
                 while (reader.Read())
                 {
@@ -316,10 +316,10 @@ namespace DBAnalyzer8Lib
             conn.Cache.Invalidate_DataSets();
             foreach (DataSetID datasetid in datasetids)
             {
-                conn.CreateSQLCommand("DELETE FROM ExtendedDataInfoMGD WHERE ID IN (SELECT ExtendedInfoID FROM Data WHERE DataSetID = " + datasetid.ToString() + " AND ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.MGD).ToString() + ")").ExecuteNonQuery();
-                conn.CreateSQLCommand("DELETE FROM ExtendedEventInfo WHERE ID IN (SELECT ExtendedInfoID FROM Data WHERE DataSetID = " + datasetid.ToString() + " AND ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.EventInfo).ToString() + ")").ExecuteNonQuery();
-                conn.CreateSQLCommand("DELETE FROM Data WHERE DataSetID = " + datasetid.ToString()).ExecuteNonQuery();
-                conn.CreateSQLCommand("DELETE FROM tblDataSets WHERE uilDataSetID = " + datasetid.ToString()).ExecuteNonQuery();
+                conn.CreateSQLCommand("DELETE FROM ExtendedDataInfoMGD WHERE ID IN (SELECT ExtendedInfoID FROM Data WHERE DataSetID = " + datasetid.ToString() + " AND ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.MGD).ToString() + ")").ExecuteNonQuery(null);
+                conn.CreateSQLCommand("DELETE FROM ExtendedEventInfo WHERE ID IN (SELECT ExtendedInfoID FROM Data WHERE DataSetID = " + datasetid.ToString() + " AND ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.EVENT).ToString() + ")").ExecuteNonQuery(null);
+                conn.CreateSQLCommand("DELETE FROM Data WHERE DataSetID = " + datasetid.ToString()).ExecuteNonQuery(null);
+                conn.CreateSQLCommand("DELETE FROM tblDataSets WHERE uilDataSetID = " + datasetid.ToString()).ExecuteNonQuery(null);
                 conn.Cache.Invalidate_DataSets();
             }
         }
@@ -336,9 +336,9 @@ namespace DBAnalyzer8Lib
             {
                 // If no node matches, ExecuteScalar gives null, which converts to 0, and children
                 // of parent 0 are then deleted.
-                long id = Convert.ToInt64(conn.CreateSQLCommand("SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt16(nodePtr.NodeType).ToString() + " AND Pointer = " + nodePtr).ExecuteScalar());
+                long id = Convert.ToInt64(conn.CreateSQLCommand("SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt16(nodePtr.NodeType).ToString() + " AND Pointer = " + nodePtr).ExecuteScalar(null));
                 List<INodeIDPointer> children = new List<INodeIDPointer>();
-                using (IDataReader reader = conn.CreateSQLCommand("SELECT Type, Pointer FROM Nodes WHERE ParentID = " + id.ToString()).ExecuteReader())
+                using (IDataReader reader = conn.CreateSQLCommand("SELECT Type, Pointer FROM Nodes WHERE ParentID = " + id.ToString()).ExecuteReader(null))
                 {
                     while (reader.Read())
                     {
@@ -350,7 +350,7 @@ namespace DBAnalyzer8Lib
                     DeleteNode(conn, child, deleteChildren);
                 }
             }
-            conn.CreateSQLCommand("DELETE FROM Nodes WHERE Type = " + Convert.ToInt16(nodePtr.NodeType).ToString() + " AND Pointer = " + nodePtr).ExecuteNonQuery();
+            conn.CreateSQLCommand("DELETE FROM Nodes WHERE Type = " + Convert.ToInt16(nodePtr.NodeType).ToString() + " AND Pointer = " + nodePtr).ExecuteNonQuery(null);
         }
     }
 }

@@ -34,15 +34,15 @@ namespace DBAnalyzer8Lib
         public Default2101(long neuronID) : base(neuronID)
         {
             // Process 1 is the network manager; its setup names the site, the node and the router.
-            sysProcs_.Add(new SysProcInfo(1, ENUM_PRIMARY_QUAL.NETWORK_MANAGER, ENUM_SUB_QUAL.UNUSED, "!SN\n\"Field Wizard Site\"\n!NN\n\"Field Wizard\"\n!SPN\n\"Router\"\n!WP\n19200,120,5,3,70,15\n", "!NURON\n0,3,2,3,4,0\n", ""));
-            sysProcs_.Add(new SysProcInfo(2, ENUM_PRIMARY_QUAL.SCHEDULER, ENUM_SUB_QUAL.TIME, "!SPN\n\"Time\"\n", "!TCD\n0,0,0\n", ""));
-            sysProcs_.Add(new SysProcInfo(3, ENUM_PRIMARY_QUAL.FILE_SYSTEM, ENUM_SUB_QUAL.UNUSED, "!SPN\n\"Files\"\n", "", ""));
-            sysProcs_.Add(new SysProcInfo(14, ENUM_PRIMARY_QUAL.CONSOLE, ENUM_SUB_QUAL.UNUSED, "!SPN\n\"Console\"\n!LITEMD\n0\n", "!LCDBIAS\n4100\n", ""));
+            sysProcs_.Add(new SysProcInfo(1, ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SN\n\"Field Wizard Site\"\n!NN\n\"Field Wizard\"\n!SPN\n\"Router\"\n!WP\n19200,120,5,3,70,15\n", "!NURON\n0,3,2,3,4,0\n", ""));
+            sysProcs_.Add(new SysProcInfo(2, ENUM_PRIMARY_QUAL.TIME_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Time\"\n", "!TCD\n0,0,0\n", ""));
+            sysProcs_.Add(new SysProcInfo(3, ENUM_PRIMARY_QUAL.FILE_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Files\"\n", "", ""));
+            sysProcs_.Add(new SysProcInfo(14, ENUM_PRIMARY_QUAL.CONSOLE_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Console\"\n!LITEMD\n0\n", "!LCDBIAS\n4100\n", ""));
             // The input voltage process carries limits of 7.0 and 16.0 volts and an output
             // definition.
-            sysProcs_.Add(new SysProcInfo(12, ENUM_PRIMARY_QUAL.ANALOG_INPUT, ENUM_SUB_QUAL.VOLTAGE, "!SPN\n\"Input Voltage\"\n!DU\n\"volts\",0\n!LIMITS\n8,7.0,3,2,1,0,\"volts\",8,16.0,3,2,1,0,\"volts\"\n!OUTPUT1\n0.0.0.0.4.0.0.0\n86400,86400\n0,0\n0,\n", "", ""));
-            sysProcs_.Add(new SysProcInfo(15, ENUM_PRIMARY_QUAL.DATA_RETRIEVAL, ENUM_SUB_QUAL.UNUSED, "!SPN\n\"Data Retrieval\"\n", "", ""));
-            sysProcs_.Add(new SysProcInfo(16, ENUM_PRIMARY_QUAL.MODBUS_MASTER, ENUM_SUB_QUAL.UNUSED, "!SPN\n\"Modbus\"\n", "", ""));
+            sysProcs_.Add(new SysProcInfo(12, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, ENUM_SUB_QUAL.VOLTAGE_SENSOR, "!SPN\n\"Input Voltage\"\n!DU\n\"volts\",0\n!LIMITS\n8,7.0,3,2,1,0,\"volts\",8,16.0,3,2,1,0,\"volts\"\n!OUTPUT1\n0.0.0.0.4.0.0.0\n86400,86400\n0,0\n0,\n", "", ""));
+            sysProcs_.Add(new SysProcInfo(15, ENUM_PRIMARY_QUAL.RETRIEVAL_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Data Retrieval\"\n", "", ""));
+            sysProcs_.Add(new SysProcInfo(16, ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Modbus\"\n", "", ""));
         }
     }
 }

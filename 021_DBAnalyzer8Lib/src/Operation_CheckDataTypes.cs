@@ -49,9 +49,9 @@ namespace DBAnalyzer8Lib
         {
             // Pull out the field names
             Dictionary<string, string> retval = new Dictionary<string, string>();
-            // Captures the text inside the first pair of parentheses. For "INSERT INTO T (A,B)
-            // VALUES " this gives "A,B".
-            Regex re = new Regex("\\((?'fields'[^\\)]*)\\)");
+            // Captures the text from the first "(" to the last ")", so a quoted value may itself hold
+            // parentheses. For "INSERT INTO T (A,B) VALUES " this gives "A,B".
+            Regex re = new Regex("\\((?'fields'.*)\\)");
             Match m = re.Match(insertPrefix);
             if (m.Success)
             {
@@ -173,7 +173,7 @@ namespace DBAnalyzer8Lib
                 bool found = false;                         // true if the value is found
                 bool matched = false;                       // true if there are no value problems
 
-                using (IDataReader r = cmd.ExecuteReader())
+                using (IDataReader r = cmd.ExecuteReader(null))
                 {
                     matched = false;
                     found = r.Read();
@@ -206,7 +206,7 @@ namespace DBAnalyzer8Lib
                     {
                         // Delete it....
                         sql = "DELETE FROM " + table + " WHERE " + idField + " = " + id;
-                        conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                         found = false;
                     }
 
@@ -246,7 +246,7 @@ namespace DBAnalyzer8Lib
         {
             // Move custom data types in lower places to higher places
             List<DataTypeDef> loweredTypes = new List<DataTypeDef>();
-            using (IDataReader r = conn.CreateSQLCommand("SELECT ID,ElnonoQuantityID,DataLabel,UnitsLabel,Type FROM DataTypes WHERE IsPermanent = 0 AND ID<10000").ExecuteReader())
+            using (IDataReader r = conn.CreateSQLCommand("SELECT ID,ElnonoQuantityID,DataLabel,UnitsLabel,Type FROM DataTypes WHERE IsPermanent = 0 AND ID<10000").ExecuteReader(null))
             {
                 while (r.Read())
                 {

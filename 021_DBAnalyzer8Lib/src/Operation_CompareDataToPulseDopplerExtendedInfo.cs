@@ -24,15 +24,15 @@ namespace DBAnalyzer8Lib
 			bool result = true;
 
 			// First grab all the actual ensembles for comparison
-			Dictionary<long, Telnovex.MGDIntegration.MGDDataReading> allMgRecords =
-				new Dictionary<long, Telnovex.MGDIntegration.MGDDataReading>();
+			Dictionary<long, Telnovex.NORVIVOIntegration.NORVIVODataReading> allMgRecords =
+				new Dictionary<long, Telnovex.NORVIVOIntegration.NORVIVODataReading>();
 			string sql = "SELECT ID, ReferenceCount, ExtendedInfo FROM ExtendedDataInfoMGD ORDER BY ID";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
 				{
 					long thisOne = Convert.ToInt64(reader["ID"]);
-					Telnovex.MGDIntegration.MGDDataReading reading = null;
+					Telnovex.NORVIVOIntegration.NORVIVODataReading reading = null;
 					if (reader.IsDBNull(2) == false)
 					{
 						// retrieve and check the ensemble
@@ -41,7 +41,7 @@ namespace DBAnalyzer8Lib
 						{
 							var blob = new byte[byteSz];
 							reader.GetBytes(2, 0, blob, 0, (int)blob.Length);
-							reading = new Telnovex.MGDIntegration.MGDDataReading();
+							reading = new Telnovex.NORVIVOIntegration.NORVIVODataReading();
 							for (int idx = 0; idx < blob.Length; ++idx)
 							{
 								reading.AddByte(blob[idx]);
@@ -102,7 +102,7 @@ namespace DBAnalyzer8Lib
 					DateTime ts = Convert.ToDateTime(reader["AcquisitionTime"]);
 					long unitId = Convert.ToInt64(reader["UnitID"]);
 					long dataSet = Convert.ToInt64(reader["DataSetID"]);
-					Telnovex.MGDIntegration.MGDDataReading read = allMgRecords[mgdId];
+					Telnovex.NORVIVOIntegration.NORVIVODataReading read = allMgRecords[mgdId];
 					if (read == null)
 					{
 						log.Log("Data ID {0} references ExtendedDataInfoMGD ID {1} which is NULL", id, mgdId);

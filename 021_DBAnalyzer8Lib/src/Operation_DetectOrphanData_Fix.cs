@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Data.Common;
 
-using MGD.FieldLink;
 using LorsaNor;
 using Utility;
 
@@ -36,7 +35,7 @@ namespace DBAnalyzer8Lib
                     + "tblSysProcs "
                     + "WHERE "
                     + "UnitID NOT IN (SELECT ID FROM Units)";
-                int records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                int records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if ( records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
                 
@@ -45,7 +44,7 @@ namespace DBAnalyzer8Lib
                     + "tblDataSets "
                     + "WHERE "
                     + "uilSysProcID NOT IN (SELECT uilSysProcID FROM tblSysProcs)";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -59,7 +58,7 @@ namespace DBAnalyzer8Lib
                     + "uilSysProcID NOT IN (SELECT uilSysProcID FROM tblSysProcs)";
                 ISQLCommand cmdd = conn.CreateSQLCommand(sql);
                 List<Int64> PDIDs = new List<Int64>();
-                using (IDataReader odr = cmdd.ExecuteReader())
+                using (IDataReader odr = cmdd.ExecuteReader(null))
                     while (odr.Read()) PDIDs.Add(Convert.ToInt64(odr["uilPrimaryDeviceID"]));
 
                 // Comma-joined for an IN list, e.g. IDs 4, 9 and 12 give "4,9,12"; empty when no
@@ -72,7 +71,7 @@ namespace DBAnalyzer8Lib
                     sql = "SELECT uilDataPointsSetID FROM tblDataPointsSets WHERE uilPrimaryDeviceID IN (" + olstpds + ")";
                     ISQLCommand cmdk = conn.CreateSQLCommand(sql);
                     List<Int64> DPSIDs = new List<Int64>();
-                    using (IDataReader odk = cmdk.ExecuteReader())
+                    using (IDataReader odk = cmdk.ExecuteReader(null))
                         while (odk.Read()) DPSIDs.Add(Convert.ToInt64(odk["uilDataPointsSetID"]));
 
                     string olstdps = string.Join(",", DPSIDs);
@@ -84,7 +83,7 @@ namespace DBAnalyzer8Lib
                     if (DPSIDs.Count > 0)
                     {
                         sql = "DELETE FROM tblDataPoints WHERE uilDataPointsSetID IN (" + olstdps + ")";
-                        records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                         log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                         count += records_changed;
                     }
@@ -92,7 +91,7 @@ namespace DBAnalyzer8Lib
                     if (!string.IsNullOrEmpty(olstdps))
                     {
                         sql = "DELETE FROM tblDataPointsSets WHERE uilDataPointsSetID IN (" + olstdps + ")";
-                        records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                         if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                         count += records_changed;
                     }
@@ -102,7 +101,7 @@ namespace DBAnalyzer8Lib
                 if (!string.IsNullOrEmpty(olstpds))
                 {
                     sql = "DELETE FROM tblPrimaryDevices WHERE uilPrimaryDeviceID IN (" + olstpds + ")";
-                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                     if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                     count += records_changed;
                 }
@@ -115,8 +114,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Sites "
                     + "WHERE "
-                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SITE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SITE).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -124,8 +123,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Devices "
                     + "WHERE "
-                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_DEVICE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -133,8 +132,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Modules "
                     + "WHERE "
-                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_MODULE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -142,8 +141,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "MGDDevices "
                     + "WHERE "
-                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_PROCESS_DEVICE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_MGD).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -151,8 +150,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Graphs "
                     + "WHERE "
-                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_GRAPH).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -160,8 +159,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "tblSchedules "
                     + "WHERE "
-                    + "uilScheduleID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SCHEDULE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "uilScheduleID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -169,8 +168,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "tblScheduledItems "
                     + "WHERE "
-                    + "uilScheduledItemID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SCHEDULED_ACTION).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "uilScheduledItemID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -180,8 +179,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "tblDataSets "
                     + "WHERE "
-                    + "uilDataSetID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SYSPROC).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "uilDataSetID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" + Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -200,7 +199,7 @@ namespace DBAnalyzer8Lib
                         + "WHERE "
                         + "ParentID NOT IN (SELECT ID FROM Nodes) AND ParentID <> -1";
 
-                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                     if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                     count += records_changed;
 
@@ -214,7 +213,7 @@ namespace DBAnalyzer8Lib
                     + "Units "
                     + "WHERE "
                     + "SiteID NOT IN (SELECT ID FROM Sites)";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -223,8 +222,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Units "
                     + "WHERE "
-                    + "UnitPointer NOT IN (SELECT ID FROM Modules) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.UNIT_MODULE).ToString();
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "UnitPointer NOT IN (SELECT ID FROM Modules) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.MODULE).ToString();
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -233,8 +232,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Units "
                     + "WHERE "
-                    + "UnitPointer NOT IN (SELECT ID FROM Devices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.UNIT_DEVICE).ToString();
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "UnitPointer NOT IN (SELECT ID FROM Devices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.DEVICE).ToString();
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -243,8 +242,8 @@ namespace DBAnalyzer8Lib
                     "DELETE FROM "
                     + "Units "
                     + "WHERE "
-                    + "UnitPointer NOT IN (SELECT ID FROM MGDDevices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.UNIT_PROCESS_DEVICE).ToString();
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                    + "UnitPointer NOT IN (SELECT ID FROM MGDDevices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.MGD).ToString();
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -257,8 +256,8 @@ namespace DBAnalyzer8Lib
                         "DELETE FROM "
                         + "Units "
                         + "WHERE "
-                        + "UnitPointer NOT IN (SELECT ID FROM CMDevices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.UNIT_CALIB_MANAGER_DEVICE).ToString();
-                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        + "UnitPointer NOT IN (SELECT ID FROM CMDevices) AND UnitType = " + Convert.ToInt16(UNIT_TYPE.CMDEVICE).ToString();
+                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                     if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                     count += records_changed;
                 }
@@ -271,8 +270,8 @@ namespace DBAnalyzer8Lib
                         "DELETE FROM "
                         + "Modules "
                         + "WHERE "
-                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.UNIT_MODULE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.MODULE).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -280,8 +279,8 @@ namespace DBAnalyzer8Lib
                         "DELETE FROM "
                         + "Devices "
                         + "WHERE "
-                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.UNIT_DEVICE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.DEVICE).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -289,8 +288,8 @@ namespace DBAnalyzer8Lib
                         "DELETE FROM "
                         + "MGDDevices "
                         + "WHERE "
-                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.UNIT_PROCESS_DEVICE).ToString() + ")";
-                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                        + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.MGD).ToString() + ")";
+                records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                 if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                 count += records_changed;
 
@@ -300,8 +299,8 @@ namespace DBAnalyzer8Lib
                             "DELETE FROM "
                             + "CMDevices "
                             + "WHERE "
-                            + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.UNIT_CALIB_MANAGER_DEVICE).ToString() + ")";
-                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery();
+                            + "ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" + Convert.ToInt16(UNIT_TYPE.CMDEVICE).ToString() + ")";
+                    records_changed = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
                     if (records_changed > 0) log.Log("sql: {0}, records changed: {1}", sql, records_changed);
                     count += records_changed;
 

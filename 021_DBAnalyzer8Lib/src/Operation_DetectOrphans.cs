@@ -60,7 +60,7 @@ namespace DBAnalyzer8Lib
 
 				// event extended tables have no link in them back to the main data table
 				sql = "DELETE FROM ExtendedEventInfo WHERE ID NOT IN (SELECT ExtendedInfoID FROM Data WHERE ExtendedInfoType = " +
-			Convert.ToInt16(ExtendedDataInfoType.ExtendedEventInfo).ToString() + ")";
+			Convert.ToInt16(ExtendedDataInfoType.EVENT).ToString() + ")";
 				// The extended-info deletes run after the Data deletes. Rows freed earlier in the
 				// same pass are removed now instead of waiting for another pass.
 				count = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
@@ -73,7 +73,7 @@ namespace DBAnalyzer8Lib
 				// Like the event table, this is matched only through Data.ExtendedInfoID of the
 				// MGD type. Any row not referenced that way is deleted.
 				sql = "DELETE FROM ExtendedDataInfoMGD WHERE ID NOT IN (SELECT ExtendedInfoID FROM Data WHERE ExtendedInfoType = " +
-			Convert.ToInt16(ExtendedDataInfoType.ExtendedMGDInfo).ToString() + ")";
+			Convert.ToInt16(ExtendedDataInfoType.MGD).ToString() + ")";
 				count = conn.CreateSQLCommand(sql).ExecuteNonQuery(null);
 				if (count > 0)
 				{
@@ -143,7 +143,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect site references to non-existant node links
 			sql = "SELECT ID FROM Sites WHERE ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SITE).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SITE).ToString() + ")";
 			// This and the following node checks require each row to be pointed to by at least one
 			// node of the matching type. Pointer values under other node types do not count.
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
@@ -158,7 +158,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect device references to non-existant node links
 			sql = "SELECT ID FROM Devices WHERE ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_DEVICE).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -171,7 +171,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect module references to non-existant node links
 			sql = "SELECT ID FROM Modules WHERE ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_DEVICE_EX).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -184,7 +184,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect pulse doppler references to non-existant node links
 			sql = "SELECT ID FROM MGDDevices WHERE ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_MGD_DEVICE).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_MGD).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -197,7 +197,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect graph references to non-existant node links
 			sql = "SELECT ID FROM Graphs WHERE ID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_GRAPH).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -210,7 +210,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect scheduled time references to non-existant node links
 			sql = "SELECT uilScheduleID FROM tblSchedules WHERE uilScheduleID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_SCHEDULE_ITEM).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -223,7 +223,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect scheduled task references to non-existant node links
 			sql = "SELECT uilScheduledItemID FROM tblScheduledItems WHERE uilScheduledItemID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_TASKS).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -236,7 +236,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect data set references to non-existant node links
 			sql = "SELECT uilDataSetID FROM tblDataSets WHERE uilDataSetID NOT IN (SELECT Pointer FROM Nodes WHERE Nodes.Type=" +
-				Convert.ToInt16(ENUM_NODE_TYPE_EX.ENT_ENABLED_TABLE).ToString() + ")";
+				Convert.ToInt16(ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -279,7 +279,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect unit references to non-existant modules
 			sql = "SELECT ID FROM Units WHERE UnitPointer NOT IN (SELECT ID FROM Modules) AND UnitType = " +
-				Convert.ToInt16(UNIT_TYPE.UNIT_MODULE).ToString();
+				Convert.ToInt16(UNIT_TYPE.MODULE).ToString();
 			// UnitPointer refers to a different table for each UnitType. Each check therefore
 			// filters to a single type before comparing.
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
@@ -294,7 +294,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect unit references to non-existant devices
 			sql = "SELECT ID FROM Units WHERE UnitPointer NOT IN (SELECT ID FROM Devices) AND UnitType = " +
-				Convert.ToInt16(UNIT_TYPE.UNIT_DEVICE).ToString();
+				Convert.ToInt16(UNIT_TYPE.DEVICE).ToString();
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -307,7 +307,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect unit references to non-existant pulse doppler meters
 			sql = "SELECT ID FROM Units WHERE UnitPointer NOT IN (SELECT ID FROM MGDDevices) AND UnitType = " +
-				Convert.ToInt16(UNIT_TYPE.UNIT_MGD_DEVICE).ToString();
+				Convert.ToInt16(UNIT_TYPE.MGD).ToString();
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -324,7 +324,7 @@ namespace DBAnalyzer8Lib
 				// Any exception, such as a missing CMDevices table, is caught and the check is
 				// skipped. The remaining checks still run, and result is left unchanged.
 				sql = "SELECT ID FROM Units WHERE UnitPointer NOT IN (SELECT ID FROM CMDevices) AND UnitType = " +
-					Convert.ToInt16(UNIT_TYPE.UNIT_CM_DEVICE).ToString();
+					Convert.ToInt16(UNIT_TYPE.CMDEVICE).ToString();
 				using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 				{
 					while (reader.Read())
@@ -342,7 +342,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect orphaned module units
 			sql = "SELECT ID FROM Modules WHERE ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" +
-				Convert.ToInt16(UNIT_TYPE.UNIT_MODULE).ToString() + ")";
+				Convert.ToInt16(UNIT_TYPE.MODULE).ToString() + ")";
 			// This checks the reverse direction. Every module must be referenced by at least one
 			// unit of module type.
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
@@ -357,7 +357,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect orphaned device units
 			sql = "SELECT ID FROM Devices WHERE ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" +
-				Convert.ToInt16(UNIT_TYPE.UNIT_DEVICE).ToString() + ")";
+				Convert.ToInt16(UNIT_TYPE.DEVICE).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -370,7 +370,7 @@ namespace DBAnalyzer8Lib
 
 			// Detect orphaned pulse doppler units
 			sql = "SELECT ID FROM MGDDevices WHERE ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" +
-				Convert.ToInt16(UNIT_TYPE.UNIT_MGD_DEVICE).ToString() + ")";
+				Convert.ToInt16(UNIT_TYPE.MGD).ToString() + ")";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
@@ -386,7 +386,7 @@ namespace DBAnalyzer8Lib
 			{
 				// As above, any failure here is ignored, so this check can be skipped silently.
 				sql = "SELECT ID FROM CMDevices WHERE ID NOT IN (SELECT UnitPointer FROM Units WHERE UnitType=" +
-					Convert.ToInt16(UNIT_TYPE.UNIT_CM_DEVICE).ToString() + ")";
+					Convert.ToInt16(UNIT_TYPE.CMDEVICE).ToString() + ")";
 				using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 				{
 					while (reader.Read())

@@ -197,11 +197,11 @@ namespace DBAnalyzer8Lib
                                 string devname = devices.ContainsKey(new DeviceID(unit.unitPointer.IDValue)) ? devices[new DeviceID(unit.unitPointer.IDValue)].m_strSerialNumber : "?";
                                 log.Log("  Sysproc {0} is associated with device {1}: {2}/{3}", sysproc.m_nSysProcID, unit.unitPointer.IDValue, sitename, devname);
                                 break;
-                            case UNIT_TYPE.MGD_DEVICE:
+                            case UNIT_TYPE.MGD:
                                 string mgdevname = mgdevices.ContainsKey(new MGDDeviceID(unit.unitPointer.IDValue)) ? mgdevices[new MGDDeviceID(unit.unitPointer.IDValue)].m_szSiteID : "?";
                                 log.Log("  Sysproc {0} is associated with pulse doppler {1}: {2}/{3}", sysproc.m_nSysProcID, unit.unitPointer.IDValue, sitename, mgdevname);
                                 break;
-                            case UNIT_TYPE.CM_DEVICE:
+                            case UNIT_TYPE.CMDEVICE:
                                 // Checks for null first because CMDevices may have failed to load.
                                 string cmdevname = cmdevices != null ? cmdevices.ContainsKey(new CMDeviceID(unit.unitPointer.IDValue)) ? cmdevices[new CMDeviceID(unit.unitPointer.IDValue)]._moduleName : "?" : "?";
                                 log.Log("  Sysproc {0} is associated with Signature {1}: {2}/{3}", sysproc.m_nSysProcID, unit.unitPointer.IDValue, sitename, cmdevname);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data.Common;
 
-using MGD.FieldLink;
 
 using LorsaNor;
 

@@ -1,7 +1,6 @@
 using System.Data.Common;
 
 using LorsaNor;
-using MGD.FieldLink;
 
 namespace DBAnalyzer8Lib
 {

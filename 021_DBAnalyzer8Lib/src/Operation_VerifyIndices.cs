@@ -112,8 +112,8 @@ namespace DBAnalyzer8Lib
             if (conn.Version < 10)
             {
                 // The clustered ID index on Data is expected only before version 10 and only on
-                // non-Local databases.
-                if (conn.DatabaseType != DatabaseType.Local)
+                // non-SQLite databases.
+                if (conn.DatabaseType != DatabaseType.SQLite)
                 {
             	    MatchAndAct(conn, log, indices, true,"Data",   new string[] {"ID"});
                 }
@@ -131,9 +131,9 @@ namespace DBAnalyzer8Lib
                 MatchAndAct(conn, log, indices, false, "Data",   new string[] {"ParentID", "ID"});
             }
 
-            // CXT4 databases expect the wide Data index without ErrorCode and UnitID; every other
+            // Access databases expect the wide Data index without ErrorCode and UnitID; every other
             // type expects all twelve fields.
-            if (conn.DatabaseType == DatabaseType.CXT4)
+            if (conn.DatabaseType == DatabaseType.Access)
             {
                 MatchAndAct(conn, log, indices, false, "Data", new string[] { "AcquisitionTime", "CollectionTime", "DataSetID", "DataType", "ExtendedinfoID", "ExtendedinfoType", "ID", "ParentID", "Reading", "Source" });
             }

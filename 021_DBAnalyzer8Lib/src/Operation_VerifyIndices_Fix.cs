@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 
-using MGD.FieldLink;
 using LorsaNor;
 
 namespace DBAnalyzer8Lib
@@ -39,14 +38,14 @@ namespace DBAnalyzer8Lib
                 name = name.Substring(name.Length - 30, 30);
 
 
-            // CLUSTERED is emitted only on SQLLocalDB; elsewhere a clustered request becomes a
+            // CLUSTERED is emitted only on SQL Server; elsewhere a clustered request becomes a
             // plain index.
-            string createsql = "CREATE " + ((clustered && conn.DatabaseType==DatabaseType.SQLLocalDB)? "CLUSTERED " : "") + "INDEX " + name + " ON " + table + " (";
+            string createsql = "CREATE " + ((clustered && conn.DatabaseType==DatabaseType.SQLServer)? "CLUSTERED " : "") + "INDEX " + name + " ON " + table + " (";
 
             int n = field_array.Length;
-            // On SQLAzure at most the first 10 fields are used, so the created index may cover
+            // On Access at most the first 10 fields are used, so the created index may cover
             // fewer columns than expected.
-            if (conn.DatabaseType == DatabaseType.SQLAzure && n > 10) n = 10;
+            if (conn.DatabaseType == DatabaseType.Access && n > 10) n = 10;
 
             for (int i = 0; i < n; i++)
             {
@@ -61,7 +60,7 @@ namespace DBAnalyzer8Lib
             // still attempted.
             try
             {
-                cmmc.ExecuteNonQuery();
+                cmmc.ExecuteNonQuery(null);
                 log.Log("...created");
             }
             catch (Exception e)

@@ -36,7 +36,7 @@ namespace DBAnalyzer8Lib
             string sql = "SELECT ID from Nodes WHERE ParentID NOT IN (SELECT ID FROM Nodes) AND ParentID<>-1";
             // Nodes with ParentID -1 are excluded because -1 marks the top of the tree. A dangling
             // parent found here later surfaces again as a lookup failure in the parent walk below.
-            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader())
+            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader(null))
             {
                 while (rs.Read())
                 {
@@ -160,7 +160,7 @@ namespace DBAnalyzer8Lib
             // are allowed. A non-folder node with such a name is ignored.
             foreach (var node in nodes.Values)
             {
-                if (node.Name.StartsWith("Local") && node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_ID_SPACE)
+                if (node.Name.StartsWith("Local") && node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                 {
                     localNodeIDs.Add(node.ID.IDValue);
                 }
@@ -194,7 +194,7 @@ namespace DBAnalyzer8Lib
                     // Node types without a case here are not checked for placement.
                     switch (node.Pointer.NodeType)
                     {
-                        case ENUM_NODE_TYPE_EX.NODE_SITE_NODE:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_SITE:
                             nCurNodeID = node.ParentID.IDValue;
                             // This walks up through folder nodes until it reaches Sites. A
                             // non-folder ancestor stops the walk with an error. A missing ancestor
@@ -202,7 +202,7 @@ namespace DBAnalyzer8Lib
                             // would loop forever.
                             while (nCurNodeID != nSitesNodeID)
                             {
-                                if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_ID_SPACE)
+                                if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                                 {
                                     log.Log("Site node, Node ID {0}, is not under the Sites node, Node ID {1}, or a folder under the Sites node", node.ID, nSitesNodeID);
                                     isOK = false;
@@ -212,47 +212,47 @@ namespace DBAnalyzer8Lib
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_DATASET:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET:
                             nCurNodeID = node.ParentID.IDValue;
                             // A data set must sit directly under a device, module or pulse doppler
                             // node.
-                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_DEVICE &&
-                                    nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_FUTURE &&
-                                    nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_PULSE)
+                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE &&
+                                    nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE &&
+                                    nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_MGD)
                             {
                                 isOK = false;
                                 log.Log("Data set node, Node ID {0}, is not under a device-style node", node.ID);
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_DEVICE:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
                             nCurNodeID = node.ParentID.IDValue;
-                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_SITE_NODE)
+                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_SITE)
                             {
                                 isOK = false;
                                 log.Log("Device node, Node ID {0}, is not under a site node", node.ID);
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_FUTURE:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
                             nCurNodeID = node.ParentID.IDValue;
-                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_SITE_NODE)
+                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_SITE)
                             {
                                 isOK = false;
                                 log.Log("Module node, Node ID {0}, is not under a site node", node.ID);
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_PULSE:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
                             nCurNodeID = node.ParentID.IDValue;
-                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_SITE_NODE)
+                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_SITE)
                             {
                                 isOK = false;
                                 log.Log("Pulse doppler node, Node ID {0}, is not under a site node", node.ID);
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_SCHEDULE_TIME:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME:
                             nCurNodeID = node.ParentID.IDValue;
                             // This compares the parent's Pointer.IDValue, not the parent's node
                             // ID, against the Schedules node ID.
@@ -263,16 +263,16 @@ namespace DBAnalyzer8Lib
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_SCHEDULED_TASK:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK:
                             nCurNodeID = node.ParentID.IDValue;
-                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_SCHEDULE_TIME)
+                            if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME)
                             {
                                 log.Log("Scheduled task node, Node ID {0}, is not under a schedule time node", node.ID);
                                 isOK = false;
                             }
                             break;
 
-                        case ENUM_NODE_TYPE_EX.NODE_GRAPH:
+                        case ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH:
                             nCurNodeID = node.ParentID.IDValue;
                             // The walk succeeds when it reaches Global or any local node, passing
                             // only through folder nodes on the way.
@@ -291,7 +291,7 @@ namespace DBAnalyzer8Lib
                                 {
                                     break;
                                 }
-                                if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_ID_SPACE)
+                                if (nodes[nCurNodeID].Pointer.NodeType != ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER)
                                 {
                                     log.Log("Graph node, Node ID {0}, is not under the Global node, Node ID {1}, a local node, or a folder under either", node.ID, nGlobalNodeID);
                                     isOK = false;

@@ -55,7 +55,7 @@ namespace DBAnalyzer8Lib
                 {
                     // Root, group, folder and error nodes must hold no pointer; the messages quote
                     // -1 though int.MaxValue is also accepted.
-                    case ENUM_NODE_TYPE_EX.eRootNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_ROOT:
                         if (!IsNullPointer(nodedef))
                         {
                             log.Log("Root node, Node ID {0}, must have pointer of -1, not {1}", nodedef.ID, nodedef.Pointer.IDValue);
@@ -63,7 +63,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eGroupNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_GROUP:
                         if (!IsNullPointer(nodedef))
                         {
                             log.Log("Group node, Node ID {0}, must have pointer of -1, not {1}", nodedef.ID, nodedef.Pointer.IDValue);
@@ -71,7 +71,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eFolderNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_FOLDER:
                         if (!IsNullPointer(nodedef))
                         {
                             log.Log("Folder node, Node ID {0}, must have pointer of -1, not {1}", nodedef.ID, nodedef.Pointer.IDValue);
@@ -79,7 +79,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eErrorNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_ERROR:
                         if (!IsNullPointer(nodedef))
                         {
                             log.Log("Error node, Node ID {0}, must have pointer of -1, not {1}", nodedef.ID, nodedef.Pointer.IDValue);
@@ -90,7 +90,7 @@ namespace DBAnalyzer8Lib
                     // Record-bearing nodes are looked up by pointer value in a table and key
                     // column chosen per type; some tables key on ID, others on a uil-prefixed
                     // column.
-                    case ENUM_NODE_TYPE_EX.eSiteNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_SITE:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "ID", "Sites"))
                         {
                             log.Log("Site node, Node ID {0}, points to site with ID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -98,7 +98,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eGraphNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH:
 
                         // IDValue of int.MaxValue - 1 marks a graph that was never saved; it is
                         // tested before the lookup so such nodes get their own message rather than
@@ -116,7 +116,7 @@ namespace DBAnalyzer8Lib
 
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eDataSetNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "uilDataSetID", "tblDataSets"))
                         {
                             log.Log("Data set node, Node ID {0}, points to data set with uilDataSetID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -124,7 +124,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eDeviceNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "ID", "Devices"))
                         {
                             log.Log("Device node, Node ID {0}, points to device with ID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -132,7 +132,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eModuleNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "ID", "Modules"))
                         {
                             log.Log("Module node, Node ID {0}, points to module with ID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -140,7 +140,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.ePulseDopplerDeviceNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "ID", "MGDDevices"))
                         {
                             log.Log("Pulse doppler device node, Node ID {0}, points to pulse doppler device with ID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -148,7 +148,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eSignatureDeviceNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "ID", "CMDevices"))
                         {
                             log.Log("Signature device node, Node ID {0}, points to Signature device with ID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -156,7 +156,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eScheduleNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "uilScheduleID", "tblSchedules"))
                         {
                             log.Log("Schedule node, Node ID {0}, points to schedule with uilScheduleID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);
@@ -164,7 +164,7 @@ namespace DBAnalyzer8Lib
                         }
                         break;
 
-                    case ENUM_NODE_TYPE_EX.eScheduledTaskNode:
+                    case ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TASK:
                         if (!RecordExists(conn, nodedef.Pointer.IDValue, "uilScheduledItemID", "tblScheduledItems"))
                         {
                             log.Log("Scheduled task node, Node ID {0}, points to scheduled task with uilScheduledItemID {1}, which doesn't exist", nodedef.ID, nodedef.Pointer.IDValue);

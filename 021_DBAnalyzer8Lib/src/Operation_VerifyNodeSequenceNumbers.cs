@@ -30,7 +30,7 @@ namespace DBAnalyzer8Lib
 
             // Find nodes that share a sequence number with a sibling
             string sql = @"SELECT ID, ParentID, Sequence FROM Nodes N WHERE (SELECT COUNT(*) FROM Nodes WHERE Nodes.Sequence=N.Sequence AND Nodes.ParentID = N.ParentID) > 1 ORDER BY ID";
-            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader())
+            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader(null))
             {
                 while (rs.Read())
                 {

@@ -35,7 +35,7 @@ namespace DBAnalyzer8Lib
             // The IDs are read in full first so the reader is closed before the per-record count
             // queries run.
             Dictionary<long, long> mgdExtInfoList = new Dictionary<long, long>();
-            using (var rs = cmd.ExecuteReader())
+            using (var rs = cmd.ExecuteReader(null))
             {
                 while (rs.Read())
                 {
@@ -55,7 +55,7 @@ namespace DBAnalyzer8Lib
 
                 // Check how many Data records reference this record
                 sql = "SELECT COUNT(*) FROM Data WHERE ExtendedInfoType = 1 AND ExtendedInfoID = " + v;
-                long count = Convert.ToInt64(conn.CreateSQLCommand(sql).ExecuteScalar());
+                long count = Convert.ToInt64(conn.CreateSQLCommand(sql).ExecuteScalar(null));
                 if (mgdExtInfoList[v] != count)
                 {
                     log.Log("ExtendedDataInfoMGD ID {0} has a data count of {1} which does not match a reference count of {2}", v, count, mgdExtInfoList[v]);

@@ -18,7 +18,7 @@ namespace DBAnalyzer8Lib
         #region protected methods
 
         /// <summary>
-        /// Returns sys procs named exactly "Sampler" whose type is SignatureSource; the name test
+        /// Returns sys procs named exactly "Sampler" whose type is SYS_PROC_TYPE_SAMPLE_EVENT; the name test
         /// is case-sensitive. Returns an empty list when none match.
         /// </summary>
         protected List<CSysProcDataEx> GetIncorrectSamplerSysProcs(IDatabaseConnection conn)
@@ -26,11 +26,11 @@ namespace DBAnalyzer8Lib
             List<CSysProcDataEx> badSamplers = new List<CSysProcDataEx>();
 
             // Passing null asks the cache for all sys procs without filtering.
-            List<CSysProcDataEx> sysProcs = conn.Cache.GetAllSysProcs(null);
+            List<CSysProcDataEx> sysProcs = new List<CSysProcDataEx>(conn.Cache.GetAllSysProcs(null));
 
             foreach (CSysProcDataEx SysProc in sysProcs)
             {
-                if (SysProc.m_strSysProcName == "Sampler" && SysProc.m_eSysProcType == ENUM_SYS_PROC_TYPE_EX.eSysProc_SignatureSource)
+                if (SysProc.m_strSysProcName == "Sampler" && SysProc.m_eSysProcType == ENUM_SYS_PROC_TYPE_EX.SYS_PROC_TYPE_SAMPLE_EVENT)
                 {
                     badSamplers.Add(SysProc);
                 }

@@ -64,9 +64,9 @@ namespace DBAnalyzer8Lib
                 // The copy keeps every other field of the record, and only type and qualifiers are
                 // overwritten.
                 CSysProcDataEx sysprocData = new CSysProcDataEx(data);
-                sysprocData.m_eSysProcType = ENUM_SYS_PROC_TYPE_EX.SYSPROC_TYPE___BINO_SAMPLER;
-                sysprocData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.PRIM_QUAL_HEALTH;
-                sysprocData.m_eSubQualifier = ENUM_SUB_QUAL.SUB_QUAL_NONE;
+                sysprocData.m_eSysProcType = ENUM_SYS_PROC_TYPE_EX.SYS_PROC_TYPE_SAMPLER;
+                sysprocData.m_ePrimaryQualifier = ENUM_PRIMARY_QUAL.SAMPLER_SYS_PRO;
+                sysprocData.m_eSubQualifier = ENUM_SUB_QUAL.NO_SUB_TYPE;
                 // Each bad sysproc is rewritten to the Sampler type with health and
                 // no-subqualifier settings. The result is always true, because a write failure can
                 // only surface as an exception.

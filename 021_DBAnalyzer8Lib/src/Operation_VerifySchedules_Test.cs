@@ -34,7 +34,7 @@ namespace DBAnalyzer8Lib
         {
 
             string sql = @"SELECT uilScheduledItemID, sActionData FROM tblScheduledItems";
-            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader())
+            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader(null))
             {
                 while (rs.Read())
                 {

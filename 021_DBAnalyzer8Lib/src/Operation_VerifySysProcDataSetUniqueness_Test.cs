@@ -33,7 +33,7 @@ namespace DBAnalyzer8Lib
             // Grouping by uilSysProcID makes MAX just that ID. Each sysproc shared by more than
             // one data set yields one row.
             string sql = "SELECT MAX(uilSysProcID) AS SysProcID FROM tblDataSets GROUP BY uilSysProcID HAVING COUNT (uilSysProcID)>1";
-            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader())
+            using (var rs = conn.CreateSQLCommand(sql).ExecuteReader(null))
             {
                 while (rs.Read())
                 {
@@ -51,7 +51,7 @@ namespace DBAnalyzer8Lib
 
                 ISQLCommand cmd = conn.CreateSQLCommand(sql);
                 string sMsg = "SysProcID " + sysPocId.ToString() + " is used by data sets with IDs: ";
-                using (var rs = cmd.ExecuteReader())
+                using (var rs = cmd.ExecuteReader(null))
                 {
                     while(rs.Read())
                     {

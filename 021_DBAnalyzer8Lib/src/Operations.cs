@@ -101,31 +101,31 @@ namespace DBAnalyzer8Lib
                 // runs and the method still returns true.
                 switch (conn.DatabaseType)
                 {
-                    case DatabaseType.MSSQLServer:
+                    case DatabaseType.SQLServer:
                         createCommand = "CREATE TABLE Notifications (ID INT  IDENTITY (1,1)  NOT NULL , NotificationTime DATETIME  NOT NULL , NotificationGroup INT  NOT NULL , Details IMAGE  NULL CONSTRAINT [Notifications_PK] PRIMARY KEY NONCLUSTERED ( ID ))";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         break;
 
-                    case DatabaseType.MYSQL:
+                    case DatabaseType.SQLite:
                         createCommand = "CREATE TABLE Notifications (ID INTEGER  NOT NULL  PRIMARY KEY  AUTOINCREMENT , NotificationTime DATETIME  NOT NULL , NotificationGroup INTEGER  NOT NULL , Details BLOB  NULL )";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         break;
 
-                    case DatabaseType.MSAccess:
+                    case DatabaseType.Access:
                         createCommand = "CREATE TABLE Notifications (ID AUTOINCREMENT  NOT NULL , NotificationTime DATETIME  NOT NULL , NotificationGroup INTEGER  NOT NULL , Details LONGBINARY  NULL , PRIMARY KEY ( ID ))";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         break;
 
                     // Oracle has no identity column here, so IDs come from Notifications_SEQ; if a
                     // later step fails, the table may exist without its key or sequence, and the
                     // next run sees no missing table and skips.
-                    case DatabaseType.ORACLE:
+                    case DatabaseType.Oracle:
                         createCommand = "CREATE TABLE Notifications (ID NUMBER (10,0)  NOT NULL , NotificationTime TIMESTAMP(3)  NOT NULL , NotificationGroup NUMBER (10,0)  NOT NULL , Details BLOB  NULL )";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         createCommand = "ALTER TABLE Notifications ADD ( CONSTRAINT Notifications_PK PRIMARY KEY ( ID) )";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         createCommand = "CREATE SEQUENCE Notifications_SEQ START WITH 1 INCREMENT BY 1";
-                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery();
+                        conn.CreateSQLCommand(createCommand).ExecuteNonQuery(null);
                         break;
 
                 }

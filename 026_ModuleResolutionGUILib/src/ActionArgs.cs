@@ -5,3 +5,16 @@ namespace ModuleResolutionGUILib
     /// </summary>
     public delegate void ActionArgsEventHandler(object sender, ActionArgs e);
 }
+
+namespace ModuleResolutionGUILib
+{
+    public class ActionArgs : System.EventArgs
+    {
+        public ActionArgs(bool actionSelected)
+        {
+            ActionSelected = actionSelected;
+        }
+
+        public bool ActionSelected { get; private set; }
+    }
+}

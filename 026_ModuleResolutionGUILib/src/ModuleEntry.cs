@@ -173,8 +173,8 @@ namespace ModuleResolutionGUILib
             foreach (Module virtualModule in virtualStack_)
             {
                 // do not consider virtual modules that are already matched
-                StackModuleState virtualModuleState = virtualStackState_[virtualModule];
-                if (virtualModuleState.State != EnumResolutionState.MATCH)
+                ResolutionState virtualModuleState = virtualStackState_[virtualModule];
+                if (virtualModuleState.State != EnumResolutionState.MATCHED_WITH)
                     if (ModuleResolution.ModulesAreCompatibleTest(physicalModule, virtualModule, false))
                         compatibleModules.Add(virtualModule);
             }
@@ -192,18 +192,18 @@ namespace ModuleResolutionGUILib
             int compatibleModules = 0;
             // Only an UNDETERMINED module counts candidates; with zero of them there is nothing to
             // clone from, so the row shows a fixed "Add to Database" label instead of a combobox.
-            if (state == EnumResolutionState.UNDETERMINED)
+            if (state == EnumResolutionState.UNDETERMINED_MATCH)
             {
                 compatibleModules = GetCompatibleModules(physicalModule).Count;
             }
 
-            if (state == EnumResolutionState.MATCH)
+            if (state == EnumResolutionState.MATCHED_WITH)
             {
                 matchStatus_ = new Label();
                 ((Label)matchStatus_).Text = matchedWithLabel_;
                 y += labelOffset_;
             }
-            else if (((state == EnumResolutionState.ADD_DB) || (state == EnumResolutionState.UNDETERMINED)) && (compatibleModules == 0))
+            else if (((state == EnumResolutionState.ADD) || (state == EnumResolutionState.UNDETERMINED_MATCH)) && (compatibleModules == 0))
             {
                 matchStatus_ = new Label();
                 ((Label)matchStatus_).Text = addToDatabaseLabel_;
@@ -225,14 +225,14 @@ namespace ModuleResolutionGUILib
                 comboBox.SelectedIndex = noneIndex;
                 switch (state)
                 {
-                    case EnumResolutionState.CLONE_UPDATE:
-                    case EnumResolutionState.CLONE:
+                    case EnumResolutionState.CONFIGURE_LIKE_ANOTHER_FROM:
+                    case EnumResolutionState.CLONE_FROM:
                     // A CONFLICT_PM module is shown with Clone selected, the same as the clone
                     // states.
-                    case EnumResolutionState.CONFLICT_PM:
+                    case EnumResolutionState.CONFIGURE_LIKE_ANOTHER_FROM_INSTEAD_OF_CLONE_FROM:
                         comboBox.SelectedIndex = cloneIndex;
                         break;
-                    case EnumResolutionState.ADD_DB:
+                    case EnumResolutionState.ADD:
                         comboBox.SelectedIndex = addIndex;
                         break;
                     default:
@@ -257,7 +257,7 @@ namespace ModuleResolutionGUILib
             // combobox list is not rebuilt when other rows change what is matched.
             if (virtualModule_ == null)
             {
-                if (state == EnumResolutionState.MATCH)
+                if (state == EnumResolutionState.MATCHED_WITH)
                 {
                     virtualModule_ = new Label();
                     ((Label)virtualModule_).Text = physicalStackState_[physicalModule].OtherModule.DesiredModuleName;
@@ -298,7 +298,7 @@ namespace ModuleResolutionGUILib
             }
             // update componentns even if not first time creation
             // hidden when adding to database, when there are no database modules, or when no action is selected
-            bool visible = ((state != EnumResolutionState.ADD_DB) && (virtualStack_.Count > 0));
+            bool visible = ((state != EnumResolutionState.ADD) && (virtualStack_.Count > 0));
             if (matchStatus_ is ComboBox)
             {
                 System.Windows.Forms.ComboBox cbox = (ComboBox)matchStatus_;

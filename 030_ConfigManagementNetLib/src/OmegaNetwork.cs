@@ -138,7 +138,7 @@ namespace ConfigManagementNetLib
         {
             if ( !IsConnected )
                 return false;
-            SysProcAddress address  = SysProcAddress.FromStruct( netSvr_->SpaInit );
+            SysProcAddress address  = new SysProcAddress( netSvr_->SpaInit );
             spa = address;
             if ( omegaLogEnabled_ )
                 Logger.LogDebug( "OmegaNetwork::GetPCAddress(): spa=" + address );

@@ -183,10 +183,10 @@ namespace ImportLib
 
 		    switch (dataType)
 		    {
-                case ENUM_DATA_TYPE._PROGRAMREPORT_RECORD_:
+                case ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT:
                     events.Add(createDataSet(10000, "Program", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
 				    break;
-                case ENUM_DATA_TYPE._SUMMARYREPORT_RECORD_:
+                case ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT:
                     // Only summary files named exactly INTERVAL0 or INTERVAL1 are kept; any other
                     // name yields no event.
                     if (String.Compare(fileName, "INTERVAL0") == 0)
@@ -198,12 +198,12 @@ namespace ImportLib
                         events.Add(createDataSet(10005, "Report2", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
 				    }
 				    break;
-                case ENUM_DATA_TYPE._HISTORYREPORT_RECORD_:
+                case ENUM_DATA_TYPE.HISTORY_EVENT:
                     events.Add(createDataSet(10001, "History", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
                     events.Add(createDataSet(10002, "User Action", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
                     events.Add(createDataSet(10003, "Meter Action", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
 				    break;
-                case ENUM_DATA_TYPE._DIAGNOSTICREPORT_RECORD_:
+                case ENUM_DATA_TYPE.DIAGNOSTIC_EVENT:
                     events.Add(createDataSet(10006, "Diagnostic", firmwareMajor, firmwareMinor, firmwareMicro, dataType, fileTime, fileName, contents));
 				    break;
 		    }

@@ -51,7 +51,7 @@ namespace ImportLib
         List<Tuple<DateTime,int,int>> parseSummaryReportEvent ()
         {
             List<Tuple<DateTime,int,int>> events = new List<Tuple<DateTime,int,int>>();
-            if (_dataType != ENUM_DATA_TYPE._SUMMARYREPORT_RECORD_)
+            if (_dataType != ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT)
                 return events;
 
             // Empty contents still yield one placeholder event with both indexes -1 at a fixed
@@ -97,7 +97,7 @@ namespace ImportLib
         List<Tuple<DateTime,int,int>> parseProgramReportEvent ()
         {
             var events = new List<Tuple<DateTime,int,int>>();
-            if (_dataType != ENUM_DATA_TYPE._PROGRAMREPORT_RECORD_)
+            if (_dataType != ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT)
                 return events;
             events.Add ( Tuple.Create(_fileTime, 0, -1) );
             return events;
@@ -106,7 +106,7 @@ namespace ImportLib
         List<Tuple<DateTime,int,int>> parseDiagnosticReportEvent ()
         {
             var events = new List<Tuple<DateTime,int,int>>();
-            if (_dataType != ENUM_DATA_TYPE._DIAGNOSTICREPORT_RECORD_)
+            if (_dataType != ENUM_DATA_TYPE.DIAGNOSTIC_EVENT)
                 return events;
             events.Add(Tuple.Create(_fileTime, 0, -1));
             return events;
@@ -197,13 +197,13 @@ namespace ImportLib
         {
 	        switch ( _dataType )
 	        {
-                case ENUM_DATA_TYPE._PROGRAMREPORT_RECORD_:
+                case ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT:
 		                return parseProgramReportEvent ();
-                case ENUM_DATA_TYPE._SUMMARYREPORT_RECORD_:
+                case ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT:
 		                return parseSummaryReportEvent ();
-                case ENUM_DATA_TYPE._HISTORYREPORT_RECORD_:
+                case ENUM_DATA_TYPE.HISTORY_EVENT:
 		                return parseHistoryEvent ();
-                case ENUM_DATA_TYPE._DIAGNOSTICREPORT_RECORD_:
+                case ENUM_DATA_TYPE.DIAGNOSTIC_EVENT:
 		                return parseDiagnosticReportEvent ();
 	        }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorsaNor;
-using DataTypeLib500;
 using Utility;
 
 namespace ImportLib

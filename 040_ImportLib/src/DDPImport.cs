@@ -14,7 +14,7 @@ namespace ImportLib
     /// Imports samples locally. When an FLICAPI is supplied, it also sends each queued sample to
     /// the ingestion service.
     /// </summary>
-    public class DDPImport : ImportBase , IDisposable
+    public partial class DDPImport : ImportBase , IDisposable
     {
         private enum DeviceType {DT_OMEGA, DT_4300};
 
@@ -33,7 +33,7 @@ namespace ImportLib
             DataMappingDef mapping_def = new DataMappingDef();
             if (dataMapping_.GetDataMappingBySubQual((ENUM_SUB_QUAL)id, ref mapping_def) == true)
                 return mapping_def.dataTypeID;
-            return ENUM_DATA_TYPE.enumInvalid;
+            return ENUM_DATA_TYPE.LAST;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using Utility;
 
 namespace ImportLib
 {
-    public class DDPImport2
+    public partial class DDPImport2
     {
         readonly DataMapping _dataMapping = new DataMapping ();
         readonly List<DDPDevice> _devices = new List<DDPDevice>();
@@ -22,7 +22,7 @@ namespace ImportLib
                 return def.dataTypeID;
             }
 
-            return ENUM_DATA_TYPE._NULL_RECORD_;
+            return ENUM_DATA_TYPE.LAST;
         }
         
                 
@@ -32,14 +32,15 @@ namespace ImportLib
         /// </summary>
         private ENUM_DATA_TYPE ConvertDataTypeID(byte id)
         {
-            if (id > 0 && id < Convert.ToInt16(ENUM_DATA_TYPE._NULL_RECORD_))
+            if (id > 0 && id < Convert.ToInt16(ENUM_DATA_TYPE.LAST))
                 return (ENUM_DATA_TYPE)id;
-            return ENUM_DATA_TYPE._NULL_RECORD_;
+            return ENUM_DATA_TYPE.LAST;
         }
 
         public DDPImport2()
         {
             _importLogEnabled = Registry.GetLogEnabled("Import");
+            _dataMapping.Initialize(null, ENUM_RAINFALL_UNITS_EX.RAINFALL_UNITS_P01_INCHES);
         }
 
         public List<DDPDevice> Devices

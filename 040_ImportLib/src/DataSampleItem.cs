@@ -82,9 +82,9 @@ namespace ImportLib
               // ds_; otherwise the value form is used and ds_ stays as it was. The duplicate flag
               // is ignored because callers check for existing rows before writing.
               if (setID)
-                  dataPtr.WriteDataSample(trans_, ref ds_, InsertMode.NEW, out dummyDuplicate, true);
+                  dataPtr.WriteDataSample(trans_, ref ds_, InsertMode.ALWAYS_INSERT, out dummyDuplicate, true);
               else
-                  dataPtr.WriteDataSampleV(trans_, ds_, InsertMode.NEW, out dummyDuplicate, true); };
+                  dataPtr.WriteDataSampleV(trans_, ds_, InsertMode.ALWAYS_INSERT, out dummyDuplicate, true); };
             // The callback runs only after the write call returns, and gets the same sample by
             // reference, so it sees any ID set by the write.
             cb_(trans_, ref ds_, state_);

@@ -8,7 +8,7 @@ namespace ImportLib
     /// Holds one event file and its optional digest, with the firmware revision, unit and data sets
     /// it belongs to.
     /// </summary>
-    public class EventRecord
+    public partial class EventRecord
     {
         /// <summary>
         /// Makes event times unique within the given set: a taken time moves forward one second at
@@ -74,7 +74,7 @@ namespace ImportLib
         }
 
         /// <summary>
-        /// Nothing in this class assigns the event id, so it keeps its default value here.
+        /// The event id is assigned by Write.
         /// </summary>
         public ExtendedInfoID GetEventID() { return eventID_; }
         public ENUM_DATA_TYPE GetDataTypeID() { return dataTypeID_; }

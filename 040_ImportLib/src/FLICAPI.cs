@@ -7,6 +7,8 @@ using Utility;
 
 // alias some namespaces so they don't conflict with each other internally
 using ModuleDef = LorsaNor.ModuleDef;
+using Site = GalteLin.Site;
+using Device = GalteLin.Device;
 
 namespace ImportLib
 {   
@@ -57,7 +59,7 @@ namespace ImportLib
             // session that is already open.
             _api.SkipToken = _skipToken;
             API.OpenStatus openStatus = _api.open(authServerURL, authService, username, password, wsServerURL, wsService);
-            if (openStatus != API.OpenStatus.OS_SUCCESS)
+            if (openStatus != API.OpenStatus.SUCCESS)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::connect(): cannot connect {0}/{1} due to {2}",
                     authServerURL + authService,
@@ -90,7 +92,7 @@ namespace ImportLib
             Site site = new Site(siteName, null, latitude, longitude, depth, null, null);
 
             Response response = _api.create(site);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createSite():  Cannot create site {0} due to {1}", siteName, response));
                 return false;
@@ -113,7 +115,7 @@ namespace ImportLib
             // transaction.
             Device device =  api.deviceFromModuleDef(trans, def, siteName);
             Response response = _api.create(device);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createModule():  Cannot create module {0} for site {1} due to {2}", 
                     def.m_strModuleName,
@@ -142,7 +144,7 @@ namespace ImportLib
             // argument.
             Device module = new Device(siteName, moduleName, modelName, modelNumber, null, null, null, null, null, configDetails);
             Response response = _api.create(module);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createModule():  Cannot create module {0} for site {1} due to {2}",
                     moduleName,
@@ -167,7 +169,7 @@ namespace ImportLib
             // The device is built from the signature definition through the caller's transaction.
             Device device = api.deviceFromCMDeviceDef(trans, def, siteName);
             Response response = _api.create(device);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createSignature():  Cannot create module {0} for site {1} due to {2}", 
                     def._moduleName,
@@ -193,7 +195,7 @@ namespace ImportLib
             // transaction.
             Device device = api.deviceFromMGDDeviceDef(trans, def, siteName);
             Response response = _api.create(device);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createPulseDoppler():  Cannot create module {0} for site {1} due to {2}",
                     def.m_szSiteID,
@@ -218,7 +220,7 @@ namespace ImportLib
             // connection.
             Alarm alarm = API.alarmFromInfo(dateTime, siteName, deviceName, message);
             Response response = _api.create(alarm);
-            if (response.responseType != ResponseType.SUCCESS)
+            if (response.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICAPI::createAlarm():  Cannot create alarm for site {0} due to {1}",
                     siteName,
@@ -245,7 +247,7 @@ namespace ImportLib
             if (event_ != null)
             {
                 Response response = _api.create(event_);
-                if (response.responseType != ResponseType.SUCCESS)
+                if (response.responseType != ResponseType.Success)
                 {
                     Logger.LogError(string.Format("ImportLib::FLICAPI::createEvent():  Cannot create an event due to {0}", response));
                     return false;
@@ -272,7 +274,7 @@ namespace ImportLib
             if (event_ != null)
             {
                 Response response = _api.create(event_);
-                if (response.responseType != ResponseType.SUCCESS)
+                if (response.responseType != ResponseType.Success)
                 {
                     Logger.LogError(string.Format("ImportLib::FLICAPI::createEvent():  Cannot create an event due to {0}", response));
                     return false;

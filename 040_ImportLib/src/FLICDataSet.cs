@@ -54,7 +54,7 @@ namespace ImportLib
             Response res = _api.create(_quantity);
 
             // Any response other than SUCCESS is logged with its text and reported as false.
-            if (res.responseType != ResponseType.SUCCESS)
+            if (res.responseType != ResponseType.Success)
             {
                 Logger.LogError(string.Format("ImportLib::FLICDataSet::commit():  Cannot create quantity due to {0}", res));
                 return false;

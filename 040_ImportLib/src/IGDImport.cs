@@ -1,5 +1,4 @@
 using System;
-using DataTypeLib500;
 using LorsaNor;
 using Utility;
 
@@ -48,7 +47,7 @@ namespace ImportLib
                 NodeDef nodeDef = new NodeDef();
                 nodeDef.Name = graphDef.filename;
                 nodeDef.Pointer = graphID;
-                NodeID nodeID = node.AddNode(transGuard.Trans, parent, ref nodeDef);
+                node.AddNode(transGuard.Trans, parent, ref nodeDef);
                 raise_OnCurrentFileComplete(transGuard.Trans, fileName);
                 // On cancel the guard is disposed without makeValid, so all work from this file is
                 // rolled back.

@@ -9,10 +9,6 @@ using LorsaNor;
 
 namespace ImportLib
 {
-    // Forward definitions
-    using SiteHandler = ImportBase.SiteHandler;
-    using DeviceHandler = ImportBase.DeviceHandler;
-
     //////////////////////////////////////////////////////////////////////////////////////
     // ImportBase
     /// 
@@ -21,6 +17,76 @@ namespace ImportLib
     /// </summary>
     abstract public class ImportBase
     {
+        protected ImportBase(IDatabaseTransaction trans, IDatabaseConnection conn, bool overwrite, bool getDataSampleID)
+        {
+            trans_ = trans;
+            conn_ = conn;
+            overwrite_ = overwrite;
+            _getDataSampleID = getDataSampleID;
+            dataPtr_ = new Data(conn);
+            _dataMapping = new DataMapping(conn);
+            _dataMapping.Initialize(trans, ENUM_RAINFALL_UNITS_EX.RAINFALL_UNITS_P01_INCHES);
+            dataSamples_ = new Dictionary<UnitID, Dictionary<DataSetID, Dictionary<DateTime, DataSampleItem>>>();
+            _importLogEnabled = Registry.GetLogEnabled("Import");
+        }
+
+        /// <summary>
+        /// Sends every notification of this import to one callback object (the progress dialog).
+        /// </summary>
+        public void Attach(ImportCallback cb)
+        {
+            OnSite += cb.SiteHandler;
+            OnDevice += cb.DeviceHandler;
+            OnDataSampleRead += cb.DataSampleReadHandler;
+            OnDataSampleWritten += cb.DataSampleWrittenHandler;
+            OnDataSet += cb.DataSetHandler;
+            OnTotalSize += cb.TotalSizeHandler;
+            OnCurrentPosition += cb.CurrentPositionHandler;
+            OnCurrentFile += cb.CurrentFileHandler;
+            OnCurrentFileComplete += cb.CurrentFileCompleteHandler;
+        }
+
+        /// <summary>
+        /// Finds the site by name, or creates it with its node under the sites node.
+        /// </summary>
+        protected SiteID FindSite(IDatabaseTransaction trans, string siteName, out NodeID siteNodeID)
+        {
+            SiteID siteID = new SiteID(0);
+            COmegaNode nodes = new COmegaNode(conn_);
+            if (new CModules(conn_).GetSiteIDFromSiteName(trans, siteName, ref siteID))
+            {
+                siteNodeID = nodes.FindSiteNodeID(trans, siteID);
+            }
+            else
+            {
+                siteID = new Site(conn_).Create(trans, siteName);
+                NodeDef node = new NodeDef();
+                node.Name = siteName;
+                node.Pointer = siteID;
+                nodes.AddNode(trans, nodes.GetSitesNodeID(trans), ref node);
+                siteNodeID = node.ID;
+            }
+            raise_OnSite(trans, siteName);
+            return siteID;
+        }
+
+        /// <summary>
+        /// Writes the queued samples of each unit and data set in time order, then empties the queue.
+        /// </summary>
+        internal void WriteQueuedDataSamples()
+        {
+            foreach (var unit in dataSamples_.Values)
+            {
+                foreach (var dataSet in unit.Values)
+                {
+                    List<DataSampleItem> samples = new List<DataSampleItem>(dataSet.Values);
+                    samples.Sort();
+                    WriteDataSamples(samples, 0, samples.Count - 1);
+                }
+            }
+            dataSamples_.Clear();
+        }
+
         public event SiteHandler OnSite;
         protected void raise_OnSite(IDatabaseTransaction value0, String value1)
         {
@@ -368,11 +434,11 @@ namespace ImportLib
         {
             // Zero and any value at or above the UNKNOWN member map to UNKNOWN; values in between
             // are cast as they are. Example: 0 gives UNKNOWN.
-            if (id > 0 && id < Convert.ToInt16(ENUM_DATA_TYPE.ENUM_DATA_TYPE_UNKNOWN))
+            if (id > 0 && id < Convert.ToInt16(ENUM_DATA_TYPE.LAST))
             {
                 return (ENUM_DATA_TYPE)id;
             }
-            return ENUM_DATA_TYPE.ENUM_DATA_TYPE_UNKNOWN;
+            return ENUM_DATA_TYPE.LAST;
         }
 
         /// <summary>
@@ -403,7 +469,7 @@ namespace ImportLib
         /// </summary>
         public DataTypeID FindDataTypeID(IDatabaseTransaction trans, ENUM_DATA_TYPE type)
         {
-            if (type == ENUM_DATA_TYPE.ENUM_DATA_TYPE_UNKNOWN)
+            if (type == ENUM_DATA_TYPE.LAST)
             {
                 throw new ImportException(ImportError.IE_INVALID_DATA_TYPE);
             }
@@ -495,14 +561,5 @@ namespace ImportLib
         /// sample before the written callbacks run.
         /// </summary>
         protected bool _getDataSampleID;
-
-        public delegate void SiteHandler(IDatabaseTransaction value0, String value1);
-        public delegate void DeviceHandler(IDatabaseTransaction value0, String value1);
-        public delegate void DataSampleHandler(IDatabaseTransaction value0, ref DataSample value1);
-        public delegate void DataSetHandler(IDatabaseTransaction value0, String value1, Int32 value2);
-        public delegate void TotalSizeHandler(IDatabaseTransaction value0, Int32 value1);
-        public delegate void CurrentPositionHandler(IDatabaseTransaction value0, Int32 value1);
-        public delegate void CurrentFileHandler(IDatabaseTransaction value0, String value1);
-        public delegate void CurrentFileCompleteHandler(IDatabaseTransaction value0, String value1);
     }
 }

@@ -1,8 +1,4 @@
 using LorsaNor;
-using ConfigManagementLib;
-using DataTypeLib500;
-using MLFrame500;
-using DataMgr500;
 using ImportLib;
 using Utility;
 using GalteLin;
@@ -13,7 +9,7 @@ namespace ImportLib
     /// Importer for MGD device readings; the constructor resolves the database type IDs for the
     /// five measurements it stores before any import starts.
     /// </summary>
-    public class MGDImport : ImportBase
+    public partial class MGDImport : ImportBase
     {
         public MGDImport(IDatabaseTransaction trans, IDatabaseConnection conn, bool overwrite, double PD14Offset, bool getDataSampleID) :
             base(trans, conn, overwrite, getDataSampleID)
@@ -21,11 +17,11 @@ namespace ImportLib
             PD14Offset_ = PD14Offset;
             // Each lookup runs inside the caller's transaction, so the transaction must already be
             // open when the importer is built.
-            FindDataTypeID(trans, ENUM_DATA_TYPE.DT_CALCULATED_FLOW_RATE);
-            FindDataTypeID(trans, ENUM_DATA_TYPE.DT_ADJUSTED_LEVEL);
-            FindDataTypeID(trans, ENUM_DATA_TYPE.DT_CALCULATED_VELOCITY);
-            FindDataTypeID(trans, ENUM_DATA_TYPE.DT_OPERATING_TEMPERATURE);
-            FindDataTypeID(trans, ENUM_DATA_TYPE.DT_INPUT_VOLTAGE);
+            FindDataTypeID(trans, ENUM_DATA_TYPE.FLOW_RATE);
+            FindDataTypeID(trans, ENUM_DATA_TYPE.LEVEL);
+            FindDataTypeID(trans, ENUM_DATA_TYPE.VELOCITY);
+            FindDataTypeID(trans, ENUM_DATA_TYPE.TEMPERATURE);
+            FindDataTypeID(trans, ENUM_DATA_TYPE.INPUT_VOLTAGE);
         }
         /// <summary>
         /// Hides the base FindDevice rather than overriding it, so a call through an ImportBase

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LorsaNor;
+using Module = ConfigManagementLib.Module;
 using ConfigManagementLib;
 using ConfigManagementSPALib;
 using ConfigManagementCommonCPPLib;
@@ -161,7 +162,7 @@ namespace ModuleResolutionLib
         {
             // Modbus sources are matched as MODBUS whatever primary qualifier they carry.
             ENUM_PRIMARY_QUAL primQual = (IsModbus(source)) ? 
-                ENUM_PRIMARY_QUAL.MODBUS : source.PrimaryQual;
+                ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO : source.PrimaryQual;
             ENUM_SUB_QUAL subQual = source.SubQual;
             Module chosen = Chosen();
 
@@ -219,7 +220,7 @@ namespace ModuleResolutionLib
 
             // Fallback by qualifier only; FAKE units match on primary qualifier alone, and proxy
             // status must agree with the source.
-            if (oneToOne_ == false || subQual != ENUM_SUB_QUAL.VOLUMETRIC ||
+            if (oneToOne_ == false || subQual != ENUM_SUB_QUAL.VOLUME_SENSOR ||
                 source.IsProxy == true)
             {
                 foreach (SysProcBase destSysProc in destination)
@@ -271,14 +272,14 @@ namespace ModuleResolutionLib
             string sysProcConfig = source.ConfigFile;
             // Converters get state, type and FLOW_EFFICIENCY property sections placed ahead of
             // their own config text.
-            if (source.SubQual == ENUM_SUB_QUAL.CONVERTER)
+            if (source.SubQual == ENUM_SUB_QUAL.FLOW_SENSOR)
             {
                 SysProcSection_SPSTATE spstate =
                     new SysProcSection_SPSTATE(true);
                 SysProcSection_PTYPE v =
-                    new SysProcSection_PTYPE(ENUM_SUB_QUAL.CONVERTER);
+                    new SysProcSection_PTYPE(ENUM_SUB_QUAL.FLOW_SENSOR);
                 SysProcSection_PPROP pprop = new SysProcSection_PPROP(
-                    SysProcSection_PPROP.ParameterProperty.FLOW_EFFICIENCY);
+                    SysProcSection_PPROP.ParameterProperty.SS_PROP_FLOW_CONV);
                 sysProcConfig = spstate.ToString() + v.ToString() +
                     pprop.ToString() + sysProcConfig;
             }
@@ -311,7 +312,7 @@ namespace ModuleResolutionLib
 
             // Converters are rebuilt from the source under the destination's ID and bypass section
             // merging.
-            if (source.SubQual == ENUM_SUB_QUAL.CONVERTER)
+            if (source.SubQual == ENUM_SUB_QUAL.FLOW_SENSOR)
             {
                 return CopySource(source, dest.OmegaSPID);
             }
@@ -432,7 +433,7 @@ namespace ModuleResolutionLib
                 case ENUM_PRIMARY_QUAL.DFIN:
                 case ENUM_PRIMARY_QUAL.DIN:
                 case ENUM_PRIMARY_QUAL.FAKE:
-                case ENUM_PRIMARY_QUAL.MODBUS:
+                case ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO:
                     return true;
             }
 
@@ -484,7 +485,7 @@ namespace ModuleResolutionLib
                 Module source;
 
                 // Fix external data storage Database.
-                if (spb.PrimaryQual == ENUM_PRIMARY_QUAL.DATASTORAGE)
+                if (spb.PrimaryQual == ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO)
                 {
                     SysProc_DataStorage ds = spb as SysProc_DataStorage;
 
@@ -516,7 +517,7 @@ namespace ModuleResolutionLib
 
                     ds.DatabaseEntries = entries;
                 }
-                else if (spb.SubQual == ENUM_SUB_QUAL.CONVERTER)
+                else if (spb.SubQual == ENUM_SUB_QUAL.FLOW_SENSOR)
                 {
                     SysProc_Flow flow = spb as SysProc_Flow;
                     if (mapped_.TryGetValue(ResolvedAddress(spb, flow.LevelSPA), out addr))
@@ -536,7 +537,7 @@ namespace ModuleResolutionLib
                         }
                     }
                 }
-                else if (spb.SubQual == ENUM_SUB_QUAL.VOLUMETRIC)
+                else if (spb.SubQual == ENUM_SUB_QUAL.VOLUME_SENSOR)
                 {
                     SysProc_Volume volume = spb as SysProc_Volume;
                     if (mapped_.TryGetValue(ResolvedAddress(spb, volume.SPA), out addr))
@@ -568,7 +569,7 @@ namespace ModuleResolutionLib
 
             // Converters and volumetric units without their own source section inherit one through
             // the unit they read from, recursively.
-            if (spb.SubQual == ENUM_SUB_QUAL.CONVERTER)
+            if (spb.SubQual == ENUM_SUB_QUAL.FLOW_SENSOR)
             {
                 Module c = Chosen();
                 SysProc_Flow my_flow = spb as SysProc_Flow;
@@ -578,7 +579,7 @@ namespace ModuleResolutionLib
                     return GetSysprocSource(depends);
                 }
             }
-            else if (spb.SubQual == ENUM_SUB_QUAL.VOLUMETRIC)
+            else if (spb.SubQual == ENUM_SUB_QUAL.VOLUME_SENSOR)
             {
                 Module c = Chosen();
                 SysProc_Volume my_volume = spb as SysProc_Volume;

@@ -8,6 +8,7 @@ using ConfigManagementCommonCSLib;
 using ConfigManagementCommonCPPLib;
 using ConfigManagementSPALib;
 using LorsaNor;
+using Module = ConfigManagementLib.Module;
 using Utility;
 
 namespace ModuleResolutionLib
@@ -253,7 +254,7 @@ namespace ModuleResolutionLib
                 // Every network failure in this class disconnects before throwing, so callers must
                 // reconnect after any such exception.
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_ENSURE_ROUTER_IS_RUNNING,
+                throw new TelnovexException(TelnovexExceptionCode.ROUTER_NOT_STARTED,
                                              discoveredModule.SiteName, "", discoveredModule.NeuronID);
             }
             if (omegaLogEnabled_) Logger.LogDebug("ModuleResolution.DiscoverModules: NeuronID: "
@@ -270,7 +271,7 @@ namespace ModuleResolutionLib
             if (!res)
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_FIND_ROUTER_END_CONFIG,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_ROUTER_FILEIDS,
                                              discoveredModule.SiteName, "", discoveredModule.NeuronID);
             }
 
@@ -282,7 +283,7 @@ namespace ModuleResolutionLib
             if (!res)
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_PROBLEM_DETERMINING_PROXY_SYSPROC_RANGE,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_READ_PROXY_RANGE,
                                              discoveredModule.SiteName, "", discoveredModule.NeuronID);
             }
             discoveredModule.MinProxySPID = minSPID;
@@ -299,7 +300,7 @@ namespace ModuleResolutionLib
             if (!res)
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_READ_SYSPROC_CONFIG,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_READ_CONFIG_FILE,
                                              discoveredModule.SiteName, "", discoveredModule.NeuronID);
             }
             // The router's aux data holds only its file IDs, with zeros in the other FILEIDS
@@ -359,7 +360,7 @@ namespace ModuleResolutionLib
                                        out ModuleStack physicalStack, ProgressHandler progress)
         {
             OmegaProgress("DiscoverModules begin");
-            OnResolutionStep("", "", "", EnumResolutionStep.STEP_DISCOVER_MODULES);
+            OnResolutionStep("", "", "", EnumResolutionStep.DISCOVERY);
             physicalStack = new ModuleStack();
             Dictionary<string, DiscoveredModule> discoveredModules = new Dictionary<string,DiscoveredModule>();
 
@@ -369,7 +370,7 @@ namespace ModuleResolutionLib
             if (!res)
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_DISCOVER_ANY_MODULES);
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_DISCOVER_MODULES);
             }
 
             OnResolutionStep("", "", "", EnumResolutionStep.STEP_DETERMINE_VIRTUAL_STACK);
@@ -567,7 +568,7 @@ namespace ModuleResolutionLib
             if (!omegaNetwork_.ReadFile(router.Aux_ConfigFileID, ref configFile))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_READ_SYSPROC_CONFIG, module.SiteName, module.ModelName, module.NeuronID);
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_READ_CONFIG_FILE, module.SiteName, module.ModelName, module.NeuronID);
             }
             if (omegaLogEnabled_) Logger.LogDebug(string.Format("ReadRouterConfigFile(): config file = {0}", configFile));
             router.ConfigFile = configFile;
@@ -594,7 +595,7 @@ namespace ModuleResolutionLib
                                                     module.Domain, module.Subnet, newDomain, newSubnet, newNode))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_CHANGE_MODULE_ADDRESS,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_CHANGE_MODULE_ADDRESS,
                                              module.SiteName, module.ModelName, module.NeuronID);
             }
             module.Domain = newDomain;
@@ -684,13 +685,13 @@ namespace ModuleResolutionLib
                 // and depends on this check.
                 if (physicalStack.Count < 1) // Must have at least one device on the network (otherwise we are not done)
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_NO_DETECTED_DEVICES);
+                    throw new TelnovexException(TelnovexExceptionCode.NO_MODULES);
                 }
                 // The limit is set through MaximumModuleCount, 99 by default. Going over it aborts
                 // before any resolution.
                 if (physicalStack.Count > maximumModuleCount_) // Huristic: we won't try to resolve a virtual stack of this many modules
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_TOO_MANY_MODULES, physicalStack.Count, maximumModuleCount_);
+                    throw new TelnovexException(TelnovexExceptionCode.TOO_MANY_MODULES, physicalStack.Count, maximumModuleCount_);
                 }
 
                 // The Field Wizard is the special "stand alone" mode for omega connect.
@@ -747,7 +748,7 @@ namespace ModuleResolutionLib
             }
             catch (Exception e)
             {
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_INTERNAL_EXCEPTION, e);
+                throw new TelnovexException(TelnovexExceptionCode.SYSTEM_EXCEPTION, e);
             }
         }
         // *************************************************
@@ -805,11 +806,11 @@ namespace ModuleResolutionLib
                 OmegaProgress("<2><3>");
                 if (physicalStack.Count < 1) // Must have at least one device on the network (otherwise we are not done)
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_NO_DETECTED_DEVICES);
+                    throw new TelnovexException(TelnovexExceptionCode.NO_MODULES);
                 }
                 if (physicalStack.Count > maximumModuleCount_) // Huristic: We won't try to resolve a virtual stack of this many modules
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_TOO_MANY_MODULES, physicalStack.Count, maximumModuleCount_);
+                    throw new TelnovexException(TelnovexExceptionCode.TOO_MANY_MODULES, physicalStack.Count, maximumModuleCount_);
                 }
 
                 // The Field Wizard is the special "stand alone" mode for omega connect.
@@ -874,7 +875,7 @@ namespace ModuleResolutionLib
                     siteName = stmKeys[0];
                     if (stmKeys.Count > 1)
                     {
-                        OnResolutionStep(siteName, "", "", EnumResolutionStep.STEP_ALMOST_DETERMINE_SITE);
+                        OnResolutionStep(siteName, "", "", EnumResolutionStep.SITE_CONFLICT);
                         bool allSame = true;
                         for (int j = 1; j < stmKeys.Count; j++)
                         {
@@ -917,7 +918,7 @@ namespace ModuleResolutionLib
             catch (Exception e)
             {
                 Logger.LogError(e);
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_INTERNAL_EXCEPTION, e);
+                throw new TelnovexException(TelnovexExceptionCode.SYSTEM_EXCEPTION, e);
             }
         }
         private string AssembleFile(Dictionary<string, SysProcSectionBase> sections)
@@ -1082,7 +1083,7 @@ namespace ModuleResolutionLib
             foreach (Module physicalModule in physicalStack)
             {
                 OmegaProgress("<29.1>");
-                if (physicalStackState[physicalModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                if (physicalStackState[physicalModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                 {
                     OmegaProgress("<29.2>");
                     // Find all of the virtual modules that are unresolved yet are the same module type as the physical module.
@@ -1091,7 +1092,7 @@ namespace ModuleResolutionLib
                     foreach (Module virtualModule in virtualStack)
                     {
                         // Make sure the virtual module is unresolved
-                        if (virtualStackState[virtualModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                        if (virtualStackState[virtualModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                         {
                             try
                             {
@@ -1229,7 +1230,7 @@ namespace ModuleResolutionLib
                                 ref configFileID, ref calibFileID))
                             {
                                 omegaNetwork_.Disconnect();
-                                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_FIND_SYSPROC_END_CONFIG,
+                                throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_FILE_IDS,
                                                              physicalModule.SiteName, physicalModule.ModuleName, physicalModule.NeuronID);
                             }
                             fileIDs.ConfigFileID = configFileID;
@@ -1257,7 +1258,7 @@ namespace ModuleResolutionLib
                     // A stored time sysproc takes the device's sub qual. Time sub quals are not
                     // required to match, so this keeps the two in step.
                     if (similarVirtualModule != null &&
-                        physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_TIME)
+                        physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.TIME_SYS_PRO)
                     {
                         SysProcBase similaVirtualSysProc = similarVirtualModule.FindSysProc(physicalSysProc.OmegaSPID);
                         if (similaVirtualSysProc != null)
@@ -1275,7 +1276,7 @@ namespace ModuleResolutionLib
                             }
                         }
                     }
-                    if (physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_ARCHIVE &&
+                    if (physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO &&
                        !haveFoundMatchingSimilarModule)
                     {
                         // Without a stored match, the archive sysproc takes the module checksum
@@ -1291,7 +1292,7 @@ namespace ModuleResolutionLib
                 }
 
                 // We don't want to create a new module if it is going to match something
-                if (physicalStackState[physicalModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                if (physicalStackState[physicalModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                 {
                     int possibleMatches = 0;
                     foreach (Module virtualModule in virtualStack)
@@ -1510,9 +1511,9 @@ namespace ModuleResolutionLib
                 SysProc_DataStorage dataStorage = null;
                 for (int j = 0; j < physicalModule.SysProcCount; j++)
                 {
-                    if (physicalModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_SENSOR)
+                    if (physicalModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO)
                         sensors.Add((SysProc_Sensor)physicalModule[j]);
-                    if (physicalModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_STORAGE)
+                    if (physicalModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO)
                         dataStorage = (SysProc_DataStorage)physicalModule[j];
                 }
                 if (dataStorage == null)
@@ -1538,9 +1539,9 @@ namespace ModuleResolutionLib
                 SysProc_DataStorage dataStorage = null;
                 for (int j = 0; j < virtualModule.SysProcCount; j++)
                 {
-                    if (virtualModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_SENSOR)
+                    if (virtualModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO)
                         sensors.Add((SysProc_Sensor)virtualModule[j]);
-                    if (virtualModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_STORAGE)
+                    if (virtualModule[j].PrimaryQual == ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO)
                         dataStorage = (SysProc_DataStorage)virtualModule[j];
                 }
                 if (dataStorage == null)
@@ -1556,8 +1557,8 @@ namespace ModuleResolutionLib
 
             // Write the database from the virtual stack
             OnResolutionProgress();
-            OnResolutionStep("", "", "", EnumResolutionStep.STEP_REBUILD_DATABASE);
-            omegaDatabase_.SetResolutionStep(EnumResolutionStep.STEP_REBUILD_DATABASE);
+            OnResolutionStep("", "", "", EnumResolutionStep.DB_STORE);
+            omegaDatabase_.SetResolutionStep(EnumResolutionStep.DB_STORE);
             omegaDatabase_.UpdateStack(virtualStack);
 
             if (omegaLogEnabled_)
@@ -1572,11 +1573,11 @@ namespace ModuleResolutionLib
             // resolved stack saved.
             if (physicalStackState.UnresolvedModules.Count > 0)
             {
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_INCOMPLETE_PHYSICAL_RESOLUTION);
+                throw new TelnovexException(TelnovexExceptionCode.PHYSICAL_STACK_UNRESOLVED_MODULES);
             }
             if (virtualStackState.UnresolvedModules.Count > 0)
             {
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_INCOMPLETE_VIRTUAL_RESOLUTION);
+                throw new TelnovexException(TelnovexExceptionCode.VIRTUAL_STACK_UNRESOLVED_MODULES);
             }
             // Only present modules are checked. Absent stored modules may share an address or a
             // name without error.
@@ -1585,19 +1586,19 @@ namespace ModuleResolutionLib
             {
                 if (virtualModulesDict[mod].Count > 1)
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_VIRTUAL_STACK_ADDRESS_CONFLICT);
+                    throw new TelnovexException(TelnovexExceptionCode.VIRTUAL_STACK_DUPLICATE_ADDRESSES);
                 }
             }
             if (SortPresentModulesByDesiredSiteName(virtualStack).Keys.Count > 1)
             {
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_VIRTUAL_STACK_MULTIPLE_SITES);
+                throw new TelnovexException(TelnovexExceptionCode.VIRTUAL_STACK_MULTIPLE_SITE_NAMES);
             }
             Dictionary<string, List<Module>> modulesDictByName = SortPresentModulesByDesiredModuleName(virtualStack);
             foreach (string modName in modulesDictByName.Keys)
             {
                 if (modulesDictByName[modName].Count > 1)
                 {
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_DUPLICATE_NAMES);
+                    throw new TelnovexException(TelnovexExceptionCode.VIRTUAL_STACK_DUPLICATE_MODULE_NAMES);
                 }
             }
 
@@ -1627,7 +1628,7 @@ namespace ModuleResolutionLib
             SysProcAddress pcAddress = new SysProcAddress();
             OnResolutionProgress();
             if (!omegaNetwork_.GetPCAddress(ref pcAddress))
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_DETERMINE_PC_ADDRESS);
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_PC_ADDRESS);
             // The PC's domain and subnet are replaced by those of the first discovered module, and
             // only the PC's SPID is kept. Every module is then moved onto that domain/subnet, so
             // node numbers alone decide clashes. This indexes [0] and relies on the callers having
@@ -1657,7 +1658,7 @@ namespace ModuleResolutionLib
                     physicalModule.SiteName = "!@#$TempName!@#$";
                     physicalModule.ModuleName = "!@#$TempName!@#$";
                     OnResolutionProgress();
-                    OnResolutionStep(siteName, moduleName, "", EnumResolutionStep.STEP_RESOLVE_DUP_ADRS);
+                    OnResolutionStep(siteName, moduleName, "", EnumResolutionStep.ADDRESS_CONFLICT);
                     if (omegaNetwork_.ChangeModuleAddress(physicalModule.NeuronID,
                                                            physicalModule.Domain, physicalModule.Subnet,
                                                            pcAddress.Domain, pcAddress.Subnet, physicalModule.Node))
@@ -1668,7 +1669,7 @@ namespace ModuleResolutionLib
                     else
                     {
                         omegaNetwork_.Disconnect();
-                        throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_CHANGE_MODULE_ADDRESS,
+                        throw new TelnovexException(TelnovexExceptionCode.CANNOT_CHANGE_MODULE_ADDRESS,
                                                      physicalModule.DesiredSiteName,
                                                      physicalModule.DesiredModuleName,
                                                      physicalModule.NeuronID);
@@ -1815,7 +1816,7 @@ namespace ModuleResolutionLib
                         { // found unused node address
                             OnResolutionProgress();
                             OnResolutionStep(physicalModule.DesiredSiteName, physicalModule.DesiredModuleName,
-                                             "", EnumResolutionStep.STEP_RESOLVE_DUP_ADRS);
+                                             "", EnumResolutionStep.ADDRESS_CONFLICT);
                             string siteName = physicalModule.DesiredSiteName;
                             string moduleName = physicalModule.DesiredModuleName;
                             if (omegaNetwork_.ChangeModuleAddress(physicalModule.NeuronID,
@@ -1843,7 +1844,7 @@ namespace ModuleResolutionLib
                     // Hopefully we succeded in changing the address
                     if (!success)
                     {
-                        throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_CHANGE_MODULE_ADDRESS,
+                        throw new TelnovexException(TelnovexExceptionCode.CANNOT_CHANGE_MODULE_ADDRESS,
                                                      physicalModule.DesiredSiteName,
                                                      physicalModule.DesiredModuleName,
                                                      physicalModule.NeuronID);
@@ -1927,7 +1928,7 @@ namespace ModuleResolutionLib
                 {
                     // Leave marked designations intact.  Else...
                     if (physicalStackState[physicalModule].State == EnumResolutionState.ADD ||
-                        physicalStackState[physicalModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                        physicalStackState[physicalModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                     {   // Choose a desired module name that has not been chosen yet - when choosing the name
                         // use all the virtual module names that have been known so far
                         List<string> chosenNames = new List<string>(); // All known chosen module names, desired and virtual
@@ -2064,7 +2065,7 @@ namespace ModuleResolutionLib
                                                     ref numberOfSysProcs))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_DETERMINE_NUM_SYSPROCS,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_SYSPROC_COUNT,
                                              physicalModule.SiteName, physicalModule.ModuleName, physicalModule.NeuronID);
             }
             OmegaProgress("GetSysProcs for " + physicalModule.NeuronID + ", expecting " + numberOfSysProcs + " sysprocs");
@@ -2077,7 +2078,7 @@ namespace ModuleResolutionLib
                                             (short)physicalModule.MinProxySPID, (short)physicalModule.MaxProxySPID))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_GET_SYSPROCS,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_SYSPROCS,
                                              physicalModule.SiteName, physicalModule.ModuleName, physicalModule.NeuronID);
             }
 
@@ -2145,7 +2146,7 @@ namespace ModuleResolutionLib
                 if (!omegaNetwork_.GetSysProcFileIDs(spa, ref configFileID, ref calibFileID))
                 {
                     omegaNetwork_.Disconnect();
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_FIND_SYSPROC_END_CONFIG,
+                    throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_FILE_IDS,
                                                  physicalModule.SiteName, physicalModule.ModuleName, physicalModule.NeuronID);
                 }
                 configFile = "";
@@ -2157,7 +2158,7 @@ namespace ModuleResolutionLib
                     if (!omegaNetwork_.ReadFile(configFileID, ref configFile))
                     {
                         omegaNetwork_.Disconnect();
-                        throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_READ_SYSPROC_CONFIG,
+                        throw new TelnovexException(TelnovexExceptionCode.CANNOT_READ_CONFIG_FILE,
                                                      physicalModule.SiteName, physicalModule.ModuleName, physicalModule.NeuronID);
                     }
                 }
@@ -2364,7 +2365,7 @@ namespace ModuleResolutionLib
                                 virtualSysProc.AuxDataFile = localAuxDataFile;
                                 virtualSysProc.AuxDataFileIsModified = false;
                             }
-                            else if (physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_ARCHIVE)
+                            else if (physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO)
                             {
                                 virtualSysProc.Aux_CheckSum = physicalSysProc.Aux_CheckSum;
                             }
@@ -2442,7 +2443,7 @@ namespace ModuleResolutionLib
             // Any unknown virtual modules are assumged to be assigned NOT_PRESENT state
             foreach (Module virtualModule in virtualStack)
             {
-                if (virtualStackState[virtualModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                if (virtualStackState[virtualModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                 {
                     virtualStackState.NotPresent(virtualModule);
                     virtualModule.IsPresent = false;
@@ -2451,7 +2452,7 @@ namespace ModuleResolutionLib
             // Any unknown physical module states signify a bug in the code, so throw an exception
             foreach (Module physicalModule in physicalStack)
             {
-                if (physicalStackState[physicalModule].State == EnumResolutionState.STACK_RESOLUTION_STATE_UNDETERMINED)
+                if (physicalStackState[physicalModule].State == EnumResolutionState.UNDETERMINED_MATCH)
                 {
                     throw new TelnovexException(TelnovexExceptionCode.ERROR_PARTIAL_RESOLUTION);
                 }
@@ -2529,7 +2530,7 @@ namespace ModuleResolutionLib
                 if (!omegaNetwork_.ResetSysProc(new SysProcAddress(module.Domain, module.Subnet, module.Node, spb.OmegaSPID)))
                 {
                     omegaNetwork_.Disconnect();
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_RESET_SYSPROC,
+                    throw new TelnovexException(TelnovexExceptionCode.CANNOT_RESET_SYSPROC,
                                                  module.SiteName, module.ModuleName, module.NeuronID);
                 }
                 // A fixed pause of 150 ms between resets. With n sysprocs, resetting adds n × 150
@@ -2542,7 +2543,7 @@ namespace ModuleResolutionLib
             if (!omegaNetwork_.EnsureRouterIsRunning(module.Domain, module.Subnet, module.NeuronID, ref softwareRev))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_ENSURE_ROUTER_IS_RUNNING,
+                throw new TelnovexException(TelnovexExceptionCode.ROUTER_NOT_STARTED,
                                              module.SiteName, module.ModelName, module.NeuronID);
             }
             
@@ -2593,7 +2594,7 @@ namespace ModuleResolutionLib
             if (!omegaNetwork_.WriteFile(spb.Aux_ConfigFileID, spb.ConfigFile))
             {
                 omegaNetwork_.Disconnect();
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_CANT_WRITE_SYSPROC_CONFIG,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_WRITE_CONFIG_FILE,
                                              module.SiteName, module.ModuleName, module.NeuronID);
             }
             // The modified flag is cleared only after a successful write.
@@ -2677,7 +2678,7 @@ namespace ModuleResolutionLib
                     throw new TelnovexException(TelnovexExceptionCode.ERROR_AUTOMATIC_RESOLUTION_FAILED);
                 }
                 // Sub quals must match for all except time
-                if (srcSpb.PrimaryQual != ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_TIME)
+                if (srcSpb.PrimaryQual != ENUM_PRIMARY_QUAL.TIME_SYS_PRO)
                 {
                     if (srcSpb.SubQual != destSpb.SubQual)
                     {
@@ -2727,7 +2728,7 @@ namespace ModuleResolutionLib
                                                         srcModule.Node))
                 {
                     omegaNetwork_.Disconnect();
-                    throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_CHANGE_MODULE_ADDRESS,
+                    throw new TelnovexException(TelnovexExceptionCode.CANNOT_CHANGE_MODULE_ADDRESS,
                                                  destModule.DesiredSiteName, destModule.DesiredModuleName, destModule.NeuronID);
                 }
                 // Change address of virtual dest module to match src
@@ -2769,7 +2770,7 @@ namespace ModuleResolutionLib
                             ref configFileID, ref calibFileID))
                         {
                             omegaNetwork_.Disconnect();
-                            throw new TelnovexException(TelnovexExceptionCode.ERROR_CANNOT_FIND_SYSPROC_END_CONFIG,
+                            throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_FILE_IDS,
                                                          srcModule.SiteName, srcModule.ModuleName, srcModule.NeuronID);
                         }
                         // Update file Ids so then are correct if we lose connection
@@ -2984,7 +2985,7 @@ namespace ModuleResolutionLib
                 // Only the first archive sysproc is asked for the checksum. Its result, success or
                 // failure, is returned at once. A module with no archive sysproc gets no checksum
                 // and returns false.
-                if (spb.PrimaryQual == ENUM_PRIMARY_QUAL.ENUMPRIMARYQUAL_ARCHIVE)
+                if (spb.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO)
                 {
                     SysProcAddress sysProcAddress = new SysProcAddress(module.Domain, module.Subnet, module.Node, spb.OmegaSPID);
                     uint modChecksum = 0;

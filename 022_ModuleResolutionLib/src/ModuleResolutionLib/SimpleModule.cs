@@ -7,6 +7,7 @@ using ConfigManagementLib;
 using ConfigManagementNetLib;
 using ConfigManagementSPALib;
 using LorsaNor;
+using Module = ConfigManagementLib.Module;
 using Utility;
 
 namespace ModuleResolutionLib
@@ -32,8 +33,8 @@ namespace ModuleResolutionLib
         {
             // Treated as Modbus either by the external-protocol qualifier or by a graphics process
             // named "Modbus".
-            return (spb.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_EXTERNAL_PROTOCOL) ||
-                    (spb.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_GRAPHICS &&
+            return (spb.PrimaryQual == ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO) ||
+                    (spb.PrimaryQual == ENUM_PRIMARY_QUAL.CONSOLE_SYS_PRO &&
                      spb.SysProcName == "Modbus");
         }
 
@@ -125,7 +126,7 @@ namespace ModuleResolutionLib
 
                 // Function processes may differ in sub qualifier; every other kind must match
                 // exactly.
-                if (src.PrimaryQual != ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_FUNCTION &&
+                if (src.PrimaryQual != ENUM_PRIMARY_QUAL.TIME_SYS_PRO &&
                     src.SubQual != dest.SubQual)
                 {
                     if (omegaLogging_)
@@ -149,11 +150,11 @@ namespace ModuleResolutionLib
             // same kind rather than copied as a new one.
             switch (spb.PrimaryQual)
             {
-                case ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_MAIN_CONTROL:
-                case ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_CONTROL:
-                case ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_FUNCTION:
-                case ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_DATA_STORAGE:
-                case ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_EQUATIONEVAL:
+                case ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO:
+                case ENUM_PRIMARY_QUAL.FILE_SYS_PRO:
+                case ENUM_PRIMARY_QUAL.TIME_SYS_PRO:
+                case ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO:
+                case ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO:
                     isContained = true;
                     break;
             }
@@ -168,7 +169,7 @@ namespace ModuleResolutionLib
                     // processes match each other whatever their qualifiers.
                     if ((newSpb.PrimaryQual == spb.PrimaryQual &&
                          (newSpb.SubQual == spb.SubQual ||
-                          spb.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_FUNCTION)) ||
+                          spb.PrimaryQual == ENUM_PRIMARY_QUAL.TIME_SYS_PRO)) ||
                         (isModbus && IsModbus(newSpb)))
                         return true;
                 }
@@ -260,7 +261,7 @@ namespace ModuleResolutionLib
 
                     // The router keeps this module's desired site and module names instead of the
                     // source module's.
-                    if (newSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_MAIN_CONTROL)
+                    if (newSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO)
                     {
                         ((SysProc_Router)(newSysProc)).SiteName = siteName;
                         ((SysProc_Router)(newSysProc)).NodeName = moduleName;
@@ -310,7 +311,7 @@ namespace ModuleResolutionLib
 
         public void MergeSysproc(SysProcBase sys, List<SysProcBase> newSysProcs)
         {
-            if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_DATA_STORAGE)
+            if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO)
             {
                 SysProc_DataStorage ds = (SysProc_DataStorage)sys;
 
@@ -329,7 +330,7 @@ namespace ModuleResolutionLib
                 }
             }
             else
-                if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_EQUATIONEVAL)
+                if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO)
             {
                 SysProc_EquationEval eqn = (SysProc_EquationEval)sys;
 
@@ -395,7 +396,7 @@ namespace ModuleResolutionLib
                 }
             }
             else
-                if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.ENUM_PRIQUAL_DIAL_OUT_ALARM)
+                if (sys.PrimaryQual == ENUM_PRIMARY_QUAL.ALARM_SYS_PRO)
             {
                 var isys = (SysProc_DialOutAlarms)sys;
 
@@ -528,7 +529,7 @@ namespace ModuleResolutionLib
                 if (!omegaNetwork_.GetSysProcFileIDs(spa,
                                                      ref configFileID,
                                                      ref calibFileID))
-                    throw new TelnovexException(TelnovexExceptionCode.FAILED_TO_RETRIEVE_FILE_IDS,
+                    throw new TelnovexException(TelnovexExceptionCode.CANNOT_GET_FILE_IDS,
                                                 chosen.SiteName, chosen.ModuleName, chosen.NeuronID);
 
                 if (configFileID != null)
@@ -698,7 +699,7 @@ namespace ModuleResolutionLib
                 {
                     Logger.LogError("Reset for " + spa + " failed");
                     throw new TelnovexException(
-                        TelnovexExceptionCode.FAILED_TO_RESET_SYSPROC,
+                        TelnovexExceptionCode.CANNOT_RESET_SYSPROC,
                         module.SiteName, module.ModuleName, module.NeuronID);
                 }
                 Thread.Sleep(150);
@@ -712,7 +713,7 @@ namespace ModuleResolutionLib
                                                      module.NeuronID,
                                                      ref reason))
             {
-                throw new TelnovexException(TelnovexExceptionCode.ROUTER_STARTUP_FAILED,
+                throw new TelnovexException(TelnovexExceptionCode.ROUTER_NOT_STARTED,
                                             module.SiteName, module.ModuleName,
                                             module.NeuronID);
             }
@@ -759,7 +760,7 @@ namespace ModuleResolutionLib
 
             if (!omegaNetwork_.WriteFile(spb.Aux_ConfigFileID, spb.ConfigFile))
             {
-                throw new TelnovexException(TelnovexExceptionCode.ERROR_WRITING_CONFIG_FILE,
+                throw new TelnovexException(TelnovexExceptionCode.CANNOT_WRITE_CONFIG_FILE,
                                             module.SiteName, module.ModuleName, module.NeuronID);
             }
 

@@ -499,16 +499,16 @@ namespace ImportUI
             // Cancel_ so a single cancel reaches all of them.
             try
             {
-                MGDImport mgdimport = new MGDImport(trans_, conn_, false, PD14Offset_);
+                MGDImport mgdimport = new MGDImport(trans_, conn_, false, PD14Offset_, false);
                 mgdimport.Attach(progressDlg_);
                 progressDlg_.Cancel_ += new ImportUI.ImportProgressDlg.DelegateCancel(mgdimport.Cancel);
-                CSVImport2 csvimport = new CSVImport2(trans_, conn_);
+                CSVImport2 csvimport = new CSVImport2(trans_, conn_, false, false);
                 csvimport.Attach(progressDlg_);
                 progressDlg_.Cancel_ += new ImportUI.ImportProgressDlg.DelegateCancel(csvimport.Cancel);
-                DDPImport ddpimport = new DDPImport(null, trans_, conn_);
+                DDPImport ddpimport = new DDPImport(null, trans_, conn_, false, false);
                 ddpimport.Attach(progressDlg_);
                 progressDlg_.Cancel_ += new ImportUI.ImportProgressDlg.DelegateCancel(ddpimport.Cancel);
-                IGDImport igdimport = new IGDImport(trans_, conn_);
+                ImportLib.IGDImport igdimport = new ImportLib.IGDImport(trans_, conn_, false, false);
                 igdimport.Attach(progressDlg_);
                 progressDlg_.Cancel_ += new ImportUI.ImportProgressDlg.DelegateCancel(igdimport.Cancel);
 
@@ -660,7 +660,7 @@ namespace ImportUI
         {
             MGDDevice mgdDevice = new MGDDevice(conn_);
             QueryProperties qp = null;
-            qp = new QueryProperties(QueryProperty.Mnemonic, mgdDeviceUnitID_);
+            qp = new QueryProperties(QueryProperty.UNITID, mgdDeviceUnitID_);
 
             List<MGDDeviceDef> devices = mgdDevice.Read(trans, qp);
             if (devices.Count == 0)
@@ -670,7 +670,7 @@ namespace ImportUI
             MGDDeviceID deviceID = devices[0].m_nID;
 
             COmegaNode objOmeganode = new COmegaNode(conn_);
-            if (!objOmeganode.GetNodeIDOnTypeAndPointer(trans_, ENUM_NODE_TYPE_EX.MGD, deviceID, ref deviceNodeID))
+            if (!objOmeganode.GetNodeIDOnTypeAndPointer(trans_, ENUM_NODE_TYPE_EX.NODE_TYPE_MGD, deviceID, ref deviceNodeID))
             {
                 return false;
             }
@@ -690,7 +690,7 @@ namespace ImportUI
         {
             try
             {
-                MGDImport mgdimport = new MGDImport(trans_, conn_, false, PD14Offset_);
+                MGDImport mgdimport = new MGDImport(trans_, conn_, false, PD14Offset_, false);
                 mgdimport.Attach(progressDlg_);
                 progressDlg_.Cancel_ += new ImportUI.ImportProgressDlg.DelegateCancel(mgdimport.Cancel);
 

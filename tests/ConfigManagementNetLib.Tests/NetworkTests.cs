@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using ConfigManagementCommonCPPLib;
+using ConfigManagementLib;
+using ConfigManagementSPALib;
+using LorsaNor;
+using Xunit;
+
+namespace ConfigManagementNetLib.Tests
+{
+    public class NetworkTests
+    {
+        [Fact]
+        public void Network_ConnectsDiscoversModulesAndReadsAConfigFile()
+        {
+            using (ModulePeer peer = new ModulePeer())
+            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            {
+                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
+                Assert.False(net.IsConnected);
+                Assert.True(net.Connect());
+                Assert.True(net.IsConnected);
+                SysProcAddress pc = new SysProcAddress();
+                Assert.True(net.GetPCAddress(ref pc));
+                Assert.Equal(new short[] { 0, 1, 126 }, new[] { pc.Domain, pc.Subnet, pc.Node });
+
+                Dictionary<string, DiscoveredModule> found = new Dictionary<string, DiscoveredModule>();
+                List<int> progress = new List<int>();
+                Assert.True(net.DiscoverModules(false, true, ref found, (current, maximum) => progress.Add(current * 100 / maximum)));
+                DiscoveredModule dm = found["04A1B2C3D4E5"];
+                Assert.Equal("Site A", dm.SiteName);
+                Assert.Equal(new short[] { 1, 2, 3 }, new[] { dm.Domain, dm.Subnet, dm.Node });
+                Assert.Equal("2105", dm.ModelNumber);
+                Assert.Equal(new[] { 100 }, progress);
+
+                OmegaFileID config = null, calib = null;
+                Assert.True(net.GetRouterFileIDs(dm.Domain, dm.Subnet, dm.NeuronID, ref config, ref calib));
+                Assert.Equal(EnumDataVolume.ENUM_DATAVOL_ROMFS_CONFIG, config.Volume);
+                Assert.Equal(EnumDataVolume.ENUMDATAVOLUME_NULL, calib.Volume);
+                string file = null;
+                Assert.True(net.ReadFile(config, ref file));
+                Assert.Equal(PeerModule.RouterConfig, file);
+
+                // The sysprocs come as the factory makes them from their qualifiers.
+                List<SysProcBase> sysProcs = new List<SysProcBase>();
+                Assert.True(net.GetSysProcs(1, 2, 3, 2, ref sysProcs, -1, -1));
+                Assert.IsType<SysProc_Router>(sysProcs[0]);
+                Assert.IsType<SysProc_Level>(sysProcs[1]);
+            }
+        }
+
+        [Fact]
+        public void Network_WritesAFileInPacketsAndResetsTheSysProc()
+        {
+            using (ModulePeer peer = new ModulePeer())
+            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            {
+                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
+                Assert.True(net.Connect());
+                SysProcAddress spa = new SysProcAddress(1, 2, 3, 5);
+                OmegaFileID config = null, calib = null;
+                Assert.True(net.GetSysProcFileIDs(spa, ref config, ref calib));
+                // Longer than one packet each way.
+                string text = PeerModule.LevelConfig + "!DPOINTS\n" + string.Concat(Enumerable.Repeat("0.1,0.5\n", 80));
+                Assert.True(net.WriteFile(config, text));
+                Assert.Equal(text, peer.Modules[0].SysProcs[1].Config);
+                byte[] read = null;
+                Assert.True(net.ReadFile(config, ref read));
+                Assert.Equal(text, Encoding.UTF8.GetString(read));
+
+                Assert.True(net.ResetSysProc(spa));
+                Assert.Contains("RESET 1,2,3,5", peer.Requests);
+                Assert.True(net.ChangeModuleAddress("04A1B2C3D4E5", 1, 2, 1, 2, 9));
+                Assert.Equal(9, peer.Modules[0].Node);
+            }
+        }
+
+        [Fact]
+        public void Network_RefusedRequestsLostLinkAndCancellationFail()
+        {
+            using (ModulePeer peer = new ModulePeer())
+            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            {
+                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
+                Assert.True(net.Connect());
+                // A module the network does not have is refused, and the argument is left alone.
+                int count = -1;
+                Assert.False(net.GetNumberOfSysProcs(1, 2, "FFFFFFFFFFFF", ref count));
+                Assert.Equal(-1, count);
+                Assert.True(net.GetNumberOfSysProcs(1, 2, "04A1B2C3D4E5", ref count));
+                Assert.Equal(2, count);
+
+                net.SetCancellationHandler(() => true);
+                Assert.False(net.IsConnected);
+                net.SetCancellationHandler(null);
+                Assert.True(net.IsConnected);
+
+                net.Disconnect();
+                Assert.False(net.IsConnected);
+                SysProcAddress pc = null;
+                Assert.False(net.GetPCAddress(ref pc));
+                Dictionary<string, DiscoveredModule> found = new Dictionary<string, DiscoveredModule>();
+                Assert.False(net.DiscoverModules(false, true, ref found, null));
+            }
+        }
+
+        [Fact]
+        public void IdentifyDevice_ReadsTheIdentityOverTcp()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            List<byte> received = new List<byte>();
+            Thread device = new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream s = client.GetStream();
+                    int b;
+                    while ((b = s.ReadByte()) >= 0)
+                    {
+                        lock (received) received.Add((byte)b);
+                        if (b == '?' && received.Count(x => x == '?') == 1)
+                            s.Write(Encoding.ASCII.GetBytes("FLOWMOD 2105 V4.2\r\n"), 0, 19);
+                    }
+                }
+            }) { IsBackground = true };
+            device.Start();
+            try
+            {
+                using (IdentifyDevice identify = new IdentifyDevice())
+                {
+                    Tuple<bool, string> id = identify.IdentifyTCP("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
+                    Assert.True(id.Item1);
+                    Assert.Equal("FLOWMOD 2105 V4.2\r\n", id.Item2);
+                }
+                device.Join(2000);
+                // Once identified, the device is told to quit with 'Q' and a carriage return.
+                lock (received) Assert.Equal(new byte[] { (byte)'Q', 13 }, received.Skip(received.Count - 2));
+            }
+            finally { listener.Stop(); }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Windows.Forms;
+using ConfigManagementLib;
+using LorsaNor;
+using ModuleResolutionLib;
+using Xunit;
+using Module = ConfigManagementLib.Module;
+
+namespace ModuleResolutionGUILib.Tests
+{
+    public class DialogTests
+    {
+        static Module Make(string neuronID, string name)
+        {
+            Module m = new Module(1, 2, 3, "2105", neuronID, "1.0", "2.0", "Interface Module", ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, 0, 0, "", "", 0, "");
+            m.AddSysProc(1, ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, "!SPN\n\"Router\"\n!SN\n\"Site A\"\n!NN\n\"" + name + "\"\n", "", "");
+            m.AddSysProc(5, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, ENUM_SUB_QUAL.LEVEL_SENSOR, "!SPN\n\"Level\"\n!DU\n\"in\",0\n", "", "");
+            return m;
+        }
+
+        [Fact]
+        public void CloneAddAbortDialog_ReturnsTheActionChosenForEachModule()
+        {
+            ModuleStack physical = new ModuleStack(), stored = new ModuleStack();
+            physical.Add(Make("0B0B0B0B0B0B", "Module 2"));
+            stored.Add(Make("04A1B2C3D4E5", "Module 1"));
+            StackResolutionState physicalState = new StackResolutionState(physical), storedState = new StackResolutionState(stored);
+
+            bool okEnabledBeforeChoice = true;
+            bool chosen;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.OfType<CloneAddAbortForm>().FirstOrDefault();
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Button ok = (Button)dialog.AcceptButton;
+                    okEnabledBeforeChoice = ok.Enabled;
+                    // The row's action list: None, Add to Database, Clone from Database.
+                    ComboBox action = dialog.Controls.OfType<ComboBox>().First(c => c.Items.Count == 3);
+                    action.SelectedIndex = 2;
+                    ok.PerformClick();
+                };
+                timer.Start();
+                chosen = new GUIUserStrategy().CloneAddAbort(null, ref physical, ref physicalState, ref stored, ref storedState);
+            }
+            Assert.True(chosen);
+            Assert.False(okEnabledBeforeChoice);
+            Assert.Equal(EnumResolutionState.CLONE_FROM, physicalState[physical[0]].State);
+            Assert.Same(stored[0], physicalState[physical[0]].OtherModule);
+            Assert.Equal(EnumResolutionState.CLONE_TO, storedState[stored[0]].State);
+        }
+    }
+}
