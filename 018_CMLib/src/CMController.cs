@@ -205,7 +205,7 @@ namespace CMLib
             // false below.
             switch ((ENUM_COMM_PORT_TYPE_EX)this.Model.CommPortType)
             {
-                case ENUM_COMM_PORT_TYPE_EX.CPT_SERIAL:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT:
                     DevSerial2 devSer2 = new DevSerial2();
                     devSer2.Port = String.Format("COM{0}", this.Model.SerialPort);
                     devSer2.BaudRate = (uint)this.Model.BaudRate;
@@ -214,7 +214,7 @@ namespace CMLib
                     devSer2.EnableThrottling = true;
                     _cmp = new CMP2(devSer2);
                     break;
-                case ENUM_COMM_PORT_TYPE_EX.CPT_TCP:
+                case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP:
                     DevTCP2 devTcp2 = new DevTCP2();
                     devTcp2.Address = this.Model.TCPAddress;
                     devTcp2.Port = this.Model.TCPPort;

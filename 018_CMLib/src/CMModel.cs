@@ -219,7 +219,7 @@ namespace CMLib
             DeviceNodeID = new NodeID(0);
             _deviceDef._lastInterrogationTime = _uninitializedInterrogationTime;
 
-            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMMPORT_RS232;
+            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT;
             SerialPort = 0;
             BaudRate = 0;
             TCPAddress = "";
@@ -298,7 +298,7 @@ namespace CMLib
                 if (unitPointer != null) {
                     // Only CM units fill _deviceDef. If the first unit at the site is another
                     // type, DeviceLoaded stays false even though the method returns true.
-                    if (unitPointer.UnitType == UNIT_TYPE.CM) {
+                    if (unitPointer.UnitType == UNIT_TYPE.CMDEVICE) {
                         _deviceDef = _conn.Cache.GetCMDeviceByUnitID(trans, unitID);
                     }
                     // get node for device
@@ -383,7 +383,7 @@ namespace CMLib
             _deviceDef = new CMDeviceDef();
             _deviceDef._lastInterrogationTime = _uninitializedInterrogationTime;
 
-            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMMPORT_RS232;
+            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT;
             SerialPort = serialPort;
             BaudRate = baudRate;
 
@@ -397,7 +397,7 @@ namespace CMLib
             _deviceDef = new CMDeviceDef();
             _deviceDef._lastInterrogationTime = _uninitializedInterrogationTime;
 
-            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMMPORT_TCP;
+            CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP;
             TCPAddress = tcpAddress;
             TCPPort = port;
 
@@ -459,7 +459,7 @@ namespace CMLib
                     try {
 
                         // Event ID is expected to be found in the DataSample reading or the event information itself
-                        if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.dEventLogIDs)) {
+                        if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT)) {
                             int number = 0;
                             // An extended-info ID of -1 means the event has no extended record, so
                             // the bottle number is carried in the sample reading itself.
@@ -481,7 +481,7 @@ namespace CMLib
                                 ds.m_sDataTypeID, 
                                 sample.unitID, sample.dataSetID, sample.id, sample.extendedInfoID,
                                 "Bottle " + number.ToString(), true, null));
-                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.diagnosticEvent)) {
+                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT)) {
                             ExtendedEventInfo ext = _conn.Cache.GetEventInfo(null, sample.extendedInfoID);
                             List<Diagnostic.DiagnosticSection> diags = Diagnostic.Parse(ext.EventContents);
                             
@@ -492,7 +492,7 @@ namespace CMLib
                                 diags.Count > 0 ? "diagnostic event" : "(no entries)", 
                                 true, 
                                 diags));
-                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.modelSummary)) {
+                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.SUMMARY_REPORT_EVENT)) {
 
                             int sumID = (int) sample.reading;
                             // A reading of -1 marks a summary data set with no entries. The
@@ -515,7 +515,7 @@ namespace CMLib
                                     new UnitID(0), new DataSetID(0), new DataID(0), new ExtendedInfoID(0),
                                     "(no entries)", false, null));
                             }
-                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.modelProgramLog)) {
+                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT)) {
 
                             ProgramRecord prg = new ProgramRecord(_conn, sample.extendedInfoID);
                             rv.Rows.Add(new CMTableRow( 
@@ -523,7 +523,7 @@ namespace CMLib
                                 ds.m_sDataTypeID,
                                 sample.unitID, sample.dataSetID, sample.id, sample.extendedInfoID,
                                 prg.GetEntry(null), prg.IsAuthenticated(null), null));
-                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.modelHistory)) {
+                        } else if (ds.m_sDataTypeID == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT)) {
                             int logID = (int) sample.reading;
                             if (logID != -1) {
                                 HistoryRecord his = new HistoryRecord(_conn, sample.extendedInfoID);
@@ -644,7 +644,7 @@ namespace CMLib
                 string dataTypeName = "DataTypeUnknown";
                 try {
                     // DataSet Table - dataset_name
-                    CDataSet ds = _conn.Cache.GetDataSetByDataSetID(trans, id.DataSetID);
+                    CDataSetEx ds = _conn.Cache.GetDataSetByDataSetID(trans, id.DataSetID);
 
                     dataTypeName = ds.m_strDataSetName;
                 } catch (Exception ex) {

@@ -315,7 +315,7 @@ namespace CMLib
             EnableControl(_cmpHome, _homeButtonIsEnabled && Controller.IsConnected);
             EnableControl(_cmConnect, true);
 
-            if (Controller.Model.CommPortType == LorsaNor.ENUM_COMM_PORT_TYPE_EX.ECPT_SERIAL_EX)
+            if (Controller.Model.CommPortType == LorsaNor.ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT)
             {
                 CheckRadioButton(_cmdRadioDirect, true);
                 CheckRadioButton(_cmdRadioTCP, false);

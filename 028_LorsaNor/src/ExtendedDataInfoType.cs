@@ -7,6 +7,7 @@ namespace LorsaNor
     {
         NONE = 0,
         MGD = 1,
-        EVENT = 2
+        EVENT = 2,
+        HVAC_STATE_INFO = 3
     }
 }

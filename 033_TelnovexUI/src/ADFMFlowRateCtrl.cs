@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using LorsaNor;
 using Telnovex.MGDIntegration;
-using Telnovex.Utility;
 using Utility;
 
 namespace Telnovex.UI
@@ -64,7 +63,7 @@ namespace Telnovex.UI
 				m_channelCtrl.ChannelType = m_configuration.ChannelType;
 				channelPictureBox.Image = m_channelCtrl.ChannelBitmap;
 				// M1 meters have no FCP thickness, so its caption, box and unit label are hidden.
-				if(m_configuration.MeterType == MGDMeterType.M1)
+				if(m_configuration.MeterType == MGDMeterType.ADFM)
 				{
 					mounting_fcpUnitLabel.Visible = false;
 					mounting_fcpTextBox.Visible = false;

@@ -173,7 +173,7 @@ namespace Telnovex.UI
             this.MeasuredDepthTextBox.Text = "0.0";
             NumericTextboxAdapter.Adapt(this.MeasuredDepthTextBox);
             IDataTypeDisplayUnits distanceUnits =
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH);
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
             this.MesuredDepthUnitLabel.Text = distanceUnits.Units.Abbreviation;
             this.AdjustLevelErrorProvider.ContainerControl = this;
             this.UltraDepthTextBox.Text = "0.0";
@@ -202,10 +202,10 @@ namespace Telnovex.UI
 
             if (realTimeData.Count > 0)
             {
-                MGDDataReading reading = realTimeData.GetDataReading(new ExtendedInfoID(0L));
+                Telnovex.NORVIVOIntegration.NORVIVODataReading reading = realTimeData.GetDataReading(new ExtendedInfoID(0L));
 
-                this.ReadingTextBox.Text = Properties.Resources.DataReceivedAt + " " +
-                    reading.Timestamp.ToString();
+                this.ReadingTextBox.Text = String.Format(Properties.Resources.DataReceivedAt,
+                    reading.Timestamp.ToString());
 
                 if (this.m_mgdConfiguration != null)
                 {
@@ -214,7 +214,7 @@ namespace Telnovex.UI
                     this.m_ultraoffset = this.m_mgdConfiguration.ZeroOffset;
                     this.UltraOffsetTextBox.Text = String.Format(
                         "{0:0.###}",
-                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_ultraoffset));
+                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_ultraoffset));
 
                     this.eSecsensor = this.m_mgdConfiguration.SecSensor;
                     if (eSecsensor == 0)
@@ -234,7 +234,7 @@ namespace Telnovex.UI
 
                             this.SecondaryOffsetTextBox.Text = String.Format(
                                 "{0:0.###}",
-                                m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_secondaryoffset));
+                                m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_secondaryoffset));
                         }
                         else
                             this.SecondaryOffsetTextBox.Text = "0.0";
@@ -249,7 +249,7 @@ namespace Telnovex.UI
                         this.m_secondarylevel = reading.SecondaryLevel;
                         this.SecondaryDepthTextBox.Text = String.Format(
                             "{0:0.###}",
-                            m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_secondarylevel));
+                            m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_secondarylevel));
 
                         this.m_secondarylevel = System.Convert.ToDouble(this.SecondaryDepthTextBox.Text);
                         // The partial entries "", "-" and "-." cannot be parsed while typing, so
@@ -278,7 +278,7 @@ namespace Telnovex.UI
                     this.m_ultralevel = reading.UltrasonicLevel;
                     this.UltraDepthTextBox.Text = String.Format(
                         "{0:0.###}",
-                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_ultralevel));
+                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_ultralevel));
                     this.m_ultralevel = System.Convert.ToDouble(this.UltraDepthTextBox.Text);
                     if (this.MeasuredDepthTextBox.Text != ""
                         && this.MeasuredDepthTextBox.Text != "-."
@@ -336,16 +336,16 @@ namespace Telnovex.UI
                     System.Convert.ToDouble(this.UltraOffsetTextBox.Text);
                 this.UltraNewOffsetTextBox.Text = this.m_ultranewoffset.ToString();
 
-                string units = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.Abbreviation;
+                string units = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation;
                 string lowropechecker = String.Format(
                 "{0:0.###}",
-                m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(-.5));
+                m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(-.5));
                 string highropechecker = String.Format(
                         "{0:0.###}",
-                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(3.0));
+                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(3.0));
                 string highchecker = String.Format(
                         "{0:0.###}",
-                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(9.999));
+                        m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(9.999));
 
                 //Range checking -.5m to 3m for ultrasonic offset.
                 //FL401-251:Ultrasonic sensor allows -.5m to 3 m and for secondary sensor allows -.5m to 10 m.
@@ -393,9 +393,9 @@ namespace Telnovex.UI
             // Handlers run synchronously on the UI thread, so Update forces the status text to
             // paint before they block it.
             this.ReadingTextBox.Update();
-            IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.STANDARD_Meter);
+            IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.Meters);
             IDataTypeDisplayUnits distanceUnits =
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH);
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
 
             if (distanceUnits != null)
             {
@@ -446,7 +446,7 @@ namespace Telnovex.UI
                 m_ultraoffset = m_mgdConfiguration.ZeroOffset;
                 this.UltraOffsetTextBox.Text = String.Format(
                     "{0:0.###}",
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_ultraoffset));
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_ultraoffset));
             }
             if (this.SecondaryDepthTextBox.Text != Properties.Resources.InvalidValue)
             {
@@ -454,7 +454,7 @@ namespace Telnovex.UI
                 m_secondaryoffset = m_mgdConfiguration.SecOffset;
                 this.SecondaryOffsetTextBox.Text = String.Format(
                     "{0:0.###}",
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_secondaryoffset));
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_secondaryoffset));
             }
         }
 
@@ -465,9 +465,9 @@ namespace Telnovex.UI
         {
             this.ReadingTextBox.Text = Properties.Resources.PerformingMeterProgram;
             this.ReadingTextBox.Update();
-            IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.STANDARD_Meter);
+            IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.Meters);
             IDataTypeDisplayUnits distanceUnits =
-                     m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH);
+                     m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
 
             if (distanceUnits != null)
             {
@@ -509,14 +509,14 @@ namespace Telnovex.UI
                 m_ultraoffset = m_mgdConfiguration.ZeroOffset;
                 this.UltraOffsetTextBox.Text = String.Format(
                     "{0:0.###}",
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_ultraoffset));
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_ultraoffset));
             }
             if (this.SecondaryDepthTextBox.Text != Properties.Resources.InvalidValue)
             {
                 m_secondaryoffset = m_mgdConfiguration.SecOffset;
                 this.SecondaryOffsetTextBox.Text = String.Format(
                     "{0:0.###}",
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.ConvertFromStandardUnits(m_secondaryoffset));
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_secondaryoffset));
             }
 
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using CMLib;
 using System.Collections.Generic;
-using CMLib.Diagnostic;
 using LorsaNor;
 using BradeTra;
 using System.Drawing.Printing;
@@ -20,7 +19,7 @@ namespace Telnovex.UI
 		private IDatabaseConnection _conn;
 		private bool _logEnabled;
 
-		private List<DiagnosticSection> _diagnosticSections;
+		private List<Diagnostic.DiagnosticSection> _diagnosticSections;
 		private List<CMDiagnosticControl2> _activeWindowList;
 
 		private DataMapping _dm;
@@ -29,7 +28,7 @@ namespace Telnovex.UI
 		/// Shows every section at once, one row each. activeWindowList is shared with the caller:
 		/// this window adds itself on Load and removes itself on FormClosing.
 		/// </summary>
-		public CMDiagnosticControl2(string siteName, List<DiagnosticSection> diagnosticSections, IDatabaseConnection conn, ref List<CMDiagnosticControl2> activeWindowList)
+		public CMDiagnosticControl2(string siteName, List<Diagnostic.DiagnosticSection> diagnosticSections, IDatabaseConnection conn, ref List<CMDiagnosticControl2> activeWindowList)
 		{
 			_diagnosticSections = diagnosticSections;
 			_siteName = siteName;
@@ -77,7 +76,7 @@ namespace Telnovex.UI
 			tableLayoutPanel.GrowStyle = TableLayoutPanelGrowStyle.AddRows;
 
 			// Raw sections and any other type get no row.
-			foreach (DiagnosticSection diagSection in _diagnosticSections)
+			foreach (Diagnostic.DiagnosticSection diagSection in _diagnosticSections)
 			{
 				if (diagSection is CMLib.Diagnostic.Section_Time)
 				{
@@ -216,7 +215,7 @@ namespace Telnovex.UI
 
 			axisLabel = dmByQualAndIdentifier.dataTypeLabel;
 
-			if (subQual == (byte)ENUM_SUB_QUAL.ENUM_SUB_QUAL_DATASET)
+			if (subQual == (byte)ENUM_SUB_QUAL.GENERIC)
 				return true;
 
 			// Target units come from the per-type registry default, or the device units if none is

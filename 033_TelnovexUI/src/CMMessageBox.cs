@@ -28,10 +28,10 @@ namespace Telnovex.UI
 
             authenticatedBox.Image = authenticated ? Resources.imageAuth : Resources.imageNoAuth;
             // Data types other than the four listed get the summary image.
-            typeBox.Image = dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_PROGRAM) ? Resources.imageProgram :
-                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_HISTORY) ? Resources.imageHistory :
-                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_DIAGNOSTIC) ? Resources.imageDiagnostic :
-                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.ENUM_DATA_TYPE_BOTTLE_SAMPLE) ? Resources.imageBottle :
+            typeBox.Image = dataTypeID == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT) ? Resources.imageProgram :
+                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT) ? Resources.imageHistory :
+                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT) ? Resources.imageDiagnostic :
+                dataTypeID == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT) ? Resources.imageBottle :
                 Resources.imageSummary;
             textBox.Text = text;
 

@@ -219,10 +219,10 @@ namespace Telnovex.UI
 				// handler casts back.
 				int rowIndex = dataGridView.Rows.Add(new object[] { 
 					row.Authenticated ? _imageAuth : _imageNoAuth,
-					row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_BYTES) ? _imageProgram : 
-						row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_EVENT) ? _imageHistory : 
-						row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_DIAGNOSTIC) ? _imageDiagnostic :
-						row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_SAMPLE_EVENTS) ? _imageBottle : _imageReport,
+					row.DataType == new DataTypeID(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT) ? _imageProgram : 
+						row.DataType == new DataTypeID(ENUM_DATA_TYPE.HISTORY_EVENT) ? _imageHistory : 
+						row.DataType == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT) ? _imageDiagnostic :
+						row.DataType == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT) ? _imageBottle : _imageReport,
 					row.Date.ToString(),							
 					row.Text.Replace("\r\n", "  ")  });
 				// Unauthenticated rows show in red.
@@ -338,7 +338,7 @@ namespace Telnovex.UI
 			List<CMTableRow> remainingRows = new List<CMTableRow>();
 			foreach (CMTableRow row in rows)
 			{
-				if (row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_SAMPLE_EVENTS)) // sample events
+				if (row.DataType == new DataTypeID(ENUM_DATA_TYPE.SAMPLE_EVENT)) // sample events
 				{
 					sampleEventRows.Add(row);
 				}
@@ -454,7 +454,7 @@ namespace Telnovex.UI
 			{
 				if (row.Authenticated)
 					exportList.Add(new CMExport(row.DataType, row.UnitID, row.DataSetID, row.InfoID));
-				else if (row.DataType != new DataTypeID(ENUM_DATA_TYPE.FLD_DIAGNOSTIC))		// diagnostics are us - always authenticated.
+				else if (row.DataType != new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))		// diagnostics are us - always authenticated.
 					allAuthenticated = false;
 			}
 
@@ -563,7 +563,7 @@ namespace Telnovex.UI
 				Utility.Logger.LogError(ex);
 			}
 
-			if (row.DataType == new DataTypeID(ENUM_DATA_TYPE.FLD_DIAGNOSTIC))	// mmd helper file
+			if (row.DataType == new DataTypeID(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT))	// mmd helper file
 			{
 				// The list is passed so Close can dispose the windows opened from here. For
 				// diagnostic rows, Tag holds the section list.

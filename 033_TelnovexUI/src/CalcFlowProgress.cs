@@ -39,15 +39,15 @@ namespace Telnovex.UI
 					state.Text = rm_.GetString("IDS_CALCFLOW_START");
                break;
 
-				case DataMgrLib.CalcFlow.State.READLEVEL:
+				case DataMgrLib.CalcFlow.State.READ_LEVEL:
                state.Text = rm_.GetString("IDS_CALCFLOW_READ_LEVEL");
                break;
 
-				case DataMgrLib.CalcFlow.State.READVELOCITY:
+				case DataMgrLib.CalcFlow.State.READ_VELOCITY:
                state.Text = rm_.GetString("IDS_CALCFLOW_READ_VELOCITY");
                break;
 
-            case DataMgrLib.CalcFlow.State.WRITEFLOW:
+            case DataMgrLib.CalcFlow.State.WRITE:
                state.Text = rm_.GetString("IDS_CALCFLOW_WRITE");
                break;
          }

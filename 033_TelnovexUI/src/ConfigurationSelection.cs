@@ -366,7 +366,7 @@ namespace Telnovex.UI
                             configEntryDef.unitName = unitType.UnitName;
                             configEntryDef.dataSetID = dataSet.DataSetID;
                             configEntryDef.dataSetName = dataSet.DataSetName;
-                            configEntryDef.dataTypeID = new DataTypeID(0);
+                            configEntryDef.dataTypeID = new DataTypeID(0L);
                             configEntryDef.dataTypeName = "";
                             singleConfigEntryDefs.Add(configEntryDef);
                         }

@@ -1,5 +1,4 @@
 using Telnovex.MGDIntegration;
-using MGDLib;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -49,7 +49,7 @@ namespace Telnovex.UI
 
         private String FormatType(ENUM_TYPE_EX type)
         {
-            if (type == ENUM_TYPE_EX.ALARM)
+            if (type == ENUM_TYPE_EX.ALARMS)
             {
                 return Properties.Resources.LogTypeAlarms;
             }
@@ -59,7 +59,7 @@ namespace Telnovex.UI
                 return Properties.Resources.LogTypeDatabase;
             }
 
-            if (type == ENUM_TYPE_EX.DEVICE_CONNECTION)
+            if (type == ENUM_TYPE_EX.DEVICE)
             {
                 return Properties.Resources.LogTypeDeviceConnection;
             }
@@ -69,7 +69,7 @@ namespace Telnovex.UI
                 return Properties.Resources.LogTypePackets;
             }
 
-            if (type == ENUM_TYPE_EX.SCHEDULER)
+            if (type == ENUM_TYPE_EX.SCHEDULES)
             {
                 return Properties.Resources.LogTypeSchedules;
             }

@@ -130,7 +130,7 @@ namespace Telnovex.UI
 			// 
 			// mGDDataReadingBindingSource
 			// 
-			this.mGDDataReadingBindingSource.DataSource = typeof( Telnovex.MGDIntegration.MGDDataReading );
+			this.mGDDataReadingBindingSource.DataSource = typeof( Telnovex.NORVIVOIntegration.NORVIVODataReading );
 			// 
 			// closeButton
 			// 

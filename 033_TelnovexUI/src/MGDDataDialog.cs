@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Telnovex.MGDIntegration;
+using Telnovex.NORVIVOIntegration;
 using LorsaNor;
 
 namespace Telnovex.UI
@@ -210,11 +211,11 @@ namespace Telnovex.UI
             // Unit abbreviations are appended once, from the map given to the constructor; setting
             // DisplayUnitsMap later changes the beam graph axis labels but not these headers. The
             // secondary level column uses the primary level units.
-            flowDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_VOLUMEFLOW).Units.Abbreviation + ")";
-            velocityDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_VELOCITY).Units.Abbreviation + ")";
-			levelDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits( ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM ).Units.Abbreviation + ")";
-			secondaryLevelDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits( ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM ).Units.Abbreviation + ")";
-            WaterTemperature.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_TEMPERATURE).Units.Abbreviation + ")";
+            flowDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW_RATE).Units.Abbreviation + ")";
+            velocityDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.VELOCITY).Units.Abbreviation + ")";
+			levelDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits( ENUM_DATA_TYPE.LEVEL ).Units.Abbreviation + ")";
+			secondaryLevelDataGridViewTextBoxColumn.HeaderText += " (" + m_unitsMap.GetDisplayUnits( ENUM_DATA_TYPE.LEVEL ).Units.Abbreviation + ")";
+            WaterTemperature.HeaderText += " (" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.TEMPERATURE).Units.Abbreviation + ")";
             voltageDataGridViewTextBoxColumn.HeaderText += " (volts)";
 		}
 
@@ -233,7 +234,7 @@ namespace Telnovex.UI
                 
                 m_rowModel.Add(item);                
 
-                MGDDataReading objMGDDataReading = dataSet.GetDataReading(new ExtendedInfoID(0x00));
+                NORVIVODataReading objMGDDataReading = dataSet.GetDataReading(new ExtendedInfoID(0x00));
                 // Without a configuration the meter type from an earlier reading, or the enum
                 // default, is kept. It decides the subset count in every beam graph.
                 if (m_mgdConfiguration != null) { m_nMeterType = m_mgdConfiguration.MeterType; }
@@ -243,7 +244,7 @@ namespace Telnovex.UI
                 m_bVelocityProfile = objMGDDataReading.HasVelocityProfile;
                 double temp = 0.0;
                 //Get Y-Axis Maximum value and Ratio.
-                if (MGDMeterType.QMP == m_nMeterType && m_bGridProfile)
+                if (MGDMeterType.ACCQMIN == m_nMeterType && m_bGridProfile)
                 {
                     // The grid profile is read as three grids of three points each.
                     for (int nGridNumber = 0; nGridNumber < 3; nGridNumber++)
@@ -485,10 +486,10 @@ namespace Telnovex.UI
         /// Plots each beam's velocity against depth, both in display units, with the depth axis
         /// capped at m_YAxisMaxValue.
         /// </summary>
-        private void VelocityBeamgraph(MGDDataReading objMGDDataReading)
+        private void VelocityBeamgraph(NORVIVODataReading objMGDDataReading)
         {
-            string v_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM).Units.Abbreviation + ")";
-            string l_Unit = "Velocity(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_VELOCITY).Units.Abbreviation + ")";
+            string v_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation + ")";
+            string l_Unit = "Velocity(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.VELOCITY).Units.Abbreviation + ")";
             Pego2.PeString.XAxisLabel = l_Unit;
             Pego2.PeString.YAxisLabel = v_Unit;
             Pego2.PeGrid.Configure.ManualScaleControlY = Gigasoft.ProEssentials.Enums.ManualScaleControl.Max;
@@ -520,7 +521,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Pego2);
@@ -564,7 +565,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Pego2);
@@ -627,14 +628,14 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Pego2);
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Pego2);
@@ -661,10 +662,10 @@ namespace Telnovex.UI
         /// Plots the X, Y, Z and E vector components of each bin against the vector bin depth, in
         /// display units.
         /// </summary>
-        private void VelocityVectorBeamGraph(MGDDataReading objMGDDataReading)
+        private void VelocityVectorBeamGraph(NORVIVODataReading objMGDDataReading)
         {
-            string v_Unit = "Vector Velocity(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_VELOCITY).Units.Abbreviation + ")";
-            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM).Units.Abbreviation + ")";
+            string v_Unit = "Vector Velocity(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.VELOCITY).Units.Abbreviation + ")";
+            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation + ")";
             VelocityVector.PeString.XAxisLabel = v_Unit;
             VelocityVector.PeString.YAxisLabel = l_Unit;
             VelocityVector.PeGrid.Configure.ManualScaleControlY = Gigasoft.ProEssentials.Enums.ManualScaleControl.Max;
@@ -747,10 +748,10 @@ namespace Telnovex.UI
         /// Plots each beam's correlation against depth. Correlation is plotted as read; only depth
         /// is converted to display units.
         /// </summary>
-        private void CorrelationGraph(MGDDataReading objMGDDataReading)
+        private void CorrelationGraph(NORVIVODataReading objMGDDataReading)
         {
             string v_Unit = "Correlation";
-            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM).Units.Abbreviation + ")";
+            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation + ")";
             Correlation.PeString.XAxisLabel = v_Unit;
             Correlation.PeString.YAxisLabel = l_Unit;
             // X is fixed to 0 through 255, so the axis does not rescale between readings.
@@ -784,7 +785,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Correlation);
@@ -821,7 +822,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Correlation);
@@ -876,14 +877,14 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Correlation);
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Correlation);
@@ -907,10 +908,10 @@ namespace Telnovex.UI
         /// Plots each beam's amplitude against depth, with the same layout and rules as
         /// CorrelationGraph.
         /// </summary>
-        private void AmplititudeGraph(MGDDataReading objMGDDataReading)
+        private void AmplititudeGraph(NORVIVODataReading objMGDDataReading)
         {
             string v_Unit = "Amplitude";
-            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DATA_TYPE_LEVEL_PRIM).Units.Abbreviation + ")";
+            string l_Unit = "Depth(" + m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation + ")";
             Amplitude.PeString.XAxisLabel = v_Unit;
             Amplitude.PeString.YAxisLabel = l_Unit;
             // X is fixed to 0 through 255, so the axis does not rescale between readings.
@@ -944,7 +945,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Amplitude);
@@ -982,7 +983,7 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Amplitude);
@@ -1031,14 +1032,14 @@ namespace Telnovex.UI
 
                         }
                         break;
-                    case MGDMeterType.QMP:
+                    case MGDMeterType.ACCQMIN:
                         {
                             nSubsets = 3;
                             accqminSetting(Amplitude);
 
                         }
                         break;
-                    case MGDMeterType.HADF:
+                    case MGDMeterType.HADFM:
                         {
                             nSubsets = 2;
                             HADFMSetting(Amplitude);

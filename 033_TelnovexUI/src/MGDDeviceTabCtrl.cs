@@ -328,7 +328,7 @@ namespace Telnovex.UI
             // DisplayMember and ValueMember are set before DataSource, so SelectedValue is a
             // BatteryType from the first event on. Binding raises
             // OnBatteryTypeSelectedValueChange, which uses m_configuration.
-            if( meterType == MGDMeterType.MAGMETER )
+            if( meterType == MGDMeterType.ACCQMIN )
             {
                 ComboBoxEntry<BatteryType>[] magEntries =
                 {
@@ -338,7 +338,7 @@ namespace Telnovex.UI
                 };
                 battery_typeComboBox.DataSource = magEntries;
             }
-            if( meterType == MGDMeterType.MCC9 )
+            if( meterType == MGDMeterType.ADFM )
             {
                 ComboBoxEntry<BatteryType>[] mccEntries =
                 {
@@ -350,7 +350,7 @@ namespace Telnovex.UI
                 };
                 battery_typeComboBox.DataSource = mccEntries;
             }
-            if( meterType == MGDMeterType.MCCII )
+            if( meterType == MGDMeterType.HADFM )
             {
                 // The battery choice is hidden, not emptied; the combo keeps whatever entries it
                 // already had.
@@ -518,7 +518,7 @@ namespace Telnovex.UI
                     this.secondaryDepthSensor_spanTextBox.Enabled = true;
                     this.secondaryDepthSensor_offsetTextBox.Enabled = true;
                     // Needs UnitsMap to be set before this type is chosen.
-                    string localString = this.UnitsMap.GetDisplayUnits(ENUM_DATA_TYPE.DEPTH).Units.Abbreviation;
+                    string localString = this.UnitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation;
                     this.secondaryDepthSensor_spanUnitsLabel.Text = localString;
                     break;
             }

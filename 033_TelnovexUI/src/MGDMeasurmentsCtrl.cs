@@ -78,12 +78,12 @@ namespace Telnovex.UI
             {
                 m_unitsMap = value;
 
-                displayUnits_flowComboBox.DataSource = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW).AvailableUnits;
+                displayUnits_flowComboBox.DataSource = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW_RATE).AvailableUnits;
                 displayUnits_levelComboBox.DataSource = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).AvailableUnits;
                 displayUnits_temperatureComboBox.DataSource = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.TEMPERATURE).AvailableUnits;
                 displayUnits_velocityComboBox.DataSource = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.VELOCITY).AvailableUnits;
 
-                displayUnits_flowComboBox.Tag = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW);
+                displayUnits_flowComboBox.Tag = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW_RATE);
                 displayUnits_levelComboBox.Tag = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
                 displayUnits_temperatureComboBox.Tag = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.TEMPERATURE);
                 displayUnits_velocityComboBox.Tag = m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.VELOCITY);
@@ -128,7 +128,7 @@ namespace Telnovex.UI
 
                     // The selections, including any index-0 fallback, are written back into the
                     // units map. Map and combos then agree before the user changes anything.
-                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW).Units =
+                    m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.FLOW_RATE).Units =
                         (IUnits)displayUnits_flowComboBox.SelectedItem;
                     m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units = 
                         (IUnits)displayUnits_levelComboBox.SelectedItem;
@@ -205,7 +205,7 @@ namespace Telnovex.UI
             }
 
             m_configuration.TemperatureUnits = m_unitsMap[ENUM_DATA_TYPE.TEMPERATURE].ID;
-            m_configuration.FlowUnits = m_unitsMap[ENUM_DATA_TYPE.FLOW].ID;
+            m_configuration.FlowUnits = m_unitsMap[ENUM_DATA_TYPE.FLOW_RATE].ID;
             m_configuration.LevelUnits = m_unitsMap[ENUM_DATA_TYPE.LEVEL].ID;
             m_configuration.VelocityUnits = m_unitsMap[ENUM_DATA_TYPE.VELOCITY].ID;
 

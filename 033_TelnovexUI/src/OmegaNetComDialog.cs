@@ -32,12 +32,13 @@ namespace Telnovex.UI
 			set
 			{
 				// Unhook OnModelUpdated from the outgoing model so it stops refreshing this
-				// window. On the first assignment there is nothing to unhook.
+				// window, and hook it to the new one. On the first assignment there is nothing to unhook.
 				if (m_model != null)
 				{
 					m_model.ModelUpdated -= OnModelUpdated;
 				}
 				m_model = value;
+				if (m_model != null) m_model.ModelUpdated += OnModelUpdated;
 			}
 		}
 

@@ -186,7 +186,7 @@ namespace Telnovex.UI
                 Dictionary<DataSetID, NodeDef> nodeList = new Dictionary<DataSetID, NodeDef>();
                 foreach(NodeDef node in conn.Cache.GetAllNodes(null))
                 {
-                    if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_DCOV)
+                    if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET)
                     {
                         try 
                         {
@@ -252,19 +252,19 @@ namespace Telnovex.UI
                                         // "Unknown".
                                         switch (unit.unitPointer.UnitType)
                                         {
-                                            case UNIT_TYPE.UNIT_DEVICE_EX:
+                                            case UNIT_TYPE.DEVICE:
                                                 moduleName = conn.Cache.GetDeviceByDeviceID(
                                                     trans, (DeviceID)unit.unitPointer).m_strModelNumber;
                                                 break;
-                                            case UNIT_TYPE.UNIT_MGDDEVICE:
+                                            case UNIT_TYPE.MGD:
                                                 moduleName = conn.Cache.GetMGDDeviceByMGDDeviceID(
                                                     trans, (MGDDeviceID)unit.unitPointer).m_szSiteID;
                                                 break;
-                                            case UNIT_TYPE.UNIT_MODULE:
+                                            case UNIT_TYPE.MODULE:
                                                 moduleName = conn.Cache.GetModuleByModuleID(
                                                     trans, (ModuleID)unit.unitPointer).m_strModuleName;
                                                 break;
-                                            case UNIT_TYPE.UNIT_CMDEVICE:
+                                            case UNIT_TYPE.CMDEVICE:
                                                 moduleName = conn.Cache.GetCMDeviceByDeviceID(
                                                    trans, (CMDeviceID)unit.unitPointer)._moduleName;
                                                 break;
@@ -570,7 +570,7 @@ namespace Telnovex.UI
 
             foreach (long id in m_configEntryQueryProps)
             {
-                QueryProperties queryProp = new QueryProperties(QueryProperty.RMS_CONFIG_ENTRY_QUERY, id);
+                QueryProperties queryProp = new QueryProperties(QueryProperty.RMSCONFIGID, id);
                 m_RMSConfigEntry.Delete(null, queryProp);
             }
 

@@ -23,7 +23,7 @@ namespace Telnovex.UI
         /// </summary>
         private LorsaNor.DisplayUnitsMap m_unitsMap;
 
-        public RowItem(Telnovex.MGDIntegration.MGDDataReading dataReading,LorsaNor.DisplayUnitsMap unitsMap)
+        public RowItem(Telnovex.NORVIVOIntegration.NORVIVODataReading dataReading,LorsaNor.DisplayUnitsMap unitsMap)
         {
             m_unitsMap = unitsMap;
             m_readingNumber = dataReading.ReadingNumber;
@@ -36,7 +36,7 @@ namespace Telnovex.UI
                 // Converts from standard units to the user's display units, then formats with up
                 // to three decimals and no trailing zeros, e.g. 12.5 shows as "12.5" and 3.14159
                 // as "3.142".
-                m_flow = string.Format("{0:0.###}", m_unitsMap.GetDisplayUnits(LorsaNor.ENUM_DATA_TYPE.FLOW).Units.ConvertFromStandardUnits(dataReading.Flow));
+                m_flow = string.Format("{0:0.###}", m_unitsMap.GetDisplayUnits(LorsaNor.ENUM_DATA_TYPE.FLOW_RATE).Units.ConvertFromStandardUnits(dataReading.Flow));
             }
             else
             {
@@ -74,7 +74,7 @@ namespace Telnovex.UI
 
             if (dataReading.WaterTemperature != -32768)
             {
-                m_temperature = string.Format("{0:0.###}", m_unitsMap.GetDisplayUnits(LorsaNor.ENUM_DATA_TYPE.WATER_TEMPERATURE).Units.ConvertFromStandardUnits(dataReading.WaterTemperature));
+                m_temperature = string.Format("{0:0.###}", m_unitsMap.GetDisplayUnits(LorsaNor.ENUM_DATA_TYPE.TEMPERATURE).Units.ConvertFromStandardUnits(dataReading.WaterTemperature));
             }
             else
             {

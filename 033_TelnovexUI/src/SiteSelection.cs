@@ -40,7 +40,7 @@ namespace Telnovex.UI
             NodeID siteNode = new NodeID(0);
             foreach(NodeDef node in nodes)
             {
-                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.eNODE_TYPE_SITE && node.Pointer.IDValue == site.id.IDValue)
+                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_SITE && node.Pointer.IDValue == site.id.IDValue)
                 {
                     siteNode = node.ID;
                     break;
@@ -50,10 +50,10 @@ namespace Telnovex.UI
             List<NodeDef>unitNodes = new List<NodeDef>();
             foreach(NodeDef node in nodes)
             {
-                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.eNODE_TYPE_WW_PUMP || 
-                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.eNODE_TYPE_WW_BLOWER ||
-                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.eNODE_TYPE_WW_CONTROLLER ||
-                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.eNODE_TYPE_WW_FIXED_SPEED_BLOWER)
+                if(node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE || 
+                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE ||
+                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_MGD ||
+                    node.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE)
                 {
                     // Only units directly under the site node count; units nested deeper are not
                     // collected.

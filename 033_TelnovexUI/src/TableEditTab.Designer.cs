@@ -38,10 +38,10 @@ namespace Telnovex.UI
                             new TableEdit.FieldInfo.CalculatedFieldDelegate(
                             delegate(IDatabaseConnection con, IDatabaseTransaction tran, Dictionary<string, object> fields)
                             {
-                              IDatabaseCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(uilDataSetID) FROM tblDataSets WHERE uiwDataTypeID = " + fields["ID"]);
+                              ISQLCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(uilDataSetID) FROM tblDataSets WHERE uiwDataTypeID = " + fields["ID"]);
                               return (Convert.ToInt64(cmd1.ExecuteScalar(tran)) != 0);
                             }));
-            tiDataTypes_.Add("Type", "Type", typeof(DataTypeType), false, false, false, DataTypeType.eFL, null);
+            tiDataTypes_.Add("Type", "Type", typeof(DataTypeType), false, false, false, DataTypeType.DATA, null);
             tiDataTypes_.Add("IsPermanent", "Is Permanent", typeof(bool), false, false, true, false, null);
             tiDataTypes_.TableName = "DataTypes";
             tiDataTypes_.WindowText = "Edit Data Types";
@@ -50,7 +50,7 @@ namespace Telnovex.UI
               (
                 delegate(IDatabaseConnection con, IDatabaseTransaction tran)
                 {
-                  IDatabaseCommand cmd3 = con.CreateSQLCommand("SELECT MAX(ID) FROM DataTypes");
+                  ISQLCommand cmd3 = con.CreateSQLCommand("SELECT MAX(ID) FROM DataTypes");
                   long lVal = (Convert.ToInt64(cmd3.ExecuteScalar(tran)) + 1);
                   if(lVal < 10000)
                     lVal = 10000;
@@ -68,7 +68,7 @@ namespace Telnovex.UI
                             new TableEdit.FieldInfo.CalculatedFieldDelegate(
                             delegate(IDatabaseConnection con, IDatabaseTransaction tran, Dictionary<string, object> fields)
                             {
-                              IDatabaseCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(ElnonoQuantityID) FROM DataTypes WHERE ElnonoQuantityID = " + fields["uilElnonoQuantityID"]);
+                              ISQLCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(ElnonoQuantityID) FROM DataTypes WHERE ElnonoQuantityID = " + fields["uilElnonoQuantityID"]);
                               return (Convert.ToInt64(cmd1.ExecuteScalar(tran)) != 0);
                             }));
             tiElnonoQuantities_.Add("IsPermanent", "Is Permanent", typeof(bool), false, false, true, false, null);
@@ -91,10 +91,10 @@ namespace Telnovex.UI
                             new TableEdit.FieldInfo.CalculatedFieldDelegate(
                             delegate(IDatabaseConnection con, IDatabaseTransaction tran, Dictionary<string, object> fields)
                             {
-                              IDatabaseCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(uilGenericQuantityID) FROM tblElnonoQuantities WHERE uilGenericQuantityID = " + fields["uilGenericQuantityID"]);
+                              ISQLCommand cmd1 = con.CreateSQLCommand("SELECT COUNT(uilGenericQuantityID) FROM tblElnonoQuantities WHERE uilGenericQuantityID = " + fields["uilGenericQuantityID"]);
                               if(Convert.ToInt64(cmd1.ExecuteScalar(tran)) != 0)
                                 return true;
-                              IDatabaseCommand cmd3 = con.CreateSQLCommand("SELECT COUNT(uilGenericQuantityID) FROM tblDataUnits WHERE uilGenericQuantityID = " + fields["uilGenericQuantityID"]);
+                              ISQLCommand cmd3 = con.CreateSQLCommand("SELECT COUNT(uilGenericQuantityID) FROM tblDataUnits WHERE uilGenericQuantityID = " + fields["uilGenericQuantityID"]);
                               return (Convert.ToInt64(cmd3.ExecuteScalar(tran)) != 0);
                             }));
             tiGenericQuantities_.Add("IsPermanent", "Is Permanent", typeof(bool), false, false, true, false, null);
@@ -175,7 +175,7 @@ namespace Telnovex.UI
 
         private void dataGridViewDataTypes_SelectionChanged(object sender, EventArgs e)
         {
-          teDataTypes_.dataGridView_SelectionChanged(sender, e);
+          teDataTypes_?.dataGridView_SelectionChanged(sender, e);
         }
 
         private void dataGridViewDataTypes_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
@@ -212,7 +212,7 @@ namespace Telnovex.UI
 
         private void dataGridViewElnonoQuantities_SelectionChanged(object sender, EventArgs e)
         {
-          teElnonoQuantities_.dataGridView_SelectionChanged(sender, e);
+          teElnonoQuantities_?.dataGridView_SelectionChanged(sender, e);
         }
 
         private void dataGridViewElnonoQuantities_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
@@ -249,7 +249,7 @@ namespace Telnovex.UI
 
         private void dataGridViewGenericQuantities_SelectionChanged(object sender, EventArgs e)
         {
-          teGenericQuantities_.dataGridView_SelectionChanged(sender, e);
+          teGenericQuantities_?.dataGridView_SelectionChanged(sender, e);
         }
 
         private void dataGridViewGenericQuantities_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
@@ -285,7 +285,7 @@ namespace Telnovex.UI
 
         private void dataGridViewDataUnits_SelectionChanged(object sender, EventArgs e)
         {
-          teDataUnits_.dataGridView_SelectionChanged(sender, e);
+          teDataUnits_?.dataGridView_SelectionChanged(sender, e);
         }
 
         private void dataGridViewDataUnits_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
@@ -321,7 +321,7 @@ namespace Telnovex.UI
 
         private void dataGridViewDataUnitNames_SelectionChanged(object sender, EventArgs e)
         {
-          teDataUnitNames_.dataGridView_SelectionChanged(sender, e);
+          teDataUnitNames_?.dataGridView_SelectionChanged(sender, e);
         }
 
         private void dataGridViewDataUnitNames_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)

@@ -25,19 +25,19 @@ namespace Telnovex.UI
 			{
 			    switch (unitNodeDef.Pointer.NodeType)
 			    {
-			    case ENUM_NODE_TYPE_EX.ENUM_NODE_DEVICE:
+			    case ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
 					    unitID		= conn.Cache.GetDeviceByDeviceID(trans,(DeviceID)unitNodeDef.Pointer).m_UnitID;
 					    unitName	= conn.Cache.GetDeviceByDeviceID(trans,(DeviceID)unitNodeDef.Pointer).m_strModelNumber;
 					    break;
-			    case ENUM_NODE_TYPE_EX.ENUM_NODE_MODULE:
+			    case ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
 					    unitID		= conn.Cache.GetModuleByModuleID(trans,(ModuleID)unitNodeDef.Pointer).m_UnitID;
 					    unitName	= conn.Cache.GetModuleByModuleID(trans,(ModuleID)unitNodeDef.Pointer).m_strModuleName;
 					    break;
-			    case ENUM_NODE_TYPE_EX.ENUM_NODE_MGDDEVICE:
+			    case ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
 					    unitID		= conn.Cache.GetMGDDeviceByMGDDeviceID(trans,(MGDDeviceID)unitNodeDef.Pointer).m_UnitID;
 					    unitName	= conn.Cache.GetMGDDeviceByMGDDeviceID(trans,(MGDDeviceID)unitNodeDef.Pointer).m_szSiteID;
 					    break;
-			    case ENUM_NODE_TYPE_EX.ENUM_NODE_MODECODE:
+			    case ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE:
 					    unitID		= conn.Cache.GetCMDeviceByDeviceID(trans,(CMDeviceID)unitNodeDef.Pointer)._unitID;
 					    unitName	= conn.Cache.GetCMDeviceByDeviceID(trans,(CMDeviceID)unitNodeDef.Pointer)._moduleName;
 					    break;
@@ -67,7 +67,7 @@ namespace Telnovex.UI
             // Data sets are the nodes of data set type whose parent is this unit's node.
             foreach (NodeDef theNodeDef in conn.Cache.GetAllNodes(trans))
             {
-                if ((theNodeDef.Pointer.NodeType == ENUM_NODE_TYPE_EX.ENUM_NODE_DATASET) && (theNodeDef.ParentID == unitNodeDef.ID))
+                if ((theNodeDef.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET) && (theNodeDef.ParentID == unitNodeDef.ID))
                 {
                     try
                     {

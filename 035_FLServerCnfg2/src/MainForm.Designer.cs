@@ -1,3 +1,5 @@
+using Telnovex.UI;
+
 namespace FLServerCnfg2
 {
     partial class MainForm

@@ -78,11 +78,11 @@ namespace BradeTra
                 cmdComboBaudRate.Items.Add(new ListItem<int>(115200, "115200"));
                 cmdComboBaudRate.SelectedIndex = 0;
 
-                CommPorts commPorts = new CommPorts();
+                System.Collections.Generic.List<COMPortInfo> commPorts = ComPorts.Get();
                 cmdComboCOMPort.Items.Add(new ListItem<int>(0, none));
                 for (int i = 0; i < commPorts.Count; i++)
                 {
-                    cmdComboCOMPort.Items.Add(new ListItem<int>(commPorts[i], commPorts[i].ToString()));
+                    cmdComboCOMPort.Items.Add(new ListItem<int>(commPorts[i].Number, commPorts[i].Number.ToString()));
                 }
                 cmdComboCOMPort.SelectedIndex = 0;
 
@@ -391,6 +391,7 @@ namespace BradeTra
                    success = Controller.Connect(out flashMessage, delegate()
                        {
                            Application.DoEvents();
+                           return true;
                        }, delegate(string telnovexSiteName, string deviceSiteName)
                        {
                            string message = FLStrings.SiteNameMismatch4300Format(deviceSiteName, telnovexSiteName);
@@ -488,7 +489,7 @@ namespace BradeTra
                 cmsAltitudeText.Text = Controller.Model.SiteAltitude.ToString();
                 cmsLongitudeText.Text = Controller.Model.SiteLongitude.ToString();
 
-                if (Controller.Model.CommPortType == ENUM_COMM_PORT_TYPE_EX.ENUM_EX_DIRECT)
+                if (Controller.Model.CommPortType == ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT)
                 {
                     cmdRadioDirect.Checked = true;
                     cmdRadioTCP.Checked = false;
@@ -579,11 +580,11 @@ namespace BradeTra
 
                 if (cmdRadioDirect.Checked)
                 {
-                    Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.ENUM_EX_DIRECT;
+                    Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT;
                 }
                 else
                 {
-                    Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.ENUM_EX_TCP;
+                    Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP;
                 }
                 // Both combos are drop-down lists and get index 0 in the constructor, so the shown
                 // code always leaves a selection here.
@@ -915,7 +916,7 @@ namespace BradeTra
         {
             try
             {
-                Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.ENUM_EX_DIRECT;
+                Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT;
                 // Checking one radio unchecks the other, which raises both CheckedChanged events.
                 // The flag keeps View.EnableControls from being re-entered if it changes the
                 // radios itself.
@@ -936,7 +937,7 @@ namespace BradeTra
         {
             try
             {
-                Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.ENUM_EX_TCP;
+                Controller.Model.CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP;
                 if (!_changingRadioButton)
                 {
                     _changingRadioButton = true;

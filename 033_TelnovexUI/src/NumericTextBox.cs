@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace FLServerCnfg2
+namespace Telnovex.UI
 {
     /// <summary>
     /// Filters keystrokes only. Pasted or programmatically set text is not checked, so the value

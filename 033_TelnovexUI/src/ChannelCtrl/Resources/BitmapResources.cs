@@ -1,0 +1,15 @@
+using System.Drawing;
+
+namespace ChannelCtrl.Resources
+{
+    /// <summary>
+    /// The channel pictures ChannelCtrl shows (missing from the first commit): blank placeholders.
+    /// </summary>
+    internal class BitmapResources
+    {
+        internal static Bitmap CircularChannel { get { return new Bitmap(160, 120); } }
+        internal static Bitmap EllipticalChannel { get { return new Bitmap(160, 120); } }
+        internal static Bitmap RectangularChannel { get { return new Bitmap(160, 120); } }
+        internal static Bitmap TrapizoidalChannel { get { return new Bitmap(160, 120); } }
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using CMLib;
+using LorsaNor;
+using LorsaNor.Tests;
+using Xunit;
+
+public class CMControllerTests
+{
+    internal const string DeviceTxt = "# device\nCreek Road\nCM1\nSN4711\n4300\nSignature\n2.07.15\nB\n1.2.3\n";
+
+    internal static CMController NewController(TempDatabase db, ushort port, Label deviceTime = null)
+    {
+        // Disconnect shows the splash screen from the temp folder, where the program puts it
+        string splash = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Signature_Splash_Screen.png");
+        if (!System.IO.File.Exists(splash))
+            System.IO.File.Copy("Signature_Splash_Screen.png", splash);
+        var model = new CMModel();
+        model.SetConnection(db.Conn);
+        var controller = new CMController { Model = model };
+        controller.View = new CMView(model, controller, null, null, deviceTime, null, null, null, null, null,
+            null, null, null, null, null, null, null, null, null);
+        controller.View.GraphicalView = false;
+        controller.ConfigureQuickConnect("127.0.0.1", port);
+        return controller;
+    }
+
+    internal static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++) Thread.Sleep(100);
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void Connect_ReadsTheDeviceIntoTheDatabase_ThenSetsAndReadsTheDeviceTime()
+    {
+        using (var db = new TempDatabase())
+        using (var peer = new MeterPeer())
+        {
+            peer.Answer = (line, body) =>
+                line.StartsWith("GET /device.txt") ? MeterPeer.Text(DeviceTxt) :
+                line.StartsWith("GET /time.html") ? MeterPeer.Text("<html><body>1000000000</body></html>") :
+                MeterPeer.Text("<html><body>home</body></html>");
+            var deviceTime = new Label();
+            using (CMController controller = NewController(db, peer.Port, deviceTime))
+            {
+                string response;
+                Assert.True(controller.Connect(out response, null, null));
+                Assert.True(controller.IsConnected);
+                Assert.Equal("SN4711", controller.Model.DeviceSerialNumber);
+                Assert.Equal(new[] { 2, 7, 15 }, new int[] { controller.Model.DeviceMajorSoftwareRev, controller.Model.DeviceMinorSoftwareRev, controller.Model.DeviceMicroSoftwareRev });
+                Assert.Equal(new[] { 1, 2, 3 }, new int[] { controller.Model.DeviceMajorBootCodeRev, controller.Model.DeviceMinorBootCodeRev, controller.Model.DeviceMicroBootCodeRev });
+                Assert.Equal("Creek Road", db.Conn.Cache.GetSiteByDescription(null, "Creek Road").description);
+
+                DateTime expected = new DateTime(1977, 1, 1).AddSeconds(1000000000);
+                Assert.Equal(expected, controller.GetDeviceTime());
+
+                // synchronise: the clock is set through the form, then read back into the label
+                controller.SynchDeviceTime();
+                WaitFor(() => deviceTime.Text == expected.ToString());
+                Assert.Contains(peer.Requests, r => r.StartsWith("POST /generic_save.html") && r.Contains("function=set_clock"));
+
+                controller.DoLogout();
+                WaitFor(() => peer.Requests.Any(r => r.StartsWith("GET /logout.html")));
+                controller.Disconnect();
+                Assert.False(controller.IsConnected);
+            }
+        }
+    }
+
+    [Fact]
+    public void Connect_ToAMeterThatRefuses_ReportsOpenFailed()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        ushort port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        using (var db = new TempDatabase())
+        using (CMController controller = NewController(db, port))
+        {
+            string response;
+            Assert.False(controller.Connect(out response, null, null));
+            Assert.Contains("Open failed", response);
+            Assert.False(controller.IsConnected);
+        }
+    }
+}
