@@ -305,10 +305,10 @@ namespace Telnovex.Services
 			dacl.AddAccess(AccessControlType.Allow, sid, -1, InheritanceFlags.None, PropagationFlags.None);
 			CommonSecurityDescriptor securityDescriptor = new CommonSecurityDescriptor(false, false, ControlFlags.OwnerDefaulted | ControlFlags.GroupDefaulted | ControlFlags.DiscretionaryAclPresent, null, null, null, dacl);
 
-            // IPC server channel with desired security DACL 
-            m_remotingChannel = new IpcServerChannel(tableProperties, null, securityDescriptor);
+            // IPC server channel: Mono's (a Unix socket) takes no security DACL and cannot be secured
+            m_remotingChannel = new IpcServerChannel(tableProperties, null);
 
-			ChannelServices.RegisterChannel(m_remotingChannel,true);
+			ChannelServices.RegisterChannel(m_remotingChannel,false);
 
 			RemotingServices.Marshal(m_remoteSchedulerController, "Controller");
 		}

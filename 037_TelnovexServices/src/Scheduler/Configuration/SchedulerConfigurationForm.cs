@@ -174,7 +174,7 @@ namespace Telnovex.Services.Scheduler.Configuration
                 MessageBox.Show(exception.ToString(), "Unable to access Registry.", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            DatabaseFormDialog loadDialog = new DatabaseFormDialog(loadConfig, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.DATABASE_SERVICES);
+            DatabaseFormDialog loadDialog = new DatabaseFormDialog(loadConfig, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.SUPPORTED_VERSION);
             if (loadDialog.ShowDialog(this) == DialogResult.OK && loadDialog.SelectedDatabase != null)
             {
                 IDatabaseInfo info = loadDialog.SelectedDatabase;

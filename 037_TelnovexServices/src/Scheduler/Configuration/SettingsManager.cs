@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using LorsaNor;
 using DatabaseForm;
 using Utility;
+using Registry = Microsoft.Win32.Registry;
 
 namespace Telnovex.Services.Scheduler.Configuration {
     /// <summary>

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Management;
+using System.Threading;
+using DatabaseForm;
+using LorsaNor;
+using LorsaNor.Tests;
+using Telnovex.Services;
+using Telnovex.Services.Scheduler.Configuration;
+using Xunit;
+
+// The service's IPC port and the in-process WMI state are one per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class ScheduleServiceTests
+{
+    // A scheduled time under the "Schedules" node with one task under it, as the suite's schedule editor makes them.
+    internal static ScheduleTaskID AddSchedule(TempDatabase t, string name, ENUM_SCHEDULE_REPEAT_EX repeat, DateTime start)
+    {
+        CSchedules schedules = new CSchedules(t.Conn);
+        COmegaNode nodes = new COmegaNode(t.Conn);
+        ScheduleTimeID timeID = new ScheduleTimeID(0);
+        Assert.True(schedules.CreateScheduleTimeEx(null, new CScheduleTimeEx { m_strScheduleName = name, m_eRepeatInterval = repeat, m_dtStart = start }, ref timeID));
+        NodeDef timeNode = new NodeDef { Name = name, Pointer = timeID };
+        nodes.AddNode(null, nodes.GetNodeID(null, "Schedules"), ref timeNode);
+        ScheduleTaskID taskID = new ScheduleTaskID(0);
+        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_strActionData = "out.csv", m_strActionParameters = "", m_strLastResult = "" }, ref taskID));
+        NodeDef taskNode = new NodeDef { Name = name + " task", Pointer = taskID };
+        nodes.AddNode(null, timeNode.ID, ref taskNode);
+        return taskID;
+    }
+
+    internal static ScheduleService StartService(TempDatabase t, TimeSpan pollingInterval)
+    {
+        SettingsManager settings = new SettingsManager(false);
+        settings.PollingInterval = pollingInterval;
+        settings.AddDatabase(new DBInfo("Test db", t.Db.ConnectString));
+        ScheduleService service = new ScheduleService();
+        service.TestStartService(settings, false);
+        return service;
+    }
+
+    // The queued tasks as the service publishes them (Description, Database, Status, CurrentTask).
+    private static List<string> QueuedTasks()
+    {
+        List<string> tasks = new List<string>();
+        foreach (ManagementBaseObject task in new ManagementObjectSearcher(new ManagementScope("root\\ELNONO"), new SelectQuery("Telnovex_QueuedTask")).Get())
+            tasks.Add(task["Description"] + "|" + task["Database"] + "|" + task["Status"] + "|" + task["CurrentTask"]);
+        return tasks;
+    }
+
+    private static List<string> WaitForQueuedTask(string expected)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!QueuedTasks().Contains(expected) && watch.Elapsed < TimeSpan.FromSeconds(20))
+            Thread.Sleep(100);
+        return QueuedTasks();
+    }
+
+    // A time that comes due is found by the poll, queued, published and run through WakeProcess.exe;
+    // none is installed beside the service here, so the task fails.
+    [Fact]
+    public void DueScheduledTime_IsQueuedAndRun_AndFailsWithoutWakeProcess()
+    {
+        using (new ServicePortTurn())
+        using (TempDatabase t = new TempDatabase())
+        {
+            AddSchedule(t, "Nightly export", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddSeconds(2));
+            AddSchedule(t, "Not yet", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddHours(1));
+            ScheduleService service = StartService(t, TimeSpan.FromSeconds(1));
+            try
+            {
+                Assert.Empty(QueuedTasks());
+                List<string> tasks = WaitForQueuedTask("Nightly export|Test db|Failed|--");
+                Assert.Equal(new[] { "Nightly export|Test db|Failed|--" }, tasks);
+                Assert.False(System.IO.File.Exists(TimeSlotExecutionTask.WakeProcessPath));
+            }
+            finally
+            {
+                service.TestStop();
+            }
+            Assert.Empty(QueuedTasks());
+        }
+    }
+
+    // Run-now through the service's remote controller, as a configuration program calls it.
+    [Fact]
+    public void RunNow_ThroughTheRemoteController_QueuesTheTask()
+    {
+        using (new ServicePortTurn())
+        using (TempDatabase t = new TempDatabase())
+        {
+            ScheduleTaskID taskID = AddSchedule(t, "Weekly report", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL, DateTime.Now);
+            ScheduleService service = StartService(t, TimeSpan.FromMinutes(10));
+            try
+            {
+                // A client channel of its own name: the service's channel holds the default one.
+                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel(new System.Collections.Hashtable { { "name", "test client" } }, null), false);
+                ISchedulerController controller = (ISchedulerController)Activator.GetObject(typeof(ISchedulerController), "ipc://SchedulerService/Controller");
+                controller.RunNow(t.Db.ConnectString, taskID);
+                Assert.Contains("Weekly report task|Test db|Failed|--", WaitForQueuedTask("Weekly report task|Test db|Failed|--"));
+                Assert.Throws<RemoteSchedulerControllerException>(() => controller.RunNow(t.Db.ConnectString, new ScheduleTaskID(999)));
+            }
+            finally
+            {
+                service.TestStop();
+            }
+        }
+    }
+
+    // When each kind of scheduled time comes next after a moment (Wednesday 2021-03-10 10:20).
+    [Fact]
+    public void NextExecution_FollowsTheRepeatInterval()
+    {
+        DateTime after = new DateTime(2021, 3, 10, 10, 20, 0);
+        DateTime start = new DateTime(2021, 1, 1, 9, 15, 0);
+        Func<ENUM_SCHEDULE_REPEAT_EX, CScheduleTimeEx> time = repeat => new CScheduleTimeEx { m_eRepeatInterval = repeat, m_dtStart = start, m_sMinutesAfterHour = 15, m_eDayOfWeek = ENUM_DAY_EX.MONDAY, m_sDayOfMonth = 31 };
+
+        Assert.Null(ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL), after));
+        Assert.Null(ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE), after));
+        Assert.Equal(new DateTime(2021, 3, 10, 11, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_HOURLY), after));
+        Assert.Equal(new DateTime(2021, 3, 11, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY), after));
+        CScheduleTimeEx fridays = time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY);
+        fridays.m_bFriday = true;
+        Assert.Equal(new DateTime(2021, 3, 12, 9, 15, 0), ScheduleManager.NextExecution(fridays, after));
+        Assert.Equal(new DateTime(2021, 3, 15, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_WEEKLY), after));
+        Assert.Equal(new DateTime(2021, 3, 31, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MONTHLY), after));
+        Assert.Equal(new DateTime(2021, 4, 30, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MONTHLY), new DateTime(2021, 4, 1)));
+    }
+}
