@@ -1,5 +1,4 @@
-// LorsaNor.HistoryRecord: a 4300 history event record (used by GalteLin.API and 018 CMModel), missing
-// from 028 LorsaNor. It belongs in 028_LorsaNor/src/: move it there and drop it from GalteLin.
+// LorsaNor.HistoryRecord: a 4300 history event record (used by GalteLin.API and 018 CMModel).
 // The layout of a history entry inside the record is the device's and is not known here, so no
 // entry is decoded: GetEntryByOffset reports NO_EVENT and returns null, which both callers handle.
 namespace LorsaNor
