@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using BradeTra;
+using CMLib;
 using DataMgrLib;
 using LorsaNor;
 using LorsaNor.Tests;
 using MGDMeter;
+using DatabaseForm;
 using Telnovex.MGDIntegration;
 using Telnovex.NORVIVOIntegration;
 using Telnovex.UI;
@@ -26,6 +31,36 @@ namespace Telnovex.UI.Tests
         static object Scalar(IDatabaseConnection conn, string sql)
         {
             return conn.CreateSQLCommand(sql).ExecuteScalar(null);
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
+            Assert.True(done());
+        }
+
+        static IEnumerable<Control> All(Control root)
+        {
+            return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>While the returned timer runs, clicks the button of that text in each modal
+        /// window that opens (a folder or file browser, a message box) and keeps its texts, after
+        /// fill has made the choices in it.</summary>
+        static System.Windows.Forms.Timer Answer(string button, List<string> texts, Action<Form> fill = null)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    texts.AddRange(All(f).OfType<Label>().Select(l => l.Text));
+                    fill?.Invoke(f);
+                    All(f).OfType<Button>().First(b => b.Text == button).PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         // The data unit names tab: Add writes a row, an edited cell is written back, Delete removes
@@ -193,6 +228,324 @@ namespace Telnovex.UI.Tests
                     Assert.Equal("Log Book", form.Text);
                 }
             }
+        }
+
+        // The meter's property pages as the host joins them: an edit on a page raises
+        // SomethingChanged and Apply writes it into the configuration; a unit change holds the
+        // meter actions back until it is applied.
+        [Fact]
+        public void MGDPropertyPages_ApplyTheirEditsToTheConfiguration()
+        {
+            using (var db = new TempDatabase())
+            using (var config = new MGDConfiguration(MGDMeterType.ADFM))
+            using (var communications = new NORVIVOCommunications(config))
+            using (var form = new Form())
+            {
+                var units = new DisplayUnitsMap(db.Conn);
+                var device = new MGDDeviceTabCtrl { UnitsMap = units, Configuration = config, Communications = communications };
+                var flowRate = new ADFMFlowRateCtrl { UnitsMap = units, Configuration = config };
+                var measurements = new MGDMeasurmentsCtrl { UnitsMap = units, Configuration = config };
+                form.Controls.AddRange(new Control[] { device, flowRate, measurements });
+                form.Show();
+                device.Revert();
+                measurements.Apply();
+                int changes = 0;
+                device.SomethingChanged += (s, e) => changes++;
+                flowRate.SomethingChanged += (s, e) => changes++;
+
+                Find<ComboBox>(device, "baudRateComboBox").SelectedItem = "9600";
+                Find<TextBox>(flowRate, "mounting_zeroOffsetTextBox").Text = "0.25";
+                Assert.True(device.IsModified && flowRate.IsModified);
+                Assert.Equal(2, changes);
+                Assert.Equal(0.0, config.ZeroOffset);
+                device.Apply();
+                flowRate.Apply();
+                Assert.Equal(9600, config.SerialBaud);
+                Assert.Equal(0.25, config.ZeroOffset, 9);
+                Assert.False(flowRate.IsModified);
+
+                measurements.ConnectionState = DeviceConnectionState.Connected;
+                int sleeps = 0;
+                measurements.SleepInvoked += (s, e) => sleeps++;
+                Find<Button>(measurements, "sleepButton").PerformClick();
+                Assert.Equal(1, sleeps);
+                Assert.Equal(BradeTra.Properties.Resources.PerformingSleep, Find<TextBox>(measurements, "outputTextBox").Lines.Last());
+                ComboBox level = Find<ComboBox>(measurements, "displayUnits_levelComboBox");
+                IUnits feet = level.Items.Cast<IUnits>().Single(u => u.Abbreviation == "ft");
+                level.SelectedItem = feet;
+                Assert.False(Find<Panel>(measurements, "actionButtonsPanel").Enabled);
+                measurements.Apply();
+                Assert.True(Find<Panel>(measurements, "actionButtonsPanel").Enabled);
+                Assert.Equal(feet.ID, config.LevelUnits);
+                Assert.Equal("ft", units.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation);
+            }
+        }
+
+        // The data dialog on a meter streaming real-time readings: each reading becomes a row
+        // and is taken off the communications' queue.
+        [Fact]
+        public void MGDDataDialog_ListsTheMetersReadings()
+        {
+            using (var db = new TempDatabase())
+            using (var meter = new MGDMeterStandIn())
+            using (var config = new MGDConfiguration(MGDMeterType.ADFM))
+            using (var communications = new NORVIVOCommunications(config))
+            using (var dialog = new MGDDataDialog(new DisplayUnitsMap(db.Conn)) { Configuration = config })
+            {
+                config.ConnectionType = (ConnectionType)3;   // on TCP
+                config.ExternalAddress = "127.0.0.1:" + meter.Port;
+                dialog.Communications = communications;
+                dialog.Show();
+                communications.Connect(false);
+                communications.StartRealTimeCollection();
+                DataGridView grid = Find<DataGridView>(dialog, "dataGridView");
+                Pump(() => grid.Rows.Count >= 2);
+                communications.Disconnect();
+
+                Assert.Equal("Level (m)", grid.Columns["levelDataGridViewTextBoxColumn"].HeaderText);
+                Assert.Equal(new object[] { 1, 2 }, grid.Rows.Cast<DataGridViewRow>().Take(2).Select(r => r.Cells[0].Value));
+                Assert.True(communications.RealTimeData.Count <= 1);
+            }
+        }
+
+        static byte[] Ddp(DateTime time, byte[] program, byte[] diagnostic)
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            foreach (string s in new[] { "Creek Road", "CM1", "4300", "Signature", "SN4711" }) w.Write(s);
+            w.Write((byte)2); w.Write((byte)7); w.Write((ushort)15); w.Write("B");
+            w.Write((byte)1); w.Write((byte)2); w.Write((ushort)3);
+            w.Write(0);
+            var files = new[] { Tuple.Create(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT, "PROGRAM", program),
+                Tuple.Create(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT, "PROGRAM.ath", System.Security.Cryptography.SHA1.Create().ComputeHash(program)),
+                Tuple.Create(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT, "DIAG", diagnostic) };
+            foreach (var f in files)
+            {
+                w.Write((byte)'F'); w.Write((byte)f.Item1); w.Write(time.Ticks); w.Write(f.Item2);
+                w.Write(f.Item3.Length); w.Write(f.Item3);
+            }
+            w.Flush();
+            return m.ToArray();
+        }
+
+        // The CM control connects to the compliance meter and interrogates it; the CM table then
+        // lists the stored events, exports the selected ones and opens a diagnostic event in the
+        // diagnostics window.
+        [Fact]
+        public void CMControl_InterrogatesTheMeter_AndTheTableListsExportsAndOpensItsEvents()
+        {
+            var time = new DateTime(2021, 3, 6, 10, 0, 0);
+            byte[] program = System.Text.Encoding.UTF8.GetBytes("Program 1: 24 bottles, 100 mL");
+            byte[] diagnostic = { 1, 0, 4, 0, 0x10, 0x0E, 0, 0, 2, 0, 5, 0, (byte)'p', (byte)'H', (byte)' ', (byte)'O', (byte)'K' };
+            byte[] ddp = Ddp(time, program, diagnostic);
+            string dir = Path.Combine(Path.GetTempPath(), "cmexport_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (var db = new TempDatabase())
+            using (var peer = new MeterPeer())
+            using (var form = new Form { Width = 800, Height = 700 })
+            {
+                peer.Answer = (line, body) => MeterPeer.Text(
+                    line.StartsWith("GET /device.txt") ? "# device\nCreek Road\nCM1\nSN4711\n4300\nSignature\n2.07.15\nB\n1.2.3\n" :
+                    line.StartsWith("GET /function.txt?function=date_format") ? "# date format\nMM/dd/yyyy\n" :
+                    line.StartsWith("POST /data_retrieval.html") ? "<html><head><meta http-equiv=\"refresh\" content=\"0;url=/file/cm1.ddp\"></head></html>" :
+                    line.StartsWith("GET /file/cm1.ddp") ? "HTTP/1.0 200 OK\nContent-Type: application/octet-stream\n\n" : "<html><body>home</body></html>")
+                    .Concat(line.StartsWith("GET /file/cm1.ddp") ? ddp : new byte[0]).ToArray();
+                var model = new CMModel();
+                model.SetConnection(db.Conn);
+                var control = new CMControl { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                control.Init(new CMController { Model = model }, null);
+                string siteName = null;
+                control.SiteNameChanged += (s, e) => siteName = e.SiteName;
+                int imported = 0;
+                model.FileImported += (s, e) => imported++;
+
+                control.ConfigureQuickConnect("127.0.0.1", peer.Port);
+                control.Connect();
+                Assert.Equal(BradeTra.Properties.Resources.ConnectedStatus, Find<Label>(control, "statusText").Text);
+                Assert.Equal("SN4711", Find<Label>(control, "cmdSerialNumberText").Text);
+                Assert.Equal("2.07.015", Find<Label>(control, "cmdSWVersionText").Text);
+                Assert.Equal("Creek Road", siteName);
+                control.InterrogateSinceDate(new DateTime(2021, 3, 5));
+                Pump(() => imported == 1);
+                Assert.Contains("POST /data_retrieval.html HTTP/1.0 range=date&date=03/05/2021&compress=1", peer.Requests);
+                control.Close();
+
+                var table = new CMTableControl { Dock = DockStyle.Fill };
+                form.Controls.Remove(control);
+                form.Controls.Add(table);
+                table.Init(new CMController { Model = model });
+                Find<DateTimePicker>(table, "dtFrom").Value = new DateTime(2021, 3, 1);
+                Find<DateTimePicker>(table, "dtTo").Value = new DateTime(2021, 3, 31);
+                var dataSets = new CDataSets(db.Conn).GetAllDataSets(null).Values;
+                table.OpenTable(db.Conn.Cache.GetSiteByDescription(null, "Creek Road").id, dataSets.Single(d => d.m_strDataSetName == "Program").m_nDataSetID);
+                table.DropDataset(dataSets.Single(d => d.m_strDataSetName == "Diagnostic").m_nDataSetID);
+                DataGridView grid = Find<DataGridView>(table, "dataGridView");
+                Assert.Equal(new[] { "Program 1: 24 bottles, 100 mL", "diagnostic event" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value).OrderByDescending(v => v).ToArray());
+                Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(time.ToString(), r.Cells[2].Value));
+
+                Utility.Registry.SetSettingsString(CMModel._exportBase, dir);
+                grid.SelectAll();
+                var texts = new List<string>();
+                using (Answer("OK", texts))
+                    Find<Button>(table, "bExport").PerformClick();
+                Assert.Equal(new[] { BradeTra.Properties.Resources.SelectExportDirectory }, texts);
+                Assert.Equal(program, File.ReadAllBytes(Path.Combine(dir, "Creek Road_Program_202103061000.txt")));
+
+                // Opened as the table opens a diagnostic row: on the sections the row carries.
+                var row = (CMTableRow)grid.Rows.Cast<DataGridViewRow>().Single(r => "diagnostic event".Equals(r.Cells[3].Value)).Tag;
+                var open = new List<CMDiagnosticControl2>();
+                using (var window = new CMDiagnosticControl2("Creek Road", (List<CMLib.Diagnostic.DiagnosticSection>)row.Tag, db.Conn, ref open))
+                {
+                    window.Show();
+                    Assert.Equal(new[] { new DateTime(1977, 1, 1, 1, 0, 0).ToString(), "pH OK" }, All(window).OfType<TextBox>().Select(t => t.Text));
+                    Assert.Same(window, open.Single());
+                    window.Close();
+                    Assert.Empty(open);
+                }
+                table.Close();
+            }
+            foreach (string f in Directory.GetFiles(dir)) File.SetAttributes(f, FileAttributes.Normal);
+            Directory.Delete(dir, true);
+        }
+
+        // The single-window diagnostics viewer lists each section by its ID and shows the one
+        // picked; a raw section shows nothing.
+        [Fact]
+        public void CMDiagnosticControl_ShowsThePickedSection()
+        {
+            byte[] record = { 2, 0, 5, 0, (byte)'p', (byte)'H', (byte)' ', (byte)'O', (byte)'K', 0x30, 0, 1, 0, 9 };
+            using (var window = new CMDiagnosticControl(CMLib.Diagnostic.Parse(record)))
+            {
+                window.Show();
+                ListView list = Find<ListView>(window, "listView");
+                Assert.Equal(new[] { "0x0002", "0x0030" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Panel panel = Find<Panel>(window, "panel");
+                list.Items[0].Selected = true;
+                Assert.Equal("pH OK", All(panel).OfType<TextBox>().Single().Text);
+                list.Items[0].Selected = false;
+                list.Items[1].Selected = true;
+                Assert.Empty(panel.Controls);
+            }
+        }
+
+        // Recent measurements: the newest reading of each data set, in the units chosen for it.
+        [Fact]
+        public void RecentMeasurements_ListTheNewestReadingOfEachDataSet()
+        {
+            using (var db = new TempDatabase())
+            {
+                IDatabaseConnection conn = db.Conn;
+                SiteID siteID = new Site(conn).Create(null, "Weir");
+                var nodes = new COmegaNode(conn);
+                var siteNode = new NodeDef { Name = "Weir", Pointer = siteID };
+                nodes.AddNode(null, nodes.GetSitesNodeID(null), ref siteNode);
+                var module = new ModuleDef { m_strModuleName = "Module 1" };
+                new FLDCCreate(conn).CreateModule(null, siteID, ref module);
+                var moduleNode = new NodeDef { Name = "Module 1", Pointer = module.m_nModuleID };
+                nodes.AddNode(null, siteNode.ID, ref moduleNode);
+                DataSetID level = new DataSetID(0);
+                new CModules(conn).MakeDataSetOnUnitID(null, siteID, "Level", new DataTypeID(ENUM_DATA_TYPE.LEVEL), module.m_UnitID, 0.001, 3, ref level, false);
+                var t0 = new DateTime(2021, 3, 1, 8, 0, 0);
+                for (int i = 0; i < 2; i++)
+                {
+                    var ds = new DataSample
+                    {
+                        acquisitionTime = t0.AddMinutes(i), collectionTime = t0.AddMinutes(i), reading = 0.5 + i,
+                        dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
+                        unitID = module.m_UnitID, dataSetID = level, source = DataSourceType.ORIGINAL
+                    };
+                    bool inserted;
+                    new Data(conn).WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, false);
+                }
+                Utility.Registry.SetSettingsString("DefaultUnitsForLevel", "ft");
+                try
+                {
+                    using (var form = new RecentMeasurementForm(db.Db))
+                    {
+                        form.Show();
+                        DataGridView grid = Find<DataGridView>(form, "dataGridRecentMeasurement");
+                        Assert.Empty(grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow));
+                        // The user ticks the data set in the site configuration.
+                        using (Answer("OK", new List<string>(), f => All(f).OfType<TreeView>().Single().Nodes[0].Nodes[0].Nodes[0].Checked = true))
+                            Find<Button>(form, "buttonSiteConfig").PerformClick();
+                        DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow);
+                        Assert.Equal(new object[] { "Weir", "Module 1", "Level" }, row.Cells.Cast<DataGridViewCell>().Take(3).Select(c => c.Value));
+                        Assert.StartsWith("4.92", row.Cells[3].Value.ToString());   // 1.5 m
+                        Assert.Equal(t0.AddMinutes(1), row.Cells[4].Value);
+                    }
+                }
+                finally
+                {
+                    Utility.Registry.SetSettingsString("DefaultUnitsForLevel", "");
+                }
+            }
+        }
+
+        // The archive database form offers the archives (.zip) the open-database form hides,
+        // and its file button takes a new archive file, which it accepts without opening it.
+        [Fact]
+        public void ArchiveDatabaseForm_TakesANewArchiveFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "archive_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string old = Path.Combine(dir, "old.zip"), target = Path.Combine(dir, "march.zip");
+            File.WriteAllBytes(old, new byte[0]);
+            var config = new DatabaseConfig(true);
+            config.Databases.Clear();
+            config.RetrieveLocalDatabase(old);
+            using (var form = new Form())
+            {
+                var archive = new ArchiveDatabaseForm(config, true, target, null);
+                form.Controls.Add(archive);
+                form.Show();
+                Assert.Equal(old, archive.SelectedDatabase.Name);
+                Assert.Empty(new OpenDatabaseForm(config, OpenDatabaseForm.ENUM_DB_VERSION_SUPPORT.CONVERTIBLE_VERSION).Controls.Find("databaseComboBox", true).Cast<ComboBox>().Single().Items);
+                using (Answer("Open", new List<string>()))
+                    Find<Button>(archive, "openFileButton").PerformClick();
+                Assert.Equal(target, archive.SelectedDatabase.Name);
+                Assert.True(archive.ValidateEntry());
+            }
+            Directory.Delete(dir, true);
+        }
+
+        // The network statistics dialog shows the counters each time the model reports, also
+        // when it reports from its own thread.
+        [Fact]
+        public void NetworkStatistics_FollowTheModel()
+        {
+            var model = new NetStatus();
+            using (var dialog = new OmegaNetComDialog { Model = model })
+            {
+                dialog.Show();
+                model.Counters = new[] { 12, 3, 9, 40, 2, 38, 1, 5 };
+                var thread = new Thread(model.Raise);
+                thread.Start();
+                Pump(() => !thread.IsAlive);
+                string[] names = { "initiated", "totalRetries", "completed", "sent", "error", "recieved", "corrupted", "unsolicited" };
+                Assert.Equal(model.Counters.Select(c => c.ToString()), names.Select(n => Find<Label>(dialog, n + "ValueLabel").Text));
+                dialog.Model = new NetStatus();
+                model.Counters[0] = 13;
+                model.Raise();
+                Assert.Equal("12", Find<Label>(dialog, "initiatedValueLabel").Text);
+            }
+        }
+
+        /// <summary>The counters of the network link, as its host keeps them.</summary>
+        class NetStatus : INetStatusModel
+        {
+            public int[] Counters = new int[8];
+            public event ModelUpdatedHandler ModelUpdated;
+            public void Raise() { ModelUpdated?.Invoke(); }
+            public int CommandsInitiated { get { return Counters[0]; } }
+            public int CommandsRetried { get { return Counters[1]; } }
+            public int CommandsComplete { get { return Counters[2]; } }
+            public int IAMsSent { get { return Counters[3]; } }
+            public int ErrorIAMs { get { return Counters[4]; } }
+            public int IAMsReceived { get { return Counters[5]; } }
+            public int CorruptIAMsReceived { get { return Counters[6]; } }
+            public int UnsolicitedIAMsRecieved { get { return Counters[7]; } }
         }
     }
 }
