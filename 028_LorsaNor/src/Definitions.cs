@@ -177,7 +177,7 @@ namespace LorsaNor
     /// <summary>
     /// None is 0, so a default-initialized DatabaseType means no database has been chosen.
     /// </summary>
-    public enum DatabaseType {None, SQLServer, Oracle, SQLite, Access, Excel, PostgreSQL};
+    public enum DatabaseType {None, SQLServer, Oracle, SQLite, Access, Excel, PostgreSQL, CSV};
 
     public enum DataTypeType { DATA, EVENT };
 

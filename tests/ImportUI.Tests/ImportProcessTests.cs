@@ -63,6 +63,8 @@ namespace ImportUI.Tests
         // Answers the file picker with the file, and the PD14 offset form (if asked) with the offset.
         private static Timer Answer(string file, string offset)
         {
+            // The picker opens on the desktop folder when its last folder is gone: it must exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             Timer timer = new Timer { Interval = 50 };
             bool picked = false;
             timer.Tick += (s, e) =>

@@ -25,7 +25,7 @@ public class ScheduleServiceTests
         NodeDef timeNode = new NodeDef { Name = name, Pointer = timeID };
         nodes.AddNode(null, nodes.GetNodeID(null, "Schedules"), ref timeNode);
         ScheduleTaskID taskID = new ScheduleTaskID(0);
-        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_strActionData = "out.csv", m_strActionParameters = "", m_strLastResult = "" }, ref taskID));
+        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_eActionType = ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_TEST, m_strActionData = "test", m_strActionParameters = "0", m_strLastResult = "" }, ref taskID));
         NodeDef taskNode = new NodeDef { Name = name + " task", Pointer = taskID };
         nodes.AddNode(null, timeNode.ID, ref taskNode);
         return taskID;
@@ -58,10 +58,10 @@ public class ScheduleServiceTests
         return QueuedTasks();
     }
 
-    // A time that comes due is found by the poll, queued, published and run through WakeProcess.exe;
-    // none is installed beside the service here, so the task fails.
+    // A time that comes due is found by the poll, queued, published and run through WakeProcess.exe
+    // beside the service; its test task succeeds.
     [Fact]
-    public void DueScheduledTime_IsQueuedAndRun_AndFailsWithoutWakeProcess()
+    public void DueScheduledTime_IsQueuedAndRunThroughWakeProcess()
     {
         using (new ServicePortTurn())
         using (TempDatabase t = new TempDatabase())
@@ -72,9 +72,8 @@ public class ScheduleServiceTests
             try
             {
                 Assert.Empty(QueuedTasks());
-                List<string> tasks = WaitForQueuedTask("Nightly export|Test db|Failed|--");
-                Assert.Equal(new[] { "Nightly export|Test db|Failed|--" }, tasks);
-                Assert.False(System.IO.File.Exists(TimeSlotExecutionTask.WakeProcessPath));
+                List<string> tasks = WaitForQueuedTask("Nightly export|Test db|Completed|--");
+                Assert.Equal(new[] { "Nightly export|Test db|Completed|--" }, tasks);
             }
             finally
             {
@@ -99,7 +98,7 @@ public class ScheduleServiceTests
                 System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel(new System.Collections.Hashtable { { "name", "test client" } }, null), false);
                 ISchedulerController controller = (ISchedulerController)Activator.GetObject(typeof(ISchedulerController), "ipc://SchedulerService/Controller");
                 controller.RunNow(t.Db.ConnectString, taskID);
-                Assert.Contains("Weekly report task|Test db|Failed|--", WaitForQueuedTask("Weekly report task|Test db|Failed|--"));
+                Assert.Contains("Weekly report task|Test db|Completed|--", WaitForQueuedTask("Weekly report task|Test db|Completed|--"));
                 Assert.Throws<RemoteSchedulerControllerException>(() => controller.RunNow(t.Db.ConnectString, new ScheduleTaskID(999)));
             }
             finally

@@ -49,6 +49,8 @@ namespace Telnovex.UI.Tests
         /// fill has made the choices in it.</summary>
         static System.Windows.Forms.Timer Answer(string button, List<string> texts, Action<Form> fill = null)
         {
+            // A file picker opens on the desktop folder when its last folder is gone: it must exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -488,8 +490,8 @@ namespace Telnovex.UI.Tests
         [Fact]
         public void ArchiveDatabaseForm_TakesANewArchiveFile()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "archive_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            // The test's own folder: the file picker keeps it as its last folder, so it must stay.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
             string old = Path.Combine(dir, "old.zip"), target = Path.Combine(dir, "march.zip");
             File.WriteAllBytes(old, new byte[0]);
             var config = new DatabaseConfig(true);
@@ -507,7 +509,7 @@ namespace Telnovex.UI.Tests
                 Assert.Equal(target, archive.SelectedDatabase.Name);
                 Assert.True(archive.ValidateEntry());
             }
-            Directory.Delete(dir, true);
+            File.Delete(old);
         }
 
         // The network statistics dialog shows the counters each time the model reports, also

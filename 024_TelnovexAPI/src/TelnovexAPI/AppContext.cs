@@ -6,7 +6,7 @@ namespace TelnovexAPI
     class AppContext : IDisposable
     {
         private static AppContext m_instance;
-        private readonly RefCountedPointer m_app;
+        private readonly RefCountedPointer m_app = new RefCountedPointer();
 
         /// <summary>
         /// Creates the shared instance on first call; each call returns a new RefCountedPointer

@@ -74,6 +74,21 @@ namespace TelnovexAPI
             m_objectState.ClearNeedsUpdate();
         }
 
+        /// <summary>
+        /// Runs the archive the action data describes through DatabaseTransfer.
+        /// </summary>
+        public virtual void Execute()
+        {
+            using (DatabaseTransfer.DatabaseTransfer transfer = new DatabaseTransfer.DatabaseTransfer())
+            {
+                transfer.PrepareScheduledArchive(dataStruct_);
+                if (!transfer.RunScheduledArchive())
+                {
+                    throw new ArchiveDatabaseTaskException("Archive failed");
+                }
+            }
+        }
+
         // After construction we need to decompose the task's actionData string
         // into our internal data structure.
         private void FinishConstruction(CScheduleTaskEx task)
@@ -315,33 +330,33 @@ namespace TelnovexAPI
                     buf = actionData.Substring(0, i);
                     if (string.Compare(buf, "Access") == 0)
                     {
-                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.MSOffice2000Access;
-                        dataStruct_.Op = DatabaseTransfer.Operation.Copy;
+                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.Access;
+                        dataStruct_.Op = DatabaseTransfer.Operation.Archive;
                         bPlainString = true;
                     }
                     else if (string.Compare(buf, "SQLite") == 0)
                     {
                         dataStruct_.DatabaseType = LorsaNor.DatabaseType.SQLite;
-                        dataStruct_.Op = DatabaseTransfer.Operation.Copy;
+                        dataStruct_.Op = DatabaseTransfer.Operation.Archive;
                         bPlainString = true;
                     }
                     else if (string.Compare(buf, "MSSQLServer") == 0)
                     {
-                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.MSSQLServer;
-                        dataStruct_.Op = DatabaseTransfer.Operation.Copy;
+                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.SQLServer;
+                        dataStruct_.Op = DatabaseTransfer.Operation.Archive;
                         bPlainString = false;
                     }
                     else if (string.Compare(buf, "OracleDB") == 0)
                     {
-                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.OracleDB;
-                        dataStruct_.Op = DatabaseTransfer.Operation.Copy;
+                        dataStruct_.DatabaseType = LorsaNor.DatabaseType.Oracle;
+                        dataStruct_.Op = DatabaseTransfer.Operation.Archive;
                         bPlainString = false;
                     }
                     else if (string.Compare(buf, "CSV") == 0)
                     {
                         dataStruct_.DatabaseType = LorsaNor.DatabaseType.CSV;
                         // CSV is the only target that exports rather than copies.
-                        dataStruct_.Op = DatabaseTransfer.Operation.ExportToCSV;
+                        dataStruct_.Op = DatabaseTransfer.Operation.TelnovexCSV;
                         bPlainString = true;
                     }
                     else

@@ -44,6 +44,20 @@ namespace TelnovexAPI
 		}
 
 		/// <summary>
+		/// The action data is the zip file name; the parameters "1" add a time stamp to it.
+		/// </summary>
+		internal BackupDatabaseTask(IObjectMetadata initData, LorsaNor.CScheduleTaskEx task)
+		{
+			m_database = initData.Database;
+			m_task = task;
+			m_taskID = task.m_nScheduleTaskID;
+			m_zipFileName = task.m_strActionData;
+			m_useAutoFileName = task.m_strActionParameters == "1";
+			m_objectState = initData.GetNewObjectState(typeof(BackupDatabaseTask), task.m_nScheduleTaskID);
+			m_objectState.ClearNeedsUpdate();
+		}
+
+		/// <summary>
 		/// The database is disconnected during the backup so the file can be copied, and it is
 		/// reconnected in the finally block, even when the backup fails.
 		/// </summary>
@@ -65,7 +79,7 @@ namespace TelnovexAPI
 				}
 				catch (ArgumentNullException)
 				{
-					throw new TaskException(FLErrors.BackupTaskFilenameError);
+					throw new TaskException(BrasaVia.FLErrors.BackupTaskFilenameError);
 				}
 				catch (IOException e)
 				{

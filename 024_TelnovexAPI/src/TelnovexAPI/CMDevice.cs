@@ -34,6 +34,19 @@ namespace TelnovexAPI
             _filename = e.Filename;
         }
 
+        /// <summary>
+        /// The compliance meter of the unit, driven by a controller over its own model.
+        /// </summary>
+        internal CMDevice(IObjectMetadata initData, UnitDef unitDef)
+        {
+            this._objectMetadata = initData;
+            this._deviceDef = initData.Connection.Cache.GetCMDeviceByUnitID(initData.Transaction, new UnitID(unitDef.unitPointer.IDValue));
+            this._model = new CMModel();
+            this._controller = new CMController();
+            this._controller.Model = this._model;
+            this._webBrowser = new CMWebBrowser();
+        }
+
         public virtual DeviceType Type
         {
             // Always Signature unless a derived class overrides it.
@@ -116,7 +129,7 @@ namespace TelnovexAPI
         /// </summary>
         public virtual void Connect(String actionParameters)
         {
-            if (this._deviceDef._commPortType == ENUM_COMM_PORT_TYPE_EX.ENUM_COMM_PORT_TCP)
+            if (this._deviceDef._commPortType == ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP)
             {
                 this._controller.ConfigureQuickConnect(this._deviceDef._tcpAddress, this._deviceDef._tcpPort);
             }
@@ -132,7 +145,7 @@ namespace TelnovexAPI
             // The status message is discarded, so a failure shows only as CannotConnectToDevice.
             if (!connected)
             {
-                throw new TelnovexException("Cannot connect to device", ErrorCode.CannotConnectToDevice);
+                throw new TelnovexException("Cannot connect to device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 
@@ -171,11 +184,11 @@ namespace TelnovexAPI
             {
                 var logger = new CLog(this._objectMetadata.Connection);
                 var logTime = DateTime.Now;
-                logger.CreateLog(this._objectMetadata.Transaction, ENUM_TYPE_EX.ENUM_TYPE_DEVICE, ENUM_SUB_TYPE_EX.ENUM_SUBTYPE_DEVICE_WAKEUP, ENUM_LOG_TYPE_EX.ENUM_LOGTYPE_SUCCESSFUL, "Wake imported " + this._filename, logTime, "FL");
+                logger.CreateLog(this._objectMetadata.Transaction, ENUM_TYPE_EX.DEVICE, ENUM_SUB_TYPE_EX.DEVICE_CONNECTION, ENUM_LOG_TYPE_EX.INFORMATION, "Wake imported " + this._filename, logTime, "FL");
             }
             else
             {
-                throw new TelnovexException("Cannot interrogate device", ErrorCode.CannotInterrogateDevice);
+                throw new TelnovexException("Cannot interrogate device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 

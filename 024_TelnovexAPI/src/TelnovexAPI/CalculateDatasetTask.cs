@@ -104,5 +104,13 @@ namespace TelnovexAPI
 			m_objectState = initData.GetNewObjectState(typeof(CalculateDatasetTask), task.m_nScheduleTaskID);
 			m_objectState.ClearNeedsUpdate();
 		}
+
+		/// <summary>
+		/// Runs in the native graph engine of the mixed assembly.
+		/// </summary>
+		public virtual void Execute()
+		{
+			Module1.ExecuteNativeTask(Type, m_objectState.Metadata, m_task);
+		}
 	}
 }

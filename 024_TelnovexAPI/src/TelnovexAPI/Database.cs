@@ -17,6 +17,35 @@ namespace TelnovexAPI
         private readonly OptionsHandle m_spOptions;
         private readonly SettingsHandle m_spSettings;
 
+        /// <summary>
+        /// Builds the data-source factory for the connect string; the database is opened by
+        /// Connect.
+        /// </summary>
+        public unsafe Database(String connectString)
+        {
+            this.m_fldcFactory = new FactoryHandle();
+            this.m_spOptions = new OptionsHandle();
+            this.m_spSettings = new SettingsHandle();
+            this.m_fldcFactory.Bind(Module1.ConstructFactory(connectString));
+        }
+
+        public static Database ConnectDatabase(String connectString)
+        {
+            Database database = new Database(connectString);
+            database.Connect();
+            return database;
+        }
+
+        public IDatabaseConnection Connection
+        {
+            get { return this.GetDatabase().Connection; }
+        }
+
+        internal unsafe IDatabase GetDatabase()
+        {
+            return Module1.FactoryGetDatabase(FactoryHandle.op_MemberSelection(this.m_fldcFactory));
+        }
+
         private void dispose()
         {
             this.Disconnect();

@@ -63,11 +63,11 @@ namespace TelnovexAPI
 
             // Only these types have a bucket. A unit of any other type makes the indexer throw
             // KeyNotFoundException, which is caught below so that unit is logged and skipped.
-            unitSorter[UNIT_TYPE.PRE_OMEGA]   = new List<UnitDef>();
-            unitSorter[UNIT_TYPE.CM]          = new List<UnitDef>();
-            unitSorter[UNIT_TYPE.OMEGA]       = new List<UnitDef>();
+            unitSorter[UNIT_TYPE.DEVICE]   = new List<UnitDef>();
+            unitSorter[UNIT_TYPE.CMDEVICE]          = new List<UnitDef>();
+            unitSorter[UNIT_TYPE.MODULE]       = new List<UnitDef>();
             unitSorter[UNIT_TYPE.MGD]         = new List<UnitDef>();
-            unitSorter[UNIT_TYPE.COMMUNICATING_MODULE_W] = new List<UnitDef>();
+            unitSorter[UNIT_TYPE.FIELD_WIZARD] = new List<UnitDef>();
 
             Dictionary<OmegaDevice.ConnectionInfo, List<LorsaNor.ModuleDef>> connectionSorter = new
                 Dictionary<OmegaDevice.ConnectionInfo, List<LorsaNor.ModuleDef>>();
@@ -79,7 +79,7 @@ namespace TelnovexAPI
                 LorsaNor.IUnitIDPointer id = unit.unitPointer;
                 // Omega units go by their module record, not their unit record, so that modules
                 // can be grouped by connection.
-                if (id.UnitType == UNIT_TYPE.OMEGA)
+                if (id.UnitType == UNIT_TYPE.MODULE)
                 {
                     LorsaNor.Module module = new LorsaNor.Module(initData.Connection);
                     ModuleDef moduleDef = new ModuleDef();
@@ -90,7 +90,7 @@ namespace TelnovexAPI
                         // An empty result makes [0] throw IndexOutOfRangeException; that unit is
                         // logged and skipped, and the rest are still processed.
                         moduleDef = module.Read(initData.Transaction, new QueryProperties(
-                            QueryProperty.By_Unit_ID, id))[0];
+                            QueryProperty.UNITID, id))[0];
                     }
                     catch (System.IndexOutOfRangeException e)
                     {
@@ -153,7 +153,7 @@ namespace TelnovexAPI
                 devices.Add(device);
             }
 
-            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.PRE_OMEGA])
+            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.DEVICE])
             {
                 PreOmegaDevice device = new PreOmegaDevice(initData, unitDef);
                 devices.Add(device);
@@ -161,7 +161,7 @@ namespace TelnovexAPI
 
             // Units of type CM are sorted into a bucket but never become devices, so they are left
             // out of the result.
-            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.CM])
+            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.CMDEVICE])
             {
                 // This is never returned in the query, but might as well ask the database
                 // in case this changes in the future.
@@ -173,7 +173,7 @@ namespace TelnovexAPI
                 devices.Add(device);
             }
 
-            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.COMMUNICATING_MODULE_W])
+            foreach (UnitDef unitDef in unitSorter[UNIT_TYPE.FIELD_WIZARD])
             {
                 CMDevice device = new CMDevice(initData, unitDef);
                 devices.Add(device);
@@ -186,13 +186,23 @@ namespace TelnovexAPI
         /// Looks up the device record, then reads its unit by unit ID. If no unit matches, [0]
         /// throws IndexOutOfRangeException to the caller; nothing is caught here.
         /// </summary>
+        private static IDevice GetOmegaDevice(IObjectMetadata initData, LorsaNor.ModuleID moduleId)
+        {
+            LorsaNor.ModuleDef moduleDef = new LorsaNor.Module(initData.Connection).Read(initData.Transaction,
+                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.ID, moduleId))[0];
+            LorsaNor.UnitDef unitDef = new LorsaNor.Unit(initData.Connection).Read(initData.Transaction,
+                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.UNITID, moduleDef.m_UnitID))[0];
+            OmegaDevice.ConnectionInfo ci = new OmegaDevice.ConnectionInfo(unitDef.siteID, ref moduleDef);
+            return new OmegaDevice(initData, ref ci, new LorsaNor.ModuleDef[] { moduleDef });
+        }
+
         private static IDevice GetPreOmegaDevice(IObjectMetadata initData, LorsaNor.DeviceID deviceId)
         {
             CModules cMod = new CModules(initData.Connection);
             LorsaNor.DeviceDef deviceDef = cMod.GetDevice(initData.Transaction, deviceId);
             LorsaNor.Unit unit = new LorsaNor.Unit(initData.Connection);
             LorsaNor.UnitDef []unitDefAry = unit.Read(initData.Transaction, 
-                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.By_Unit_ID, deviceDef.m_UnitID));
+                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.UNITID, deviceDef.m_UnitID));
             LorsaNor.UnitDef unitDef = unitDefAry[0];
 
             return new PreOmegaDevice(initData, unitDef);
@@ -207,7 +217,7 @@ namespace TelnovexAPI
             LorsaNor.CMDeviceDef cmDeviceDef = initData.Connection.Cache.GetCMDeviceByDeviceID(initData.Transaction, __unnamed001);
             LorsaNor.Unit unit = new LorsaNor.Unit(initData.Connection);
             LorsaNor.UnitDef []unitDefAry = unit.Read(initData.Transaction, 
-                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.By_Unit_ID, cmDeviceDef._unitID));
+                new LorsaNor.QueryProperties(LorsaNor.QueryProperty.UNITID, cmDeviceDef._unitID));
 
             LorsaNor.UnitDef unitDef = unitDefAry[0];
 

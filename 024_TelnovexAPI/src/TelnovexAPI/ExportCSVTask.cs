@@ -79,5 +79,21 @@ namespace TelnovexAPI
         }
 
         #endregion
+
+        internal ExportCSVTask(IObjectMetadata initData, CScheduleTaskEx task)
+        {
+            m_task = task;
+            m_objectState = initData.GetNewObjectState(typeof(ExportCSVTask), task.m_nScheduleTaskID);
+            m_withSummary = task.m_eActionType == ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_EXPORT_WITH_SUMMARY;
+            m_objectState.ClearNeedsUpdate();
+        }
+
+        /// <summary>
+        /// Runs in the native graph engine of the mixed assembly.
+        /// </summary>
+        public virtual void Execute()
+        {
+            Module1.ExecuteNativeTask(Type, m_objectState.Metadata, m_task);
+        }
     } // ExportCSVTask
 }

@@ -78,5 +78,20 @@ namespace TelnovexAPI
             }
         }
         #endregion
+
+        internal ExportHTMLTask(IObjectMetadata initData, CScheduleTaskEx task)
+        {
+            m_task = task;
+            m_objectState = initData.GetNewObjectState(typeof(ExportHTMLTask), task.m_nScheduleTaskID);
+            m_objectState.ClearNeedsUpdate();
+        }
+
+        /// <summary>
+        /// Runs in the native graph engine of the mixed assembly.
+        /// </summary>
+        public virtual void Execute()
+        {
+            Module1.ExecuteNativeTask(Type, m_objectState.Metadata, m_task);
+        }
     } // ExportHTMLTask
 }

@@ -39,6 +39,17 @@ namespace TelnovexAPI
             }
         }
 
+        /// <summary>
+        /// The plot of the stored graph is built by the native graph engine, which this build
+        /// lacks, so the plot handle stays empty.
+        /// </summary>
+        internal Graph(IObjectMetadata initData, GraphDef graphDef)
+        {
+            this.m_state = initData.GetNewObjectState(typeof(Graph), graphDef.id);
+            this.m_graphDef = graphDef;
+            this.m_spPlot = new PlotHandle();
+        }
+
         internal System.ValueType GetGraphDef()
         {
             return this.m_graphDef;

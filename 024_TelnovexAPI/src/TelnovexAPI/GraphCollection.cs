@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using LorsaNor;
 using Utility;
-using Printlib.PCL5;
 using BrasaVia;
 
 namespace TelnovexAPI
@@ -73,6 +72,10 @@ namespace TelnovexAPI
             CheckUpdateStatus(false);
             m_keyArray.CopyTo(someArray, arrayIndex);
         }
+
+        public virtual void Add(Graph item) { throw new NotImplementedException(); }
+        public virtual void Clear() { throw new NotImplementedException(); }
+        public virtual bool Remove(Graph item) { throw new NotImplementedException(); }
 
         public virtual int Count
         {
@@ -152,6 +155,11 @@ namespace TelnovexAPI
                 get { return this.Current; }
             }
 
+            public Graph Current
+            {
+                get { return new Graph(m_objMetadata, (GraphDef)m_enumerator.Current); }
+            }
+
             #endregion IEnumerator Members
 
             #endregion Accessor Methods
@@ -216,6 +224,26 @@ namespace TelnovexAPI
                 m_objMetadata.GetNewObjectState(typeof(GraphCollection), UnsetIdentifier.Instance))
         {
         }
+
+        protected override ValueType[] GetKeyArray()
+        {
+            return Array.ConvertAll(new LorsaNor.Graph(Metadata.Connection).GetAllGraphs(Metadata.Transaction), graph => (ValueType)graph);
+        }
+
+        public virtual Graph this[GraphID index]
+        {
+            get
+            {
+                foreach (GraphDef graph in Keys)
+                {
+                    if (graph.id == index)
+                    {
+                        return new Graph(Metadata, graph);
+                    }
+                }
+                throw new IndexOutOfRangeException();
+            }
+        }
     }
 }
 
@@ -235,7 +263,7 @@ class UnsetIdentifier : IDInt
     }
 
     /// The underlying object identity for the object type.
-    public override long IDValue { get { return -1; } }
+    public long IDValue { get { return -1; } }
 
     /// <summary>
     /// Any two objects of exactly this type are equal. Null or another type, including a subclass,

@@ -31,7 +31,7 @@ namespace TelnovexAPI
     {
         #region Data members
         readonly ScheduleTaskID m_taskID;
-        readonly CScheduleTaskEx m_task;
+        CScheduleTaskEx m_task;
 
         // A map from file type to a list of file names.
         readonly Dictionary<string, List<string>> files_;
@@ -212,7 +212,7 @@ namespace TelnovexAPI
                         // The log entry is written only after Import returns without throwing.
                         DateTime epoch = DateTime.Now;
                         string strLog = string.Format("Imported accQlink file {0}", filename);
-                        log.CreateLog(trans_, ENUM_TYPE_EX.ENUM_TYPE_DEVICE, ENUM_SUB_TYPE_EX.ENUM_SUB_TYPE_IMPORT, ENUM_LOG_TYPE_EX.ENUM_LOG_TYPE_INFO, strLog, epoch, "FL");
+                        log.CreateLog(trans_, ENUM_TYPE_EX.DEVICE, ENUM_SUB_TYPE_EX.DB_TRANSFER, ENUM_LOG_TYPE_EX.INFORMATION, strLog, epoch, "FL");
                         // A file that cannot be deleted is only logged. It stays in the folder and
                         // will be imported again on the next run.
                         try
@@ -235,7 +235,7 @@ namespace TelnovexAPI
                         // the same type and sub-type as a success.
                         DateTime epoch = DateTime.Now;
                         string strLog = string.Format("Could not import accQlink file {0} : {1}", filename, ex.Message);
-                        log.CreateLog(trans_, ENUM_TYPE_EX.ENUM_TYPE_DEVICE, ENUM_SUB_TYPE_EX.ENUM_SUB_TYPE_IMPORT, ENUM_LOG_TYPE_EX.ENUM_LOG_TYPE_INFO, strLog, epoch, "FL");
+                        log.CreateLog(trans_, ENUM_TYPE_EX.DEVICE, ENUM_SUB_TYPE_EX.DB_TRANSFER, ENUM_LOG_TYPE_EX.INFORMATION, strLog, epoch, "FL");
                         try
                         {
                             // Rename failed files

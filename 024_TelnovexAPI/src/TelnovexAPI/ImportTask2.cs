@@ -35,7 +35,7 @@ namespace TelnovexAPI
         /// m_task.m_nScheduleTaskID supplies the ID instead.
         /// </summary>
         readonly ScheduleTaskID m_taskID;
-        readonly CScheduleTaskEx m_task;
+        CScheduleTaskEx m_task;
 
         // A map from file type to a list of file names.
         Dictionary<string, List<string>> files_;

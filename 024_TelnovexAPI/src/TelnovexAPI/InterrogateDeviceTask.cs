@@ -140,15 +140,15 @@ namespace TelnovexAPI
         default:
           throw new Exception("Invalid Node tree node.");
 
-        case LorsaNor.ENUM_NODE_TYPE_EX.SITE_PANEL:  // If not general case
+        case LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_SITE:  // If not general case
           Site site = model.Sites[(LorsaNor.SiteID)NodeIDPtr];
           InterrogateSite(site);
           break;
 
-        case LorsaNor.ENUM_NODE_TYPE_EX.SBC_VERSION_3_14:
-        case LorsaNor.ENUM_NODE_TYPE_EX.SBC_VERSION_3_2:
-        case LorsaNor.ENUM_NODE_TYPE_EX.OMNI:
-        case LorsaNor.ENUM_NODE_TYPE_EX.SnakeRiverISA:
+        case LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE:
+        case LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_MODULE:
+        case LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_MGD:
+        case LorsaNor.ENUM_NODE_TYPE_EX.NODE_TYPE_CMDEVICE:
           IDevice dev = DeviceFactory.Create(m_state.Metadata, (LorsaNor.IDInt)NodeIDPtr);
           InterrogateDevice(dev);
           break;
@@ -162,6 +162,19 @@ namespace TelnovexAPI
     public override string ToString()
     {
       return this.Description;
+    }
+
+    private void InterrogateDevice(IDevice dev)
+    {
+      dev.Connect(m_task.m_strActionParameters);
+      try
+      {
+        dev.Interrogate(m_task.m_strActionParameters);
+      }
+      finally
+      {
+        dev.Disconnect(m_task.m_strActionParameters);
+      }
     }
 
     private void InterrogateSite(Site site)

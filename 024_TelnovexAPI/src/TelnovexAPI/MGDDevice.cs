@@ -1,8 +1,6 @@
 using System;
 
 using LorsaNor;
-using DBT_Lib;
-using CommSvr;
 
 namespace TelnovexAPI
 {
@@ -15,7 +13,7 @@ namespace TelnovexAPI
         UnitDef m_unitDef;
 
         Telnovex.MGDIntegration.MGDConfiguration m_mgdConfiguration;
-        Telnovex.MGDIntegration.MGDCommunications m_mgdCommunications;
+        Telnovex.NORVIVOIntegration.NORVIVOCommunications m_mgdCommunications;
 
         #region Construction
         /// <summary>
@@ -2021,7 +2019,7 @@ namespace TelnovexAPI
             {
                 // The object is built from the configuration as it stands now. Settings reloaded
                 // later reach the instrument only after a Disconnect and a fresh Connect.
-                m_mgdCommunications = new Telnovex.MGDIntegration.MGDCommunications(m_mgdConfiguration);
+                m_mgdCommunications = new Telnovex.NORVIVOIntegration.NORVIVOCommunications(m_mgdConfiguration);
                 m_mgdCommunications.MessageReceived += OnCommunicationsMessage;
             }
             
@@ -2052,6 +2050,19 @@ namespace TelnovexAPI
         }
         #endregion
         #region Private Functions
+        private void OnCommunicationsMessage(object sender, Telnovex.MGDIntegration.MGDCommunicationsEventArgs e)
+        {
+            Utility.Logger.LogDebug("MGDDevice: communications message " + e);
+        }
+
+        /// <summary>
+        /// Downloads the given deployment (-1: the current one) from the connected instrument.
+        /// </summary>
+        private void bRetrieveDataFromDevice(int deployment, int ensemble)
+        {
+            m_mgdCommunications.DownloadDeployment(deployment);
+        }
+
         /// <summary>
         /// Guard for every property. Setters pass true, so a write with no open transaction throws
         /// ReadOnlyException. Getters pass false, so a read is allowed without a transaction, but

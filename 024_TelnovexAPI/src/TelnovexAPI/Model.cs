@@ -31,7 +31,7 @@ namespace TelnovexAPI
         public virtual IDevice DoQuickConnect(DeviceType deviceType)
         {
             PreOmegaDevice iDevice = null;
-            if (deviceType == DeviceType.Preomega)
+            if (deviceType == DeviceType.PreOmega)
             {
                 iDevice = new PreOmegaDevice(m_objectManager);
             }

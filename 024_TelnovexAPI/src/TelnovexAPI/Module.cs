@@ -220,6 +220,19 @@ namespace TelnovexAPI
     /// <summary>
     /// ReleaseModule runs only on an explicit Dispose; with disposing false nothing is released.
     /// </summary>
+    internal Module( IObjectMetadata initData, ValueType moduleDef )
+    {
+      m_flModuleDef = (LorsaNor.ModuleDef)moduleDef;
+      m_state = initData.GetNewObjectState( typeof( Module ), m_flModuleDef.m_nModuleID );
+    }
+
+    /// <summary>
+    /// The module wraps a database record only; there is nothing native to release.
+    /// </summary>
+    private void ReleaseModule()
+    {
+    }
+
     protected virtual void Dispose( Boolean disposing )
     {
       if ( disposing )

@@ -8,6 +8,17 @@ namespace TelnovexAPI
 		private IObjectState m_state;
 		private LorsaNor.NodeID m_parentID;
 
+		internal NodeCollection(IObjectMetadata initData, LorsaNor.NodeID parentID)
+			: this(initData.GetNewObjectState(typeof(NodeCollection), parentID), parentID)
+		{
+		}
+
+		private NodeCollection(IObjectState state, LorsaNor.NodeID parentID) : base(state)
+		{
+			m_state = state;
+			m_parentID = parentID;
+		}
+
 		protected override LorsaNor.NodeDef[] GetKeyArray()
 		{
 			LorsaNor.NodeDef[] returnArray;

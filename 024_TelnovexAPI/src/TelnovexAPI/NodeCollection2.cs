@@ -111,6 +111,10 @@ namespace TelnovexAPI
 			this.m_keyArray.CopyTo(someArray, arrayIndex);
 		}
 
+		public virtual void Add(Node item) { throw new NotImplementedException(); }
+		public virtual void Clear() { throw new NotImplementedException(); }
+		public virtual bool Remove(Node item) { throw new NotImplementedException(); }
+
 		#region IEnumerable<Node> Members
 
 		public virtual IEnumerator<Node> GetEnumerator()

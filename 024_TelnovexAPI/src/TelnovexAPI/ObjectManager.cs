@@ -286,6 +286,18 @@ namespace TelnovexAPI
             }
         }
 
+        internal ObjectManager(Database database)
+        {
+            m_database = database;
+            AppContext.get_Context(ref m_appContext);
+            Init();
+        }
+
+        internal ObjectManager(Transaction transaction) : this(transaction.Database)
+        {
+            m_transaction = transaction;
+        }
+
         private void Init()
         {
             m_objectMap = new Dictionary<Type, Dictionary<IDInt, List<WeakReference>>>();

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using FLUtilCS;
 using Telnovex;
-using ErrHand500;
 using Utility;
 
 namespace TelnovexAPI
@@ -164,6 +162,48 @@ namespace TelnovexAPI
         }
 
         /// <summary>
+        /// The modules that share one connection; the native site manager and its callbacks start
+        /// empty.
+        /// </summary>
+        internal OmegaDevice(IObjectMetadata initData, ref ConnectionInfo connectionInfo, LorsaNor.ModuleDef[] moduleDefArray)
+        {
+            m_objectMetadata = initData;
+            m_connectionInfo = connectionInfo;
+            m_moduleDefArray = moduleDefArray;
+            m_unitID = connectionInfo.Site_ID;
+            m_spOmegaSiteMgr = new OmegaSiteManagerPtr();
+            m_spCommParamsCallback = new CommParamsCallbackPtr();
+            m_spConnectionDlgCB = new OmegaConnectionDlgCBPtr();
+            m_spOmegaInterrogateDlgCB = new OmegaInterrogateDlgCBPtr();
+            m_spApplyDlgCB = new OmegaSiteApplyCBPtr();
+            m_spWirelessDlgCB = new WirelessDialogCBPtr();
+            m_spInterrogateParamsCB = new InterrogateParamsCBPtr();
+            m_spPreOmegaInterrogateDlgCB = new PreOmegaInterrogateDlgCBPtr();
+        }
+
+        /// <summary>
+        /// Same pattern as Disconnect.
+        /// </summary>
+        public virtual void Connect(string actionParameters)
+        {
+            RefCountedPointer context = default(RefCountedPointer);
+            m_objectMetadata.get_Context(ref context);
+            bool failed;
+            try
+            {
+                failed = !m_spOmegaSiteMgr.Target.Connect(context.Target.m_nSiteNum);
+            }
+            finally
+            {
+                context.Dispose();
+            }
+            if (failed) {
+                Utility.Logger.LogDebug("OmegaDevice::Connect(): exception thrown");
+                throw new TelnovexException("Cannot connect to device", ErrorCode.FL_GENERAL_ERROR);
+            }
+        }
+
+        /// <summary>
         /// The site number comes from the metadata context. The result is saved first so the
         /// context is released in the finally before anything is logged or thrown; a false return
         /// becomes a TelnovexException.
@@ -183,7 +223,7 @@ namespace TelnovexAPI
             }
             if (failed) {
                 Utility.Logger.LogDebug("OmegaDevice::Disconnect(): exception thrown");
-                throw new TelnovexException("Cannot disconnect from device", ErrorCode.ERR_UNHANDLED_EXCEPTION);
+                throw new TelnovexException("Cannot disconnect from device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 
@@ -206,7 +246,7 @@ namespace TelnovexAPI
             }
             if (failed) {
                 Utility.Logger.LogDebug("OmegaDevice::Interrogate(): exception thrown");
-                throw new TelnovexException("Cannot interrogate device", ErrorCode.ERR_UNHANDLED_EXCEPTION);
+                throw new TelnovexException("Cannot interrogate device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using FLUtilCS;
 using System.Windows.Forms;
 using Telnovex;
-using ErrHand500;
 using Utility;
 
 namespace TelnovexAPI
@@ -44,6 +42,28 @@ namespace TelnovexAPI
         #endregion
 
         #region Methods
+        internal PreOmegaDevice(IObjectMetadata initData, LorsaNor.UnitDef unitDef) : this(initData)
+        {
+        }
+
+        internal PreOmegaDevice(IObjectMetadata initData)
+        {
+            m_objectMetadata = initData;
+            m_spSiteMgr = new CSiteMgrPtr();
+            m_spConnectionDlgCallback = new ConnectionDlgCallbackPtr();
+            m_spCommParamsCallback = new CommParamsCallbackPtr();
+            m_spPreOmegaInerrogateDlgCB = new PreOmegaInterrogateDlgCBPtr();
+            m_spPreOmegaSiteApplyCallback = new PreOmegaSiteApplyCBPtr();
+        }
+
+        public virtual void Connect(string actionParameters)
+        {
+            if (!m_spSiteMgr.Target.Connect()) {
+                Utility.Logger.LogDebug("PreOmegaDevice::Connect(): exception thrown");
+                throw new TelnovexException("Cannot connect to device", ErrorCode.FL_GENERAL_ERROR);
+            }
+        }
+
         /// <summary>
         /// Unlike the Omega device, no site number is passed. A false return is logged and raised
         /// as a TelnovexException.
@@ -52,7 +72,7 @@ namespace TelnovexAPI
         {
             if (!m_spSiteMgr.Target.Disconnect()) {
                 Utility.Logger.LogDebug("PreOmegaDevice::Disconnect(): exception thrown");
-                throw new TelnovexException("Cannot disconnect from device", ErrorCode.ERR_UNHANDLED_EXCEPTION);
+                throw new TelnovexException("Cannot disconnect from device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 
@@ -60,7 +80,7 @@ namespace TelnovexAPI
         {
             if (!m_spSiteMgr.Target.Interrogate()) {
                 Utility.Logger.LogDebug("PreOmegaDevice::Interrogate(): exception thrown");
-                throw new TelnovexException("Cannot interrogate device", ErrorCode.ERR_UNHANDLED_EXCEPTION);
+                throw new TelnovexException("Cannot interrogate device", ErrorCode.FL_GENERAL_ERROR);
             }
         }
 

@@ -139,6 +139,14 @@ namespace TelnovexAPI
 
 		#endregion Constructors
 
+		/// <summary>
+		/// Runs in the native graph engine of the mixed assembly.
+		/// </summary>
+		public virtual void Execute()
+		{
+			Module1.ExecuteNativeTask(Type, m_state.Metadata, m_task);
+		}
+
 		#region Methods
 
 		#region Internal Methods

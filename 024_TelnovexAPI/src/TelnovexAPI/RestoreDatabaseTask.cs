@@ -5,7 +5,6 @@ using System;
 using Utility;
 using LorsaNor;
 using DatabaseTransfer;
-using DataMgr500;
 
     public class RestoreDatabaseTaskException : Exception
     {
@@ -92,6 +91,21 @@ using DataMgr500;
 		}
 
 		#endregion Constructors
+
+		/// <summary>
+		/// Restores from the archive the action data names through DatabaseTransfer.
+		/// </summary>
+		public virtual void Execute()
+		{
+			using (global::DatabaseTransfer.DatabaseTransfer transfer = new global::DatabaseTransfer.DatabaseTransfer())
+			{
+				transfer.PrepareScheduledArchive(dataStruct_);
+				if (!transfer.RunScheduledArchive())
+				{
+					throw new RestoreDatabaseTaskException("Restore failed");
+				}
+			}
+		}
 
 		#region PrivateMethods
 
@@ -402,7 +416,7 @@ using DataMgr500;
 					/// If this is going to be executed we need to pick
 					/// the actual value.  When doing the restore these
 					/// were assigned using the enum 'Operation'
-					dataStruct_.Op = Operation.RestoreOp;
+					dataStruct_.Op = Operation.Restore;
 					
 					if(actionData.Length >indx)
 						actionData = actionData.Substring(indx+1);

@@ -30,7 +30,7 @@ namespace TelnovexAPI
       COmegaNode nodeTreeEditor = new COmegaNode(m_state.Metadata.Connection);
       // The task list is reached through the tree node, so a missing node stops construction
       // rather than leaving m_nodeID unset.
-      bool wasFound = nodeTreeEditor.GetNodeIDOnTypeAndPointer(transaction, ENUM_NODE_TYPE_EX.SITE_SCHEDULE_TIME_EX, id, ref m_nodeID);
+      bool wasFound = nodeTreeEditor.GetNodeIDOnTypeAndPointer(transaction, ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME, id, ref m_nodeID);
       if (wasFound == false)
       {
         throw new UnexpectedException("Could not get NodeID needed for members of ScheduledTime");
@@ -66,7 +66,7 @@ namespace TelnovexAPI
     /// <summary>
     /// These setters change only the in-memory record and post no change notice.
     /// </summary>
-    public virtual DayOfWeek DayOfWeek { get { return m_scheduleTime.m_eDayOfWeek; } set { m_scheduleTime.m_eDayOfWeek = value; } }
+    public virtual DayOfWeek DayOfWeek { get { return (DayOfWeek)m_scheduleTime.m_eDayOfWeek; } set { m_scheduleTime.m_eDayOfWeek = (ENUM_DAY_EX)value; } }
     public virtual short DayOfMonth { get { return m_scheduleTime.m_sDayOfMonth; } set { m_scheduleTime.m_sDayOfMonth = value; } }
     public virtual short MinutesAfterHour { get { return m_scheduleTime.m_sMinutesAfterHour; } set { m_scheduleTime.m_sMinutesAfterHour = value; } }
 
@@ -103,22 +103,22 @@ namespace TelnovexAPI
       ValueType last = null;
       switch (m_scheduleTime.m_eRepeatInterval)
       {
-        case ENUM_SCHEDULE_REPEAT_EX.NONE_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL:
           last = now;
           break;
-        case ENUM_SCHEDULE_REPEAT_EX.ONCE_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE:
           last = m_scheduleTime.m_dtStart;
           break;
-        case ENUM_SCHEDULE_REPEAT_EX.HOUR_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_HOURLY:
           last = CalcNextScheduledHour(ref m_scheduleTime, now);
           break;
-        case ENUM_SCHEDULE_REPEAT_EX.DAY_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY:
           last = CalcNextScheduledDay(ref m_scheduleTime, now);
           break;
-        case ENUM_SCHEDULE_REPEAT_EX.WEEK_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_WEEKLY:
           last = CalcNextScheduledWeek(ref m_scheduleTime, now);
           break;
-        case ENUM_SCHEDULE_REPEAT_EX.MONTH_EX:
+        case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MONTHLY:
           last = CalcNextScheduledMonth(ref m_scheduleTime, now);
           break;
         default:
@@ -130,7 +130,7 @@ namespace TelnovexAPI
 
     private ValueType CalcNextScheduledWeek(ref CScheduleTimeEx scheduleTime, ValueType now)
     {
-      bool weekly = (scheduleTime.m_eRepeatInterval == ENUM_SCHEDULE_REPEAT_EX.WEEK_EX);
+      bool weekly = (scheduleTime.m_eRepeatInterval == ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_WEEKLY);
       System.Diagnostics.Debug.Assert(weekly);
 
       CScheduleTimeEx node = scheduleTime;
@@ -140,7 +140,7 @@ namespace TelnovexAPI
           node.m_dtStart.Hour, node.m_dtStart.Minute, 0);
       DateTime datetimeFuture = datetimeNow;
 
-      DayOfWeek calcDayOfWeek = node.m_eDayOfWeek;    // Day of the week we need to execute on
+      DayOfWeek calcDayOfWeek = (DayOfWeek)node.m_eDayOfWeek;    // Day of the week we need to execute on
       // Shifts to the target weekday within the current Sunday-based week. For example, from
       // Thursday (4) with a Monday target (1) the shift is -3 days.
       datetimeFuture = datetimeFuture.AddDays(calcDayOfWeek - currentDate.DayOfWeek);         // Go back into the past or into the future
@@ -152,9 +152,39 @@ namespace TelnovexAPI
       return datetimeFuture.AddDays(7.0);
     }
 
+    private ValueType CalcNextScheduledDay(ref CScheduleTimeEx scheduleTime, ValueType now)
+    {
+      // The first of the days ticked (every day when none is) at the start's hour and minute.
+      DateTime currentDate = (DateTime)now;
+      bool anyDay = scheduleTime.MapDaysToInt16() == 0;
+      for (DateTime day = currentDate.Date; ; day = day.AddDays(1.0))
+      {
+        DateTime next = new DateTime(day.Year, day.Month, day.Day, scheduleTime.m_dtStart.Hour, scheduleTime.m_dtStart.Minute, 0);
+        if (next >= currentDate && (anyDay || (scheduleTime.MapDaysToInt16() & (1 << (int)day.DayOfWeek)) != 0))
+        {
+          return next;
+        }
+      }
+    }
+
+    private ValueType CalcNextScheduledMonth(ref CScheduleTimeEx scheduleTime, ValueType now)
+    {
+      // The day of the month (the last day in a shorter month) at the start's hour and minute.
+      DateTime currentDate = (DateTime)now;
+      for (DateTime month = new DateTime(currentDate.Year, currentDate.Month, 1); ; month = month.AddMonths(1))
+      {
+        int day = Math.Min((int)scheduleTime.m_sDayOfMonth, DateTime.DaysInMonth(month.Year, month.Month));
+        DateTime next = new DateTime(month.Year, month.Month, day, scheduleTime.m_dtStart.Hour, scheduleTime.m_dtStart.Minute, 0);
+        if (next >= currentDate)
+        {
+          return next;
+        }
+      }
+    }
+
     private ValueType CalcNextScheduledHour(ref CScheduleTimeEx scheduleTime, ValueType now)
     {
-      bool hourly = (scheduleTime.m_eRepeatInterval == ENUM_SCHEDULE_REPEAT_EX.HOUR_EX);
+      bool hourly = (scheduleTime.m_eRepeatInterval == ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_HOURLY);
       System.Diagnostics.Debug.Assert(hourly);
 
       DateTime currentDate = (DateTime)now;
@@ -173,6 +203,10 @@ namespace TelnovexAPI
 
     internal class Factory
     {
+      public static ScheduledTime Create(IObjectMetadata initData, NodeDef key)
+      {
+        return new ScheduledTime(initData, (ScheduleTimeID)key.Pointer);
+      }
     }
   }
 }

@@ -45,6 +45,10 @@ namespace TelnovexAPI
       m_keyArray.CopyTo(someArray, arrayIndex);
     }
 
+    public virtual void Add(ScheduledTime item) { throw new NotImplementedException(); }
+    public virtual void Clear() { throw new NotImplementedException(); }
+    public virtual bool Remove(ScheduledTime item) { throw new NotImplementedException(); }
+
     public virtual int Count
     {
       get

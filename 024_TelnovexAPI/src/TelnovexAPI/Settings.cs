@@ -2,11 +2,8 @@ using Utility;
 using LorsaNor;
 using ImportLib;
 using BrasaVia;
-using CRMMDeviceInfo;
 using MGDUtilLib;
 using System.Drawing.Printing;
-using Printlib.PCL5;
-using Printlib.Extension;
 using Newtonsoft.Json;
 
 namespace TelnovexAPI

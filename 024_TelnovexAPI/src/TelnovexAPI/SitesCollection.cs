@@ -46,6 +46,10 @@ namespace TelnovexAPI
       m_keyArray.CopyTo(someArray, arrayIndex);
     }
 
+    public virtual void Add(Site item) { throw new NotImplementedException(); }
+    public virtual void Clear() { throw new NotImplementedException(); }
+    public virtual bool Remove(Site item) { throw new NotImplementedException(); }
+
     public virtual int Count
     {
       get
@@ -141,6 +145,12 @@ namespace TelnovexAPI
   internal partial class SitesCollection : SiteCollection, IIndexedCollection<Site, SiteID>
   {
     private IObjectMetadata m_objMetadata;
+
+    internal SitesCollection(IObjectMetadata initData)
+      : base(initData.GetNewObjectState(typeof(SitesCollection), NullObjectID.ID))
+    {
+      m_objMetadata = initData;
+    }
 
     protected override SiteDef[] GetKeyArray()
     {

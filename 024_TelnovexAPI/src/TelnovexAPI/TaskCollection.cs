@@ -12,6 +12,12 @@ namespace TelnovexAPI
 		private Transaction m_transaction;
 		private LorsaNor.NodeID m_parentNodeID;
 
+		internal TaskCollection(IObjectMetadata initData, ref LorsaNor.NodeID parentNodeID)
+			: base(initData.GetNewObjectState(typeof(TaskCollection), parentNodeID))
+		{
+			m_parentNodeID = parentNodeID;
+		}
+
 		/// <summary>
 		/// Tasks are loaded as the child node definitions of the parent node, inside the metadata's
 		/// current transaction.

@@ -100,6 +100,10 @@ namespace TelnovexAPI
 			this.m_keyArray.CopyTo(someArray, arrayIndex);
 		}
 
+		public virtual void Add(ITask item) { throw new NotImplementedException(); }
+		public virtual void Clear() { throw new NotImplementedException(); }
+		public virtual bool Remove(ITask item) { throw new NotImplementedException(); }
+
 		#region IEnumerable<ITask> Members
 
 		public virtual IEnumerator<ITask> GetEnumerator()

@@ -236,6 +236,12 @@ namespace TelnovexAPI
         private partial class DeviceCollection : global::TelnovexAPI.DeviceCollection
         {
             private LorsaNor.SiteID m_siteId;
+
+            internal DeviceCollection(IObjectMetadata initData, LorsaNor.SiteID siteId)
+                : base(initData.GetNewObjectState(typeof(DeviceCollection), siteId))
+            {
+                m_siteId = siteId;
+            }
             #region DeviceCollection Members
 
             // Generate an array of devices
@@ -260,6 +266,17 @@ namespace TelnovexAPI
     {
         private ModuleDef[] m_moduleDefArray;
         private IObjectState m_state;
+
+        internal ModuleCollection(IObjectMetadata initData, SiteID siteId, ModuleDef[] moduleDefArray)
+            : this(initData.GetNewObjectState(typeof(ModuleCollection), siteId), moduleDefArray)
+        {
+        }
+
+        private ModuleCollection(IObjectState state, ModuleDef[] moduleDefArray) : base(state)
+        {
+            m_state = state;
+            m_moduleDefArray = moduleDefArray;
+        }
 
         #region IModuleCollection Members
 
@@ -370,6 +387,18 @@ namespace TelnovexAPI
             }
         }
         #endregion
+
+        /// <summary>
+        /// The native half set up its MFC frame here; the managed build has none.
+        /// </summary>
+        private static void InitMLFrame()
+        {
+        }
+
+        private static Utility.PrintSettings GetDefaultPrinterSettings()
+        {
+            return new Utility.PrintSettings();
+        }
 
         private static System.Boolean m_isInitialized = false;
         private static Utility.PrintSettings m_printSettings;

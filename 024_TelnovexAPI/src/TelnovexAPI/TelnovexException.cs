@@ -7,6 +7,12 @@ namespace TelnovexAPI
 		private string m_errorMessage;
 		private Telnovex.ErrorCode m_errorCode;
 
+		public TelnovexException(string message, Telnovex.ErrorCode errorCode) : base(message)
+		{
+			m_errorMessage = message;
+			m_errorCode = errorCode;
+		}
+
 		public virtual string ErrorMessage
 		{
 			get { return m_errorMessage; }

@@ -85,12 +85,12 @@ namespace WakeProcess
         {
             ITask task = null;
             CLog log = null;
-            Database db = null;
+            TelnovexAPI.Database db = null;
 
             try
             {
                 // connect to db
-                db = Database.ConnectDatabase(connectString);
+                db = TelnovexAPI.Database.ConnectDatabase(connectString);
 
                 // Get Task and Log objects
                 task = db.Model.GetScheduledTask(scheduleTaskID);
