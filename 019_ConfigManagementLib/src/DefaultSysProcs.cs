@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using LorsaNor;
 
 namespace ConfigManagementLib
@@ -158,5 +160,13 @@ namespace ConfigManagementLib
             new QUAL_DEF("2194",    "Modbus",           15, ENUM_PRIMARY_QUAL.MODBUS_SYS_PRO,    ENUM_SUB_QUAL.NO_SUB_TYPE),
             new QUAL_DEF("2194",    "EquEval",          20, ENUM_PRIMARY_QUAL.EQUEVAL_SYS_PRO,  ENUM_SUB_QUAL.NO_SUB_TYPE)
         };
+
+        /// <summary>
+        /// The rows of one model, in table order.
+        /// </summary>
+        public static IEnumerable<QUAL_DEF> ForModel(string model)
+        {
+            return qualDef_.Where(q => q.model_ == model);
+        }
     }
 }

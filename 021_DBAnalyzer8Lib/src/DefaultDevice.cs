@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ConfigManagementLib;
 
 namespace DBAnalyzer8Lib
 {
@@ -15,6 +16,16 @@ namespace DBAnalyzer8Lib
         public DefaultDevice(long neuronID)
         {
             neuronID_ = neuronID;
+        }
+
+        /// <summary>
+        /// Adds the model's rows of ConfigManagementLib's default sysproc table; their config files
+        /// hold only the process name.
+        /// </summary>
+        protected void AddDefaultSysProcs(string model)
+        {
+            foreach (QUAL_DEF q in DefaultSysProcs.ForModel(model))
+                sysProcs_.Add(new SysProcInfo(q.omegaSPID_, q.primaryQual_, q.subQual_, "!SPN\n\"" + q.sysProcName_ + "\"\n", "", ""));
         }
 
         /// <summary>
