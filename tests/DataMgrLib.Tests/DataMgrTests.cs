@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using DataMgrLib;
 using LorsaNor;
+using Utility;
 using Xunit;
 
 namespace DataMgrLib.Tests
@@ -138,6 +139,45 @@ namespace DataMgrLib.Tests
             Assert.Equal(1, new CalcFlow(Conn).Calculate(null, level, new DataSetID(0), flow, t0, t0.AddHours(1)));
             DataSample result = new Data(Conn).GetDataEditedSupersedesOriginal(null, flow).Single();
             Assert.Equal(0.4419417 * 0.028316847, result.reading, 6);
+        }
+
+        // Device in feet and cfs; one level per flume family, worked from the fitted coefficients.
+        // Palmer-Bowlus 4 in (type 1, size 0), c0 + c1/H + c2 H^2 fitted to 1.68 H^1.9:
+        // 0.2 ft -> 0.001873 - 0.0000483 / 0.2 + 1.9382 * 0.04 = 0.0791595 cfs (rating 0.07893).
+        // Trapezoidal 12 in 45 degree SRC (type 6, size 2), c0 + c1 H^2 + c2 H^3 fitted to
+        // 0.05 + 0.63 H^1.5 + 3.23 H^2.5: 0.5 ft -> 0.0511 + 2.6351 * 0.25 + 1.1585 * 0.125
+        // = 0.8546875 cfs (rating 0.84373).
+        [Theory]
+        [InlineData(1, 0, 0.2, 0.0791595)]
+        [InlineData(6, 2, 0.5, 0.8546875)]
+        public void CalcFlow_FlumeRating_FromLevel(int type, int size, double feet, double cfs)
+        {
+            ModuleDef module; DataSetID level, flow;
+            MakeSite("Flume", out module, out level, out flow);
+            SetPrimaryDevice(flow, ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_FLUME, type, size, ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_FEET, ENUM_FLOW_UNITS_EX.FLOW_UNITS_CFS);
+            DateTime t0 = new DateTime(2021, 3, 1, 8, 0, 0);
+            WriteLevel(module, level, t0, feet * 0.3048, 0);
+
+            Assert.Equal(1, new CalcFlow(Conn).Calculate(null, level, new DataSetID(0), flow, t0, t0.AddHours(1)));
+            Assert.Equal(cfs * 0.028316847, new Data(Conn).GetDataEditedSupersedesOriginal(null, flow).Single().reading, 6);
+        }
+
+        // A trapezoidal size past the four the size list names has no rating: its flow is 0 and
+        // the log names the device and the size.
+        [Fact]
+        public void CalcFlow_TrapezoidalSizeOutsideTheList_GivesZeroAndIsLogged()
+        {
+            int size = new Random().Next(100, 1000000);
+            ModuleDef module; DataSetID level, flow;
+            MakeSite("Flume", out module, out level, out flow);
+            SetPrimaryDevice(flow, ENUM_PRIMARY_DEVICE_EX.PRIMARY_DEVICE_FLUME, 6, size, ENUM_LEVEL_UNITS_EX.LEVEL_UNITS_FEET, ENUM_FLOW_UNITS_EX.FLOW_UNITS_CFS);
+            DateTime t0 = new DateTime(2021, 3, 1, 8, 0, 0);
+            WriteLevel(module, level, t0, 0.1524, 0);
+
+            Assert.Equal(1, new CalcFlow(Conn).Calculate(null, level, new DataSetID(0), flow, t0, t0.AddHours(1)));
+            Assert.Equal(0.0, new Data(Conn).GetDataEditedSupersedesOriginal(null, flow).Single().reading);
+            Assert.Contains(Directory.GetFiles(Logger.tempPath(), "*FLLog_*.log"),
+                f => File.ReadAllText(f).Contains("no rating is known for trapezoidal flume size " + size + ";"));
         }
     }
 }

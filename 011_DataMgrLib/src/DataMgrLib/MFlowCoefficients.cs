@@ -151,16 +151,35 @@ namespace DataMgrLib
 			this.vSetPowerLaw(adC[nSize], adN[nSize]);
 		}
 
-		protected void vFlumePalmerCoefficients(int nSize)
+		/// <summary>
+		/// Free-flow 4 in Palmer-Bowlus rating (size 0), Q = 1.68 H^1.9, fitted within 1.9% from
+		/// 0.033 to 0.25 ft (0.1 D to 0.75 D) to c0 + c1/H + c2 H^2, read by
+		/// dFlumePalmerLevelToFlow. The ratings of the 6 in to 48 in sizes are not held here.
+		/// </summary>
+		protected unsafe void vFlumePalmerCoefficients(int nSize)
 		{
-			this.vNoRating("Palmer-Bowlus flume", nSize);
+			if (nSize != 0)
+			{
+				this.vNoRating("Palmer-Bowlus flume", nSize);
+				return;
+			}
+			this.m_adCoef[0] = 0.001873;
+			this.m_adCoef[1] = -0.0000483;
+			this.m_adCoef[2] = 1.9382;
+			this.m_adCoef[3] = 0.0;
 		}
 
+		/// <summary>
+		/// The Leopold-Lagco K and n of each size are the flume maker's and are not held here.
+		/// </summary>
 		protected void vFlumeLeopoldCoefficients(int nSize)
 		{
 			this.vNoRating("Leopold-Lagco flume", nSize);
 		}
 
+		/// <summary>
+		/// The HS, H and HL ratings (USDA Agriculture Handbook 224 tables) are not held here.
+		/// </summary>
 		protected void vFlumeHSCoefficients(int nSize)
 		{
 			this.vNoRating("HS flume", nSize);
@@ -176,11 +195,34 @@ namespace DataMgrLib
 			this.vNoRating("HL flume", 0);
 		}
 
-		protected void vFlumeTrapezoidalCoefficients(int nSize)
+		/// <summary>
+		/// Free-flow trapezoidal ratings (Robinson and Chamberlain) for the large 60 degree V, 2 in
+		/// 45 degree WSC, 12 in 45 degree SRC and extra large 60 degree V flumes (sizes 0 to 3):
+		/// Q = 1.55 H^2.58 for both 60 degree V flumes, 3.32 H^2.18 for the WSC and
+		/// 0.05 + 0.63 H^1.5 + 3.23 H^2.5 for the SRC. dFlumeTrapezoidalLevelToFlow reads a power law
+		/// for size 3, a cubic for size 1 and c0 + c1 H^2 + c2 H^3 for sizes 0 and 2; those are
+		/// fitted within 3.3% (0.1 to 1.0 ft), 1.3% (0.034 to 1.0 ft) and 2.3% (0 to 1.5 ft).
+		/// </summary>
+		protected unsafe void vFlumeTrapezoidalCoefficients(int nSize)
 		{
-			this.vNoRating("trapezoidal flume", nSize);
+			double[,] adC = { { -0.00142, 0.418, 1.1837, 0.0 }, { 0.000956, -0.05479, 2.5851, 0.8298 }, { 0.0511, 2.6351, 1.1585, 0.0 } };
+			if (nSize == 3)
+			{
+				this.vSetPowerLaw(1.55, 2.58);
+				return;
+			}
+			if (nSize < 0 || nSize >= 3)
+			{
+				this.vNoRating("trapezoidal flume", nSize);
+				return;
+			}
+			for (int i = 0; i < 4; i++)
+				this.m_adCoef[i] = adC[nSize, i];
 		}
 
+		/// <summary>
+		/// The flow insert and Thelmar weir ratings are their makers' tables and are not held here.
+		/// </summary>
 		protected double dFlowInsertLevelToFlow(double dLevel, int nType, int nSize)
 		{
 			this.vNoRating("flow insert type " + nType, nSize);
