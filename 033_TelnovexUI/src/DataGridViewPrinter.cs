@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace Telnovex.UI
 {
     /// <summary>
-    /// Prints a grid page by page, as LogForm and RecentMeasurementForm call it (missing from the
-    /// first commit): the title on the first page, the column headers on every page, the rows at
+    /// Prints a grid page by page, as LogForm and RecentMeasurementForm call it (its source is not
+    /// in the suite): the title on the first page, the column headers on every page, the rows at
     /// the grid's column widths and an optional page number. DrawDataGridView draws one page and
     /// returns true while rows are left for another.
     /// </summary>

@@ -4,8 +4,8 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Gigasoft.ProEssentials;
 
-// The diagnostic panels and print document CMDiagnosticControl and CMDiagnosticControl2 use and
-// the first commit lacks (written from those two callers).
+// The diagnostic panels and print document CMDiagnosticControl and CMDiagnosticControl2 use, whose
+// source is not in the suite (written from those two callers).
 namespace Telnovex.UI
 {
 	/// <summary>Shows one text section of a diagnostic record.</summary>

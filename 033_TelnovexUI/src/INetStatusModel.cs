@@ -4,8 +4,8 @@ namespace Telnovex.UI
 	public delegate void ModelUpdatedHandler();
 
 	/// <summary>
-	/// The network communication counters OmegaNetComDialog shows (missing from the first commit;
-	/// written from that dialog, the one caller).
+	/// The network communication counters OmegaNetComDialog shows (its source is not in the
+	/// suite; written from that dialog, the one caller).
 	/// </summary>
 	public interface INetStatusModel
 	{

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Telnovex.MGDIntegration;
 
-// The dialogs RecentMeasurementForm and MGDMeasurmentsCtrl open and the first commit lacks,
+// The dialogs RecentMeasurementForm and MGDMeasurmentsCtrl open, whose source is not in the suite,
 // written from those callers: each works on a copy and hands it back on OK.
 namespace Telnovex.UI
 {

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using DataTypeLib;
 using LorsaNor;
 
-// What RecentMeasurementForm calls and the first commit lacks: its GetConversion method and the
-// two row comparers its sort uses.
+// What RecentMeasurementForm calls and its other files do not define: its GetConversion method
+// and the two row comparers its sort uses.
 namespace Telnovex.UI
 {
     public partial class RecentMeasurementForm

@@ -9,7 +9,7 @@ using Telnovex.MGDIntegration;
 namespace Telnovex.UI
 {
     /// <summary>
-    /// The binding source the MGD property pages bind to (missing from the first commit; written
+    /// The binding source the MGD property pages bind to (its source is not in the suite; written
     /// from its callers). It shows each property of the data source that carries a
     /// DataTypeAttribute in the display units of UnitsMap, adds a "&lt;Name&gt;UnitsText" property
     /// with the display unit's abbreviation, checks the attribute's minimum and maximum, and holds

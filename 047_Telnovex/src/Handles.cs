@@ -1,8 +1,8 @@
 // The rest of the reference-counted handles of Constructed_Types.cs (their constructors and
-// DeleteReference), and the two handles the wrappers name that the first commit lacks:
-// ConfigurationPointer (MGDConfiguration) and ProfileSettingsHandle (MGDProfileSettings). Each
-// handle points at a counter block (count, then the native object); the last reference destroys
-// the object.
+// DeleteReference), and the two handles the wrappers name that the decompiled code does not
+// define (native code not in the suite): ConfigurationPointer (MGDConfiguration) and
+// ProfileSettingsHandle (MGDProfileSettings). Each handle points at a counter block (count, then
+// the native object); the last reference destroys the object.
 
 public sealed partial class DataReadingHandle
 {

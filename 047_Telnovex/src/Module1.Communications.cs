@@ -8,14 +8,14 @@ using System.Threading;
 using Telnovex.MGDIntegration;
 using Telnovex.NORVIVOIntegration;
 
-// The communications functions NORVIVOCommunications calls, which the first commit lacks. The
+// The communications functions NORVIVOCommunications calls, native code not in the suite. The
 // meter is reached over the serial port of the configuration (Direct), or over TCP at its external
 // address ("host" or "host:port", port 23 by default) for the network connection type (3); a
 // modem link is not available. Connect wakes the meter with a carriage return and waits for its
 // '>' prompt; real-time collection decodes the ensembles the meter sends into the real-time data
 // set and raises ReadingReceived and MonitoringEventRecdMessage for each one. Commands with
 // meter-specific syntax (download, erase, sleep, restart, program, quick data, pass-through) are
-// not in the first commit: they fail and NORVIVOCommunications throws.
+// native code not in the suite: they fail and NORVIVOCommunications throws.
 internal unsafe partial class Module1
 {
     sealed class DeviceLink

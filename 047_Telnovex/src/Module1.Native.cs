@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-// Native functions of the mixed assembly that the decompiled code calls and the first commit
-// lacks: the MFC arrays and strings, the configuration's segment and point getters, the
+// Native functions of the mixed assembly that the decompiled code calls, whose native code is not
+// in the suite: the MFC arrays and strings, the configuration's segment and point getters, the
 // ensemble decoder of a data reading, the data set, and the handle counters. Readings are
 // instrument ensembles in the RDI PD0 layout the readers of Module1.3 follow (fixed leader at zda,
 // cells at +9, cell length at +12, bin 1 at +32; velocity, correlation, intensity and percent-good
@@ -366,7 +366,7 @@ internal unsafe partial class Module1
     }
 
     // The discharge, level and flow-model blocks are sections the decoder above does not locate
-    // (their ids are not in the first commit), so their values read as missing.
+    // (their ids are in native code not in the suite), so their values read as missing.
     internal static double ans(CMGDDataReading* c, int nItem) { return Missing; }
     internal static int HasLevelData(CMGDDataReading* c) { return 0; }
     internal static double GetLevel(CMGDDataReading* c) { return Missing; }
@@ -472,29 +472,29 @@ internal unsafe partial class Module1
         return crc;
     }
 
-    // ---- Native code the first commit does not hold and no job reaches
+    // ---- Native code not in the suite, which no job reaches
 
-    static NotSupportedException NotInFirstCommit(string name)
+    static NotSupportedException NativeCodeMissing(string name)
     {
-        return new NotSupportedException(name + ": the native code is not in the first commit");
+        return new NotSupportedException(name + ": the native code is not in the suite");
     }
 
-    internal static void apn(CMGDGeometry* c, int n) { throw NotInFirstCommit("CMGDGeometry reset"); }
-    internal static void abv(CMGDCommunications* c) { throw NotInFirstCommit("timeout loop"); }
-    internal static void RunSocketLoop(CMGDSocket* c) { throw NotInFirstCommit("socket loop"); }
-    internal static void aok(CMGDFlowProfile* c) { throw NotInFirstCommit("flow table"); }
-    internal static double GetDelayTime(CMGDProfileSettings* c, int n) { throw NotInFirstCommit("delay time"); }
-    internal static double GetPointX(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetPointY(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetPointVelocity(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetRectTop(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetRectBottom(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetRectLeft(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetRectRight(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
-    internal static double GetRectVelocity(CMGDFlowProfile* c, int i) { throw NotInFirstCommit("flow table"); }
+    internal static void apn(CMGDGeometry* c, int n) { throw NativeCodeMissing("CMGDGeometry reset"); }
+    internal static void abv(CMGDCommunications* c) { throw NativeCodeMissing("timeout loop"); }
+    internal static void RunSocketLoop(CMGDSocket* c) { throw NativeCodeMissing("socket loop"); }
+    internal static void aok(CMGDFlowProfile* c) { throw NativeCodeMissing("flow table"); }
+    internal static double GetDelayTime(CMGDProfileSettings* c, int n) { throw NativeCodeMissing("delay time"); }
+    internal static double GetPointX(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetPointY(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetPointVelocity(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetRectTop(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetRectBottom(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetRectLeft(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetRectRight(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
+    internal static double GetRectVelocity(CMGDFlowProfile* c, int i) { throw NativeCodeMissing("flow table"); }
 
-    // The profiling computations for meter types 1 and 3 are not in the first commit: the settings
-    // stay reset and CalculateProfilingSettings reports false.
+    // The profiling computations for meter types 1 and 3 are native code not in the suite: the
+    // settings stay reset and CalculateProfilingSettings reports false.
     internal static int ComputeStandardSettings(CMGDProfileSettings* c, CMGDConfiguration* pConfig, int iSoundSpeed, int iFreq) { return 0; }
     internal static int ComputeAdvancedSettings(CMGDProfileSettings* c, CMGDConfiguration* pConfig) { return 0; }
 }

@@ -82,6 +82,46 @@ namespace FLServerCnfg2.Tests
             }
         }
 
+        // Start on a new alarms server row creates the row's service and starts it under the same
+        // name. No service control manager here: the start fails and the name it asked for is logged.
+        [Fact]
+        public void AlarmsServer_NewRow_StartsTheServiceItCreated()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                Controller c = new Controller();
+                Assert.True(c.AddDatabase("MSSQLServer", "sa", "secret", "srv1", "Telnovex"));
+                Assert.True(c.WriteCfgFile(path));
+                Assert.True(c.ReadCfgFile(path));   // the file the window opens at start
+                using (MainForm form = new MainForm())
+                {
+                    MethodInfo handler(string name) => typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                    DataGridView grid = (DataGridView)form.Controls.Find("dgv_as_GridView", true)[0];
+                    handler("b_as_Add_Click").Invoke(form, new object[] { null, EventArgs.Empty });
+                    DataGridViewRow row = grid.SelectedRows[0];
+                    string[] fields = { "smtp.example.com", "alarms", "secret", "alarms@example.com", "Site A", c.Databases[0].Connection };
+                    for (int i = 0; i < fields.Length; i++)
+                        row.Cells[i + 1].Value = fields[i];
+                    // The form writes the number of the service it created into the row's first cell.
+                    string created = null;
+                    grid.CellValueChanged += (s, e) => { if (e.ColumnIndex == 0) created = "FLAlarmsServer." + grid.Rows[e.RowIndex].Cells[0].Value; };
+                    string marker = "alarms start " + Guid.NewGuid().ToString("N");
+                    Utility.Logger.LogError(marker);
+
+                    CloseDialogs(() => handler("b_as_StartStop_Click").Invoke(form, new object[] { null, EventArgs.Empty }));
+
+                    Assert.NotNull(created);
+                    string log = Directory.GetFiles(Utility.Logger.tempPath(), "*FLLog_*.log").Select(File.ReadAllText).Single(t => t.Contains(marker));
+                    Assert.Contains("Cannot start service " + created + " ", log.Substring(log.IndexOf(marker)));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // No server here: the form shows the driver's error (Mono's SqlClient finds no SQL Server,
         // its OracleClient no Oracle client library) instead of the success message.
         [Theory]

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using LorsaNor;
 using Telnovex.MGDIntegration;
 
-// The channel panels ChannelCtrl shows and the first commit lacks (written from ChannelCtrl and
-// TrapezoidalChannelCtrl, whose layout and bindings they follow).
+// The channel panels ChannelCtrl shows, whose source is not in the suite (written from ChannelCtrl
+// and TrapezoidalChannelCtrl, whose layout and bindings they follow).
 namespace Telnovex.UI.ChannelCtrl
 {
     /// <summary>

@@ -1,8 +1,7 @@
-// FLServerCnfgLib, which FLServerCnfg2 uses, is missing from the first commit; written from its
+// FLServerCnfgLib, which FLServerCnfg2 uses, is not in the suite; written from its
 // callers (Controller, MainForm): the alarms server service instances of this server.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.ServiceProcess;
 using Microsoft.Win32;
 
@@ -57,14 +56,9 @@ namespace FLServerCnfgLib
             AlarmsServers = list;
         }
 
-        /// <summary>
-        /// Index 0 (a row not yet created) takes the next index after the known services.
-        /// </summary>
         public bool CreateAlarmsServer(int index, String smtpServer, String user, String password, String fromMail,
                                 String name, String database, out String serviceName)
         {
-            if (index == 0)
-                index = (AlarmsServers.Count == 0) ? 1 : AlarmsServers.Max(a => a.Index) + 1;
             serviceName = ServicePrefix + index;
             if (!ServiceHost.Create(serviceName, ServiceExe))
                 return false;

@@ -1,4 +1,4 @@
-// FLServerCnfgLib, which FLServerCnfg2 uses, is missing from the first commit; written from its
+// FLServerCnfgLib, which FLServerCnfg2 uses, is not in the suite; written from its
 // callers (Controller, MainForm): the IP listener service instances of this server.
 using System;
 using System.Collections.Generic;

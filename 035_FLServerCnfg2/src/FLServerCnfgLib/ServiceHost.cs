@@ -1,4 +1,4 @@
-// FLServerCnfgLib, which FLServerCnfg2 uses, is missing from the first commit; written from its
+// FLServerCnfgLib, which FLServerCnfg2 uses, is not in the suite; written from its
 // callers (Controller, MainForm). The service control manager helpers its two service managers share.
 using System;
 using System.Diagnostics;

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace ChannelCtrl.Resources
 {
     /// <summary>
-    /// The channel pictures ChannelCtrl shows (missing from the first commit): blank placeholders.
+    /// The channel pictures ChannelCtrl shows (the pictures are not in the suite): blank placeholders.
     /// </summary>
     internal class BitmapResources
     {

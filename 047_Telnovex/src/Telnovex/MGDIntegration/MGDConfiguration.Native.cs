@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace Telnovex.MGDIntegration
 {
     // The members of MGDConfiguration its callers use (MGDUtilLib.FLConversions, 024, 033) and the
-    // first commit lacks: the constructors, the text settings and the advanced commands. The text
-    // settings are CStrings of the native record, so null reads back as "".
+    // decompiled class lacks (native code not in the suite): the constructors, the text settings
+    // and the advanced commands. The text settings are CStrings of the native record, so null reads
+    // back as "".
     public partial class MGDConfiguration
     {
         public MGDConfiguration(MGDMeterType meterType)

@@ -3,7 +3,8 @@ using Telnovex.NORVIVOIntegration;
 
 namespace Telnovex.MGDIntegration
 {
-    // The reading lookup its callers (033) use and the first commit lacks.
+    // The reading lookup its callers (033) use and the decompiled class lacks (native code not in
+    // the suite).
     public partial class MGDDataSet
     {
         /// <summary>

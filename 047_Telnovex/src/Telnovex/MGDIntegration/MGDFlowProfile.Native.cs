@@ -1,6 +1,7 @@
 namespace Telnovex.MGDIntegration
 {
-    // The constructor the first commit lacks: a reset native profile.
+    // The constructor the decompiled class lacks (native code not in the suite): a reset native
+    // profile.
     public unsafe partial class MGDFlowProfile
     {
         public MGDFlowProfile()

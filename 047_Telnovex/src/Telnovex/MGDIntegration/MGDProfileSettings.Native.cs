@@ -1,6 +1,7 @@
 namespace Telnovex.MGDIntegration
 {
-    // The constructor its callers (033) use and the first commit lacks: reset native settings.
+    // The constructor its callers (033) use and the decompiled class lacks (native code not in the
+    // suite): reset native settings.
     public unsafe partial class MGDProfileSettings
     {
         public MGDProfileSettings()

@@ -2,9 +2,10 @@ using System;
 using Telnovex.MGDIntegration;
 
 namespace Telnovex.NORVIVOIntegration {
-  // The members of NORVIVOCommunications its other part calls or its callers use and the first
-  // commit lacks: the constructor, ExceptionTest, the four-argument Download and the firmware and
-  // voltage IMGDDeviceCommunications reports (from the newest real-time reading).
+  // The members of NORVIVOCommunications its other part calls or its callers use and the decompiled
+  // class lacks (native code not in the suite): the constructor, ExceptionTest, the four-argument
+  // Download and the firmware and voltage IMGDDeviceCommunications reports (from the newest
+  // real-time reading).
   public partial class NORVIVOCommunications {
     public unsafe NORVIVOCommunications (MGDConfiguration configuration) {
       m_pNorvivoCommunications = Module1.NewCommunications ();

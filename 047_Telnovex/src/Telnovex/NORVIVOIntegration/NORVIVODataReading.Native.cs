@@ -1,8 +1,8 @@
 using System;
 
 namespace Telnovex.NORVIVOIntegration {
-  // The constructors and the time stamp the callers (021, 033, MGDDataSet) use and the first
-  // commit lacks.
+  // The constructors and the time stamp the callers (021, 033, MGDDataSet) use and the decompiled
+  // class lacks (native code not in the suite).
   public partial class NORVIVODataReading {
     /// <summary>An empty reading; bytes come through AddByte or Data.</summary>
     unsafe public NORVIVODataReading () : this (Module1.NewReading ()) {
