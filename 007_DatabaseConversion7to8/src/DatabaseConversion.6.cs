@@ -336,7 +336,7 @@ namespace DatabaseConversion7to8
                                 DataSample tmp = tblOrigList[i];
                                 // The Source value carries the mark into the Data table, where
                                 // DataSampleExists also filters on it.
-                                tmp.source = DataSourceType.CALCULATED; //doing this so there's no conflict with a DataStatus enum.
+                                tmp.source = DataSourceType.ELEVATION_CHANGE; //doing this so there's no conflict with a DataStatus enum.
                                 tblOrigList[i] = tmp;
                             }
                         }
@@ -661,16 +661,21 @@ namespace DatabaseConversion7to8
         /// </summary>
         private List<DataSample> GetEvents(TransGuard tg, CSessionDataEx SessionData)
         {
-            return ReadEvents(tg, SessionData, "SELECT * FROM tblOriginalEvents WHERE uilModuleDeviceID = " + SessionData.m_nModuleDeviceID
-                + " AND uilSessionID = " + SessionData.m_nSessionID + " ORDER BY dtTimeStamp");
+            string deviceParam = source_database_.FormatParameter("deviceparam");
+            string sessionParam = source_database_.FormatParameter("sessionparam");
+            ISQLCommand command = source_database_.CreateSQLCommand("SELECT * FROM tblOriginalEvents WHERE uilModuleDeviceID = " + deviceParam
+                + " AND uilSessionID = " + sessionParam + " ORDER BY dtTimeStamp");
+            command.AddString(deviceParam, SessionData.m_nModuleDeviceID.ToString());
+            command.AddString(sessionParam, SessionData.m_nSessionID.ToString());
+            return ReadEvents(tg, SessionData, command);
         }
 
-        private List<DataSample> ReadEvents(TransGuard tg, CSessionDataEx SessionData, string sql)
+        private List<DataSample> ReadEvents(TransGuard tg, CSessionDataEx SessionData, ISQLCommand command)
         {
             try
             {
                 List<DataSample> DataList = new List<DataSample>();
-                using (IDataReader reader = source_database_.CreateSQLCommand(sql).ExecuteReader(null))
+                using (IDataReader reader = command.ExecuteReader(null))
                 {
                     while (reader.Read())
                     {
@@ -725,7 +730,10 @@ namespace DatabaseConversion7to8
             }
 
             CDataSetEx dataSet = new CDataSetEx();
-            dataSet.m_strDataSetName = Convert.ToString(destination_database_.CreateSQLCommand("SELECT DataLabel FROM DataTypes WHERE ID = " + newType).ExecuteScalar(trans));
+            string typeParam = destination_database_.FormatParameter("typeparam");
+            ISQLCommand command = destination_database_.CreateSQLCommand("SELECT DataLabel FROM DataTypes WHERE ID = " + typeParam);
+            command.AddString(typeParam, newType.ToString());
+            dataSet.m_strDataSetName = Convert.ToString(command.ExecuteScalar(trans));
             dataSet.m_UnitID = unitID;
             dataSet.m_nSiteID = m_OldNewSiteIDPairs[SessionData.m_nSiteID];
             dataSet.m_sDataTypeID = newType;

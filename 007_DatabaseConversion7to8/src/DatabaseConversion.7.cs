@@ -310,8 +310,11 @@ namespace DatabaseConversion7to8
         }
         private List<DataSample> GetAccessEvents(TransGuard tg, CSessionDataEx SessionData)
         {
-            return ReadEvents(tg, SessionData, "SELECT * FROM " + GetAccessEventTableName(DbTableSource.TBLORIGINAL, SessionData.m_nModuleDeviceID)
-                + " WHERE uilSessionID = " + SessionData.m_nSessionID + " ORDER BY dtTimeStamp");
+            string sessionParam = source_database_.FormatParameter("sessionparam");
+            ISQLCommand command = source_database_.CreateSQLCommand("SELECT * FROM " + GetAccessEventTableName(DbTableSource.TBLORIGINAL, SessionData.m_nModuleDeviceID)
+                + " WHERE uilSessionID = " + sessionParam + " ORDER BY dtTimeStamp");
+            command.AddString(sessionParam, SessionData.m_nSessionID.ToString());
+            return ReadEvents(tg, SessionData, command);
         }
         private int GetBottleNumber(string s)
         {

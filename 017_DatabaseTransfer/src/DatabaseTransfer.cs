@@ -478,6 +478,17 @@ namespace DatabaseTransfer
 			// transaction.
 			this.BeginTransactions();
 
+			// Each transfer maps its own source IDs, so the maps of a former transfer are emptied.
+			m_SrcDestGenericQuantitiesIDPairs.Clear();
+			m_SrcDestElnonoQuantitiesIDPairs.Clear();
+			m_SrcDestDataTypesIDPairs.Clear();
+			m_SrcDestDataUnitsIDPairs.Clear();
+			m_SrcDestUnitIDPairs.Clear();
+			m_SrcDestSysProcIDPairs.Clear();
+			m_SrcDestDataSetIDPairs.Clear();
+			m_SrcDestGraphIDPairs.Clear();
+			m_SrcDestGraphTemplateIDPairs.Clear();
+
 			m_srcNodeTree = new FLNodeTree( null, m_DBSrc.Connection );
 			m_destNodeTree = new FLNodeTree( this.m_TransDest, this.m_DBDest.Connection );
 

@@ -181,7 +181,7 @@ namespace LorsaNor
 
     public enum DataTypeType { DATA, EVENT };
 
-    public enum DataSourceType { ORIGINAL, EDITED, CALCULATED, HIDDEN };
+    public enum DataSourceType { ORIGINAL, EDITED, CALCULATED, HIDDEN, ELEVATION_CHANGE };
 
     public enum DATA_TRANSFER_OPTIMIZATION_EX
     {

@@ -5,13 +5,13 @@ using System.Linq;
 using LorsaNor;
 using LorsaNor.Tests;
 using Xunit;
+using static DatabaseTransfer.Tests.SiteData;
 
 namespace DatabaseTransfer.Tests
 {
     /// <summary>One test per DatabaseTransfer job, on SQLite files LorsaNor creates.</summary>
     public class JobTests : IDisposable
     {
-        private static readonly DateTime T0 = new DateTime(2021, 3, 1, 10, 0, 0);
         private readonly string dir_ = Path.Combine(Path.GetTempPath(), "dbtransfer_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         public JobTests()
@@ -25,58 +25,6 @@ namespace DatabaseTransfer.Tests
             Directory.Delete(dir_, true);
         }
 
-        // A site node under Sites, a module node under it, and one data set per type on the module.
-        private static SiteID MakeSite(IDatabaseConnection conn, string name, out UnitID unitID, params ENUM_DATA_TYPE[] types)
-        {
-            SiteID siteID = new Site(conn).Create(null, name);
-            COmegaNode nodes = new COmegaNode(conn);
-            NodeDef siteNode = new NodeDef { Name = name, Pointer = siteID };
-            nodes.AddNode(null, nodes.GetSitesNodeID(null), ref siteNode);
-            ModuleDef module = new ModuleDef();
-            new FLDCCreate(conn).CreateModule(null, siteID, ref module);
-            module.m_strModuleName = "Module";
-            new Module(conn).Update(null, module);
-            NodeDef moduleNode = new NodeDef { Name = "Module", Pointer = module.m_nModuleID };
-            nodes.AddNode(null, siteNode.ID, ref moduleNode);
-            unitID = module.m_UnitID;
-            foreach (ENUM_DATA_TYPE type in types)
-            {
-                DataSetID id = new DataSetID(0);
-                Assert.True(new CModules(conn).MakeDataSetOnUnitID(null, siteID, type.ToString(), new DataTypeID(type), unitID, 0.001, 3, ref id, false));
-            }
-            return siteID;
-        }
-
-        private static DataSetID DataSet(IDatabaseConnection conn, UnitID unitID, ENUM_DATA_TYPE type)
-        {
-            CDataSetEx ds = new CDataSetEx();
-            Assert.True(new CDataSets(conn).GetDataSetOnUnitIDAndSysProcName(null, unitID, type.ToString(), ref ds));
-            return ds.m_nDataSetID;
-        }
-
-        // Readings at T0 + minutes[i].
-        private static void Write(IDatabaseConnection conn, UnitID unitID, ENUM_DATA_TYPE type, int[] minutes, double[] readings)
-        {
-            DataSetID dataSetID = DataSet(conn, unitID, type);
-            for (int i = 0; i < minutes.Length; i++)
-            {
-                DataSample ds = new DataSample
-                {
-                    acquisitionTime = T0.AddMinutes(minutes[i]), collectionTime = T0.AddMinutes(minutes[i]), reading = readings[i],
-                    dataType = new DataTypeID(type), parentID = new DataID(-1), extendedInfoID = new ExtendedInfoID(-1),
-                    unitID = unitID, dataSetID = dataSetID, source = DataSourceType.ORIGINAL
-                };
-                bool inserted;
-                new Data(conn).WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
-            }
-        }
-
-        private static double[] Readings(IDatabaseConnection conn, SiteID siteID, ENUM_DATA_TYPE type)
-        {
-            UnitID unitID = conn.Cache.GetUnitsBySiteID(null, siteID).Single().id;
-            return new Data(conn).GetAllData(null, DataSet(conn, unitID, type)).OrderBy(d => d.acquisitionTime).Select(d => d.reading).ToArray();
-        }
-
         private static ScheduledArchiveDataStruct Scheduled(Operation op, IDatabase db, string name, params SiteID[] sites)
         {
             return new ScheduledArchiveDataStruct
@@ -85,34 +33,6 @@ namespace DatabaseTransfer.Tests
                 TransferSiteInfo = true, TransferData = true, DateRange = DateRangeType.AllData,
                 DateTimeBegin = DateTime.MinValue, DateTimeEnd = DateTime.MaxValue
             };
-        }
-
-        [Fact]
-        public void ArchiveSiteToNewDatabase_ThenRestore()
-        {
-            string archive = dir_ + "archive.sdb";
-            using (TempDatabase src = new TempDatabase())
-            {
-                UnitID unitID;
-                SiteID siteID = MakeSite(src.Conn, "Site A", out unitID, ENUM_DATA_TYPE.LEVEL);
-                Write(src.Conn, unitID, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1, 2 }, new[] { 1.0, 2.0, 3.0 });
-
-                DatabaseTransfer transfer = new DatabaseTransfer();
-                transfer.PrepareScheduledArchive(Scheduled(Operation.Archive, src.Db, archive, siteID));
-                Assert.True(transfer.RunScheduledArchive());
-            }
-
-            using (Database arc = new Database(archive))
-            using (TempDatabase dest = new TempDatabase())
-            {
-                arc.Open();
-                SiteID arcSite = arc.Connection.Cache.GetSiteByDescription(null, "Site A").id;
-                Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Readings(arc.Connection, arcSite, ENUM_DATA_TYPE.LEVEL));
-
-                Assert.True(new DatabaseTransfer().Restore(new[] { arcSite }, DateRangeType.AllData, DateTime.MinValue, DateTime.MaxValue, arc, dest.Db, true));
-                SiteID restored = dest.Conn.Cache.GetSiteByDescription(null, "Site A").id;
-                Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Readings(dest.Conn, restored, ENUM_DATA_TYPE.LEVEL));
-            }
         }
 
         // The destination already holds the site with readings at 1 and 2 minutes: those stay, the

@@ -5,6 +5,7 @@ using LorsaNor;
 using LorsaNor.Tests;
 using TelnovexAPI;
 using Xunit;
+using static DatabaseTransfer.Tests.SiteData;
 
 public class TelnovexAPITests
 {
@@ -52,6 +53,47 @@ public class TelnovexAPITests
             Assert.True(File.Exists(zip));
             File.Delete(zip);
         }
+    }
+
+    // The scheduled archive of two sites into a new file, then the scheduled restore of that file
+    // into an empty database: every reading of both sites comes back, and the database each task
+    // was given stays open for its caller.
+    [Fact]
+    public void ArchiveAndRestoreTasks_BringBackEveryReadingOfTwoSites()
+    {
+        string archive = Path.Combine(Path.GetTempPath(), "api_" + Guid.NewGuid().ToString("N") + ".sdb");
+        ENUM_DATA_TYPE[] types = { ENUM_DATA_TYPE.LEVEL, ENUM_DATA_TYPE.VELOCITY };
+        using (TempDatabase src = new TempDatabase())
+        using (TempDatabase dest = new TempDatabase())
+        {
+            UnitID a, b;
+            SiteID siteA = MakeSite(src.Conn, "Site A", out a, types);
+            SiteID siteB = MakeSite(src.Conn, "Site B", out b, types);
+            Write(src.Conn, a, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1, 2 }, new[] { 1.0, 2.0, 3.0 });
+            Write(src.Conn, a, ENUM_DATA_TYPE.VELOCITY, new[] { 0, 1 }, new[] { 0.5, 0.6 });
+            Write(src.Conn, b, ENUM_DATA_TYPE.LEVEL, new[] { 0, 5 }, new[] { 10.0, 20.0 });
+            Write(src.Conn, b, ENUM_DATA_TYPE.VELOCITY, new[] { 3 }, new[] { 0.7 });
+
+            // The archive is a new file, so its sites take the same IDs in the same order.
+            string data = "2," + siteA + "," + siteB + ",1,1,0,0,0,AllData,2000-01-01,2100-01-01,ArchiveTelnovexGlobalTables,SQLite," + archive;
+            foreach (var run in new[] { Tuple.Create(src, ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_ARCHIVE_DB),
+                                        Tuple.Create(dest, ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_RESTORE_DB) })
+            {
+                ScheduleTaskID id = AddTask(run.Item1, run.Item2, data, "");
+                using (TelnovexAPI.Database db = TelnovexAPI.Database.ConnectDatabase(run.Item1.Db.ConnectString))
+                {
+                    db.Model.GetScheduledTask(id).Execute();
+                    Assert.True(db.IsConnected);
+                }
+            }
+
+            foreach (string site in new[] { "Site A", "Site B" })
+                foreach (ENUM_DATA_TYPE type in types)
+                    Assert.Equal(Readings(src.Conn, src.Conn.Cache.GetSiteByDescription(null, site).id, type),
+                                 Readings(dest.Conn, dest.Conn.Cache.GetSiteByDescription(null, site).id, type));
+        }
+        System.Data.SQLite.SQLiteConnection.ClearAllPools();
+        File.Delete(archive);
     }
 
     // Graph export runs in the native graph engine, which this build lacks.

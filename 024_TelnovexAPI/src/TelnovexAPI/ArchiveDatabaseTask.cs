@@ -79,13 +79,12 @@ namespace TelnovexAPI
         /// </summary>
         public virtual void Execute()
         {
-            using (DatabaseTransfer.DatabaseTransfer transfer = new DatabaseTransfer.DatabaseTransfer())
+            // Not disposed: Dispose would close this task's database, which its caller goes on using.
+            DatabaseTransfer.DatabaseTransfer transfer = new DatabaseTransfer.DatabaseTransfer();
+            transfer.PrepareScheduledArchive(dataStruct_);
+            if (!transfer.RunScheduledArchive())
             {
-                transfer.PrepareScheduledArchive(dataStruct_);
-                if (!transfer.RunScheduledArchive())
-                {
-                    throw new ArchiveDatabaseTaskException("Archive failed");
-                }
+                throw new ArchiveDatabaseTaskException("Archive failed");
             }
         }
 

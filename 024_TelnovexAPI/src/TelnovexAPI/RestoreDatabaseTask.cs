@@ -97,13 +97,12 @@ using DatabaseTransfer;
 		/// </summary>
 		public virtual void Execute()
 		{
-			using (global::DatabaseTransfer.DatabaseTransfer transfer = new global::DatabaseTransfer.DatabaseTransfer())
+			// Not disposed: Dispose would close this task's database, which its caller goes on using.
+			global::DatabaseTransfer.DatabaseTransfer transfer = new global::DatabaseTransfer.DatabaseTransfer();
+			transfer.PrepareScheduledArchive(dataStruct_);
+			if (!transfer.RunScheduledArchive())
 			{
-				transfer.PrepareScheduledArchive(dataStruct_);
-				if (!transfer.RunScheduledArchive())
-				{
-					throw new RestoreDatabaseTaskException("Restore failed");
-				}
+				throw new RestoreDatabaseTaskException("Restore failed");
 			}
 		}
 
