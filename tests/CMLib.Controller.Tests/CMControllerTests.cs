@@ -11,8 +11,6 @@ using Xunit;
 
 public class CMControllerTests
 {
-    internal const string DeviceTxt = "# device\nCreek Road\nCM1\nSN4711\n4300\nSignature\n2.07.15\nB\n1.2.3\n";
-
     internal static CMController NewController(TempDatabase db, ushort port, Label deviceTime = null)
     {
         // Disconnect shows the splash screen from the temp folder, where the program puts it
@@ -39,14 +37,10 @@ public class CMControllerTests
     public void Connect_ReadsTheDeviceIntoTheDatabase_ThenSetsAndReadsTheDeviceTime()
     {
         using (var db = new TempDatabase())
-        using (var peer = new MeterPeer())
+        using (var meter = new StandIn("CMMeter", "meter"))
         {
-            peer.Answer = (line, body) =>
-                line.StartsWith("GET /device.txt") ? MeterPeer.Text(DeviceTxt) :
-                line.StartsWith("GET /time.html") ? MeterPeer.Text("<html><body>1000000000</body></html>") :
-                MeterPeer.Text("<html><body>home</body></html>");
             var deviceTime = new Label();
-            using (CMController controller = NewController(db, peer.Port, deviceTime))
+            using (CMController controller = NewController(db, meter.Port, deviceTime))
             {
                 string response;
                 Assert.True(controller.Connect(out response, null, null));
@@ -56,16 +50,19 @@ public class CMControllerTests
                 Assert.Equal(new[] { 1, 2, 3 }, new int[] { controller.Model.DeviceMajorBootCodeRev, controller.Model.DeviceMinorBootCodeRev, controller.Model.DeviceMicroBootCodeRev });
                 Assert.Equal("Creek Road", db.Conn.Cache.GetSiteByDescription(null, "Creek Road").description);
 
-                DateTime expected = new DateTime(1977, 1, 1).AddSeconds(1000000000);
-                Assert.Equal(expected, controller.GetDeviceTime());
+                // the meter's clock runs with this machine's until it is set
+                Assert.InRange((controller.GetDeviceTime() - DateTime.Now).TotalSeconds, -5, 5);
 
-                // synchronise: the clock is set through the form, then read back into the label
+                // synchronise: the clock is set through the form to this minute, then read back into the label
                 controller.SynchDeviceTime();
-                WaitFor(() => deviceTime.Text == expected.ToString());
-                Assert.Contains(peer.Requests, r => r.StartsWith("POST /generic_save.html") && r.Contains("function=set_clock"));
+                WaitFor(() => deviceTime.Text != "");
+                DateTime set = DateTime.Parse(deviceTime.Text);
+                Assert.InRange(set.Second, 0, 4);
+                Assert.InRange((set - DateTime.Now).TotalSeconds, -65, 5);
+                Assert.True(meter.Took(r => r.StartsWith("POST /generic_save.html") && r.Contains("function=set_clock")));
 
                 controller.DoLogout();
-                WaitFor(() => peer.Requests.Any(r => r.StartsWith("GET /logout.html")));
+                Assert.True(meter.Took(r => r.StartsWith("GET /logout.html")));
                 controller.Disconnect();
                 Assert.False(controller.IsConnected);
             }

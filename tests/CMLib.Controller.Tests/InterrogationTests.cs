@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using CMLib;
 using LorsaNor;
@@ -10,51 +9,22 @@ using LorsaNor.Tests;
 using Xunit;
 
 /// <summary>
-/// Interrogates a loopback meter since a date once: the meter's data page refreshes to a DDP file
-/// (a level channel and a program report with its .ath digest), which the controller fetches and
-/// imports into a SQLite database LorsaNor made.
+/// Interrogates the meter stand-in since a date once: its data page refreshes to the dump of what it
+/// holds (a level channel and a program report with its .ath digest), which the controller fetches
+/// and imports into a SQLite database LorsaNor made.
 /// </summary>
 public sealed class InterrogatedMeter : IDisposable
 {
-    public static readonly byte[] Program = Encoding.UTF8.GetBytes("Program 1: 24 bottles, 100 mL");
+    public static readonly byte[] Program = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "meter", "PROGRAM"));
     public static readonly DateTime ProgramTime = new DateTime(2021, 3, 6, 10, 0, 0);
     public readonly TempDatabase Db = new TempDatabase();
-    public readonly MeterPeer Peer = new MeterPeer();
+    public readonly StandIn Meter = new StandIn("CMMeter", "meter");
     public readonly CMController Controller;
     public readonly List<string> Imported = new List<string>();
 
-    static byte[] Ddp()
-    {
-        var m = new MemoryStream();
-        var w = new BinaryWriter(m);
-        foreach (string s in new[] { "Creek Road", "CM1", "4300", "Signature", "SN4711" }) w.Write(s);
-        w.Write((byte)2); w.Write((byte)7); w.Write((ushort)15); w.Write("B");
-        w.Write((byte)1); w.Write((byte)2); w.Write((ushort)3);
-        w.Write(1); w.Write(1); w.Write((byte)ENUM_SUB_QUAL.LEVEL_SENSOR); w.Write("Level");
-        for (int i = 0; i < 2; i++)
-        {
-            w.Write((byte)'D'); w.Write(1); w.Write((byte)'T');
-            w.Write(new DateTime(2021, 3, 6, 9, 0, 0).AddMinutes(15 * i).Ticks); w.Write(1.25 + i); w.Write(0);
-        }
-        w.Write((byte)'F'); w.Write((byte)ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT); w.Write(ProgramTime.Ticks); w.Write("PROGRAM");
-        w.Write(Program.Length); w.Write(Program);
-        byte[] digest = SHA1.Create().ComputeHash(Program);
-        w.Write((byte)'F'); w.Write((byte)ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT); w.Write(ProgramTime.Ticks); w.Write("PROGRAM.ath");
-        w.Write(digest.Length); w.Write(digest);
-        w.Flush();
-        return m.ToArray();
-    }
-
     public InterrogatedMeter()
     {
-        byte[] ddp = Ddp();
-        Peer.Answer = (line, body) =>
-            line.StartsWith("GET /device.txt") ? MeterPeer.Text(CMControllerTests.DeviceTxt) :
-            line.StartsWith("GET /function.txt?function=date_format") ? MeterPeer.Text("# date format\nMM/dd/yyyy\n") :
-            line.StartsWith("POST /data_retrieval.html") ? MeterPeer.Text("<html><head><meta http-equiv=\"refresh\" content=\"0;url=/file/cm1.ddp\"></head><body>retrieving</body></html>") :
-            line.StartsWith("GET /file/cm1.ddp") ? MeterPeer.Text("HTTP/1.0 200 OK\nContent-Type: application/octet-stream\n\n").Concat(ddp).ToArray() :
-            MeterPeer.Text("<html><body>home</body></html>");
-        Controller = CMControllerTests.NewController(Db, Peer.Port);
+        Controller = CMControllerTests.NewController(Db, Meter.Port);
         Controller.Model.FileImported += (s, e) => { lock (Imported) Imported.Add(((FileImportedEventArgs)e).Filename); };
         string response;
         Assert.True(Controller.Connect(out response, null, null));
@@ -71,7 +41,7 @@ public sealed class InterrogatedMeter : IDisposable
     {
         Controller.Disconnect();
         Controller.Dispose();
-        Peer.Dispose();
+        Meter.Dispose();
         Db.Dispose();
     }
 }
@@ -84,7 +54,7 @@ public class InterrogationTests : IClassFixture<InterrogatedMeter>
     [Fact]
     public void InterrogateSinceDate_AsksInTheMetersDateFormat_AndWritesItsRecords()
     {
-        Assert.Contains("POST /data_retrieval.html HTTP/1.0 range=date&date=03/05/2021&compress=1", _meter.Peer.Requests);
+        Assert.True(_meter.Meter.Took(r => r == "POST /data_retrieval.html HTTP/1.0 range=date&date=03/05/2021&compress=1"));
         Assert.EndsWith("cm1.ddp", _meter.Imported.Single());
 
         List<DataSample> levels = new Data(_meter.Db.Conn).GetAllDataInAcquisitionTimeRange(null, _meter.DataSet("Level"), DateTime.MinValue, DateTime.MaxValue);

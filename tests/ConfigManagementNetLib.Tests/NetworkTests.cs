@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -15,13 +16,15 @@ namespace ConfigManagementNetLib.Tests
 {
     public class NetworkTests
     {
+        /// <summary>The module the gateway stand-in ships with, at 1,2,3: a router (SPID 1, config file 5) and a level sensor (SPID 5, config file 9).</summary>
+        const string NeuronID = "04A1B2C3D4E5";
+
         [Fact]
         public void Network_ConnectsDiscoversModulesAndReadsAConfigFile()
         {
-            using (ModulePeer peer = new ModulePeer())
-            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            using (StandIn gateway = new StandIn("ModuleGateway", "network"))
+            using (LoopbackNetwork net = new LoopbackNetwork(gateway.Port))
             {
-                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
                 Assert.False(net.IsConnected);
                 Assert.True(net.Connect());
                 Assert.True(net.IsConnected);
@@ -44,7 +47,7 @@ namespace ConfigManagementNetLib.Tests
                 Assert.Equal(EnumDataVolume.ENUMDATAVOLUME_NULL, calib.Volume);
                 string file = null;
                 Assert.True(net.ReadFile(config, ref file));
-                Assert.Equal(PeerModule.RouterConfig, file);
+                Assert.Equal(File.ReadAllText(Path.Combine(gateway.Folder, NeuronID, "5.txt")), file);
 
                 // The sysprocs come as the factory makes them from their qualifiers.
                 List<SysProcBase> sysProcs = new List<SysProcBase>();
@@ -57,36 +60,35 @@ namespace ConfigManagementNetLib.Tests
         [Fact]
         public void Network_WritesAFileInPacketsAndResetsTheSysProc()
         {
-            using (ModulePeer peer = new ModulePeer())
-            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            using (StandIn gateway = new StandIn("ModuleGateway", "network"))
+            using (LoopbackNetwork net = new LoopbackNetwork(gateway.Port))
             {
-                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
                 Assert.True(net.Connect());
                 SysProcAddress spa = new SysProcAddress(1, 2, 3, 5);
                 OmegaFileID config = null, calib = null;
                 Assert.True(net.GetSysProcFileIDs(spa, ref config, ref calib));
                 // Longer than one packet each way.
-                string text = PeerModule.LevelConfig + "!DPOINTS\n" + string.Concat(Enumerable.Repeat("0.1,0.5\n", 80));
+                string level = Path.Combine(gateway.Folder, NeuronID, "9.txt");
+                string text = File.ReadAllText(level) + "!DPOINTS\n" + string.Concat(Enumerable.Repeat("0.1,0.5\n", 80));
                 Assert.True(net.WriteFile(config, text));
-                Assert.Equal(text, peer.Modules[0].SysProcs[1].Config);
+                Assert.Equal(text, File.ReadAllText(level));
                 byte[] read = null;
                 Assert.True(net.ReadFile(config, ref read));
                 Assert.Equal(text, Encoding.UTF8.GetString(read));
 
                 Assert.True(net.ResetSysProc(spa));
-                Assert.Contains("RESET 1,2,3,5", peer.Requests);
+                Assert.True(gateway.Took(r => r == "RESET 1,2,3,5"));
                 Assert.True(net.ChangeModuleAddress("04A1B2C3D4E5", 1, 2, 1, 2, 9));
-                Assert.Equal(9, peer.Modules[0].Node);
+                Assert.Contains("Address=1,2,9", File.ReadAllLines(Path.Combine(gateway.Folder, NeuronID, "module.txt")));
             }
         }
 
         [Fact]
         public void Network_RefusedRequestsLostLinkAndCancellationFail()
         {
-            using (ModulePeer peer = new ModulePeer())
-            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            using (StandIn gateway = new StandIn("ModuleGateway", "network"))
+            using (LoopbackNetwork net = new LoopbackNetwork(gateway.Port))
             {
-                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
                 Assert.True(net.Connect());
                 // A module the network does not have is refused, and the argument is left alone.
                 int count = -1;

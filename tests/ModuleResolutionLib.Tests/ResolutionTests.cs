@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ConfigManagementCommonCSLib;
 using ConfigManagementLib;
@@ -31,10 +32,9 @@ namespace ModuleResolutionLib.Tests
         public void QuickConnect_StoresTheDiscoveredModule_AndSiteConnectMatchesItAgain()
         {
             using (TempDatabase t = new TempDatabase())
-            using (ModulePeer peer = new ModulePeer())
-            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            using (StandIn gateway = new StandIn("ModuleGateway", "network"))
+            using (LoopbackNetwork net = new LoopbackNetwork(gateway.Port))
             {
-                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
                 Assert.True(net.Connect());
                 OmegaDatabase db = new OmegaDatabase(t.Conn, null);
                 ModuleResolution resolution = new ModuleResolution(net, db, new Strategy());
@@ -46,7 +46,7 @@ namespace ModuleResolutionLib.Tests
                 Assert.Equal("04A1B2C3D4E5", module.NeuronID);
                 Assert.Equal("Module 1", module.ModuleName);
                 Assert.Equal(4321u, module.CheckSum);
-                Assert.Equal(PeerModule.LevelConfig, module.FindSysProc(5).ConfigFile);
+                Assert.Equal(File.ReadAllText(Path.Combine(gateway.Folder, "04A1B2C3D4E5", "9.txt")), module.FindSysProc(5).ConfigFile);
 
                 // Connecting to the site again matches the module with the stored one.
                 resolution.SiteConnect("Site A", out stored);
@@ -60,10 +60,9 @@ namespace ModuleResolutionLib.Tests
         public void AnotherModuleAtTheSite_IsPutToTheUser_DeclinedOrClonedFromTheDatabase()
         {
             using (TempDatabase t = new TempDatabase())
-            using (ModulePeer peer = new ModulePeer())
-            using (LoopbackNetwork net = new LoopbackNetwork(peer.Port))
+            using (StandIn gateway = new StandIn("ModuleGateway", "network"))
+            using (LoopbackNetwork net = new LoopbackNetwork(gateway.Port))
             {
-                peer.Modules.Add(PeerModule.Create("04A1B2C3D4E5"));
                 Assert.True(net.Connect());
                 OmegaDatabase db = new OmegaDatabase(t.Conn, null);
                 Strategy strategy = new Strategy();
@@ -72,7 +71,9 @@ namespace ModuleResolutionLib.Tests
                 resolution.QuickConnect(ref physical, out stored, false);
 
                 // The stored module is gone from the network; another of the same model with another name is there.
-                peer.Modules[0] = PeerModule.Create("0B0B0B0B0B0B", "Site A", "Module 2");
+                string other = Path.Combine(gateway.Folder, "0B0B0B0B0B0B");
+                Directory.Move(Path.Combine(gateway.Folder, "04A1B2C3D4E5"), other);
+                File.WriteAllText(Path.Combine(other, "5.txt"), File.ReadAllText(Path.Combine(other, "5.txt")).Replace("Module 1", "Module 2"));
                 List<string> asked = new List<string>();
                 strategy.Choose = (ps, pss, vs, vss) =>
                 {
@@ -92,8 +93,8 @@ namespace ModuleResolutionLib.Tests
                     return true;
                 };
                 resolution.SiteConnect("Site A", out stored);
-                Assert.Contains("\"Module 1\"", peer.Modules[0].SysProcs[0].Config);
-                Assert.Contains("RESET 1,2,3,5", peer.Requests);
+                Assert.Contains("\"Module 1\"", File.ReadAllText(Path.Combine(other, "5.txt")));
+                Assert.True(gateway.Took(r => r == "RESET 1,2,3,5"));
                 Module module = db.ReadStack("Site A").Single();
                 Assert.Equal("0B0B0B0B0B0B", module.NeuronID);
                 Assert.Equal("Module 1", module.ModuleName);

@@ -310,26 +310,6 @@ namespace Telnovex.UI.Tests
             }
         }
 
-        static byte[] Ddp(DateTime time, byte[] program, byte[] diagnostic)
-        {
-            var m = new MemoryStream();
-            var w = new BinaryWriter(m);
-            foreach (string s in new[] { "Creek Road", "CM1", "4300", "Signature", "SN4711" }) w.Write(s);
-            w.Write((byte)2); w.Write((byte)7); w.Write((ushort)15); w.Write("B");
-            w.Write((byte)1); w.Write((byte)2); w.Write((ushort)3);
-            w.Write(0);
-            var files = new[] { Tuple.Create(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT, "PROGRAM", program),
-                Tuple.Create(ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT, "PROGRAM.ath", System.Security.Cryptography.SHA1.Create().ComputeHash(program)),
-                Tuple.Create(ENUM_DATA_TYPE.DIAGNOSTIC_EVENT, "DIAG", diagnostic) };
-            foreach (var f in files)
-            {
-                w.Write((byte)'F'); w.Write((byte)f.Item1); w.Write(time.Ticks); w.Write(f.Item2);
-                w.Write(f.Item3.Length); w.Write(f.Item3);
-            }
-            w.Flush();
-            return m.ToArray();
-        }
-
         // The CM control connects to the compliance meter and interrogates it; the CM table then
         // lists the stored events, exports the selected ones and opens a diagnostic event in the
         // diagnostics window.
@@ -337,21 +317,19 @@ namespace Telnovex.UI.Tests
         public void CMControl_InterrogatesTheMeter_AndTheTableListsExportsAndOpensItsEvents()
         {
             var time = new DateTime(2021, 3, 6, 10, 0, 0);
-            byte[] program = System.Text.Encoding.UTF8.GetBytes("Program 1: 24 bottles, 100 mL");
             byte[] diagnostic = { 1, 0, 4, 0, 0x10, 0x0E, 0, 0, 2, 0, 5, 0, (byte)'p', (byte)'H', (byte)' ', (byte)'O', (byte)'K' };
-            byte[] ddp = Ddp(time, program, diagnostic);
             string dir = Path.Combine(Path.GetTempPath(), "cmexport_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             using (var db = new TempDatabase())
-            using (var peer = new MeterPeer())
+            using (var meter = new StandIn("CMMeter", "meter"))
             using (var form = new Form { Width = 800, Height = 700 })
             {
-                peer.Answer = (line, body) => MeterPeer.Text(
-                    line.StartsWith("GET /device.txt") ? "# device\nCreek Road\nCM1\nSN4711\n4300\nSignature\n2.07.15\nB\n1.2.3\n" :
-                    line.StartsWith("GET /function.txt?function=date_format") ? "# date format\nMM/dd/yyyy\n" :
-                    line.StartsWith("POST /data_retrieval.html") ? "<html><head><meta http-equiv=\"refresh\" content=\"0;url=/file/cm1.ddp\"></head></html>" :
-                    line.StartsWith("GET /file/cm1.ddp") ? "HTTP/1.0 200 OK\nContent-Type: application/octet-stream\n\n" : "<html><body>home</body></html>")
-                    .Concat(line.StartsWith("GET /file/cm1.ddp") ? ddp : new byte[0]).ToArray();
+                // The meter holds a program report and a diagnostic event, no readings.
+                byte[] program = File.ReadAllBytes(Path.Combine(meter.Folder, "PROGRAM"));
+                File.WriteAllBytes(Path.Combine(meter.Folder, "DIAG"), diagnostic);
+                File.WriteAllLines(Path.Combine(meter.Folder, "data.txt"), new[] {
+                    "F," + (int)ENUM_DATA_TYPE.PROGRAM_REPORT_EVENT + ",2021-03-06 10:00:00,PROGRAM",
+                    "F," + (int)ENUM_DATA_TYPE.DIAGNOSTIC_EVENT + ",2021-03-06 10:00:00,DIAG" });
                 var model = new CMModel();
                 model.SetConnection(db.Conn);
                 var control = new CMControl { Dock = DockStyle.Fill };
@@ -363,7 +341,7 @@ namespace Telnovex.UI.Tests
                 int imported = 0;
                 model.FileImported += (s, e) => imported++;
 
-                control.ConfigureQuickConnect("127.0.0.1", peer.Port);
+                control.ConfigureQuickConnect("127.0.0.1", meter.Port);
                 control.Connect();
                 Assert.Equal(BradeTra.Properties.Resources.ConnectedStatus, Find<Label>(control, "statusText").Text);
                 Assert.Equal("SN4711", Find<Label>(control, "cmdSerialNumberText").Text);
@@ -371,7 +349,7 @@ namespace Telnovex.UI.Tests
                 Assert.Equal("Creek Road", siteName);
                 control.InterrogateSinceDate(new DateTime(2021, 3, 5));
                 Pump(() => imported == 1);
-                Assert.Contains("POST /data_retrieval.html HTTP/1.0 range=date&date=03/05/2021&compress=1", peer.Requests);
+                Assert.True(meter.Took(r => r == "POST /data_retrieval.html HTTP/1.0 range=date&date=03/05/2021&compress=1"));
                 control.Close();
 
                 var table = new CMTableControl { Dock = DockStyle.Fill };
