@@ -110,7 +110,7 @@ namespace DataExport {
       }
 
       TreeNode start = temp.Parent;
-      Nodes.Remove(temp);
+      temp.Remove();
 
       // Walks upward pruning ancestors left with no children, so no empty branches remain after a
       // removal.
@@ -118,7 +118,7 @@ namespace DataExport {
         TreeNode tnP = tn.Parent;
 
         if (tn.Nodes.Count == 0) {
-          Nodes.Remove(tn);
+          tn.Remove();
         }
 
         tn = tnP;

@@ -7,9 +7,9 @@ using Xunit;
 public class DataExportTests
 {
     [Fact]
-    public void ExportsADataSetToCsv_AndToAHeaderWhenTheNameEndsInH()
+    public void ExportsTheSelectedDataSetsToCsv_AndToAHeaderWhenTheNameEndsInH()
     {
-        using (TestDatabase t = new TestDatabase("Site A"))
+        using (TestDatabase t = new TestDatabase("Site A", "Site B"))
         using (DataExport.MainForm form = new DataExport.MainForm())
         {
             form.Show();
@@ -17,11 +17,19 @@ public class DataExportTests
             TestDatabase.Call(TestDatabase.Get<DatabaseForm.OpenDatabaseForm>(form, "_odf"), "AddFileDatabase", t.Path_);
             TestDatabase.Get<Button>(form, "bOpenDatabase").PerformClick();
 
-            // Sites > Site A: adding the site adds its module and data set.
+            // Sites > Site A and Site B: adding a site adds its module and data set; Remove takes Site
+            // B's data set off again, and with it the module and site left empty.
             TestDatabase.Get<TabControl>(form, "tabControl").SelectedIndex = 2;
             TreeView nodeTree = TestDatabase.Get<TreeView>(form, "nodeTree");
-            nodeTree.SelectedNode = nodeTree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Site A");
-            TestDatabase.Get<Button>(form, "bAddData").PerformClick();
+            foreach (string site in new[] { "Site A", "Site B" })
+            {
+                nodeTree.SelectedNode = nodeTree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == site);
+                TestDatabase.Get<Button>(form, "bAddData").PerformClick();
+            }
+            TreeView selected = TestDatabase.Get<TreeView>(form, "selectedData");
+            selected.SelectedNode = selected.Nodes[0].Nodes[1].Nodes[0].Nodes[0]; // Sites > Site B > module > Level
+            TestDatabase.Get<Button>(form, "bRemoveData").PerformClick();
+            Assert.Equal(new[] { "Site A" }, selected.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
 
             TestDatabase.Get<MonthCalendar>(form, "dateStart").SelectionStart = TestDatabase.T0.Date;
             TestDatabase.Get<MonthCalendar>(form, "dateEnd").SelectionStart = TestDatabase.T0.Date;

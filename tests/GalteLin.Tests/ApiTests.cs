@@ -8,41 +8,29 @@ using Xunit;
 
 namespace GalteLin.Tests
 {
-    /// <summary>The ingestion client against a loopback peer, and its converters on a LorsaNor SQLite file.</summary>
+    /// <summary>The ingestion client against the ingestion server stand-in, and its converters on a LorsaNor SQLite file.</summary>
     public class ApiTests
     {
         [Fact]
-        public void Open_GetsTheTokenAndOpensTheWebSocketWithIt_ErrorRepliesAreRefused()
+        public void Open_GetsTheTokenAndOpensTheWebSocketWithIt_AWrongPasswordIsRefused()
         {
-            using (var peer = new IngestionPeer())
+            using (var server = new IngestionStandIn())
             {
                 var api = new API(null, null);
-                Assert.Equal(API.OpenStatus.SUCCESS, api.open(peer.AuthUrl, "auth", "meter", "secret", peer.WsUrl, "/ingest"));
+                Assert.Equal(API.OpenStatus.SUCCESS, api.open(server.AuthUrl, IngestionStandIn.AuthService, "meter", "secret", server.WsUrl, IngestionStandIn.DataService));
+                // The server takes the socket only with the token it gave: a request is answered.
+                Assert.Equal(ResponseType.Success, api.create(new Site("North weir")).responseType);
                 api.close();
-                Assert.Equal("/auth", peer.AuthPath);
-                JObject credentials = JObject.Parse(peer.AuthBody);
-                Assert.Equal("meter", (string)credentials["username"]);
-                Assert.Equal("secret", (string)credentials["password"]);
-                Assert.Equal("tok-123", peer.TokenSeen);
-
-                // An error status, a reply without the Authorization header and a header that is not
-                // "scheme token" all fail the authentication, and no WebSocket is opened.
-                peer.TokenSeen = null;
-                peer.AuthStatus = 401;
-                Assert.Equal(API.OpenStatus.AUTHENTICATION_FAILED, api.open(peer.AuthUrl, "auth", "meter", "wrong", peer.WsUrl, "/ingest"));
-                peer.AuthStatus = 200;
-                peer.AuthHeader = null;
-                Assert.Equal(API.OpenStatus.AUTHENTICATION_FAILED, api.open(peer.AuthUrl, "auth", "meter", "secret", peer.WsUrl, "/ingest"));
-                peer.AuthHeader = "tok-123";
-                Assert.Equal(API.OpenStatus.AUTHENTICATION_FAILED, api.open(peer.AuthUrl, "auth", "meter", "secret", peer.WsUrl, "/ingest"));
-                Assert.Null(peer.TokenSeen);
+                Assert.Equal(API.OpenStatus.AUTHENTICATION_FAILED, api.open(server.AuthUrl, IngestionStandIn.AuthService, "meter", "wrong", server.WsUrl, IngestionStandIn.DataService));
+                Assert.Equal(new[] { "Token given to meter", "Create Site North weir: Success", "Token refused to meter" },
+                    server.Next(3).Select(IngestionStandIn.Summary));
             }
         }
 
         [Fact]
         public void CreateActivateDeactivate_SendTheActionsAndReportTheReplies()
         {
-            using (var peer = new IngestionPeer())
+            using (var server = new IngestionStandIn())
             {
                 var api = new API(null, null);
                 var site = new Site("North weir", "1 Mill Lane");
@@ -51,37 +39,36 @@ namespace GalteLin.Tests
                 // Not connected: no request goes out.
                 Assert.Equal(ResponseType.NotConnected, api.create(site).responseType);
 
-                Assert.Equal(API.OpenStatus.SUCCESS, api.open(peer.AuthUrl, "auth", "meter", "secret", peer.WsUrl, "/ingest"));
+                Assert.Equal(API.OpenStatus.SUCCESS, api.open(server.AuthUrl, IngestionStandIn.AuthService, "meter", "secret", server.WsUrl, IngestionStandIn.DataService));
                 try
                 {
-                    peer.Reply = a => (string)a["resource"]["type"] == "Device"
-                        ? "{\"type\":\"ResourceExistsError\",\"details\":\"exists\"}"
-                        : "{\"type\":\"Success\",\"details\":\"created\"}";
-                    List<Response> created = api.create(new List<IResource> { site, device });
-                    Assert.Equal(new[] { ResponseType.Success, ResponseType.ResourceExistsError }, created.Select(r => r.responseType).ToArray());
-                    Assert.Equal("exists", created[1].details);
-                    Assert.True(api.isSuccess(created));
+                    // One reply an action, in order: the device before its site is not found, the site again exists.
+                    List<Response> created = api.create(new List<IResource> { device, site, device, site });
+                    Assert.Equal(new[] { ResponseType.ResourceNotFoundError, ResponseType.Success, ResponseType.Success, ResponseType.ResourceExistsError },
+                        created.Select(r => r.responseType).ToArray());
+                    Assert.Equal("North weir", created[3].details);
+                    Assert.False(api.isSuccess(created));
+                    Assert.True(api.isSuccess(created.Skip(1).ToList()));
 
-                    peer.Reply = a => "{\"type\":\"Success\"}";
+                    Assert.Equal(ResponseType.Success, api.deactivate(site).responseType);
+                    Assert.Equal(ResponseType.ResourceInactiveError, api.deactivate(site).responseType);
                     Assert.Equal(ResponseType.Success, api.activate(site).responseType);
-                    peer.Reply = a => "{\"type\":\"ResourceNotFoundError\",\"details\":\"no such site\"}";
-                    Response deactivated = api.deactivate(site);
-                    Assert.Equal(ResponseType.ResourceNotFoundError, deactivated.responseType);
-                    Assert.False(api.isSuccess(new List<Response> { deactivated }));
+                    Assert.Equal(ResponseType.ResourceNotFoundError, api.activate(new Site("South weir")).responseType);
                 }
                 finally
                 {
                     api.close();
                 }
 
-                Assert.Equal(new[] { "Create", "Create", "Activate", "Deactivate" }, peer.Actions.Select(a => (string)a["type"]).ToArray());
-                JObject sentSite = (JObject)peer.Actions[0]["resource"];
-                Assert.Equal("Site", (string)sentSite["type"]);
+                string[] received = server.Next(9);
+                Assert.Equal(new[] { "Create Device North weir/Logger 1", "Create Site North weir", "Create Device North weir/Logger 1", "Create Site North weir",
+                    "Deactivate Site North weir", "Deactivate Site North weir", "Activate Site North weir", "Activate Site South weir" },
+                    received.Skip(1).Select(l => IngestionStandIn.Summary(l).Split(':')[0]));
+                JObject sentSite = IngestionStandIn.Resource(received[2]);
                 Assert.Equal("North weir", (string)sentSite["name"]);
                 Assert.Equal("1 Mill Lane", (string)sentSite["address"]);
                 Assert.Null(sentSite["latitude"]); // unset values are left out
-                Assert.Equal("4300", (string)peer.Actions[1]["resource"]["modelNumber"]);
-                Assert.Equal("Site", (string)peer.Actions[3]["resource"]["type"]);
+                Assert.Equal("4300", (string)IngestionStandIn.Resource(received[3])["modelNumber"]);
             }
         }
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using GalteLin.Tests;
 using ImportLib;
 using LorsaNor;
 using LorsaNor.Tests;
@@ -245,7 +244,7 @@ namespace ImportLib.Tests
         public void DdpDevice_IsUploadedThroughFlicapi()
         {
             using (TempDatabase t = new TempDatabase())
-            using (IngestionPeer peer = new IngestionPeer())
+            using (IngestionStandIn server = new IngestionStandIn())
             {
                 string file = WriteDdp("Plant C", "920", null, null);
                 try
@@ -255,22 +254,20 @@ namespace ImportLib.Tests
                     using (FLICAPI api = new FLICAPI(t.Conn))
                     {
                         Assert.False(api.createSite("Plant C")); // not connected
-                        peer.AuthStatus = 401;
-                        Assert.False(api.connect(peer.AuthUrl, "auth", "meter", "wrong", peer.WsUrl, "/ingest"));
-                        peer.AuthStatus = 200;
-                        Assert.True(api.connect(peer.AuthUrl, "auth", "meter", "secret", peer.WsUrl, "/ingest"));
+                        Assert.False(api.connect(server.AuthUrl, IngestionStandIn.AuthService, "meter", "wrong", server.WsUrl, IngestionStandIn.DataService));
+                        Assert.True(api.connect(server.AuthUrl, IngestionStandIn.AuthService, "meter", "secret", server.WsUrl, IngestionStandIn.DataService));
                         Assert.True(new DDPFLICWriter(api).write(reader.Devices));
-                        // Imported with the API, the file's readings also go up as a quantity.
+                        // Imported with the API, the file's readings also go up as a quantity (the server holds it by now).
                         new DDPImport(api, null, t.Conn, false, false).Import(file);
-                        peer.Reply = a => "{\"type\":\"ResourceExistsError\",\"details\":\"exists\"}";
                         Assert.False(api.createSite("Plant C"));
                     }
-                    Assert.Equal(new[] { "Site", "Device", "Quantity", "Quantity", "Site" }, peer.Actions.Select(a => (string)a["resource"]["type"]));
-                    Assert.Equal(peer.Actions[2]["resource"].ToString(), peer.Actions[3]["resource"].ToString());
-                    Assert.Equal("Plant C", (string)peer.Actions[0]["resource"]["name"]);
-                    Assert.Equal("920", (string)peer.Actions[1]["resource"]["modelNumber"]);
-                    Assert.Equal("Level", (string)peer.Actions[2]["resource"]["name"]);
-                    Assert.Single(peer.Actions[2]["resource"]["data"]);
+                    string[] received = server.Next(7);
+                    Assert.Equal(new[] { "Token refused to meter", "Token given to meter", "Create Site Plant C: Success", "Create Device Plant C/CM 1: Success",
+                        "Create Quantity Plant C/CM 1/Level: Success", "Create Quantity Plant C/CM 1/Level: ResourceExistsError", "Create Site Plant C: ResourceExistsError" },
+                        received.Select(IngestionStandIn.Summary));
+                    Assert.Equal(IngestionStandIn.Resource(received[4]).ToString(), IngestionStandIn.Resource(received[5]).ToString());
+                    Assert.Equal("920", (string)IngestionStandIn.Resource(received[3])["modelNumber"]);
+                    Assert.Single(IngestionStandIn.Resource(received[4])["data"]);
                 }
                 finally
                 {
