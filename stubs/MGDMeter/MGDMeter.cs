@@ -1,8 +1,10 @@
 // Stands in for the flow meter (ADFM) that Telnovex.MGDIntegration's NORVIVOCommunications talks
 // to over TCP: it answers the wake-up carriage return with the '>' prompt and then sends one
 // ensemble (RDI PD0 layout: fixed leader, variable leader, velocity profile, checksum) every
-// 200 ms, numbered from 1 and stamped with the current time.
-// Start: mono MGDMeter.exe [port]   (127.0.0.1, default port 2323)
+// 200 ms, numbered from 1 and stamped with the current time. The velocity profile it reports is
+// read at the start from the file named: one line per bin, the 4 beam velocities in mm/s (a folder
+// names its profile.txt; without one, profile.txt beside the program).
+// Start: mono MGDMeter.exe [port] [file]   (127.0.0.1, default port 2323, 0 takes a free port)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,9 +17,11 @@ namespace MGDMeter
     public sealed class MGDMeterStandIn : IDisposable
     {
         readonly TcpListener m_listener;
+        readonly short[] m_velocities;
 
-        public MGDMeterStandIn(int port = 0)
+        public MGDMeterStandIn(int port, short[] velocities)
         {
+            m_velocities = velocities;
             m_listener = new TcpListener(IPAddress.Loopback, port);
             m_listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
@@ -32,14 +36,14 @@ namespace MGDMeter
                 while (true)
                 {
                     TcpClient client = m_listener.AcceptTcpClient();
-                    new Thread(() => Talk(client)) { IsBackground = true }.Start();
+                    new Thread(() => Talk(client, m_velocities)) { IsBackground = true }.Start();
                 }
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
         }
 
-        static void Talk(TcpClient client)
+        static void Talk(TcpClient client, short[] velocities)
         {
             using (client)
             using (NetworkStream stream = client.GetStream())
@@ -53,7 +57,7 @@ namespace MGDMeter
                     stream.Write(new byte[] { (byte)'\r', (byte)'\n', (byte)'>' }, 0, 3);
                     for (int number = 1; ; number++)
                     {
-                        byte[] ensemble = Ensemble(number, DateTime.Now, new short[] { 100, 200, 300, 400, 110, 210, 310, 410 });
+                        byte[] ensemble = Ensemble(number, DateTime.Now, velocities);
                         stream.Write(ensemble, 0, ensemble.Length);
                         Thread.Sleep(200);
                     }
@@ -118,7 +122,11 @@ namespace MGDMeter
 
         public static void Main(string[] args)
         {
-            using (var meter = new MGDMeterStandIn(args.Length > 0 ? int.Parse(args[0]) : 2323))
+            string profile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "profile.txt");
+            if (Directory.Exists(profile))
+                profile = Path.Combine(profile, "profile.txt");
+            short[] velocities = Array.ConvertAll(File.ReadAllText(profile).Split((char[])null, StringSplitOptions.RemoveEmptyEntries), short.Parse);
+            using (var meter = new MGDMeterStandIn(args.Length > 0 ? int.Parse(args[0]) : 2323, velocities))
             {
                 Console.WriteLine("MGD meter stand-in listening on 127.0.0.1:" + meter.Port);
                 Thread.Sleep(Timeout.Infinite);

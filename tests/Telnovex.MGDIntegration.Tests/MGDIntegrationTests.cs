@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using LorsaNor;
 using MGDMeter;
@@ -99,7 +101,7 @@ namespace Telnovex.MGDIntegration.Tests
         [Fact]
         public void Meter_StreamsRealTimeReadings_IntoTheDataSet()
         {
-            using (var meter = new MGDMeterStandIn())
+            using (var meter = new StandIn("MGDMeter", "mgdmeter"))
             using (var config = new MGDConfiguration(MGDMeterType.ADFM))
             {
                 config.ConnectionType = (ConnectionType)NetworkConnection;
@@ -145,9 +147,10 @@ namespace Telnovex.MGDIntegration.Tests
         [Fact]
         public void Connect_Throws_WhenNoMeterAnswers()
         {
-            int port;
-            using (var meter = new MGDMeterStandIn())
-                port = meter.Port;
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
             using (var config = new MGDConfiguration(MGDMeterType.ADFM))
             using (var communications = new NORVIVOCommunications(config))
             {

@@ -289,7 +289,7 @@ namespace Telnovex.UI.Tests
         public void MGDDataDialog_ListsTheMetersReadings()
         {
             using (var db = new TempDatabase())
-            using (var meter = new MGDMeterStandIn())
+            using (var meter = new StandIn("MGDMeter", "mgdmeter"))
             using (var config = new MGDConfiguration(MGDMeterType.ADFM))
             using (var communications = new NORVIVOCommunications(config))
             using (var dialog = new MGDDataDialog(new DisplayUnitsMap(db.Conn)) { Configuration = config })
