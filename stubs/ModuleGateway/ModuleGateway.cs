@@ -7,6 +7,9 @@
 // (the PC's address) and one folder per module named by its Neuron ID, holding module.txt (site,
 // address, model, revisions, checksum, sysprocs) and its sysprocs' files as <file ID>.txt. A written
 // file and a changed address are written back there. Each request is printed as "COMMAND arguments".
+// A connection whose first byte is '?' is a module that IdentifyDevice identifies directly, over its
+// serial line or TCP port: each '?' is answered with identity.txt of the folder, and 'Q' with a
+// carriage return ends it; both are printed ("?", "Q").
 // Start: mono ModuleGateway.exe <port> <folder>   (127.0.0.1; port 0 takes a free port)
 using System;
 using System.Collections.Generic;
@@ -89,13 +92,19 @@ namespace ModuleGateway
                 Stream s = client.GetStream();
                 try
                 {
+                    int b = s.ReadByte();
+                    if (b == '?')
+                    {
+                        Identify(s);
+                        return;
+                    }
                     var body = new MemoryStream();
                     while (true)
                     {
-                        int b;
-                        while ((b = s.ReadByte()) != 1)
+                        for (; b != 1; b = s.ReadByte())
                             if (b < 0)
                                 return;
+                        b = 0;
                         int len = s.ReadByte();
                         s.ReadByte();
                         byte[] frame = new byte[len + 1];
@@ -114,6 +123,26 @@ namespace ModuleGateway
                 }
                 catch (IOException) { }
             }
+        }
+
+        /// <summary>
+        /// A module identified directly, its first '?' taken: each '?' is answered with the identity,
+        /// and 'Q' with a carriage return ends the talk.
+        /// </summary>
+        static void Identify(Stream s)
+        {
+            for (int b = '?', last = 0; b >= 0; last = b, b = s.ReadByte())
+                if (b == '?')
+                {
+                    Console.WriteLine("?");
+                    byte[] identity = File.ReadAllBytes(Path.Combine(s_folder, "identity.txt"));
+                    s.Write(identity, 0, identity.Length);
+                }
+                else if (last == 'Q' && b == 13)
+                {
+                    Console.WriteLine("Q");
+                    return;
+                }
         }
 
         static void Reply(Stream s, byte command, byte[] body)

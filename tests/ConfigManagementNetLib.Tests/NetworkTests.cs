@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using ConfigManagementCommonCPPLib;
 using ConfigManagementLib;
 using ConfigManagementSPALib;
@@ -114,37 +111,15 @@ namespace ConfigManagementNetLib.Tests
         [Fact]
         public void IdentifyDevice_ReadsTheIdentityOverTcp()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            List<byte> received = new List<byte>();
-            Thread device = new Thread(() =>
+            using (StandIn module = new StandIn("ModuleGateway", "network"))
+            using (IdentifyDevice identify = new IdentifyDevice())
             {
-                using (TcpClient client = listener.AcceptTcpClient())
-                {
-                    NetworkStream s = client.GetStream();
-                    int b;
-                    while ((b = s.ReadByte()) >= 0)
-                    {
-                        lock (received) received.Add((byte)b);
-                        if (b == '?' && received.Count(x => x == '?') == 1)
-                            s.Write(Encoding.ASCII.GetBytes("FLOWMOD 2105 V4.2\r\n"), 0, 19);
-                    }
-                }
-            }) { IsBackground = true };
-            device.Start();
-            try
-            {
-                using (IdentifyDevice identify = new IdentifyDevice())
-                {
-                    Tuple<bool, string> id = identify.IdentifyTCP("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
-                    Assert.True(id.Item1);
-                    Assert.Equal("FLOWMOD 2105 V4.2\r\n", id.Item2);
-                }
-                device.Join(2000);
-                // Once identified, the device is told to quit with 'Q' and a carriage return.
-                lock (received) Assert.Equal(new byte[] { (byte)'Q', 13 }, received.Skip(received.Count - 2));
+                Tuple<bool, string> id = identify.IdentifyTCP("127.0.0.1", module.Port);
+                Assert.True(id.Item1);
+                Assert.Equal(File.ReadAllText(Path.Combine(module.Folder, "identity.txt")), id.Item2);
+                // Once identified, the module is told to quit with 'Q' and a carriage return.
+                Assert.True(module.Took(r => r == "Q"));
             }
-            finally { listener.Stop(); }
         }
     }
 }
