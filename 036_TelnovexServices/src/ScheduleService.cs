@@ -305,12 +305,27 @@ namespace Telnovex.Services
 			dacl.AddAccess(AccessControlType.Allow, sid, -1, InheritanceFlags.None, PropagationFlags.None);
 			CommonSecurityDescriptor securityDescriptor = new CommonSecurityDescriptor(false, false, ControlFlags.OwnerDefaulted | ControlFlags.GroupDefaulted | ControlFlags.DiscretionaryAclPresent, null, null, null, dacl);
 
-            // IPC server channel: Mono's (a Unix socket) takes no security DACL and cannot be secured
-            m_remotingChannel = new IpcServerChannel(tableProperties, null);
-
-			ChannelServices.RegisterChannel(m_remotingChannel,false);
+            if (Type.GetType("Mono.Runtime") == null)
+            {
+                RegisterSecuredChannel(tableProperties, securityDescriptor);
+            }
+            else
+            {
+                // Mono: no IPC channel constructor takes a DACL, and its IPC channel (a Unix socket) can't be secured
+                m_remotingChannel = new IpcServerChannel(tableProperties, null);
+                ChannelServices.RegisterChannel(m_remotingChannel, false);
+            }
 
 			RemotingServices.Marshal(m_remoteSchedulerController, "Controller");
+		}
+
+		// A method of its own: Mono, which lacks this constructor, fails the method that calls it when compiling it.
+		private void RegisterSecuredChannel(Hashtable tableProperties, CommonSecurityDescriptor securityDescriptor)
+		{
+            // IPC server channel with desired security DACL 
+            m_remotingChannel = new IpcServerChannel(tableProperties, null, securityDescriptor);
+
+			ChannelServices.RegisterChannel(m_remotingChannel,true);
 		}
 
 		private void TeardownRemoting()

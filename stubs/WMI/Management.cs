@@ -1,11 +1,19 @@
 // Stand-in for WMI's System.Management client classes (scopes, queries, searchers, objects, event
 // watchers): only what the scheduler configuration, the service and the Wakeup Monitor call.
-// Objects are the ones published in this process (Instrumentation.Publish); their public
-// properties are the WMI properties. Win32_Service objects only keep a start mode in this process.
+// Like the WMI host, it serves what a process publishes (Instrumentation) to every process of this
+// machine: while a process has objects published it listens on 127.0.0.1:WmiRepository.Port;
+// searchers ask it for the objects of a class (their public properties, as JSON), event watchers
+// keep a connection to it and get each event it fires. Win32_Service objects only keep a start
+// mode, in a file under the user's home.
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace System.Management
 {
@@ -61,28 +69,19 @@ namespace System.Management
 
     public class ManagementBaseObject : IDisposable
     {
-        internal ManagementBaseObject(object instance) { Instance = instance; }
-        internal object Instance { get; }
+        internal ManagementBaseObject(JObject properties) { Properties = properties; }
+        internal JObject Properties { get; }
 
         public object this[string propertyName]
         {
             get
             {
-                Type type = Instance.GetType();
-                const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
-                PropertyInfo property = type.GetProperty(propertyName, flags);
-                FieldInfo field = property == null ? type.GetField(propertyName, flags) : null;
-                if (property == null && field == null) throw new ArgumentException("Not found: " + propertyName);
-                object value = property != null ? property.GetValue(Instance, null) : field.GetValue(Instance);
+                JToken value = Properties.GetValue(propertyName, StringComparison.OrdinalIgnoreCase);
+                if (value == null) throw new ArgumentException("Not found: " + propertyName);
                 // Embedded objects come back as objects of their own.
-                Array array = value as Array;
-                if (array != null && !array.GetType().GetElementType().IsPrimitive && array.GetType().GetElementType() != typeof(string))
-                {
-                    ManagementBaseObject[] objects = new ManagementBaseObject[array.Length];
-                    for (int i = 0; i < array.Length; i++) objects[i] = new ManagementBaseObject(array.GetValue(i));
-                    return objects;
-                }
-                return value;
+                JArray array = value as JArray;
+                if (array != null) return array.Select(o => new ManagementBaseObject((JObject)o)).ToArray();
+                return ((JValue)value).Value;
             }
         }
 
@@ -91,36 +90,22 @@ namespace System.Management
 
     public class ManagementObject : ManagementBaseObject
     {
-        private static readonly Dictionary<string, Win32_Service> s_services = new Dictionary<string, Win32_Service>();
+        private readonly string m_startModeFile;
 
-        // Only Win32_Service.Name='...' paths are asked for.
-        public ManagementObject(string path) : base(GetService(path)) { }
-
-        private static Win32_Service GetService(string path)
+        // Only Win32_Service.Name='...' paths are asked for. No service control manager here: a
+        // service's start mode is kept in ~/.wmi/Win32_Service/<name>, Manual until changed.
+        public ManagementObject(string path) : base(new JObject())
         {
-            lock (s_services)
-            {
-                Win32_Service service;
-                if (!s_services.TryGetValue(path, out service)) s_services[path] = service = new Win32_Service();
-                return service;
-            }
+            m_startModeFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".wmi", "Win32_Service", path.Split('\'')[1]);
+            Properties["StartMode"] = File.Exists(m_startModeFile) ? File.ReadAllText(m_startModeFile) : "Manual";
         }
 
         public object InvokeMethod(string methodName, object[] args)
         {
-            return Instance.GetType().GetMethod(methodName).Invoke(Instance, args);
-        }
-
-        // No service control manager here: the start mode is kept in this process, Manual at first.
-        private class Win32_Service
-        {
-            public string StartMode { get; private set; } = "Manual";
-
-            public uint ChangeStartMode(string startMode)
-            {
-                StartMode = startMode == "Automatic" ? "Auto" : startMode;
-                return 0;
-            }
+            if (methodName != "ChangeStartMode") throw new ArgumentException("Not found: " + methodName);
+            Directory.CreateDirectory(Path.GetDirectoryName(m_startModeFile));
+            File.WriteAllText(m_startModeFile, (string)args[0] == "Automatic" ? "Auto" : (string)args[0]);
+            return 0u;
         }
     }
 
@@ -133,11 +118,10 @@ namespace System.Management
         public ManagementObjectCollection Get()
         {
             List<ManagementBaseObject> found = new List<ManagementBaseObject>();
-            foreach (object instance in WmiRepository.Published())
+            foreach (JObject instance in WmiRepository.Get(m_query.ClassName))
             {
                 ManagementBaseObject candidate = new ManagementBaseObject(instance);
-                if (instance.GetType().Name.Equals(m_query.ClassName, StringComparison.OrdinalIgnoreCase) && m_query.Matches(candidate))
-                    found.Add(candidate);
+                if (m_query.Matches(candidate)) found.Add(candidate);
             }
             return new ManagementObjectCollection(found);
         }
@@ -178,20 +162,59 @@ namespace System.Management
     public class ManagementEventWatcher : IDisposable
     {
         private readonly EventQuery m_query;
+        private CancellationTokenSource m_watching;
 
         public ManagementEventWatcher(EventQuery query) : this(null, query) { }
         public ManagementEventWatcher(ManagementScope scope, EventQuery query) { m_query = query; }
 
         public event EventArrivedEventHandler EventArrived;
 
-        internal string ClassName { get { return m_query.ClassName; } }
+        // Events fired after Start returns arrive; while no process publishes, the watcher tries
+        // again each second.
+        public void Start()
+        {
+            Stop();
+            CancellationTokenSource watching = m_watching = new CancellationTokenSource();
+            StreamReader events = WmiRepository.Watch();
+            new Thread(() => Listen(events, watching.Token)) { IsBackground = true }.Start();
+        }
 
-        public void Start() { WmiRepository.Watch(this, true); }
-        public void Stop() { WmiRepository.Watch(this, false); }
+        public void Stop()
+        {
+            if (m_watching != null) m_watching.Cancel();
+            m_watching = null;
+        }
+
         public void Dispose() { Stop(); }
 
+        private void Listen(StreamReader events, CancellationToken stopped)
+        {
+            for (; !stopped.IsCancellationRequested; events = WmiRepository.Watch())
+            {
+                if (events != null)
+                {
+                    using (events)
+                    using (stopped.Register(events.Dispose))
+                    {
+                        try
+                        {
+                            // Each line: the event's class, then its properties.
+                            for (string line; (line = events.ReadLine()) != null && !stopped.IsCancellationRequested; )
+                            {
+                                string[] classAndProperties = line.Split(new[] { ' ' }, 2);
+                                if (classAndProperties[0].Equals(m_query.ClassName, StringComparison.OrdinalIgnoreCase))
+                                    Deliver(JObject.Parse(classAndProperties[1]));
+                            }
+                        }
+                        catch (Exception) { } // stopped, or the publishing process ended
+                    }
+                }
+                stopped.WaitHandle.WaitOne(1000);
+            }
+        }
+
         // Like WMI, events arrive on another thread.
-        internal void Deliver(object eventData)
+        private void Deliver(JObject eventData)
         {
             EventArrivedEventHandler handler = EventArrived;
             if (handler != null)
@@ -199,40 +222,152 @@ namespace System.Management
         }
     }
 
+    // The WMI host of this machine: the process that publishes serves its objects and events on one
+    // loopback port; every other process reads them from there.
     internal static class WmiRepository
     {
-        private static readonly List<object> s_published = new List<object>();
-        private static readonly List<ManagementEventWatcher> s_watchers = new List<ManagementEventWatcher>();
+        internal const int Port = 24135;
 
+        private static readonly object s_lock = new object();
+        private static readonly List<object> s_published = new List<object>();
+        private static readonly List<StreamWriter> s_watchers = new List<StreamWriter>();
+        private static TcpListener s_listener;
+
+        // Throws SocketException when another process publishes already.
         internal static void Publish(object instance, bool publish)
         {
-            lock (s_published) { if (publish) s_published.Add(instance); else s_published.Remove(instance); }
-        }
-
-        internal static object[] Published()
-        {
-            lock (s_published) return s_published.ToArray();
-        }
-
-        internal static void Watch(ManagementEventWatcher watcher, bool start)
-        {
-            lock (s_watchers) { s_watchers.Remove(watcher); if (start) s_watchers.Add(watcher); }
+            lock (s_lock)
+            {
+                if (publish && s_listener == null)
+                {
+                    TcpListener listener = new TcpListener(IPAddress.Loopback, Port);
+                    listener.Start();
+                    new Thread(() => Serve(listener)) { IsBackground = true }.Start();
+                    s_listener = listener;
+                }
+                if (publish) s_published.Add(instance); else s_published.Remove(instance);
+                if (s_published.Count == 0 && s_listener != null)
+                {
+                    s_listener.Stop();
+                    s_listener = null;
+                    s_watchers.ForEach(w => w.Dispose());
+                    s_watchers.Clear();
+                }
+            }
         }
 
         internal static void Fire(object eventData)
         {
-            ManagementEventWatcher[] watchers;
-            lock (s_watchers) watchers = s_watchers.ToArray();
-            foreach (ManagementEventWatcher watcher in watchers)
-                if (watcher.ClassName.Equals(eventData.GetType().Name, StringComparison.OrdinalIgnoreCase))
-                    watcher.Deliver(eventData);
+            string line = eventData.GetType().Name + " " + JsonConvert.SerializeObject(eventData);
+            lock (s_lock)
+            {
+                foreach (StreamWriter watcher in s_watchers.ToArray())
+                {
+                    try { watcher.WriteLine(line); }
+                    catch (Exception) { s_watchers.Remove(watcher); }
+                }
+            }
+        }
+
+        // The published objects of a class; none while no process publishes.
+        internal static JArray Get(string className)
+        {
+            try
+            {
+                using (StreamReader answer = Ask("GET " + className))
+                    return JArray.Parse(answer.ReadLine());
+            }
+            catch (SocketException)
+            {
+                return new JArray();
+            }
+        }
+
+        // A connection that gets the events fired from now on; null while no process publishes.
+        internal static StreamReader Watch()
+        {
+            try
+            {
+                StreamReader events = Ask("WATCH");
+                events.ReadLine(); // taken on
+                return events;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private static StreamReader Ask(string request)
+        {
+            TcpClient client = new TcpClient();
+            try
+            {
+                client.Connect(IPAddress.Loopback, Port);
+                new StreamWriter(client.GetStream()) { AutoFlush = true }.WriteLine(request);
+                return new StreamReader(client.GetStream());
+            }
+            catch (Exception)
+            {
+                client.Close();
+                throw;
+            }
+        }
+
+        private static void Serve(TcpListener listener)
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); }
+                catch (Exception) { return; } // no longer publishing
+                ThreadPool.QueueUserWorkItem(s => Answer(client));
+            }
+        }
+
+        // "GET <class>": one line, the published objects of the class; "WATCH": one line, then one
+        // line per event until this process stops publishing.
+        private static void Answer(TcpClient client)
+        {
+            try
+            {
+                StreamReader reader = new StreamReader(client.GetStream());
+                StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
+                string[] request = reader.ReadLine().Split(new[] { ' ' }, 2);
+                if (request[0] == "WATCH")
+                {
+                    lock (s_lock)
+                    {
+                        // Kept open until this process stops publishing.
+                        if (s_listener != null)
+                        {
+                            writer.WriteLine("WATCHING");
+                            s_watchers.Add(writer);
+                            return;
+                        }
+                    }
+                }
+                else
+                {
+                    object[] published;
+                    lock (s_lock) published = s_published.ToArray();
+                    JArray instances = new JArray();
+                    foreach (object instance in published)
+                        if (instance.GetType().Name.Equals(request[1], StringComparison.OrdinalIgnoreCase))
+                            instances.Add(JObject.FromObject(instance));
+                    writer.WriteLine(instances.ToString(Formatting.None));
+                }
+            }
+            catch (Exception) { }
+            client.Close();
         }
     }
 }
 
 namespace System.Management.Instrumentation
 {
-    // Stand-in for WMI's provider side: publishing instances and firing events, in this process.
+    // Stand-in for WMI's provider side: publishing instances and firing events, served to this
+    // machine's processes (see WmiRepository).
     public class Instrumentation
     {
         public static void Publish(object instance) { WmiRepository.Publish(instance, true); }

@@ -14,6 +14,7 @@ public class SettingsManagerTests
     [Fact]
     public void SavedSettings_AreReadBack()
     {
+        using ServicePortTurn turn = new ServicePortTurn(); // no test's service reads these settings meanwhile
         try
         {
             using (SettingsManager settings = new SettingsManager(true))
@@ -40,12 +41,14 @@ public class SettingsManagerTests
                     settings.Databases.Select(d => d.Name + "=" + d.ConnectionString).OrderBy(s => s));
 
                 Assert.True(settings.RemoveDatabase(settings.Databases.First(d => d.Name == "Plant A")));
+                settings.StartOnBoot = false;
                 settings.SaveConfiguration();
             }
 
             using (SettingsManager settings = new SettingsManager(true))
             {
                 Assert.Equal(new[] { "Plant B" }, settings.Databases.Select(d => d.Name));
+                Assert.False(settings.StartOnBoot);
             }
         }
         finally
@@ -58,6 +61,7 @@ public class SettingsManagerTests
     [Fact]
     public void NoSavedSettings_GiveTheDefaults()
     {
+        using ServicePortTurn turn = new ServicePortTurn();
         Registry.LocalMachine.DeleteSubKeyTree(SchedulerKey, false);
         using (SettingsManager settings = new SettingsManager(true))
         {

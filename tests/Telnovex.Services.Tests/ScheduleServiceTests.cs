@@ -10,7 +10,7 @@ using Telnovex.Services;
 using Telnovex.Services.Scheduler.Configuration;
 using Xunit;
 
-// The service's IPC port and the in-process WMI state are one per process.
+// The service's IPC port and the WMI stand-in's port are one per machine.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ScheduleServiceTests

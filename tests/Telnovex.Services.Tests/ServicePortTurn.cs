@@ -4,8 +4,9 @@ using System.IO;
 using System.Threading;
 
 /// <summary>
-/// The service's IPC port ("SchedulerService") is one per machine: test processes that start the
-/// service take turns, by a lock file only one can create.
+/// The service's IPC port ("SchedulerService"), the WMI stand-in's port and the scheduler settings
+/// are one per machine: test processes that start the service, read what it publishes or change
+/// its settings take turns, by a lock file only one can create.
 /// </summary>
 public sealed class ServicePortTurn : IDisposable
 {

@@ -1,19 +1,22 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DatabaseForm;
 using LorsaNor;
 using LorsaNor.Tests;
-using Telnovex.Services;
+using Microsoft.Win32;
+using ROOT.ELNONO;
 using Telnovex.Services.Scheduler.Configuration;
 using WakeupMonitor;
 using Xunit;
 
 public class MainFormTests
 {
+    private const string SchedulerKey = @"SOFTWARE\Elnono\Elnono Telnovex 5.1\Scheduler";
+
     private class RunningService : IWakeupMonitorModel
     {
         public bool IsServiceRunning { get { return true; } }
@@ -23,20 +26,43 @@ public class MainFormTests
         public event NoArgEvent ServiceStopped { add { } remove { } }
     }
 
-    private static ScheduleTimeID AddSchedule(TempDatabase t, string name, ENUM_SCHEDULE_REPEAT_EX repeat, DateTime start)
+    // A daily scheduled time under the "Schedules" node with a test task under it, as the suite's
+    // schedule editor makes them.
+    private static ScheduleTimeID AddSchedule(TempDatabase t, string name, TimeSpan at)
     {
         CSchedules schedules = new CSchedules(t.Conn);
         COmegaNode nodes = new COmegaNode(t.Conn);
         ScheduleTimeID timeID = new ScheduleTimeID(0);
-        Assert.True(schedules.CreateScheduleTimeEx(null, new CScheduleTimeEx { m_strScheduleName = name, m_eRepeatInterval = repeat, m_dtStart = start }, ref timeID));
+        Assert.True(schedules.CreateScheduleTimeEx(null, new CScheduleTimeEx { m_strScheduleName = name, m_eRepeatInterval = ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY, m_dtStart = new DateTime(2021, 1, 1) + at }, ref timeID));
         NodeDef timeNode = new NodeDef { Name = name, Pointer = timeID };
         nodes.AddNode(null, nodes.GetNodeID(null, "Schedules"), ref timeNode);
+        ScheduleTaskID taskID = new ScheduleTaskID(0);
+        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_eActionType = ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_TEST, m_strActionData = "test", m_strActionParameters = "0", m_strLastResult = "" }, ref taskID));
+        NodeDef taskNode = new NodeDef { Name = name + " task", Pointer = taskID };
+        nodes.AddNode(null, timeNode.ID, ref taskNode);
         return timeID;
     }
 
-    private static bool Completed()
+    private static DateTime Next(TimeSpan at)
     {
-        return new System.Management.ManagementObjectSearcher(new System.Management.ManagementScope("root\\ELNONO"), new System.Management.SelectQuery("Telnovex_QueuedTask", "Status='Completed'")).Get().Cast<object>().Any();
+        return DateTime.Today + at > DateTime.Now ? DateTime.Today + at : DateTime.Today.AddDays(1) + at;
+    }
+
+    // The service has published its first poll: its database with the coming times.
+    private static bool Polled()
+    {
+        return SchedulerService.GetInstances().Cast<SchedulerService>().Any(s => s.Databases.Any(d => new ROOT.ELNONO.Database(d).Schedule != null));
+    }
+
+    // Waits, the windows' messages handled, until the condition holds (30 seconds at most).
+    private static void WaitFor(Func<bool> condition)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(30))
+        {
+            Application.DoEvents();
+            Thread.Sleep(50);
+        }
     }
 
     private static T Find<T>(Form form, string name) where T : Control
@@ -49,53 +75,58 @@ public class MainFormTests
         return list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
     }
 
-    // The monitor lists what the scheduler service publishes: its databases, their coming
-    // scheduled times (all, or the selected database's), and the queued tasks.
+    // The monitor lists what the schedule service, started as its user starts it (mono-service) in
+    // a process of its own, publishes: the database of its settings, the coming times of both its
+    // schedules, and the task a Run-now queues, followed until WakeProcess has run it.
     [Fact]
-    public void Monitor_ListsDatabasesSchedulesAndQueuedTasks()
+    public void Monitor_ListsWhatTheServiceOfAnotherProcessPublishes()
     {
         using (new ServicePortTurn())
         using (TempDatabase t = new TempDatabase())
         {
-            AddSchedule(t, "Daily backup", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY, new DateTime(2021, 1, 1, 2, 30, 0));
-            ScheduleTimeID manual = AddSchedule(t, "On request", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL, DateTime.Now);
-            SettingsManager settings = new SettingsManager(false);
-            settings.PollingInterval = TimeSpan.FromHours(1);
-            settings.AddDatabase(new DBInfo("Test db", t.Db.ConnectString));
-            ScheduleService service = new ScheduleService();
-            service.TestStartService(settings, false);
+            ScheduleTimeID backup = AddSchedule(t, "Daily backup", new TimeSpan(2, 30, 0));
+            AddSchedule(t, "Daily report", new TimeSpan(5, 0, 0));
+            using (SettingsManager settings = new SettingsManager(true))
+            {
+                settings.AddDatabase(new DBInfo("Test db", t.Db.ConnectString));
+                settings.SaveConfiguration();
+            }
+            // Mono writes registry changes out seconds later; the service reads its settings at its start.
+            Registry.LocalMachine.OpenSubKey(SchedulerKey + @"\Databases").Flush();
+            string lockFile = Path.Combine(Path.GetTempPath(), "wakeupmonitor-test-" + Guid.NewGuid().ToString("N") + ".lock");
+            Process service = Process.Start(new ProcessStartInfo("mono-service", "--debug -l:" + lockFile + " Telnovex.Services.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
             try
             {
-                // A Run-now of a time with no task under it: it completes and stays listed for a minute.
-                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel(new System.Collections.Hashtable { { "name", "test client" } }, null), false);
-                ((ISchedulerController)Activator.GetObject(typeof(ISchedulerController), "ipc://SchedulerService/Controller")).RunNow(t.Db.ConnectString, manual);
-                Stopwatch watch = Stopwatch.StartNew();
-                while (!Completed() && watch.Elapsed < TimeSpan.FromSeconds(20))
-                    Thread.Sleep(100);
-
+                WaitFor(Polled);
                 using (MainForm form = new MainForm())
                 {
                     form.Model = new RunningService();
                     form.Show();
                     TreeView tree = Find<TreeView>(form, "databasesTreeView");
-                    Assert.Equal("Databases", tree.Nodes[0].Text);
                     Assert.Equal(new[] { "Test db" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-
-                    DateTime next = DateTime.Today.AddHours(2.5) > DateTime.Now ? DateTime.Today.AddHours(2.5) : DateTime.Today.AddDays(1).AddHours(2.5);
                     ListView schedule = Find<ListView>(form, "scheduledTimeListView");
-                    Assert.Equal(new[] { "Daily backup|" + next }, Rows(schedule));
+                    string[] times = { "Daily backup|" + Next(new TimeSpan(2, 30, 0)), "Daily report|" + Next(new TimeSpan(5, 0, 0)) };
+                    Assert.Equal(times, Rows(schedule));
                     Assert.Equal("Test db", schedule.Items[0].Group.Header);
 
                     tree.SelectedNode = tree.Nodes[0].Nodes[0];
-                    Assert.Equal(new[] { "Daily backup|" + next }, Rows(schedule));
+                    Assert.Equal(times, Rows(schedule));
 
-                    Assert.Equal(new[] { "On request|Test db|Completed|--" }, Rows(Find<ListView>(form, "queuedTasksListView")));
+                    // Run-now through the service's remote controller, as a configuration program calls it.
+                    System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Ipc.IpcClientChannel(new System.Collections.Hashtable { { "name", "test client" } }, null), false);
+                    ((ISchedulerController)Activator.GetObject(typeof(ISchedulerController), "ipc://SchedulerService/Controller")).RunNow(t.Db.ConnectString, backup);
+                    ListView queued = Find<ListView>(form, "queuedTasksListView");
+                    WaitFor(() => Rows(queued).Contains("Daily backup|Test db|Completed|--"));
+                    Assert.Equal(new[] { "Daily backup|Test db|Completed|--" }, Rows(queued));
                     form.Close();
                 }
             }
             finally
             {
-                service.TestStop();
+                // mono-service stops the service on SIGTERM.
+                Process.Start("kill", service.Id.ToString()).WaitForExit();
+                service.WaitForExit();
+                Registry.LocalMachine.DeleteSubKeyTree(SchedulerKey, false);
             }
         }
     }

@@ -14,6 +14,7 @@ public class TrayTests
     [Fact]
     public void TrayMenu_OpensTheMonitor_AndReportsAServiceItCannotStart()
     {
+        using ServicePortTurn turn = new ServicePortTurn(); // no test's service runs meanwhile
         WakeApplicationContext context = new WakeApplicationContext();
         ContextMenuStrip menu = (ContextMenuStrip)typeof(WakeApplicationContext).GetField("m_wakeMenuStrip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
         ToolStripItem[] items = menu.Items.Cast<ToolStripItem>().Where(i => i is ToolStripMenuItem).ToArray();

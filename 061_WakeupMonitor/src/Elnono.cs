@@ -1,4 +1,4 @@
-// Stand-in for the WMI classes generated for root\ELNONO (Telnovex_SchedulerService,
+// The WMI classes generated for the service's root\ELNONO namespace (Telnovex_SchedulerService,
 // Telnovex_Database, Telnovex_ScheduledTime, Telnovex_QueuedTask): only what the Wakeup Monitor
 // reads, each property read from the WMI object it wraps.
 using System;
