@@ -15,22 +15,6 @@ using Xunit;
 
 public class ScheduleServiceTests
 {
-    // A scheduled time under the "Schedules" node with one task under it, as the suite's schedule editor makes them.
-    internal static ScheduleTaskID AddSchedule(TempDatabase t, string name, ENUM_SCHEDULE_REPEAT_EX repeat, DateTime start)
-    {
-        CSchedules schedules = new CSchedules(t.Conn);
-        COmegaNode nodes = new COmegaNode(t.Conn);
-        ScheduleTimeID timeID = new ScheduleTimeID(0);
-        Assert.True(schedules.CreateScheduleTimeEx(null, new CScheduleTimeEx { m_strScheduleName = name, m_eRepeatInterval = repeat, m_dtStart = start }, ref timeID));
-        NodeDef timeNode = new NodeDef { Name = name, Pointer = timeID };
-        nodes.AddNode(null, nodes.GetNodeID(null, "Schedules"), ref timeNode);
-        ScheduleTaskID taskID = new ScheduleTaskID(0);
-        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_eActionType = ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_TEST, m_strActionData = "test", m_strActionParameters = "0", m_strLastResult = "" }, ref taskID));
-        NodeDef taskNode = new NodeDef { Name = name + " task", Pointer = taskID };
-        nodes.AddNode(null, timeNode.ID, ref taskNode);
-        return taskID;
-    }
-
     internal static ScheduleService StartService(TempDatabase t, TimeSpan pollingInterval)
     {
         SettingsManager settings = new SettingsManager(false);
@@ -66,8 +50,8 @@ public class ScheduleServiceTests
         using (new ServicePortTurn())
         using (TempDatabase t = new TempDatabase())
         {
-            AddSchedule(t, "Nightly export", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddSeconds(2));
-            AddSchedule(t, "Not yet", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddHours(1));
+            Schedules.Add(t, "Nightly export", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddSeconds(2), out _);
+            Schedules.Add(t, "Not yet", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE, DateTime.Now.AddHours(1), out _);
             ScheduleService service = StartService(t, TimeSpan.FromSeconds(1));
             try
             {
@@ -90,7 +74,7 @@ public class ScheduleServiceTests
         using (new ServicePortTurn())
         using (TempDatabase t = new TempDatabase())
         {
-            ScheduleTaskID taskID = AddSchedule(t, "Weekly report", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL, DateTime.Now);
+            ScheduleTaskID taskID = Schedules.Add(t, "Weekly report", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MANUAL, DateTime.Now, out _);
             ScheduleService service = StartService(t, TimeSpan.FromMinutes(10));
             try
             {

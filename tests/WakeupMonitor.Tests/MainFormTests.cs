@@ -26,23 +26,6 @@ public class MainFormTests
         public event NoArgEvent ServiceStopped { add { } remove { } }
     }
 
-    // A daily scheduled time under the "Schedules" node with a test task under it, as the suite's
-    // schedule editor makes them.
-    private static ScheduleTimeID AddSchedule(TempDatabase t, string name, TimeSpan at)
-    {
-        CSchedules schedules = new CSchedules(t.Conn);
-        COmegaNode nodes = new COmegaNode(t.Conn);
-        ScheduleTimeID timeID = new ScheduleTimeID(0);
-        Assert.True(schedules.CreateScheduleTimeEx(null, new CScheduleTimeEx { m_strScheduleName = name, m_eRepeatInterval = ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY, m_dtStart = new DateTime(2021, 1, 1) + at }, ref timeID));
-        NodeDef timeNode = new NodeDef { Name = name, Pointer = timeID };
-        nodes.AddNode(null, nodes.GetNodeID(null, "Schedules"), ref timeNode);
-        ScheduleTaskID taskID = new ScheduleTaskID(0);
-        Assert.True(schedules.CreateScheduleTaskEx(null, new CScheduleTaskEx { m_eActionType = ENUM_SCHEDULE_ITEM_ACTION_TYPE_EX.SCHEDULE_ITEM_ACTION_TYPE_TEST, m_strActionData = "test", m_strActionParameters = "0", m_strLastResult = "" }, ref taskID));
-        NodeDef taskNode = new NodeDef { Name = name + " task", Pointer = taskID };
-        nodes.AddNode(null, timeNode.ID, ref taskNode);
-        return timeID;
-    }
-
     private static DateTime Next(TimeSpan at)
     {
         return DateTime.Today + at > DateTime.Now ? DateTime.Today + at : DateTime.Today.AddDays(1) + at;
@@ -84,8 +67,8 @@ public class MainFormTests
         using (new ServicePortTurn())
         using (TempDatabase t = new TempDatabase())
         {
-            ScheduleTimeID backup = AddSchedule(t, "Daily backup", new TimeSpan(2, 30, 0));
-            AddSchedule(t, "Daily report", new TimeSpan(5, 0, 0));
+            Schedules.Add(t, "Daily backup", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY, new DateTime(2021, 1, 1, 2, 30, 0), out ScheduleTimeID backup);
+            Schedules.Add(t, "Daily report", ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_DAILY, new DateTime(2021, 1, 1, 5, 0, 0), out _);
             using (SettingsManager settings = new SettingsManager(true))
             {
                 settings.AddDatabase(new DBInfo("Test db", t.Db.ConnectString));
