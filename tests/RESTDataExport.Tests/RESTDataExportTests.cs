@@ -8,19 +8,22 @@ using Xunit;
 /// <summary>The window's export to the ingestion server stand-in (stubs/IngestionServer).</summary>
 public class RESTDataExportTests
 {
-    /// <summary>The stand-in, with the program's AuthUrl / WebSockerUrl settings pointing at it while it runs.</summary>
+    /// <summary>The stand-in, with the program's AuthUrl / WebSockerUrl settings pointing at it while it runs, and
+    /// its user saved as AuthUser (the scheduled export reads the user from there).</summary>
     private sealed class Server : IngestionStandIn
     {
         public Server()
         {
             Utility.Registry.SetUserString("RESTDataExport", null, "AuthUrl", AuthUrl);
             Utility.Registry.SetUserString("RESTDataExport", null, "WebSockerUrl", WsUrl);
+            Utility.Registry.SetUserString("RESTDataExport", null, "AuthUser", "meter");
         }
 
         public override void Dispose()
         {
             Utility.Registry.UserHive("RESTDataExport", null).DeleteValue("AuthUrl", false);
             Utility.Registry.UserHive("RESTDataExport", null).DeleteValue("WebSockerUrl", false);
+            Utility.Registry.UserHive("RESTDataExport", null).DeleteValue("AuthUser", false);
             base.Dispose();
         }
     }
