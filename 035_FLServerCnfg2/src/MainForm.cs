@@ -870,7 +870,7 @@ namespace FLServerCnfg2
                 }
                 _controller.CreateAlarmsServer(index, smtpAddress, user, password, fromMail, name, database, out service);
                 if (!running)
-                    _controller.StartAlarmsServer(index);
+                    _controller.StartAlarmsServer(Convert.ToInt32(service.Split('.')[1]));
                 // The service name from CreateAlarmsServer must contain a dot with a number after
                 // it. That number becomes the row's index, so "X.3" writes 3 into the first cell.
                 // A name without a dot throws here, and the catch below reports the failure.

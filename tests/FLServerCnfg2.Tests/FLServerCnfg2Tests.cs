@@ -82,10 +82,13 @@ namespace FLServerCnfg2.Tests
             }
         }
 
-        // Start on a new alarms server row creates the row's service and starts it under the same
-        // name. No service control manager here: the start fails and the name it asked for is logged.
-        [Fact]
-        public void AlarmsServer_NewRow_StartsTheServiceItCreated()
+        // Start on an alarms server row creates its service and starts it: a new row (index 0) the
+        // next free number, a row with a service its own. No service control manager here: the
+        // start fails and the name it asked for is logged.
+        [Theory]
+        [InlineData(0, 1)]
+        [InlineData(3, 3)]
+        public void AlarmsServer_Start_StartsTheRowsService(int index, int number)
         {
             string path = Path.GetTempFileName();
             try
@@ -100,20 +103,20 @@ namespace FLServerCnfg2.Tests
                     DataGridView grid = (DataGridView)form.Controls.Find("dgv_as_GridView", true)[0];
                     handler("b_as_Add_Click").Invoke(form, new object[] { null, EventArgs.Empty });
                     DataGridViewRow row = grid.SelectedRows[0];
-                    string[] fields = { "smtp.example.com", "alarms", "secret", "alarms@example.com", "Site A", c.Databases[0].Connection };
+                    object[] fields = { index, "smtp.example.com", "alarms", "secret", "alarms@example.com", "Site A", c.Databases[0].Connection };
                     for (int i = 0; i < fields.Length; i++)
-                        row.Cells[i + 1].Value = fields[i];
-                    // The form writes the number of the service it created into the row's first cell.
-                    string created = null;
-                    grid.CellValueChanged += (s, e) => { if (e.ColumnIndex == 0) created = "FLAlarmsServer." + grid.Rows[e.RowIndex].Cells[0].Value; };
+                        row.Cells[i].Value = fields[i];
+                    // The refresh after Start drops a row without a listed service: catch the first cell as it is set.
+                    object written = null;
+                    grid.CellValueChanged += (s, e) => { if (e.ColumnIndex == 0) written = grid.Rows[e.RowIndex].Cells[0].Value; };
                     string marker = "alarms start " + Guid.NewGuid().ToString("N");
                     Utility.Logger.LogError(marker);
 
                     CloseDialogs(() => handler("b_as_StartStop_Click").Invoke(form, new object[] { null, EventArgs.Empty }));
 
-                    Assert.NotNull(created);
+                    Assert.Equal(number, written);
                     string log = Directory.GetFiles(Utility.Logger.tempPath(), "*FLLog_*.log").Select(File.ReadAllText).Single(t => t.Contains(marker));
-                    Assert.Contains("Cannot start service " + created + " ", log.Substring(log.IndexOf(marker)));
+                    Assert.Contains("Cannot start service FLAlarmsServer." + number + " ", log.Substring(log.IndexOf(marker)));
                 }
             }
             finally

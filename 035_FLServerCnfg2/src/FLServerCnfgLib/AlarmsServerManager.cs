@@ -2,6 +2,7 @@
 // callers (Controller, MainForm): the alarms server service instances of this server.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ServiceProcess;
 using Microsoft.Win32;
 
@@ -56,9 +57,14 @@ namespace FLServerCnfgLib
             AlarmsServers = list;
         }
 
+        /// <summary>
+        /// Index 0 (a row not yet created) takes the next index after the known services.
+        /// </summary>
         public bool CreateAlarmsServer(int index, String smtpServer, String user, String password, String fromMail,
                                 String name, String database, out String serviceName)
         {
+            if (index == 0)
+                index = (AlarmsServers.Count == 0) ? 1 : AlarmsServers.Max(a => a.Index) + 1;
             serviceName = ServicePrefix + index;
             if (!ServiceHost.Create(serviceName, ServiceExe))
                 return false;
