@@ -4,7 +4,8 @@
 // machine: while a process has objects published it listens on 127.0.0.1:WmiRepository.Port;
 // searchers ask it for the objects of a class (their public properties, as JSON), event watchers
 // keep a connection to it and get each event it fires. Win32_Service objects only keep a start
-// mode, in a file under the user's home.
+// mode, in a file under the user's home. RegistryKeyChangeEvent watchers look at the registry key
+// their query names, as Mono keeps it for every process (see RegistryValuesFile).
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,19 @@ namespace System.Management
                 int from = Array.FindIndex(words, w => w.Equals("FROM", StringComparison.OrdinalIgnoreCase));
                 return from >= 0 && from + 1 < words.Length ? words[from + 1] : "";
             }
+        }
+
+        // What the WHERE clause gives a property, e.g. KeyPath='A\\B' gives A\B (quoted, \ escaping).
+        internal string Value(string property)
+        {
+            int at = QueryString.IndexOf(property + "=", StringComparison.OrdinalIgnoreCase) + property.Length + 1;
+            System.Text.StringBuilder value = new System.Text.StringBuilder();
+            for (int i = at + 1; QueryString[i] != QueryString[at]; i++)
+            {
+                if (QueryString[i] == '\\') i++;
+                value.Append(QueryString[i]);
+            }
+            return value.ToString();
         }
     }
 
@@ -175,6 +189,13 @@ namespace System.Management
         {
             Stop();
             CancellationTokenSource watching = m_watching = new CancellationTokenSource();
+            if (m_query.ClassName.Equals("RegistryKeyChangeEvent", StringComparison.OrdinalIgnoreCase))
+            {
+                string valuesFile = RegistryValuesFile(m_query.Value("KeyPath"));
+                string values = ReadValues(valuesFile);
+                new Thread(() => WatchKey(valuesFile, values, watching.Token)) { IsBackground = true }.Start();
+                return;
+            }
             StreamReader events = WmiRepository.Watch();
             new Thread(() => Listen(events, watching.Token)) { IsBackground = true }.Start();
         }
@@ -210,6 +231,36 @@ namespace System.Management
                     }
                 }
                 stopped.WaitHandle.WaitOne(1000);
+            }
+        }
+
+        // Mono keeps each key of HKEY_LOCAL_MACHINE (the only hive asked for) as a folder, its name
+        // in lower case, under MONO_REGISTRY_PATH or else the registry folder beside Mono's
+        // configuration folder; its values are in the folder's values.xml, written by whichever
+        // process changed them (when it closes or flushes the key, or seconds after the change).
+        private static string RegistryValuesFile(string keyPath)
+        {
+            string store = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH")
+                ?? Path.Combine(Path.GetDirectoryName(Runtime.InteropServices.RuntimeEnvironment.SystemConfigurationFile), "..", "registry");
+            return Path.Combine(store, "LocalMachine", keyPath.Replace('\\', '/').ToLower(), "values.xml");
+        }
+
+        // The key's values as written; null while its writer holds the file.
+        private static string ReadValues(string valuesFile)
+        {
+            try { return File.Exists(valuesFile) ? File.ReadAllText(valuesFile) : ""; }
+            catch (IOException) { return null; }
+        }
+
+        // Looks each second; each change of the key's values is one event (Hive, KeyPath).
+        private void WatchKey(string valuesFile, string values, CancellationToken stopped)
+        {
+            while (!stopped.WaitHandle.WaitOne(1000))
+            {
+                string now = ReadValues(valuesFile);
+                if (now == null || now == values) continue;
+                values = now;
+                Deliver(new JObject { ["Hive"] = m_query.Value("Hive"), ["KeyPath"] = m_query.Value("KeyPath") });
             }
         }
 

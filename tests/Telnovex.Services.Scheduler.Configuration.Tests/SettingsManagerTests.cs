@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using DatabaseForm;
 using Microsoft.Win32;
 using Telnovex.Services.Scheduler.Configuration;
@@ -49,6 +50,42 @@ public class SettingsManagerTests
             {
                 Assert.Equal(new[] { "Plant B" }, settings.Databases.Select(d => d.Name));
                 Assert.False(settings.StartOnBoot);
+            }
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(SchedulerKey, false);
+        }
+    }
+
+    // A running service's settings take up a database that Configure scheduler (another
+    // SettingsManager) saves: DatabasesChanged, and the list reloaded; another key's change raises nothing.
+    [Fact]
+    public void DatabaseSavedElsewhere_IsTakenUpByAWatchingManager()
+    {
+        using ServicePortTurn turn = new ServicePortTurn();
+        try
+        {
+            using (SettingsManager configure = new SettingsManager(true))
+            {
+                configure.Databases.Clear();
+                configure.AddDatabase(new DBInfo("Plant A", "Data Source=/data/plant a.sdb"));
+                configure.SaveConfiguration();
+                using (SettingsManager watching = new SettingsManager(true))
+                using (ManualResetEventSlim databases = new ManualResetEventSlim(), settings = new ManualResetEventSlim())
+                {
+                    watching.DatabasesChanged += (s, e) => databases.Set();
+                    watching.SettingsChanged += (s, e) => settings.Set();
+                    using (RegistryKey scheduler = Registry.LocalMachine.CreateSubKey(SchedulerKey))
+                        scheduler.SetValue("Other", 1);
+                    Thread.Sleep(2500);
+                    Assert.False(databases.IsSet || settings.IsSet);
+
+                    configure.AddDatabase(new DBInfo("Plant B", "Data Source=/data/plant b.sdb"));
+                    configure.SaveConfiguration();
+                    Assert.True(databases.Wait(10000));
+                    Assert.Equal(new[] { "Plant A", "Plant B" }, watching.Databases.Select(d => d.Name).OrderBy(n => n));
+                }
             }
         }
         finally

@@ -74,8 +74,6 @@ public class MainFormTests
                 settings.AddDatabase(new DBInfo("Test db", t.Db.ConnectString));
                 settings.SaveConfiguration();
             }
-            // Mono writes registry changes out seconds later; the service reads its settings at its start.
-            Registry.LocalMachine.OpenSubKey(SchedulerKey + @"\Databases").Flush();
             string lockFile = Path.Combine(Path.GetTempPath(), "wakeupmonitor-test-" + Guid.NewGuid().ToString("N") + ".lock");
             Process service = Process.Start(new ProcessStartInfo("mono-service", "--debug -l:" + lockFile + " Telnovex.Services.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
             try

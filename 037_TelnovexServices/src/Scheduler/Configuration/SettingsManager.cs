@@ -340,6 +340,9 @@ namespace Telnovex.Services.Scheduler.Configuration {
             schedulerKey.SetValue("WakeProcessTimeout", m_taskExecutionTimeout, RegistryValueKind.DWord);
 
             m_printSettings.SaveToRegistry(schedulerKey);
+            // Closing writes the values out now (Mono keeps them in memory for seconds), before
+            // the watchers start again.
+            schedulerKey.Close();
             m_requiresSave = false;
         }
 
@@ -389,6 +392,9 @@ namespace Telnovex.Services.Scheduler.Configuration {
             m_taskRemovalTime = TimeSpan.FromSeconds(tmpInt);
 
             m_printSettings.LoadFromRegistry(schedulerKey);
+            // Mono serves an open key's values from memory: closed, the next load reads what
+            // another process saved since.
+            schedulerKey.Close();
         }
 
         private void SetDefaultValues() {
@@ -427,6 +433,7 @@ namespace Telnovex.Services.Scheduler.Configuration {
                     }
                 }
             }
+            dbKey.Close();
         }
 
         private void LoadDatabases() {
@@ -466,6 +473,7 @@ namespace Telnovex.Services.Scheduler.Configuration {
                     Logger.LogError(e);
                 }
             }
+            dbKey.Close();
         }
         #endregion
 
