@@ -167,13 +167,17 @@ namespace GalteLin
             {
                 if (_logEnabled)
                 {
-                    Logger.LogDebug("API.open(" + _uuid + "): opening WebSocket as " + url);
+                    Logger.LogDebug("API.open(" + _uuid + "): opening WebSocket as " + wsServerURL + wsService);
                 }
                 _ws = new WebSocketSharp.WebSocket(url);
                 // Connect is called before the OnMessage handler is attached. A message arriving
                 // in between has no listener and is lost; this is harmless only while the server
                 // speaks only in reply to requests.
                 _ws.Connect();
+                if (_ws.ReadyState != WebSocketState.Open)
+                {
+                    throw new InvalidOperationException("WebSocket connection was not established");
+                }
                 // A single dispatcher is attached per socket. sendRequest swaps the handlers
                 // inside _wsHandlers instead of re-subscribing to the event.
                 _ws.OnMessage += (sender, e) =>
@@ -192,7 +196,7 @@ namespace GalteLin
             {
                 // This error is logged whether or not logging is enabled for the component, unlike
                 // the debug messages.
-                Logger.LogError("API.open(): Cannot connect to " + url + ": " + e.ToString());
+                Logger.LogError("API.open(): Cannot connect to " + wsServerURL + wsService + ": " + e.ToString());
                 return OpenStatus.OPEN_FAILED;
             }
         }
@@ -1542,9 +1546,9 @@ namespace GalteLin
         {
             try
             {
-                // _keepPinging is static and not volatile, so every API instance shares one flag.
-                // Stopping one instance's thread also stops the loops of all other instances.
-                while (_keepPinging)
+                // _keepPinging belongs to each API instance, so stopping one instance's thread
+                // leaves the loops of other instances running.
+                while (api._keepPinging)
                 {
                     api.sendPing();
                     // 9000 ms is shorter than the 10 second threshold in sendPing, so each check
@@ -1610,7 +1614,7 @@ namespace GalteLin
                 // own replies. Message events still arrive on the WebSocket's own thread while
                 // this loop waits, and the list is not synchronised with them.
                 _wsHandlers.Clear();
-                // A frame may carry text, binary data or both, and every non-null payload is
+                // A frame may carry text, binary data or both, and one payload per frame is
                 // collected. A frame holding "Ingestion Complete" ends the wait, and that marker
                 // is dropped later if it is the last message collected.
                 _wsHandlers.Add(delegate(object sender, MessageEventArgs e)
@@ -1619,7 +1623,7 @@ namespace GalteLin
                     {
                         responses.Add(e.Data);
                     }
-                    if (e.RawData != null)
+                    else if (e.RawData != null)
                     {
                         responses.Add(Encoding.UTF8.GetString(e.RawData));
                     }
@@ -1703,7 +1707,7 @@ namespace GalteLin
         private bool _writeRequest;
         private string _tempPath = "";
         private Thread _pingThread;
-        private static bool _keepPinging;
+        private volatile bool _keepPinging;
         private string _uuid = "";
         private readonly object _sendLock = new object();
         private DateTime _lastSend = new DateTime(2000, 1, 1);

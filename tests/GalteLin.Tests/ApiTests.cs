@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using LorsaNor;
 using LorsaNor.Tests;
 using Newtonsoft.Json.Linq;
@@ -24,6 +26,29 @@ namespace GalteLin.Tests
                 Assert.Equal(API.OpenStatus.AUTHENTICATION_FAILED, api.open(server.AuthUrl, IngestionStandIn.AuthService, "meter", "wrong", server.WsUrl, IngestionStandIn.DataService));
                 Assert.Equal(new[] { "Token given to meter", "Create Site North weir: Success", "Token refused to meter" },
                     server.Next(3).Select(IngestionStandIn.Summary));
+            }
+        }
+
+        [Fact]
+        public void Open_WhenTheWebSocketServerIsNotThere_Fails()
+        {
+            using (var server = new IngestionStandIn())
+            {
+                var none = new TcpListener(IPAddress.Loopback, 0);
+                none.Start();
+                string wsUrl = "ws://127.0.0.1:" + ((IPEndPoint)none.LocalEndpoint).Port;
+                none.Stop();
+
+                var api = new API(null, null);
+                try
+                {
+                    Assert.Equal(API.OpenStatus.OPEN_FAILED, api.open(server.AuthUrl, IngestionStandIn.AuthService, "meter", "secret", wsUrl, IngestionStandIn.DataService));
+                }
+                finally
+                {
+                    api.close();
+                }
+                Assert.Equal("Token given to meter", server.Next(1)[0]);
             }
         }
 
