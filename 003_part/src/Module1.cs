@@ -3729,7 +3729,7 @@ internal static partial class Module1
 							// If the larger growth runs out of memory, a smaller growth is tried.
 							// If that also fails, the outer catch leaves registered null and -1 is
 							// returned.
-							var newSize = new System.IntPtr(*(int*)__pexit_list_size * 4 + 8);
+							var newSize = new System.IntPtr(*(int*)__pexit_list_size * 4 + 16);
 							var oldBlock = new System.IntPtr((void*)begin);
 							System.IntPtr newBlock = System.Runtime.InteropServices.Marshal.ReAllocHGlobal(oldBlock, newSize);
 							end = (delegate*<void>*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);
