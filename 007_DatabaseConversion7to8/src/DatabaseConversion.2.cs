@@ -417,12 +417,15 @@ namespace DatabaseConversion7to8
                                 ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + (object)dataTypeDef2.id.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + this.source_database_.FormatBoolean(true));
                                 using (IDataReader dataReader = isqlCommand.ExecuteReader(null))
                                 {
-                                    // When problems are ignored and no row exists, GetString(0)
-                                    // still runs on a reader with no current row and throws, which
-                                    // the catch below reports.
-                                    if (!dataReader.Read() && !this.m_IgnoreProblems)
-                                        throw new Exception("Source DataUnit not found");
-                                    str = dataReader.GetString(0).Trim();
+                                    // When problems are ignored and no row exists, the source unit
+                                    // stays empty.
+                                    if (!dataReader.Read())
+                                    {
+                                        if (!this.m_IgnoreProblems)
+                                            throw new Exception("Source DataUnit not found");
+                                    }
+                                    else
+                                        str = dataReader.GetString(0).Trim();
                                 }
                                 typeConversionInfo.NewDataType = dataTypeId6;
                                 // The member keeps the anchor type only if the units are equal or
