@@ -384,7 +384,7 @@ namespace DatabaseConversion7to8
                         continue;
                     }
 
-                    string paramName = source_database_.FormatParameter( "param" );
+                    string paramName = destination_database_.FormatParameter( "param" );
                     ISQLCommand dest_sql = destination_database_.CreateSQLCommand( "SELECT COUNT(*) FROM Nodes" +
                         " WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET ) +
                         " AND Name = " + paramName );
