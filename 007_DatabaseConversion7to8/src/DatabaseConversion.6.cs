@@ -102,9 +102,8 @@ namespace DatabaseConversion7to8
 
                 if (DataList.Count > 0)
                 {
-                    // When problems are ignored the code continues past this check, and the
-                    // dictionary indexer on the next statement then throws KeyNotFoundException,
-                    // which the outer catch turns into a ProcessDataSet error.
+                    // When problems are ignored, a data type with no consolidation map entry is
+                    // logged and the data set is skipped.
                     if (!m_DataTypeConsolidationMap.ContainsKey(DTypeID))
                     {
                         LogErrorMessage("ProcessAccessDataSet - DataType not found");
@@ -112,6 +111,7 @@ namespace DatabaseConversion7to8
                         {
                             throw new Exception("DataType not found");
                         }
+                        return;
                     }
 
                     // The data type is converted before the unit lookups. Source units are still
@@ -141,6 +141,7 @@ namespace DatabaseConversion7to8
                             {
                                 throw new Exception("Source DataUnit not found");
                             }
+                            return;
                         }
                         AbrvUnits = reader.GetString(0).Trim();
                     }
