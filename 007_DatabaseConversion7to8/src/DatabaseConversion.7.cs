@@ -106,9 +106,8 @@ namespace DatabaseConversion7to8
                     List<DataSample> Data = GetAccessData(RangePair.beg, RangePair.end, DTypeID, SessionData, DSetID);
                     if (Data.Count > 0)
                     {
-                        // When m_IgnoreProblems is set, execution still reaches the indexer on the
-                        // next line. That indexer throws KeyNotFoundException for a missing key,
-                        // which is then wrapped by the catch below.
+                        // When m_IgnoreProblems is set, a missing key skips this slice before the
+                        // indexer below is reached.
                         if (!m_DataTypeConsolidationMap.ContainsKey(DTypeID))
                         {
                             LogErrorMessage("ProcessAccessDataSet - DataType not found");
@@ -116,6 +115,7 @@ namespace DatabaseConversion7to8
                             {
                                 throw new Exception("DataType not found");
                             }
+                            continue;
                         }
                         // The data type is converted before the unit lookup. The destination
                         // standard unit is looked up by NewDataTypeID, while the source unit query
@@ -128,13 +128,17 @@ namespace DatabaseConversion7to8
                         string sSourceAbbreviation = "";
                         using (IDataReader Reader = source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + DTypeID.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + source_database_.FormatBoolean(true)).ExecuteReader(null))
                         {
-                            // If no row is read and m_IgnoreProblems is set, the GetString call on
-                            // the next line runs on a reader that has no current row.
-                            if (!Reader.Read() && !m_IgnoreProblems)
+                            // If no row is read and m_IgnoreProblems is set, the source
+                            // abbreviation stays empty.
+                            bool bSourceFound = Reader.Read();
+                            if (!bSourceFound && !m_IgnoreProblems)
                             {
                                 throw new Exception("Source DataUnit not found");
                             }
-                            sSourceAbbreviation = Reader.GetString(0).Trim();
+                            if (bSourceFound)
+                            {
+                                sSourceAbbreviation = Reader.GetString(0).Trim();
+                            }
                         }
                         CLookUps lookUps = new CLookUps(destination_database_);
                         CDataUnitDataEx Unit = default(CDataUnitDataEx);
