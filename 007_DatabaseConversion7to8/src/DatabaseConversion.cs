@@ -222,6 +222,7 @@ namespace DatabaseConversion7to8
                 m_NewSampleEventDatasets.Clear();
 
                 m_DataTypeConsolidationMap.Clear();
+                m_SourceDbTableNameList.Clear();
 
                 // Open all the necessary file handles that we have to operate on
                 source_database_ = databaseProcessor_.OpenSource();
@@ -271,8 +272,8 @@ namespace DatabaseConversion7to8
 
                 foreach (SiteID site in sites)
                 {
-                    // A failing site is logged and skipped, and the loop goes on with the next
-                    // site. m_IgnoreProblems is not consulted here.
+                    // A failing site is logged. When m_IgnoreProblems is set it is skipped and the
+                    // loop goes on with the next site; otherwise the run fails.
                     try
                     {
                         ProcessSite(null, site);
@@ -286,6 +287,8 @@ namespace DatabaseConversion7to8
                         LogTraceMessage("Failed to convert siteID " + Convert.ToString(site) + " Exception: " + exc.Message);
                         if (m_Cancel)
                             return false;
+                        if (!m_IgnoreProblems)
+                            throw;
                     }
                 }
 
@@ -412,8 +415,7 @@ namespace DatabaseConversion7to8
             try
             {
                 // The table list is cached after the first lookup. An empty result is queried
-                // again on every call. ConvertSchema does not clear the list, so it stays with
-                // this instance across runs.
+                // again on every call. ConvertSchema clears the list at the start of each run.
                 if (m_SourceDbTableNameList.Count == 0)
                     m_SourceDbTableNameList = GetSourceDbTableNames();
 
