@@ -505,11 +505,9 @@ namespace DatabaseConversion7to8
                             if (source_database_.DatabaseType == DatabaseType.SQLServer || source_database_.DatabaseType == DatabaseType.Oracle)
                             {
                                 objColumn = oSQLReader["dtTimeLastInterrogatedDataBloc"];
-                                // A null date is replaced by the current time sent through
-                                // FormatDate and parsed back, so the value matches what the source
-                                // database formats.
+                                // A null date is replaced by the current time.
                                 if (objColumn == null || objColumn is System.DBNull)
-                                    prt.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                    prt.m_dtTimeLastInterrogatedDataBloc = DateTime.Now;
                                 else
                                     prt.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(oSQLReader["dtTimeLastInterrogatedDataBloc"]);
                             }
@@ -518,29 +516,29 @@ namespace DatabaseConversion7to8
                                 objColumn = oSQLReader["dtTimeLastInterrogatedDataBlock"];
                                 if (objColumn == null || objColumn is System.DBNull)
                                 {
-                                    prt.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                    prt.m_dtTimeLastInterrogatedDataBloc = DateTime.Now;
                                 }
                                 else
                                     prt.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(oSQLReader["dtTimeLastInterrogatedDataBlock"]);
                             }
                             objColumn = oSQLReader["dtTimePartitionCreated"];
                             if (objColumn == null || objColumn is System.DBNull)
-                                prt.m_dtTimePartitionCreated = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                prt.m_dtTimePartitionCreated = DateTime.Now;
                             else
                                 prt.m_dtTimePartitionCreated = Convert.ToDateTime(oSQLReader["dtTimePartitionCreated"]);
                             objColumn = oSQLReader["dtLastInterrogationTime"];
                             if (objColumn == null || objColumn is System.DBNull)
-                                prt.m_dtLastInterrogationTime = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                prt.m_dtLastInterrogationTime = DateTime.Now;
                             else
                                 prt.m_dtLastInterrogationTime = Convert.ToDateTime(oSQLReader["dtLastInterrogationTime"]);
                             objColumn = oSQLReader["dtLastStorageTime"];
                             if (objColumn == null || objColumn is System.DBNull)
-                                prt.m_dtLastStorageTime = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                prt.m_dtLastStorageTime = DateTime.Now;
                             else
                                 prt.m_dtLastStorageTime = Convert.ToDateTime(oSQLReader["dtLastStorageTime"]);
                             objColumn = oSQLReader["dtTimeTriggerEnabled"];
                             if (objColumn == null || objColumn is System.DBNull)
-                                prt.m_dtTimeTriggerEnabled = Convert.ToDateTime(source_database_.FormatDate(DateTime.Now));
+                                prt.m_dtTimeTriggerEnabled = DateTime.Now;
                             else
                                 prt.m_dtTimeTriggerEnabled = Convert.ToDateTime(oSQLReader["dtTimeTriggerEnabled"]);
 
