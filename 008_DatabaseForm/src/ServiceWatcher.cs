@@ -137,10 +137,12 @@ namespace DatabaseForm
 				// check current state
 				if ( m_serviceController.Status == ServiceControllerStatus.Running ) 
 				{		
+					m_isServiceRunningMode = true;
 					FireServiceStart();
 				}
 				else if ( m_serviceController.Status == ServiceControllerStatus.Stopped )
 				{
+					m_isServiceRunningMode = false;
 					FireServiceStop();
 				}
 			}
