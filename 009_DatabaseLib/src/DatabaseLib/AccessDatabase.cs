@@ -165,13 +165,13 @@ namespace DatabaseLib {
         }
       }
       else if (type == typeof(byte[])) {
-        // The size is taken from the current value; when a cached command is reused, only Value is
-        // replaced.
-        param = new OleDbParameter(paramName, OleDbType.Binary, ((byte[])o).Length, ParameterDirection.Input, false,
+        // The size is left unset so it is taken from each value; when a cached command is reused,
+        // only Value is replaced.
+        param = new OleDbParameter(paramName, OleDbType.Binary, 0, ParameterDirection.Input, false,
                                     0, 0, null, DataRowVersion.Current, (byte[])o);
       }
       else if (type == typeof(string)) {
-        param = new OleDbParameter(paramName, OleDbType.LongVarChar, ((string)o).Length, ParameterDirection.Input, false,
+        param = new OleDbParameter(paramName, OleDbType.LongVarChar, 0, ParameterDirection.Input, false,
                                     0, 0, null, DataRowVersion.Current, (string)o);
       }
       else if (type == typeof(short)) {
