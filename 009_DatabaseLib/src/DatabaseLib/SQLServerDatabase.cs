@@ -161,8 +161,8 @@ namespace DatabaseLib
         }
 
         /// <summary>
-        /// Strings are sized to their exact length, so the same cached parameter later holding a
-        /// longer value depends on its size being updated.
+        /// Strings and byte arrays are left unsized, so their size is taken from each value when
+        /// the same cached parameter later holds a longer value.
         /// </summary>
         protected void AddParameter(SqlCommand command, string paramName, object o)
         {
@@ -184,9 +184,9 @@ namespace DatabaseLib
                 }
             }
             else if (t == typeof(byte[]))
-                param = new SqlParameter(paramName, SqlDbType.VarBinary, ((byte[])o).Length, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (byte[])o);
+                param = new SqlParameter(paramName, SqlDbType.VarBinary, 0, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (byte[])o);
             else if (t == typeof(string))
-                param = new SqlParameter(paramName, SqlDbType.NVarChar, ((string)o).Length, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (string)o);
+                param = new SqlParameter(paramName, SqlDbType.NVarChar, 0, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (string)o);
             else if (t == typeof(Int16))
                 param = new SqlParameter(paramName, SqlDbType.SmallInt, 0, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (Int16)o);
             else if (t == typeof(Int32))
