@@ -26,8 +26,8 @@ namespace DatabaseLib
 
       public void Close()
       {
-         // Any open transaction is rolled back before the connection closes.
-         if (transaction_ != null)
+         // Any open transaction created by this object is rolled back before the connection closes.
+         if (transaction_ != null && ownTransaction_)
             RollbackTransaction();
 
          if (connection_ != null)
