@@ -143,13 +143,16 @@ namespace DataExport
 
             // Backslashes become underscores so the connect string works as one instance key name.
             // SaveControls writes the selection under the same transformed name, so both places
-            // must change together. Without a matching instance, the selection list keeps whatever
-            // it already holds.
+            // must change together. Without a matching instance, the selection list is emptied.
             var ks = DataExport.DataExportRegistry.GetInstances().Where(i => i == _db.ConnectString.Replace('\\', '_')).ToList();
-            if (ks.Count == 0) return;
+            selectedData.Database = _db;
+            if (ks.Count == 0)
+            {
+                selectedData.FromString("");
+                return;
+            }
 
             string k = ks[0];
-            selectedData.Database = _db;
             selectedData.FromString(DataExport.DataExportRegistry.GetString(k, SelectedDataKey, ""));
         }
 

@@ -50,6 +50,15 @@ public class DataExportTests
             string header = File.ReadAllText(Directory.GetFiles(t.Dir, "out_*.h").Single());
             Assert.Contains("_dataSetName = \"Level\";", header);
             Assert.Equal(4, header.Split(new[] { "_data.push_back(" }, StringSplitOptions.None).Length - 1);
+
+            // Another database, with no selection saved for it: the selection starts empty.
+            using (TestDatabase other = new TestDatabase("Site C"))
+            {
+                TestDatabase.Get<TabControl>(form, "tabControl").SelectedIndex = 0;
+                TestDatabase.Call(TestDatabase.Get<DatabaseForm.OpenDatabaseForm>(form, "_odf"), "AddFileDatabase", other.Path_);
+                TestDatabase.Get<Button>(form, "bOpenDatabase").PerformClick();
+                Assert.Empty(selected.Nodes);
+            }
         }
     }
 }
