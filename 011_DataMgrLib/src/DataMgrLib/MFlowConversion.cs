@@ -792,14 +792,14 @@ namespace DataMgrLib
 					num11 = num6 * num10 * num10 - Math.Pow(num10, 0.66666666666666663) + 1.0;
 					if (num11 < 0.0)
 					{
-						num2 = num8;
+						num3 = num10;
 					}
 					else
 					{
-						num3 = num9;
+						num2 = num10;
 					}
 				}
-				while (Math.Abs(num11) < 0.0001);
+				while (Math.Abs(num11) >= 0.0001);
 				checked
 				{
 					return Math.Pow(dLevel, 1.5) * (num10 * 1.704603788 * num * b);
