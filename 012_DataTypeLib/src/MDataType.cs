@@ -289,8 +289,8 @@ namespace DataTypeLib
 														 // are using res that is in the dst
 
 			double dValue = ((double)((dDstValue + m_dDstConversionOffset) *
-									  m_dDstConversionMultiplier - m_dSrcConversionOffset) /
-								m_dSrcConversionMultiplier);
+									  m_dDstConversionMultiplier) /
+								m_dSrcConversionMultiplier - m_dSrcConversionOffset);
 
 			if ((iFlags & 1) != default(int))
 				return (dValue);

@@ -52,6 +52,10 @@ namespace DataTypeLib.Tests
             Assert.True(temperature.bSetConversionType(null, new DataTypeID(ENUM_DATA_TYPE.TEMPERATURE), "degrees Celsius", "degrees Fahrenheit", ""));
             // (100 + 0) * 1 / 0.5556 - (-32) = 212.
             Assert.Equal(212.0, temperature.dConvert(100.0, 1), 6);
+            // Back from Celsius to the Fahrenheit source: (100 + 0) * 1 / 0.5556 - (-32) = 212.
+            MDataType fahrenheit = new MDataType(db_.Connection);
+            Assert.True(fahrenheit.bSetConversionType(null, new DataTypeID(ENUM_DATA_TYPE.TEMPERATURE), "degrees Fahrenheit", "degrees Celsius", ""));
+            Assert.Equal(212.0, fahrenheit.dReverseConvert(100.0, 1), 6);
 
             // Units of another quantity are refused and leave the conversion invalid.
             MDataType wrong = new MDataType(db_.Connection);
