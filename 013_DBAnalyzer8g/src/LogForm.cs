@@ -40,7 +40,8 @@ namespace DBAnalyzer8g
                 {
                     sb.AppendLine(item.SubItems[0].Text);
                 }
-                Clipboard.SetText(sb.ToString());
+                if (sb.Length > 0)
+                    Clipboard.SetText(sb.ToString());
             }
         }
     }
