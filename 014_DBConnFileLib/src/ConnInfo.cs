@@ -159,9 +159,8 @@ namespace DBConnFileLib
         public override int GetHashCode()
         {
             int connHashCode = (string.IsNullOrEmpty(_connection) ? 17 : _connection.GetHashCode());
-            int displayHashCode = (string.IsNullOrEmpty(_display) ? 31 : _display.GetHashCode());
 
-            return displayHashCode ^ connHashCode;
+            return connHashCode;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
