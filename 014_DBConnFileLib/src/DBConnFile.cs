@@ -12,6 +12,12 @@ namespace DBConnFileLib
 		{
 			using (var c = new Crypt("CRYPT_KEY_PLACEHOLDER"))
 			{
+				// Each ciphertext must fit its 260-byte record; all are checked before the file is
+				// replaced, so a refused list leaves the file as it was.
+				foreach (var item in items)
+					if (c.EncryptString(item.Connection).Length > 260)
+						throw new ArgumentException("Encrypted connection string does not fit in a 260-byte record.", nameof(items));
+
 				using (var f = File.Create(filename))
 				using (var w = new BinaryWriter(f))
 				{

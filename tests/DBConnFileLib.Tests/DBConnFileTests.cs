@@ -42,6 +42,23 @@ public class DBConnFileTests
     }
 
     [Fact]
+    public void Write_OfAConnectionLongerThanItsRecord_IsRefused_AndLeavesTheFileAsItWas()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "DBConnFileTests_long_" + Guid.NewGuid().ToString("N") + ".cfg");
+        try
+        {
+            var items = new List<ConnInfo> { new ConnInfo("MSSQLServer", "sa", "secret1", "sqlhost", "flowdb") };
+            DBConnFile.Write(path, items);
+
+            // A server name of 300 characters: the encrypted connection string exceeds its 260 bytes.
+            var longer = new List<ConnInfo> { new ConnInfo("MSSQLServer", "sa", "secret2", new string('s', 300), "flowdb"), items[0] };
+            Assert.Throws<ArgumentException>(() => DBConnFile.Write(path, longer));
+            Assert.Equal(items, DBConnFile.Read(path));
+        }
+        finally { File.Delete(path); }
+    }
+
+    [Fact]
     public void Read_OfAMissingFile_Throws_WhichTheCallerReportsAsAFailedRead()
     {
         string path = Path.Combine(Path.GetTempPath(), "DBConnFileTests_missing_" + Guid.NewGuid().ToString("N") + ".cfg");
