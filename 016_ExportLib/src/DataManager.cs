@@ -84,6 +84,9 @@ namespace ExportLib
             }
 
             var minuteOffset = _timeInterval == TimeInterval.Minute1 ? 1 : _timeInterval == TimeInterval.Minute5 ? 5 : _timeInterval == TimeInterval.Minute15 ? 15 : _timeInterval == TimeInterval.Minute30 ? 30 : 60;
+            if (_minTime > _maxTime)
+                yield break;
+
             var startTime = GetStartTime(_minTime, minuteOffset);
 
             var e = data.GetEnumerator();

@@ -92,6 +92,19 @@ namespace ExportLib.Tests
             Assert.Equal(new[] { 10.0, bAt1001, 30.0, 40.0 }, rows.Select(r => double.Parse(r[colB])));
         }
 
+        // A range that holds no readings gives the header and no rows.
+        [Fact]
+        public void Csv_RangeWithoutReadings_WritesTheHeaderAlone()
+        {
+            string file = Path.Combine(dir_, "out.csv");
+            new ExportCSV().Export(db_.Connection, null, new Converter(), new HashSet<DataSetID> { a_, b_ }, T0.AddDays(1), T0.AddDays(2),
+                TimeInterval.Minute15, GapHandling.Zero, ErrorHandling.Zero, file, false, false, false, false);
+
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal("Site Name,Site A,Site A", lines[0]);
+            Assert.Equal("", lines.Last());
+        }
+
         [Fact]
         public void CppHeader_HoldsRepairedSeries()
         {
