@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using LorsaNor;
 using DataTypeLib;
@@ -14,14 +15,24 @@ namespace ExportLib
 
         private string MakeSymbol(string siteName, string deviceName, string dataSetName)
         {
-            // Characters removed so the joined names form a C++ identifier. Letters, digits,
-            // underscore and any character not in this list stay, so a name starting with a digit
-            // is kept as is.
+            // Characters removed so the joined names form a C++ identifier. Only letters, digits
+            // and underscore stay, and a name starting with a digit gets a leading underscore.
             string digits = " !@#$%^&*();':\",./<>?\\|`~-";
             string str = (siteName + "_" + deviceName + "_" + dataSetName).ToUpper();
             for (int i = 0; i < digits.Length; i++)
                 str = str.Replace(digits[i].ToString(), "");
-            return str;
+            string result = "";
+            foreach (char c in str)
+                if (char.IsLetterOrDigit(c) || c == '_')
+                    result += c;
+            if (result.Length > 0 && char.IsDigit(result[0]))
+                result = "_" + result;
+            return result;
+        }
+
+        private static string EscapeCpp(string s)
+        {
+            return (s ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         public void Export(IDatabaseConnection conn, IDatabaseTransaction trans, Converter converter, HashSet<DataSetID> dataSetIDs, DateTime startTime, DateTime endTime, TimeInterval timeInterval, GapHandling gapHandling, ErrorHandling errorHandling, string path, bool oneSitePerFile, bool emitDeviceName, bool emitSiteInfo, bool emitDeviceInfo)
@@ -86,10 +97,10 @@ namespace ExportLib
                             // single data set.
                             var reading = row.Item2[0].Item1;
                             // Seconds since the Unix epoch, using the DateTime value without any
-                            // time zone conversion. ToString uses the current culture, so the
-                            // decimal separator can vary.
+                            // time zone conversion. Numbers use the invariant culture, so the
+                            // decimal separator is always a point.
                             double secondsSince1970 = (dateTime - new DateTime(1970, 1, 1)).TotalSeconds;
-                            tw.WriteLine("_data.push_back(std::make_pair(" + secondsSince1970.ToString() + "," + reading.ToString() + "));");
+                            tw.WriteLine("_data.push_back(std::make_pair(" + secondsSince1970.ToString(CultureInfo.InvariantCulture) + "," + Convert.ToString(reading, CultureInfo.InvariantCulture) + "));");
                             tempCount++;
 
                             if (tempCount == 250)
@@ -109,11 +120,11 @@ namespace ExportLib
                         tw.WriteLine("public:");
                         tw.WriteLine(symbol + "() {");
 
-                        // Names are written into string literals as they are, so a quote or
-                        // backslash in them goes into the header unchanged.
-                        tw.WriteLine("_siteName = \"" + dataSetInfo.SiteName + "\";");
-                        tw.WriteLine("_deviceName = \"" + dataSetInfo.DeviceName + "\";");
-                        tw.WriteLine("_dataSetName = \"" + dataSetInfo.Label + "\";");
+                        // Names are written into string literals with a quote or backslash
+                        // escaped.
+                        tw.WriteLine("_siteName = \"" + EscapeCpp(dataSetInfo.SiteName) + "\";");
+                        tw.WriteLine("_deviceName = \"" + EscapeCpp(dataSetInfo.DeviceName) + "\";");
+                        tw.WriteLine("_dataSetName = \"" + EscapeCpp(dataSetInfo.Label) + "\";");
                         tw.WriteLine("_dataType = " + dataSetInfo.DataType.IDValue.ToString() + ";");
 
                         // Calls every init function in order, so _data is filled in time order.
