@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using LorsaNor;
 using DataTypeLib;
 
@@ -62,21 +63,21 @@ namespace ExportLib
                 tw.Write("Latitude");
                 foreach (var ds in dataSets)
                 {
-                    tw.Write("," + ds.Latitude.ToString());
+                    tw.Write("," + ds.Latitude.ToString(CultureInfo.InvariantCulture));
                 }
                 tw.WriteLine();
 
                 tw.Write("Longitude");
                 foreach (var ds in dataSets)
                 {
-                    tw.Write("," + ds.Longitude.ToString());
+                    tw.Write("," + ds.Longitude.ToString(CultureInfo.InvariantCulture));
                 }
                 tw.WriteLine();
 
                 tw.Write("Altitude");
                 foreach (var ds in dataSets)
                 {
-                    tw.Write("," + ds.Altitude.ToString());
+                    tw.Write("," + ds.Altitude.ToString(CultureInfo.InvariantCulture));
                 }
                 tw.WriteLine();
 
@@ -136,7 +137,7 @@ namespace ExportLib
             tw.Write("Resolution");
             foreach (var ds in dataSets)
             {
-                tw.Write("," + ds.Resolution.ToString());
+                tw.Write("," + ds.Resolution.ToString(CultureInfo.InvariantCulture));
             }
             tw.WriteLine();
 
@@ -162,7 +163,7 @@ namespace ExportLib
                 foreach (var dat in row.Item2)
                 {
                     // Only the value is written; the DataID in each pair is dropped.
-                    tw.Write("," + dat.Item1.ToString());
+                    tw.Write("," + Convert.ToString(dat.Item1, CultureInfo.InvariantCulture));
                 }
 
                 tw.WriteLine();
@@ -201,6 +202,8 @@ namespace ExportLib
                 foreach (var ds in dataSets)
                     dataSetSiteIDs.Add(ds.SiteID);
 
+                var usedFileNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
                 foreach (var siteID in dataSetSiteIDs)
                 {
                     var dataSetsTemp = new List<DataSetInfo>();
@@ -208,9 +211,11 @@ namespace ExportLib
                         if (ds.SiteID == siteID)
                             dataSetsTemp.Add(ds);
 
-                    // Uses the first data set's site name as the file name, so sites with the same
-                    // name overwrite each other's file.
+                    // Uses the first data set's site name as the file name, adding a number when an
+                    // earlier site in this export already used that name.
                     string fileName = Path.Combine(Path.GetDirectoryName(path), dataSetsTemp[0].SiteName + ".csv");
+                    for (int n = 2; !usedFileNames.Add(fileName); n++)
+                        fileName = Path.Combine(Path.GetDirectoryName(path), dataSetsTemp[0].SiteName + " (" + n + ").csv");
                     Export(fileName, dataSetsTemp, timeInterval, gapHandling, errorHandling, emitDeviceName, emitSiteInfo, emitDeviceInfo);
                 }
             }
