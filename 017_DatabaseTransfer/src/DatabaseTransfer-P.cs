@@ -637,10 +637,10 @@ namespace DatabaseTransfer
         
         protected List<CDataSetEx> GetDestinationDataSetsByUnitID(UnitID unitID)
         {
-            // The system process list is read with a null transaction even though the data set
-            // lookups below use m_TransDest, so processes added only inside the open transaction
-            // are not seen by this call.
-            List<CSysProcDataEx> SysProcs = m_DBDest.Connection.Cache.GetSysProcsByUnitID(null, unitID);
+            // The system process list is read through m_TransDest, like the data set
+            // lookups below, so processes added inside the open transaction
+            // are seen by this call.
+            List<CSysProcDataEx> SysProcs = m_DBDest.Connection.Cache.GetSysProcsByUnitID(m_TransDest, unitID);
 
             List<DataSetID> DataSetIDList = new List<DataSetID>();
 
