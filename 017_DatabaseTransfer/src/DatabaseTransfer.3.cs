@@ -311,8 +311,9 @@ namespace DatabaseTransfer
                         Utility.Logger.LogInfo("TransferWebLogTable: map src " + srcData.ID.ToString() + " to dest " + logDestId.ToString() + (created ? " [created]" : ""));
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Utility.Logger.LogError(ex);
             }
         }
 
@@ -401,8 +402,9 @@ namespace DatabaseTransfer
                         Utility.Logger.LogInfo("TransferWebUsersTable: map src " + srcData.ID.ToString() + " to dest " + userDestId.ToString() + (created ? " [created]" : ""));
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Utility.Logger.LogError(ex);
             }
         }
 
