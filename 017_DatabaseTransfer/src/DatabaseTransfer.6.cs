@@ -207,8 +207,9 @@ namespace DatabaseTransfer
                         ExtendedInfoID originalExtendedInfoID = DataSampleArray[i].extendedInfoID;
                         // write the data sample to the database
                         data.WriteDataSample(trans, ref DataSampleArray[i], (writeType == DataWriteType.ADD ? InsertMode.ALWAYS_INSERT : InsertMode.APPEND), out blnDataExists, needID);
-                        // The existence flag from the write is passed on, so extended info is
-                        // either copied or marked as already present.
+                        // The write reports in blnDataExists whether it inserted the sample; that is
+                        // passed on as newSample, so extended info is either copied or marked as
+                        // already present.
                         WriteExtendedData(trans, conn, blnDataExists, ref DataSampleArray[i], 1);
                         // The new extended-info id is stored only if it changed and is not the
                         // "already exists" marker.
@@ -225,7 +226,7 @@ namespace DatabaseTransfer
                             ExtendedInfoID oldEditedID = editedSample.extendedInfoID;
                             data.WriteDataSample(trans, ref editedSample, (writeType == DataWriteType.ADD ? InsertMode.ALWAYS_INSERT : InsertMode.APPEND), out blnDataExists, needID);
                             WriteExtendedData(trans, conn, blnDataExists, ref editedSample, 1);
-                            if (oldEditedID != editedSample.extendedInfoID)
+                            if (oldEditedID != editedSample.extendedInfoID && editedSample.extendedInfoID != ExtendedInfoAlreadyExists)
                                 data.UpdateExtendedInfoID(trans, editedSample);
                             // The entry is removed so the edited sample is written only once, even
                             // if the same parent id appears again.

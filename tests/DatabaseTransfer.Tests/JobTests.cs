@@ -149,6 +149,7 @@ namespace DatabaseTransfer.Tests
         public void PulseDopplerExport_WritesEnsembles()
         {
             using (TempDatabase t = new TempDatabase())
+            using (TempDatabase dest = new TempDatabase())
             {
                 UnitID unitID;
                 SiteID siteID = MakeSite(t.Conn, "Site A", out unitID, ENUM_DATA_TYPE.VELOCITY);
@@ -171,6 +172,14 @@ namespace DatabaseTransfer.Tests
 
                 Assert.Equal(new[] { dir_ + "Site A_Module.000" }, files);
                 Assert.Equal(new byte[] { 1, 9, 2, 9 }, File.ReadAllBytes(files[0]));
+
+                // Transferred into a database without the site, the new readings keep their ensembles.
+                Assert.True(new DatabaseTransfer().Archive(new[] { siteID }, true, true, false, false, DateRangeType.AllData,
+                    DateTime.MinValue, DateTime.MaxValue, t.Db, dest.Db));
+                SiteID destSite = dest.Conn.Cache.GetSiteByDescription(null, "Site A").id;
+                files.Clear();
+                Assert.True(new DatabaseTransfer().ExportSitePulseDoppler(dest.Db, destSite, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files));
+                Assert.Equal(new byte[] { 1, 9, 2, 9 }, File.ReadAllBytes(files.Single()));
             }
         }
 
