@@ -603,8 +603,8 @@ namespace DatabaseTransfer
 				foreach ( PartitionDef srcPartitionDef in arrSrcPartitions )
 				{
 					// Assigning copies the struct only if PartitionDef is a value type; the
-					// existence check below still compares against srcPartitionDef's device ID,
-					// not the mapped one.
+					// existence check below compares against the mapped device ID in
+					// destPartitionDef.
 					PartitionDef destPartitionDef = srcPartitionDef;
 
 					// The source partition's device is mapped to the destination by way of its
@@ -624,7 +624,7 @@ namespace DatabaseTransfer
 						bool bPartitionExists = false;
 						foreach ( PartitionDef partitionDef in arrDestPartitions )
 						{
-							if ( partitionDef.m_nDeviceID == srcPartitionDef.m_nDeviceID &&
+							if ( partitionDef.m_nDeviceID == destPartitionDef.m_nDeviceID &&
 							    partitionDef.m_strPartitionName == srcPartitionDef.m_strPartitionName )
 							{
 								bPartitionExists = true;
@@ -1060,17 +1060,18 @@ namespace DatabaseTransfer
 					else
 					{
 						// The end lies one tick before the next window's nominal start and is
-						// rounded to the second, so it can round up onto the next window's
-						// truncated start; the check below then moves that start on by one second.
+						// rounded to the second, so it can round up onto or past the next window's
+						// truncated start; the check below then moves that start to one second
+						// after the previous end.
 						pair.end = RoundToSecond( pair.beg.AddTicks( ticksDifference - 1 ) );
 					}
 
 					// Keeps adjacent windows from sharing a boundary second, so a sample stamped
 					// exactly on it is not copied twice. Example: if window 0 ends at 10:00:00 and
 					// window 1 would begin at 10:00:00, window 1 begins at 10:00:01.
-					if ( list.Count > 0 && pair.beg == list[list.Count - 1].end )
+					if ( list.Count > 0 && pair.beg <= list[list.Count - 1].end )
 					{
-						pair.beg = pair.beg.AddSeconds( 1 );
+						pair.beg = list[list.Count - 1].end.AddSeconds( 1 );
 					}
 
 					list.Add( pair );
