@@ -123,6 +123,12 @@ namespace CMLib
 
             g.DrawString(_pageNumber.ToString(), _printFont, Brushes.Black, e.MarginBounds.Right - pixelSize.Width, y);
 
+            if (Rows == null || _rowIndex >= Rows.Count)
+            {
+                e.HasMorePages = false;
+                return;
+            }
+
             // i counts rows on this page; the row date takes slot 0 and slots 1 and 2 are left
             // blank.
             int i = 0;
