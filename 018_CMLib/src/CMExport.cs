@@ -38,7 +38,7 @@ namespace CMLib
         /// </summary>
         public bool Equals(CMExport other)
         {
-            return (InfoID == other.InfoID);
+            return !ReferenceEquals(other, null) && (InfoID == other.InfoID);
         }
 
         /// <summary>
@@ -50,16 +50,16 @@ namespace CMLib
         }
 
         /// <summary>
-        /// Calls Equals on a1, so a1 must not be null.
+        /// Calls Equals on a1 when a1 is not null; two nulls are equal.
         /// </summary>
         public static bool operator ==(CMExport a1, CMExport a2)
         {
-            return a1.Equals(a2);
+            return ReferenceEquals(a1, null) ? ReferenceEquals(a2, null) : a1.Equals(a2);
         }
 
         public static bool operator !=(CMExport a1, CMExport a2)
         {
-            return !a1.Equals(a2);
+            return !(a1 == a2);
         }
     }
 }
