@@ -291,10 +291,10 @@ namespace CMLib
                     unitPointer = unitDefs[0].unitPointer;
                 } else {
                     unitID = (new UnitOp(_conn)).GetUnitIDFromSiteAndName(trans, siteID, deviceName);
+                    unitPointer = _conn.Cache.GetUnitByUnitID(trans, unitID).unitPointer;
                 }
-                // The device record and its node are only looked up when no device name was given.
-                // With a name, unitPointer stays null, so the device record keeps its reset values
-                // and the comm settings below are copied from that blank record.
+                // The device record and its node are looked up for the unit found above, whether or
+                // not a device name was given.
                 if (unitPointer != null) {
                     // Only CM units fill _deviceDef. If the first unit at the site is another
                     // type, DeviceLoaded stays false even though the method returns true.

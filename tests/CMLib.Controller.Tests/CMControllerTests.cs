@@ -69,6 +69,31 @@ public class CMControllerTests
         }
     }
 
+    // A device opened by its name comes with the connection stored for it.
+    [Fact]
+    public void OpenSite_ByDeviceName_LoadsTheDeviceAndItsConnection()
+    {
+        using (var db = new TempDatabase())
+        {
+            var stored = new CMModel();
+            stored.SetConnection(db.Conn);
+            stored.SiteDescription = "Creek Road";
+            stored.DeviceModuleName = "Meter 1";
+            stored.CommPortType = ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP;
+            stored.TCPAddress = "10.0.0.7";
+            stored.TCPPort = 2324;
+            Assert.True(stored.UpdateSite(null));
+
+            var model = new CMModel();
+            model.SetConnection(db.Conn);
+            Assert.True(model.OpenSite(null, db.Conn.Cache.GetSiteByDescription(null, "Creek Road").id, "Meter 1"));
+            Assert.True(model.DeviceLoaded);
+            Assert.Equal(ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, model.CommPortType);
+            Assert.Equal("10.0.0.7", model.TCPAddress);
+            Assert.Equal(2324, model.TCPPort);
+        }
+    }
+
     [Fact]
     public void Connect_ToAMeterThatRefuses_ReportsOpenFailed()
     {
