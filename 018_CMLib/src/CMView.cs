@@ -916,14 +916,14 @@ namespace CMLib
                     if(el.DomElement == null)
                     {
                         Logger.LogDebug("CMView.webBrowser_DocumentCompleted(): el.DomElement is null");
-                        return;
+                        continue;
                     }
                     mshtml.HTMLImgClass img = el.DomElement as mshtml.HTMLImgClass;
 
                     if (img == null)
                     {
                         Logger.LogDebug("CMView.webBrowser_DocumentCompleted(): img is null");
-                        return;
+                        continue;
                     }
 
                     bool alwaysLoad = true;
@@ -947,7 +947,7 @@ namespace CMLib
                         if (img.href == null)
                         {
                             Logger.LogDebug("CMView.webBrowser_DocumentCompleted(): img.href is null");
-                            return;
+                            continue;
                         }
 
                         string filePath = Utility.URLEncode.Decode(img.href.Replace("file:///", ""));
@@ -975,7 +975,7 @@ namespace CMLib
                             if (ba == null)
                             {
                                 Logger.LogDebug("CMView.webBrowser_DocumentCompleted(): img.href is null");
-                                return;
+                                continue;
                             }
 
                             // find the http header (terminated by "\n\n") in the response data
