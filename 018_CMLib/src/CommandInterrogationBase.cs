@@ -52,11 +52,14 @@ namespace CMLib
 
 		public string Compression(bool encode)
 		{
-			// Each part of the version is compared on its own; for example, 1.18.9 gets no
-			// compression, but 1.17.12 does.
-			if (_model.DeviceMajorSoftwareRev <= 1 && _model.DeviceMinorSoftwareRev <= 18 && _model.DeviceMicroSoftwareRev < 10)
+			// The version is compared as a whole; for example, 1.18.9 and 1.17.12 get no
+			// compression, but 1.18.10 does.
+			if (_model.DeviceMajorSoftwareRev < 1 ||
+				(_model.DeviceMajorSoftwareRev == 1 &&
+				 (_model.DeviceMinorSoftwareRev < 18 ||
+				  (_model.DeviceMinorSoftwareRev == 18 && _model.DeviceMicroSoftwareRev < 10))))
 			{
-				// software rev 1.18.10 does not support data compression
+				// software revs before 1.18.10 do not support data compression
 				return "";
 			}
 			// When encode is true, "&" is written as "%26" so it stays inside a next_url value and
@@ -66,11 +69,12 @@ namespace CMLib
 
 		public bool DataPasscode()
 		{
-			// Returns true, meaning the passcode flow is used, only when the major version is at
-			// most 1, the minor at most 25 and the micro below 14.
-			if (_model.DeviceMajorSoftwareRev <= 1 &&
-					_model.DeviceMinorSoftwareRev <= 25 &&
-					_model.DeviceMicroSoftwareRev < 14)
+			// Returns true, meaning the passcode flow is used, for software before 1.25.14. The
+			// version is compared as a whole; for example, 1.24.20 uses the flow, 1.25.14 does not.
+			if (_model.DeviceMajorSoftwareRev < 1 ||
+				(_model.DeviceMajorSoftwareRev == 1 &&
+				 (_model.DeviceMinorSoftwareRev < 25 ||
+				  (_model.DeviceMinorSoftwareRev == 25 && _model.DeviceMicroSoftwareRev < 14))))
 			{
 				return true;
 			}
