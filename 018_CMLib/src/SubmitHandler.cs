@@ -44,7 +44,10 @@ namespace CMLib
         /// <param name="disposing"></param>
         protected virtual void Dispose(bool disposing)
         {
-            DetachSubmitHandlers();
+            if (disposing)
+            {
+                DetachSubmitHandlers();
+            }
         }
         /// <summary>
         /// Dispose
@@ -91,8 +94,11 @@ namespace CMLib
                         SelectedButton = "&" + URLEncode.Encode(e.Name) + "=" + URLEncode.Encode(inputElement.value);
                     });
                     e.AttachEventHandler("onclick", eh);
-                    // A second submit button with the same name makes Add throw.
-                    _buttonHandlers.Add(e.Name, eh);
+                    // Only the first submit button with a given name is recorded.
+                    if (!_buttonHandlers.ContainsKey(e.Name))
+                    {
+                        _buttonHandlers.Add(e.Name, eh);
+                    }
                 }
             }
             foreach (HtmlElement child in e.Children)
