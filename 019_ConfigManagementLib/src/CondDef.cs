@@ -30,6 +30,12 @@ namespace ConfigManagementLib
         /// </summary>
         protected bool isModified_;
 
+        /// <summary>
+        /// Set while Equals(CondDef) forwards to the virtual Equals(object)
+        /// </summary>
+        [ThreadStatic]
+        private static bool inEquals_;
+
 
         /// <summary>
         /// Always create a copy if using this as a reference base class.
@@ -106,6 +112,14 @@ namespace ConfigManagementLib
         {
             // If parameter is null, return false.
             if (Object.ReferenceEquals(other, null)) return false;
+
+            // Forward to the virtual Equals(object) so derived fields take part
+            if (!inEquals_)
+            {
+                inEquals_ = true;
+                try { return Equals((object)other); }
+                finally { inEquals_ = false; }
+            }
 
             // Compare components
             return 
