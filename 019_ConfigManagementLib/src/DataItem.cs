@@ -203,6 +203,8 @@ namespace ConfigManagementLib
         /// </summary>
         public static bool operator==( DataItem a, DataItem b )
         {
+            if ( object.ReferenceEquals( a, b ) ) return true;
+            if ( object.ReferenceEquals( a, null ) || object.ReferenceEquals( b, null ) ) return false;
             return
                 a.dataSize_ == b.dataSize_ &&
                 a.dataValue_ == b.dataValue_ &&
