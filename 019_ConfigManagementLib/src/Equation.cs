@@ -54,7 +54,9 @@ namespace ConfigManagementLib
             n_ = e.n_;
             equName_ = e.equName_;
             rpnOper_ = e.rpnOper_;
-            spaList_ = e.spaList_;
+            foreach (EquationSPA equspa in e.spaList_)
+                spaList_.Add(new EquationSPA(equspa));
+            spaList_.IsModified = e.spaList_.IsModified;
             equInterval_ = e.equInterval_;
             isModified_ = e.isModified_;
         }
@@ -216,8 +218,7 @@ namespace ConfigManagementLib
             return n_.GetHashCode()
                 ^ equName_.GetHashCode()
                 ^ rpnOper_.GetHashCode()
-                ^ equInterval_.GetHashCode()
-                ^ spaList_.GetHashCode();
+                ^ equInterval_.GetHashCode();
         }
     }
 }
