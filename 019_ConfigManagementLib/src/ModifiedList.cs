@@ -167,7 +167,12 @@ namespace ConfigManagementLib
         #endregion
         public override int GetHashCode()
         {
-            return l_.GetHashCode();
+            int hash = 17;
+            foreach (T item in l_)
+            {
+                hash = unchecked(hash * 31 + (item == null ? 0 : item.GetHashCode()));
+            }
+            return hash;
         }
     }
 }

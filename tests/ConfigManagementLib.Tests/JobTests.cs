@@ -13,6 +13,7 @@ namespace ConfigManagementLib.Tests
     {
         const string RouterConfig = "!SPN\n\"Router\"\n!SN\n\"Site A\"\n!NN\n\"Module 1\"\n";
         const string LevelConfig = "!SPN\n\"Level\"\n!DU\n\"in\",0\n!LIMITS\n8,0,3,2,1,0,\"m\",8,3,3,2,1,0,\"m\"\n";
+        const string StorageConfig = "!SPN\n\"Data Storage\"\n!DB\n1,01/01/1998, 00:00:00,0.1.2.3.5.0.0.0,1,0,0,1,0,0,0,\"m\",\"\"\n\"Site A\",\"Module 1\",\"Level\"\n";
 
         [Fact]
         public void ConfigFile_ParsesIntoSectionsAndSerializesBack()
@@ -104,6 +105,7 @@ namespace ConfigManagementLib.Tests
                     ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_TCP, 1, 38400, "", "127.0.0.1", 4001, "");
                 module.AddSysProc(1, ENUM_PRIMARY_QUAL.ROUTER_SYS_PRO, ENUM_SUB_QUAL.NO_SUB_TYPE, RouterConfig, "", "!CKSUM\n1234\n");
                 module.AddSysProc(5, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, ENUM_SUB_QUAL.LEVEL_SENSOR, LevelConfig, "", "");
+                module.AddSysProc(3, ENUM_PRIMARY_QUAL.DATA_BASE_SYS_PRO, ENUM_SUB_QUAL.NODE_DATA_BASE, StorageConfig, "", "");
                 ModuleStack stack = new ModuleStack();
                 stack.Add(module);
                 db.UpdateStack(stack);
@@ -119,6 +121,8 @@ namespace ConfigManagementLib.Tests
                 SysProc_Level level = Assert.IsType<SysProc_Level>(m.FindSysProc(5));
                 Assert.Equal(LevelConfig, level.ConfigFile);
                 Assert.IsType<SysProc_Router>(m.FindSysProc(1));
+                // A sysproc read back equals the one written, its list sections included.
+                Assert.Equal(module.FindSysProc(3), m.FindSysProc(3));
 
                 // A sysproc left out of the module is kept in the database as not present.
                 module.RemoveSysProc(module.FindSysProc(5));
