@@ -454,7 +454,7 @@ ENUM_COMM_PORT_TYPE_EX eCommPortType, int nCommPort, int nBaudRate, string strMo
 
         public override int GetHashCode()
         {
-            return (sysProcs_.GetHashCode() ^ domain_.GetHashCode() ^ subnet_.GetHashCode() ^ node_.GetHashCode() ^ modelNumber_.GetHashCode() ^
+            return (sysProcs_.Count.GetHashCode() ^ domain_.GetHashCode() ^ subnet_.GetHashCode() ^ node_.GetHashCode() ^ modelNumber_.GetHashCode() ^
                 neuronID_.GetHashCode() ^ minProxySPID_.GetHashCode() ^ maxProxySPID_.GetHashCode() ^ checksum_.GetHashCode() ^ isPresent_.GetHashCode() ^ databaseModuleID_.GetHashCode() ^
                 hardwareRev_.GetHashCode() ^ softwareRev_.GetHashCode() ^ modelName_.GetHashCode());
         }
@@ -719,7 +719,7 @@ ENUM_COMM_PORT_TYPE_EX eCommPortType, int nCommPort, int nBaudRate, string strMo
 
         public override int GetHashCode()
         {
-            return modules_.GetHashCode();
+            return modules_.Count.GetHashCode();
         }
 
         public override string ToString()
