@@ -252,7 +252,7 @@ namespace ConfigManagementLib
                 if (dbModule == null && module == null) return true;
                 if (dbModule == null || module == null) return false;
 
-                return dbModule.m_strModuleName.Equals(module.ModuleName) &&
+                return dbModule.m_strModuleName.Equals(module.DesiredModuleName) &&
                     dbModule.m_strModelName.Equals(module.ModelName) &&
                     dbModule.m_strModelNumber.Equals(module.ModelNumber) &&
                     dbModule.m_strNeuronID.Equals(module.NeuronID) &&

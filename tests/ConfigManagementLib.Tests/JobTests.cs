@@ -128,6 +128,11 @@ namespace ConfigManagementLib.Tests
                 module.RemoveSysProc(module.FindSysProc(5));
                 db.UpdateModule(module);
                 Assert.False(db.ReadStack("Site A").Single().FindSysProc(5).IsPresent);
+
+                // A module given another name is stored under it.
+                module.DesiredModuleName = "Module 2";
+                db.UpdateModule(module);
+                Assert.Equal("Module 2", new CModules(t.Conn).GetModuleNameOnModuleID(null, module.DatabaseModuleID));
                 Assert.Null(db.ReadStack("No such site"));
             }
         }
