@@ -75,16 +75,16 @@ namespace ConfigManagementLib
         }
 
         /// <summary>
-        /// XORs the same fields that BaseAreEqual compares, but the dictionaries contribute their
-        /// reference hash, so two equal processes with separate dictionaries usually hash
-        /// differently. Throws if any of the three dictionaries is null.
+        /// XORs the same fields that BaseAreEqual compares, but the dictionaries contribute only
+        /// their section count, so equal processes with separate dictionaries hash the same.
+        /// Throws if any of the three dictionaries is null.
         /// </summary>
         protected int BaseHashCode()
         {
             return omegaSPID_.GetHashCode()
-                ^ configFile_.GetHashCode()
-                ^ calibFile_.GetHashCode()
-                ^ auxDataFile_.GetHashCode()
+                ^ configFile_.Count.GetHashCode()
+                ^ (calibFile_.Count.GetHashCode() << 8)
+                ^ (auxDataFile_.Count.GetHashCode() << 16)
                 ^ primaryQual_.GetHashCode()
                 ^ subQual_.GetHashCode()
                 ^ isPresent_.GetHashCode()
