@@ -148,17 +148,17 @@ namespace ConfigManagementLib
         //
         public override SysProcSectionBase Clone()
         {
-            return new SysProcSection_ALM(
-                equationID_,
-                label_,
-                alarmType_,
-                notifyScope_,
-                notifyPriority_,
-                pagerProcNumber_,
-                type_,
-                message_,
-                equationNumber_
-            );
+            SysProcSection_ALM copy = new SysProcSection_ALM();
+            copy.equationID_ = equationID_;
+            copy.label_ = label_;
+            copy.alarmType_ = alarmType_;
+            copy.notifyScope_ = notifyScope_;
+            copy.notifyPriority_ = notifyPriority_;
+            copy.pagerProcNumber_ = pagerProcNumber_;
+            copy.type_ = type_;
+            copy.message_ = message_;
+            copy.equationNumber_ = equationNumber_;
+            return copy;
         }
 
         /// <summary>
