@@ -777,7 +777,7 @@ namespace ConfigManagementLib
                 // Conditions run until the end of the text or a line starting with '!'. The offset
                 // is left on the '!' so the next section's parser can read its own name.
                 if (offset == file.Length || file[offset] == '!')
-                    return;
+                    break;
                 ++condCount;
                 // The condition identifier is the single raw character at the start of the line.
                 // It is stored as read, with no check here.
@@ -898,7 +898,7 @@ namespace ConfigManagementLib
                 if (condCount == 9)
                     break;
             }
-            Validate.CheckRange<int>(condCount, 0, 7);
+            Validate.CheckRange<int>(condCount, 0, 8);
             // Clearing the flag keeps a freshly parsed section from reporting unsaved changes.
             condDefs_.IsModified = false;
         }
@@ -954,6 +954,14 @@ namespace ConfigManagementLib
         }
         public static bool operator ==(SysProcSection_CNDE a, SysProcSection_CNDE b)
         {
+            if ((object)a == null && (object)b == null)
+            {
+                return true;
+            }
+            if ((object)a == null || (object)b == null)
+            {
+                return false;
+            }
             // Conditions are compared without regard to order, so the same conditions in a
             // different sequence count as equal.
             return UnorderedEqual<CondDef>(a.condDefs_, b.condDefs_);
