@@ -292,8 +292,8 @@ namespace ConfigManagementLib
         
         /// <summary>
         /// Copies the list but not the entries, so the caller and this section hold the same
-        /// DatabaseEntry objects. Clone uses this, so an edit to an entry of a clone also shows in
-        /// the original.
+        /// DatabaseEntry objects. Clone passes this copies of its entries, so a clone's entries are
+        /// its own.
         /// </summary>
         public SysProcSection_DB(ModifiedList<DatabaseEntry> entries)
         {
@@ -354,7 +354,12 @@ namespace ConfigManagementLib
                 
         public override SysProcSectionBase Clone()
         {
-            return new SysProcSection_DB(entries_);
+            ModifiedList<DatabaseEntry> copies = new ModifiedList<DatabaseEntry>();
+            foreach (DatabaseEntry d in entries_)
+            {
+                copies.Add(new DatabaseEntry(d));
+            }
+            return new SysProcSection_DB(copies);
         }
 
         public sealed override void Clear()
