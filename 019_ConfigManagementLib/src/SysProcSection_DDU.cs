@@ -141,8 +141,8 @@ namespace ConfigManagementLib
         }
 
         /// <summary>
-        /// Stores the given list itself, not a copy. Clone passes its own list, so a clone and its
-        /// original share one list and the same entries.
+        /// Stores the given list itself, not a copy. Clone passes a new list of copied entries, so a
+        /// clone and its original share neither the list nor the entries.
         /// </summary>
         public SysProcSection_DDU(ModifiedList<DiscreteInputEntry> discreteInputList)
         {
@@ -180,7 +180,13 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            return new SysProcSection_DDU(_discreteInputList);
+            ModifiedList<DiscreteInputEntry> list = new ModifiedList<DiscreteInputEntry>();
+            foreach (DiscreteInputEntry entry in _discreteInputList)
+            {
+                list.Add(new DiscreteInputEntry(entry));
+            }
+            list.IsModified = _discreteInputList.IsModified;
+            return new SysProcSection_DDU(list);
         }
 
         public sealed override void Clear()
