@@ -74,6 +74,7 @@ namespace ConfigManagementLib
                 case EnumDPointsFlowRateUnits.AFD: return "afd";
                 case EnumDPointsFlowRateUnits.L_S: return "l/s";
                 case EnumDPointsFlowRateUnits.M3M: return "m3m";
+                case EnumDPointsFlowRateUnits.M3H: return "m3h";
                 default: return "m3d";
             }
         }
