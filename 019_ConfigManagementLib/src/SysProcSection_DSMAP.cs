@@ -174,7 +174,14 @@ namespace ConfigManagementLib
         }
         public override SysProcSectionBase Clone()
         {
-            return new SysProcSection_DSMAP(_entries);
+            ModifiedList<DataSetMapEntry> copies = new ModifiedList<DataSetMapEntry>();
+            foreach (DataSetMapEntry entry in _entries)
+            {
+                DataSetMapEntry copy = new DataSetMapEntry(entry);
+                copy.IsModified = entry.IsModified;
+                copies.Add(copy);
+            }
+            return new SysProcSection_DSMAP(copies);
         }
         public sealed override void Clear()
         {
