@@ -257,15 +257,15 @@ namespace ConfigManagementLib
         {
             get
             {
-                // Only the section flag and each entry's flag are consulted. The list's own flag
-                // is not, unlike in DSMAP.
-                bool modified = isModified_;
+                // The section flag, the list's own flag and each entry's flag are consulted.
+                bool modified = isModified_ || entries_.IsModified;
                 foreach (DataStoreStatsEntries r in entries_) { modified |= r.IsModified; }
                 return modified;
             }
             set
             {
                 isModified_ = value;
+                entries_.IsModified = value;
                 // Pushes the flag to every entry, so clearing it clears the entries too.
                 foreach (DataStoreStatsEntries r in entries_) { r.IsModified = value; }
             }
