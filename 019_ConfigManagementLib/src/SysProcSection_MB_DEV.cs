@@ -108,7 +108,7 @@ namespace ConfigManagementLib
 			get { return registerAdd_; }
 			set
 			{
-				Validate.CheckRange(registerAdd_, 1, 49999);
+				Validate.CheckRange(value, 1, 49999);
 				if (value != registerAdd_)
 				{
 					registerAdd_ = value;
@@ -133,7 +133,7 @@ namespace ConfigManagementLib
 			get { return byteOrder_; }
 			set
 			{
-				Validate.CheckRange(byteOrder_, 0, 1);
+				Validate.CheckRange(value, 0, 1);
 				if (value != byteOrder_)
 				{
 					byteOrder_ = value;
@@ -146,7 +146,7 @@ namespace ConfigManagementLib
 			get { return unitIndex_; }
 			set
 			{
-				Validate.CheckRange(unitIndex_, 0, 4096);
+				Validate.CheckRange(value, 0, 4096);
 				if (value != unitIndex_)
 				{
 					unitIndex_ = value;
@@ -358,7 +358,7 @@ namespace ConfigManagementLib
 				// count of 21, so at most 20 registers are accepted.
 				count++;
 				//check for end of string, then next section marker
-				if (offset == file.Length || file[offset] == '!') return; //end of file string reached
+				if (offset == file.Length || file[offset] == '!') break; //end of file string reached
 			}
 			while (count < 21);
 			Validate.CheckRange(count, 0, 20);
@@ -431,6 +431,7 @@ namespace ConfigManagementLib
 			get { return deviceName_; }
 			set
 			{
+				Validate.CheckRange(value.Length, 0, 24);
 				if (value != deviceName_)
 				{
 					deviceName_ = value;
