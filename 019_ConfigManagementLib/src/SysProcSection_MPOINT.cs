@@ -128,12 +128,18 @@ namespace ConfigManagementLib
         }
 
         /// <summary>
-        /// The clone receives this section's own list instance, not a copy of it.
+        /// The clone receives its own copy of the point list and of each point in it.
         /// </summary>
         public override SysProcSectionBase Clone()
         {
+            ModifiedList<MPointRecord> points = new ModifiedList<MPointRecord>();
+            foreach (MPointRecord m in _mpoints)
+            {
+                points.Add(new MPointRecord(m));
+            }
+            points.IsModified = _mpoints.IsModified;
             SysProcSection_MPOINT s = new SysProcSection_MPOINT(
-                _updated, _A, _B, _C, _spectralAverages, _reHomeCount, _mpoints);
+                _updated, _A, _B, _C, _spectralAverages, _reHomeCount, points);
             return s;
         }
 
@@ -375,6 +381,8 @@ namespace ConfigManagementLib
                 && (a._A == b._A)
                 && (a._B == b._B)
                 && (a._C == b._C)
+                && (a._spectralAverages == b._spectralAverages)
+                && (a._reHomeCount == b._reHomeCount)
                 );
         }
         public static bool operator !=(SysProcSection_MPOINT a, SysProcSection_MPOINT b)
