@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ConfigManagementValidateLib;
 
 namespace ConfigManagementLib
@@ -122,7 +123,8 @@ namespace ConfigManagementLib
                 return false;
             }
             return 
-                (a._mpointDiagFile == b._mpointDiagFile);
+                (a._mpointDiagFile == b._mpointDiagFile) ||
+                (a._mpointDiagFile != null && b._mpointDiagFile != null && a._mpointDiagFile.SequenceEqual(b._mpointDiagFile));
         }
         public static bool operator !=(SysProcSection_MPOINTCACHE a, SysProcSection_MPOINTCACHE b)
         {
@@ -138,12 +140,12 @@ namespace ConfigManagementLib
         }
         public override int GetHashCode()
         {
-            // A null block hashes to 0; otherwise the hash is that of the array instance.
+            // A null block hashes to 0; otherwise the hash is the block length.
             if (_mpointDiagFile == null)
             {
                 return 0;
             }
-            return _mpointDiagFile.GetHashCode()
+            return _mpointDiagFile.Length
                 ;
         }
 
