@@ -92,9 +92,9 @@ namespace ConfigManagementLib
         //Serialize
         public override string ToString()
         {
-            // Output uses the same order as Parse. The minimum is written with the "%.5f" pattern.
+            // Output uses the same order as Parse. The minimum is written with the "%.15e" pattern.
             return SectionName + "\n"
-                + NumericFormat.ConvertDoubleToString(minimum_, "%.5f") + ","
+                + NumericFormat.ConvertDoubleToString(minimum_, "%.15e") + ","
                 + ConfigFormat.FormatBool(interpolate_) + "\n";
         }
         
