@@ -290,7 +290,12 @@ namespace ConfigManagementLib
                     // and leaves offset on that '!' for the next section's parser. End of file
                     // also ends the list.
                     if (offset == file.Length || file[offset] == '!')
+                    {
+                        tapContacts_.IsModified = false;
+                        pgrContacts_.IsModified = false;
+                        smsContacts_.IsModified = false;
                         return;
+                    }
                 } while (contactsCount <= 5);
 
                 Validate.CheckRange(contactsCount, 1, 5);
@@ -316,7 +321,12 @@ namespace ConfigManagementLib
                     contactsCount++;
 
                     if (offset == file.Length || file[offset] == '!')
+                    {
+                        tapContacts_.IsModified = false;
+                        pgrContacts_.IsModified = false;
+                        smsContacts_.IsModified = false;
                         return;
+                    }
                 }
                 while (contactsCount <= 5);
 
@@ -338,7 +348,12 @@ namespace ConfigManagementLib
                     smsContacts_.Add(smsContact);
                     contactsCount++;
                     if (offset == file.Length || file[offset] == '!')
+                    {
+                        tapContacts_.IsModified = false;
+                        pgrContacts_.IsModified = false;
+                        smsContacts_.IsModified = false;
                         return;
+                    }
                 } while (contactsCount <= 5);
                 Validate.CheckRange(contactsCount, 0, 5);
 
