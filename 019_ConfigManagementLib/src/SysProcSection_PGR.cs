@@ -87,8 +87,10 @@ namespace ConfigManagementLib
          // after this one then you must update this is not be true.
 
          int pagerCount = 0;
-         // The body always runs once, so at least one pager line is read after the header line.
-         do
+         // The condition is checked first, so no pager line is read when the next section follows.
+         while (offset != file.Length &&
+                     file[offset] != '!' &&
+                     pagerCount < 6)
          {
             string pagerLabel = ParseQStr (file, ref offset); ParseComma (file, ref offset);
             string phoneNumber = ParseQStr (file, ref offset); ParseComma (file, ref offset);
@@ -102,9 +104,7 @@ namespace ConfigManagementLib
             // If the first character on the next line is '!' then we have hit the next section, so
             // we must be finished. Check than we haven't done too many already.
 
-         } while (offset != file.Length &&
-                     file[offset] != '!' &&
-                     pagerCount < 6);
+         }
 
          // The loop ends at the end of the text, at a line starting with '!', or after six
          // entries. The count is then checked against the range 0 to 5.
