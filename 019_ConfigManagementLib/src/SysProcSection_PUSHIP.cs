@@ -33,8 +33,8 @@ namespace ConfigManagementLib
                                     int      primaryTransmitRate,
                                     int      secondaryTransmitRate)
       {
-         // The array is stored as given, not copied. Clone passes this array on, so a clone and
-         // its source share one array.
+         // The array is stored as given, not copied. Clone passes a copy of its array, so a clone
+         // and its source do not share one array.
          ipAddress_ = ipAddress;
          portNumber_ = portNumber;
          primaryTransmitRate_ = primaryTransmitRate;
@@ -90,7 +90,7 @@ namespace ConfigManagementLib
       //--------------------------------------------------
       public override SysProcSectionBase Clone ()
       {
-         return new SysProcSection_PUSHIP (ipAddress_, portNumber_, primaryTransmitRate_, secondaryTransmitRate_);
+         return new SysProcSection_PUSHIP ((byte []) ipAddress_.Clone (), portNumber_, primaryTransmitRate_, secondaryTransmitRate_);
       }
 
      //--------------------------------------------------
@@ -239,7 +239,7 @@ namespace ConfigManagementLib
      //--------------------------------------------------
       public override int GetHashCode ()
       {
-         return this.ipAddress_.GetHashCode () ^ this.portNumber_.GetHashCode () ^
+         return ((ipAddress_[0] << 24) | (ipAddress_[1] << 16) | (ipAddress_[2] << 8) | ipAddress_[3]) ^ this.portNumber_.GetHashCode () ^
                 this.primaryTransmitRate_.GetHashCode () ^ this.secondaryTransmitRate_.GetHashCode ();
       }
 
