@@ -230,6 +230,7 @@ namespace ConfigManagementLib
                 double duration = ParseDataValue(file, ref offset);
                 ParseNL(file, ref offset);
                 schedule_.Add(new WirelessAlarmSchedule(schType, start, stop, duration));
+                schedule_.IsModified = false;
                 i++;
                 // The end check must come first, because indexing file[offset] at the end of the
                 // text would throw.
