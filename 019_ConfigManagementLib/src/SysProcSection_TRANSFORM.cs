@@ -191,7 +191,7 @@ namespace ConfigManagementLib
         {
             if (((object)a == null) && ((object)b == null)) return true;
             if (((object)a == null) || ((object)b == null)) return false;
-            return a.devices_ == b.devices_;
+            return a.devices_.SequenceEqual(b.devices_);
         }
 
         static public bool operator !=(SysProcSection_TRANSFORM a, SysProcSection_TRANSFORM b)
@@ -207,7 +207,7 @@ namespace ConfigManagementLib
 
         public override int GetHashCode()
         {
-            return devices_.GetHashCode();
+            return devices_.Count.GetHashCode();
         }
     }
 }
