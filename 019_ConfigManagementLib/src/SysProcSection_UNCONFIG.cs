@@ -73,14 +73,14 @@ namespace ConfigManagementLib
 
 
         /// <summary>
-        /// Clone which shares the list of DA ID's.
+        /// Clone which gets its own copy of the list of DA ID's.
         /// </summary>
         /// <returns>The cloned object.</returns>
         public override SysProcSectionBase Clone()
         {
-            // The clone gets this same list instance. Clear, Parse or in-place edits through Ids
-            // on either object show up in both.
-            return new SysProcSection_UNCONFIG(dev_ids_);
+            // The clone gets a copy of the list. Clear, Parse or in-place edits through Ids
+            // on either object do not show up in the other.
+            return new SysProcSection_UNCONFIG(dev_ids_ == null ? null : new List<byte>(dev_ids_));
         }
 
         /// <summary>
@@ -134,7 +134,8 @@ namespace ConfigManagementLib
         {
             if (((object)a == null) && ((object)b == null)) return true;
             if (((object)a == null) || ((object)b == null)) return false;
-            return a.dev_ids_ == b.dev_ids_;
+            return (a.dev_ids_ == b.dev_ids_) ||
+                ((a.dev_ids_ != null) && (b.dev_ids_ != null) && a.dev_ids_.SequenceEqual(b.dev_ids_));
         }
 
         static public bool operator !=(SysProcSection_UNCONFIG a, SysProcSection_UNCONFIG b)
@@ -150,7 +151,7 @@ namespace ConfigManagementLib
 
         public override int GetHashCode()
         {
-            return dev_ids_.GetHashCode();
+            return dev_ids_.Count.GetHashCode();
         }
     }
 }
