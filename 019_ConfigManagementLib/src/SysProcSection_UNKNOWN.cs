@@ -46,7 +46,7 @@ namespace ConfigManagementLib
         /// Constructor. Clears the contents of the object.
         /// </summary>
         /// <param name="sectionName">The name of the section, this includes the prefix '!' as it would appear in the configuration file.</param>
-        public SysProcSection_UNKNOWN(string sectionName) { sectionName_ = sectionName; Clear(); }
+        public SysProcSection_UNKNOWN(string sectionName) { Clear(); sectionName_ = sectionName; }
 
         /// <summary>
         /// Constructor. Fills the fields with the given values.
