@@ -192,7 +192,9 @@ namespace ConfigManagementLib
             if (((object)a == null) && ((object)b == null)) return true;
             if (((object)a == null) || ((object)b == null)) return false;
             return (a.levelSPA_ == b.levelSPA_) &&
-                    (a.temperatureSPA_ == b.temperatureSPA_);
+                    (a.levelInterval_ == b.levelInterval_) &&
+                    (a.temperatureSPA_ == b.temperatureSPA_) &&
+                    (a.temperatureInterval_ == b.temperatureInterval_);
         }
 
         static public bool operator !=(SysProcSection_VELI a, SysProcSection_VELI b)
@@ -208,7 +210,7 @@ namespace ConfigManagementLib
 
         public override int GetHashCode()
         {
-            // The hash uses the same two addresses that == compares, so equal sections give equal
+            // The hash uses the two addresses, which == also compares, so equal sections give equal
             // hashes.
             return levelSPA_.GetHashCode() ^ temperatureSPA_.GetHashCode();
         }
