@@ -332,11 +332,11 @@ public class SysProc_DataPush : SysProcBase
 	public EnumNetType NetType
 	{
 		get {
-			return this.GetConfigSection<SysProcSection_NET>(true).NetType;
+			return this.GetCalibSection<SysProcSection_NET>(true).NetType;
 		}
 		
 		set {
-			this.GetConfigSection<SysProcSection_NET>(true).NetType = value;
+			this.GetCalibSection<SysProcSection_NET>(true).NetType = value;
 		}
 	}
 	
@@ -347,11 +347,11 @@ public class SysProc_DataPush : SysProcBase
 	public string APNField
 	{
 		get {
-			return this.GetConfigSection<SysProcSection_APN>(true).APNField;
+			return this.GetCalibSection<SysProcSection_APN>(true).APNField;
 		}
 		
 		set {
-			this.GetConfigSection<SysProcSection_APN>(true).APNField = value;
+			this.GetCalibSection<SysProcSection_APN>(true).APNField = value;
 		}
 	}
 
@@ -363,11 +363,11 @@ public class SysProc_DataPush : SysProcBase
 	{
 		get
 		{
-			return this.GetConfigSection<SysProcSection_USR>(true).USRField;
+			return this.GetCalibSection<SysProcSection_USR>(true).USRField;
 		} 
 		set
 		{
-			this.GetConfigSection<SysProcSection_USR>(false).USRField = value;
+			this.GetCalibSection<SysProcSection_USR>(false).USRField = value;
 		}
 	}
 	
@@ -379,11 +379,11 @@ public class SysProc_DataPush : SysProcBase
 	{
 		get
 		{
-			return this.GetConfigSection<SysProcSection_PWD>(true).PWDField;
+			return this.GetCalibSection<SysProcSection_PWD>(true).PWDField;
 		} 
 		set
 		{
-			this.GetConfigSection<SysProcSection_PWD>(false).PWDField = value;
+			this.GetCalibSection<SysProcSection_PWD>(false).PWDField = value;
 		}
 	}
 	#endregion

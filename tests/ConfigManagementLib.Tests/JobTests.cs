@@ -92,6 +92,22 @@ namespace ConfigManagementLib.Tests
         }
 
         [Fact]
+        public void DataPush_KeepsItsNetworkSettingsInTheCalibrationFile()
+        {
+            string config = "!SPN\n\"Data Push\"\n";
+            SysProc_DataPush push = new SysProc_DataPush(4, config, "", "");
+            push.NetType = EnumNetType.GSM;
+            push.APNField = "internet";
+            push.USRField = "meter";
+            push.PWDField = "secret";
+            Assert.Equal(config, push.ConfigFile);
+
+            SysProc_DataPush read = new SysProc_DataPush(4, push.ConfigFile, push.CalibFile, "");
+            Assert.Equal(EnumNetType.GSM, read.NetType);
+            Assert.Equal(new[] { "internet", "meter", "secret" }, new[] { read.APNField, read.USRField, read.PWDField });
+        }
+
+        [Fact]
         public void ModuleStack_IsWrittenToAndReadFromTheDatabase()
         {
             using (TempDatabase t = new TempDatabase())
