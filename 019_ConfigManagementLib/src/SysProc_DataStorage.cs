@@ -264,7 +264,7 @@ public class SysProc_DataStorage : SysProcBase
 		set
 		{
 			//We came here for marking configurationValidatity_ = false because if any of the dependent fields are modified then the !DB_HIST should go to invalid state. 
-			this.GetConfigSection<SysProcSection_DSS>(false).TotalMemory = value;
+			this.GetAuxDataSection<SysProcSection_DSS>(false).TotalMemory = value;
 		}
 	}
 	
@@ -280,7 +280,7 @@ public class SysProc_DataStorage : SysProcBase
 		set
 		{
 			//We came here for marking configurationValidatity_ = false because if any of the dependent fields are modified then the !DB_HIST should go to invalid state. 
-			this.GetConfigSection<SysProcSection_DSS>(false).Utilization = value;
+			this.GetAuxDataSection<SysProcSection_DSS>(false).Utilization = value;
 		}
 	}
 
@@ -296,7 +296,7 @@ public class SysProc_DataStorage : SysProcBase
 		set
 		{
 			//We came here for marking configurationValidatity_ = false because if any of the dependent fields are modified then the !DB_HIST should go to invalid state. 
-			this.GetConfigSection<SysProcSection_DSS>(false).LastInterrogation = value;
+			this.GetAuxDataSection<SysProcSection_DSS>(false).LastInterrogation = value;
 		}
 	}
 	
@@ -312,7 +312,7 @@ public class SysProc_DataStorage : SysProcBase
 		set
 		{
 			//We came here for marking configurationValidatity_ = false because if any of the dependent fields are modified then the !DB_HIST should go to invalid state. 
-			this.GetConfigSection<SysProcSection_DSS>(false).OldestReading = value;
+			this.GetAuxDataSection<SysProcSection_DSS>(false).OldestReading = value;
 		}
 	}
 	
@@ -325,7 +325,7 @@ public class SysProc_DataStorage : SysProcBase
 		set
 		{
 			//We came here for marking configurationValidatity_ = false because if any of the dependent fields are modified then the !DB_HIST should go to invalid state. 
-			this.GetConfigSection<SysProcSection_DSS>(false).DSSEntries = value;
+			this.GetAuxDataSection<SysProcSection_DSS>(false).DSSEntries = value;
 		}
 	}
 
@@ -649,9 +649,9 @@ public class SysProc_DataStorage : SysProcBase
 					
 					// go through all !DB.X entries to find first one that is unused
 					int fieldIndex = -1;
-					// This takes the lowest free field ID from 0 to 31, field 0 included. For
-					// example, if IDs 0, 1 and 2 are used, the sensor gets 3.
-					for (int checkField = 0; checkField <= 31; ++checkField)
+					// This takes the lowest free field ID from 1 to 31; field 0 is kept for the
+					// special sub qualifier. For example, if IDs 0, 1 and 2 are used, the sensor gets 3.
+					for (int checkField = 1; checkField <= 31; ++checkField)
 					{
 						// check every !DB.X entry to see if it has been taken or not
 						bool fieldTaken = false;
