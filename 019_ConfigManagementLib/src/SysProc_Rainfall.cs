@@ -137,8 +137,8 @@ namespace ConfigManagementLib
 		#endregion
 
         /// <summary>
-        /// Gauge info, scalar and display units all live in the one RGTYPE section. These setters
-        /// pass true, the same as their getters.
+        /// Gauge info, scalar and display units all live in the one RGTYPE section. The getters
+        /// pass true and the setters pass false.
         /// </summary>
         public EnumRainGaugeInfo RainGaugeInfo
         {
@@ -149,7 +149,7 @@ namespace ConfigManagementLib
             }
             set
             {
-                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(true);
+                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(false);
                 section.RainGaugeInfo = value;
             }
         }
@@ -163,7 +163,7 @@ namespace ConfigManagementLib
             }
             set
             {
-                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(true);
+                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(false);
                 section.RainScalar = value;
             }
         }
@@ -177,13 +177,13 @@ namespace ConfigManagementLib
             }
             set
             {
-                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(true);
+                SysProcSection_RGTYPE section = GetConfigSection<SysProcSection_RGTYPE>(false);
                 section.DisplayUnits = value;
             }
         }
 
         /// <summary>
-        /// Mode and value share the DMODE section, and both setters pass true.
+        /// Mode and value share the DMODE section; the getters pass true and the setters pass false.
         /// </summary>
         public EnumDataMode DataMode
         {
@@ -194,7 +194,7 @@ namespace ConfigManagementLib
             }
             set
             {
-                SysProcSection_DMODE section = GetConfigSection<SysProcSection_DMODE>(true);
+                SysProcSection_DMODE section = GetConfigSection<SysProcSection_DMODE>(false);
                 section.DataMode = value;
             }
         }
@@ -209,7 +209,7 @@ namespace ConfigManagementLib
             }
             set
             {
-                SysProcSection_DMODE section = GetConfigSection<SysProcSection_DMODE>(true);
+                SysProcSection_DMODE section = GetConfigSection<SysProcSection_DMODE>(false);
                 section.Value = value;
             }
         }
