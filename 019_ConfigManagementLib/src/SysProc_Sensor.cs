@@ -437,32 +437,32 @@ namespace ConfigManagementLib
         {
             // Get and set both pass true, so a missing SOURCE section is an error; assigning does
             // not add it.
-            get { return GetCalibSection<SysProcSection_SOURCE>(true).SrcLink; }
-            set { GetCalibSection<SysProcSection_SOURCE>(true).SrcLink = value; }
+            get { return GetConfigSection<SysProcSection_SOURCE>(true).SrcLink; }
+            set { GetConfigSection<SysProcSection_SOURCE>(true).SrcLink = value; }
         }
 
         public SysProcAddress Source_SPA
         {
-            get { return GetCalibSection<SysProcSection_SOURCE>(true).SPA; }
-            set { GetCalibSection<SysProcSection_SOURCE>(true).SPA = value; }
+            get { return GetConfigSection<SysProcSection_SOURCE>(true).SPA; }
+            set { GetConfigSection<SysProcSection_SOURCE>(true).SPA = value; }
         }
 
         public string Source_SrcInfo
         {
-            get { return GetCalibSection<SysProcSection_SOURCE>(true).SrcInfo; }
-            set { GetCalibSection<SysProcSection_SOURCE>(true).SrcInfo = value; }
+            get { return GetConfigSection<SysProcSection_SOURCE>(true).SrcInfo; }
+            set { GetConfigSection<SysProcSection_SOURCE>(true).SrcInfo = value; }
         }
 
         public int Source_DeviceID
         {
-            get { return GetCalibSection<SysProcSection_SOURCE>(true).DeviceID; }
-            set { GetCalibSection<SysProcSection_SOURCE>(true).DeviceID = value; }
+            get { return GetConfigSection<SysProcSection_SOURCE>(true).DeviceID; }
+            set { GetConfigSection<SysProcSection_SOURCE>(true).DeviceID = value; }
         }
 
         public int Source_DeviceIndex
         {
-            get { return GetCalibSection<SysProcSection_SOURCE>(true).DeviceIndex; }
-            set { GetCalibSection<SysProcSection_SOURCE>(true).DeviceIndex = value; }
+            get { return GetConfigSection<SysProcSection_SOURCE>(true).DeviceIndex; }
+            set { GetConfigSection<SysProcSection_SOURCE>(true).DeviceIndex = value; }
         }
 
         public string DisplayUnits
