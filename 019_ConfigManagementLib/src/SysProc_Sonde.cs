@@ -108,15 +108,16 @@ namespace ConfigManagementLib
 
         public EnumPowerMode PowerMode
         {
-            // Both get and set pass true, so a config without PMODE fails even when assigning.
+            // Get passes true and set passes false, so only reading a config without PMODE logs the
+            // section as missing; either way the section is added.
             get { return GetConfigSection<SysProcSection_PMODE>(true).PowerMode; }
-            set { GetConfigSection<SysProcSection_PMODE>(true).PowerMode = value; }
+            set { GetConfigSection<SysProcSection_PMODE>(false).PowerMode = value; }
         }
 
         public int PwrWarmUp
         {
             get { return GetConfigSection<SysProcSection_PMODE>(true).PwrWarmUp; }
-            set { GetConfigSection<SysProcSection_PMODE>(true).PwrWarmUp = value; }
+            set { GetConfigSection<SysProcSection_PMODE>(false).PwrWarmUp = value; }
         }
 
         private void CheckSondeRange(int n)
