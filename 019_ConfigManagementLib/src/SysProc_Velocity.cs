@@ -72,23 +72,29 @@ namespace ConfigManagementLib
             // A nested call does no checking of its own; the outer call finishes the check.
             if (validating) return;
             validating = true;
-            base.ValidateConfigFile();
+            try
+            {
+                base.ValidateConfigFile();
 
-            ValidateSysProcFile valObj = new ValidateSysProcFile(configFile_);
-            // Each section a velocity config may hold is named here, before End is called.
-            valObj.Required("!SPN");
-            valObj.Optional("!LIMITS", "!ZFE");
+                ValidateSysProcFile valObj = new ValidateSysProcFile(configFile_);
+                // Each section a velocity config may hold is named here, before End is called.
+                valObj.Required("!SPN");
+                valObj.Optional("!LIMITS", "!ZFE");
 
-            valObj.Optional("!PPROP", "!OUTPUT1", "!OUTPUT2", "!OUTPUT3", "!OUTPUT4",
-                            "!DU", "!BC", "!VRSRC", "!VELI", "!POSONLY", "!MPOINT", "!AVCOEFF",
-                            "!RLOCK", "!FLA", "!LFDV", "!RDM", "!SLOPE", "!CH_SLOPE", "!HEATER", "!FOCUS",
-                            "!MV", "!PEAK", "!LEVEL");
+                valObj.Optional("!PPROP", "!OUTPUT1", "!OUTPUT2", "!OUTPUT3", "!OUTPUT4",
+                                "!DU", "!BC", "!VRSRC", "!VELI", "!POSONLY", "!MPOINT", "!AVCOEFF",
+                                "!RLOCK", "!FLA", "!LFDV", "!RDM", "!SLOPE", "!CH_SLOPE", "!HEATER", "!FOCUS",
+                                "!MV", "!PEAK", "!LEVEL");
 
-            // Proxy-related sections are registered before End, so they count as allowed.
-            ValidateIfProxy(ref valObj);
-            valObj.End();
-            // Cleared so the next validation runs in full.
-            validating = false;
+                // Proxy-related sections are registered before End, so they count as allowed.
+                ValidateIfProxy(ref valObj);
+                valObj.End();
+            }
+            finally
+            {
+                // Cleared so the next validation runs in full.
+                validating = false;
+            }
         }
 
         protected override void ValidateCalibFile()
