@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using LorsaNor;
 using Utility;
 using System.Data;
+using System.Globalization;
 
 namespace DBAnalyzer8Lib
 {
@@ -277,7 +278,7 @@ namespace DBAnalyzer8Lib
                 {
                     // New IDs count up from n. If the table's maximum is below 10000, numbering
                     // starts at 10000.
-                    long n = Convert.ToInt64(conn.CreateSQLCommand("SELECT MAX(ID) FROM DataTypes").ExecuteScalar(transGuard.Trans));
+                    long n = Convert.ToInt64(conn.CreateSQLCommand("SELECT MAX(ID) FROM DataTypes").ExecuteScalar(transGuard.Trans)) + 1;
                     if (n < 10000)
                     {
                         n = 10000;
@@ -320,11 +321,11 @@ namespace DBAnalyzer8Lib
                         {
                             movedElnonoQuanIDs.Add(elnonoQuanData.m_nElnonoQuantityID);
                             genericQuantityIds.Add(elnonoQuanData.m_nGenericQuantityID);
-                            movedElnonoQuanData.Add(elnonoQuanData.m_nElnonoQuantityID, elnonoQuanData);
+                            movedElnonoQuanData[elnonoQuanData.m_nElnonoQuantityID] = elnonoQuanData;
 
                             // Shifts the reference by 10000 to match the copy inserted below, e.g.
                             // 37 becomes 10037.
-                            ExecuteStatement(conn, transGuard.Trans, "UPDATE DataTypes SET ElnonoQuantityID=ElnonoQuantityID+10000 WHERE ID=" + dataType.id.ToString());
+                            ExecuteStatement(conn, transGuard.Trans, "UPDATE DataTypes SET ElnonoQuantityID=ElnonoQuantityID+10000 WHERE ElnonoQuantityID=" + dataType.elnonoQuantityID_.ToString());
                         }
                     }
 
@@ -383,7 +384,7 @@ namespace DBAnalyzer8Lib
                     foreach (var ex in datatUnits)
                     {
                         ExecuteStatement(conn, transGuard.Trans,
-                            String.Format("INSERT INTO tblDataUnits (uilDataUnitID,uilGenericQuantityID,bStandard,sUnitsName,sAbbrUnitsName,dStdUnitMultiplier,dStdUnitOffset,IsPermanent) VALUES ({0},{1},{2},'{3}','{4}',{5},{6},{7})",
+                            String.Format(CultureInfo.InvariantCulture, "INSERT INTO tblDataUnits (uilDataUnitID,uilGenericQuantityID,bStandard,sUnitsName,sAbbrUnitsName,dStdUnitMultiplier,dStdUnitOffset,IsPermanent) VALUES ({0},{1},{2},'{3}','{4}',{5},{6},{7})",
                                 ex.m_nDataUnitID.IDValue + 10000, ex.m_nGenericQuantityID.IDValue + 10000, conn.FormatBoolean(ex.m_bStandard), EscapeSqlText(ex.m_strUnitsName), EscapeSqlText(ex.m_strAbbrUnitsName),
                                 ex.m_dStdUnitMultiplier, ex.m_dStdUnitOffset, conn.FormatBoolean(ex.m_bIsPermanent)));
                     }
@@ -469,8 +470,10 @@ namespace DBAnalyzer8Lib
             if (!checkOnly)
             {
                 // Unit 84 is not in the standard statements and is added separately after them.
+                conn.AllowIdentityValueInsert(null, "tblDataUnits", true);
                 ExecuteStatement(conn, null, String.Format("INSERT INTO tblDataUnits (uilDataUnitID,uilGenericQuantityID,bStandard,sUnitsName,sAbbrUnitsName,dStdUnitMultiplier,dStdUnitOffset,IsPermanent) VALUES ({0},{1},{2},'{3}','{4}',{5},{6},{7})",
                     84, 24, conn.FormatBoolean(true), "meters/hour", "m/hr", 1.0, 0.0, conn.FormatBoolean(true)));
+                conn.AllowIdentityValueInsert(null, "tblDataUnits", false);
 
                 // The NTU units are special, they cannot be standard (or 3 Standards in 2 Quantities... Since there can only be one Standard per generic quantity)
                 ExecuteStatement(conn, null, String.Format("UPDATE tblDataUnits SET bStandard = {0} WHERE uilDataUnitID = 53", conn.FormatBoolean(false)));
