@@ -114,10 +114,12 @@ namespace DBAnalyzer8Lib
 					// mismatch.
 					if (ts != ensTS)
 					{
-						// The two cache lookups throw KeyNotFoundException if the unit or data set
-						// was not preloaded. That ends the whole run instead of logging the row.
+						// A unit or data set that was not preloaded is logged with an empty name.
+						string siteName, dataSetName;
+						m_siteIdCache.TryGetValue(unitId, out siteName);
+						m_dataSetCache.TryGetValue(dataSet, out dataSetName);
 						log.Log("Data ID {0} acquisition time of {1} does not match ExtendedDataInfoMGD ID {3} time of {2}, for unitID {4}({5}), dataSetID {6}({7})",
-							id, ts, ensTS, mgdId, unitId, m_siteIdCache[unitId], dataSet, m_dataSetCache[dataSet]);
+							id, ts, ensTS, mgdId, unitId, siteName, dataSet, dataSetName);
 						result = false;
 					}
 				}
