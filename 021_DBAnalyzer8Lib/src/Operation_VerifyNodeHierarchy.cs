@@ -254,9 +254,8 @@ namespace DBAnalyzer8Lib
 
                         case ENUM_NODE_TYPE_EX.NODE_TYPE_SCHED_TIME:
                             nCurNodeID = node.ParentID.IDValue;
-                            // This compares the parent's Pointer.IDValue, not the parent's node
-                            // ID, against the Schedules node ID.
-                            if (nodes[nCurNodeID].Pointer.IDValue != nSchedulesNodeID)
+                            // This compares the parent's node ID against the Schedules node ID.
+                            if (nodes[nCurNodeID].ID.IDValue != nSchedulesNodeID)
                             {
                                 log.Log("Schedule time node, Node ID {0}, is not under the Schedules node, Node ID {1}", node.ID, nSchedulesNodeID);
                                 isOK = false;
