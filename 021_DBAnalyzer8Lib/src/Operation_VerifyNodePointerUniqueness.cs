@@ -33,9 +33,9 @@ namespace DBAnalyzer8Lib
             Dictionary<string, long> pointers = new Dictionary<string, long>();
             foreach (var node in nodes.Values)
             {
-                // Pointer ID -1 means the node points at nothing, so these nodes are never
-                // compared.
-                if (node.Pointer.IDValue != -1)
+                // Pointer ID -1 or int.MaxValue means the node points at nothing, so these nodes
+                // are never compared.
+                if (node.Pointer.IDValue != -1 && node.Pointer.IDValue != int.MaxValue)
                 {
                     string sKey = node.Pointer.NodeType.ToString() + "_" + node.Pointer.IDValue.ToString();
                     if (pointers.ContainsKey(sKey))
