@@ -609,6 +609,7 @@ namespace ModuleResolutionLib
                 // otherwise a nonzero index rejects the pair outright.
                 if (deviceMap_.TryGetValue(index, out entry) &&
                     entry.sensorIndex == srcSource.DeviceID &&
+                    destSource != null &&
                     destSource.DeviceIndex == srcSource.DeviceIndex)
                 {
                     return index;
