@@ -353,9 +353,8 @@ namespace ModuleResolutionLib
                                 {
                                     char r;
 
-                                    // Picks the first letter from 'A' not used by the target; this
-                                    // set is not updated after a rename, so two renamed conditions
-                                    // can receive the same letter.
+                                    // Picks the first letter from 'A' not used by the target or by
+                                    // conditions already merged into it.
                                     for ( r = 'A'; names.Contains(r); ++r)
                                         ;
 
@@ -373,6 +372,7 @@ namespace ModuleResolutionLib
                                         continue;
                                     }
                                 }
+                                names.Add(cd.N);
                                 peqn.CondDefs.Add(cd);
                             }
                         }
@@ -384,10 +384,16 @@ namespace ModuleResolutionLib
 
                         foreach (var e in eqn.Equations)
                         {
-                            // Renames are applied by plain character replacement on the whole RPN
+                            // Renames are applied in one pass over each character of the RPN
                             // string, so any other occurrence of the old letter also changes.
-                            foreach (char k in renames.Keys)
-                                e.RPNOper = e.RPNOper.Replace(k, renames[k]);
+                            char[] chars = e.RPNOper.ToCharArray();
+                            for (int i = 0; i < chars.Length; ++i)
+                            {
+                                char n;
+                                if (renames.TryGetValue(chars[i], out n))
+                                    chars[i] = n;
+                            }
+                            e.RPNOper = new string(chars);
 
                             peqn.Equations.Add(e);
                         }
