@@ -161,9 +161,10 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
 
   private unsafe void ReleaseResources()
   {
-    // Close() stops the reader and closes the port before impl_ is freed, so the thread never
-    // reads a deleted impl_.
-    Close();
+    // Close() stops the reader and closes the port before impl_ is freed; if the reader does not
+    // stop in time, impl_ is kept, so the thread never reads a deleted impl_.
+    if( !Close())
+      return;
 
     var  pImpl = impl_;
 
