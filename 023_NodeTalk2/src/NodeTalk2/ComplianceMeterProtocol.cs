@@ -27,7 +27,7 @@ protected uint _messageLength;
 
 #region Read
 /// <summary>
-/// Polls in slices of a tenth of the remaining time so wfp runs between attempts. Example: 10000 ms
+/// Polls in slices of a tenth of the remaining time (at least 1 ms) so wfp runs between attempts. Example: 10000 ms
 /// gives a first wait of 1000 ms, then a tenth of what is left.
 /// </summary>
 [return: MarshalAs(UnmanagedType.U1)]
@@ -45,12 +45,12 @@ do
 timer.Start();
 if (wfp != null)
 wfp();
-if (_communicationsDevice.Read((byte*)c, timeout / 10))
+if (_communicationsDevice.Read((byte*)c, Math.Max(1, timeout / 10)))
 {
 _communicationsDevice.ProcessBytes(1);
 return true;
 }
-timeout -= (int)timer.ElapsedMS;
+timeout -= Math.Max(1, (int)timer.ElapsedMS);
 }
 while (timeout > 0);
 }
