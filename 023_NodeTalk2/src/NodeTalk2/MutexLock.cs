@@ -19,13 +19,18 @@ namespace NodeTalk2
     public MutexLock(Mutex mutex, int ms)
     {
       mutex_ = mutex;
+      bool timedOut = false;
       try
       {
-        mutex_.WaitOne(ms);
+        timedOut = !mutex_.WaitOne(ms);
       }
       catch (Exception ex)
       {
         Logger.LogError(ex);
+      }
+      if (timedOut)
+      {
+        throw new TimeoutException("Could not acquire the mutex within " + ms + " ms.");
       }
     }
 
