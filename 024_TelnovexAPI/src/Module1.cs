@@ -2424,10 +2424,10 @@ internal unsafe partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            // If the doubling allocation fails, a minimal growth of 8 bytes is
-                            // tried instead. The recorded size still grows by 4 slots, which
+                            // If the doubling allocation fails, a minimal growth of 16 bytes is
+                            // tried instead. The recorded size grows by the same 4 slots, which
                             // matches the spare-slot rule above.
-                            IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4u + 8u)));
+                            IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4u + 16u)));
                             end = (delegate*<void>*)((byte*)grown.ToPointer() + used);
                             begin = (delegate*<void>*)grown.ToPointer();
                             *__pexit_list_size = *__pexit_list_size + 4u;
