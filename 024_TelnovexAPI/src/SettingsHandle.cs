@@ -31,6 +31,10 @@ public sealed unsafe partial class SettingsHandle : IDisposable
 	{
 		SettingsRefBlock* refCounter;
 		SettingsRefBlock* current = m_pRefCounter;
+		if (current == rhs.m_pRefCounter)
+		{
+			return this;
+		}
 		if (current != null)
 		{
 			Module1.ReleaseSettingsReference(current);
