@@ -58,15 +58,14 @@ namespace TelnovexAPI
         }
 
         /// <summary>
-        /// Compares each stored ModuleDef with the given Module through ModuleDef.Equals, so the
-        /// result depends on how that Equals treats a Module.
+        /// Matches the given Module by its module ID against each stored ModuleDef.
         /// </summary>
         public virtual bool Contains(Module item)
         {
             CheckUpdateStatus(false);
             foreach (ModuleDef ii in m_keyArray)
             {
-                if (ii.Equals(item))
+                if (item != null && ii.m_nModuleID == item.Module_ID)
                 {
                     return true;
                 }
@@ -76,13 +75,15 @@ namespace TelnovexAPI
         }
 
         /// <summary>
-        /// Copies ModuleDef entries into a Module array. Array.CopyTo throws
-        /// ArrayTypeMismatchException if the element types cannot be converted.
+        /// Copies the Module built for each stored ModuleDef into the array.
         /// </summary>
         public virtual void CopyTo(Module[] someArray, int arrayIndex)
         {
             CheckUpdateStatus(false);
-            m_keyArray.CopyTo(someArray, arrayIndex);
+            foreach (Module module in this)
+            {
+                someArray[arrayIndex++] = module;
+            }
         }
 
         public virtual bool Remove(Module item)
@@ -231,14 +232,17 @@ public sealed unsafe partial class OmegaSiteManagerPtr : IDisposable
 
     /// <summary>
     /// Releases the current reference before taking rhs's and adding one to its count. A null
-    /// reference in rhs is dereferenced without a check.
+    /// reference in rhs leaves this instance holding no reference.
     /// </summary>
     public OmegaSiteManagerPtr op_Assign(OmegaSiteManagerPtr rhs)
     {
         DeleteReference();
 
         m_pRefCounter = rhs.m_pRefCounter;
-        m_pRefCounter->dwRef += 0x1;
+        if (m_pRefCounter != null)
+        {
+            m_pRefCounter->dwRef += 0x1;
+        }
 
         return (this);
     }
@@ -303,14 +307,17 @@ public sealed unsafe partial class CommParamsCallbackPtr : IDisposable
 
     /// <summary>
     /// Drops this instance's reference, then shares rhs's block and adds one to its count. If rhs
-    /// holds no block, the increment dereferences null.
+    /// holds no block, this instance is left holding no reference.
     /// </summary>
     public CommParamsCallbackPtr op_Assign(CommParamsCallbackPtr rhs)
     {
         DeleteReference();
 
         m_pRefCounter = rhs.m_pRefCounter;
-        m_pRefCounter->dwRef += 0x1;
+        if (m_pRefCounter != null)
+        {
+            m_pRefCounter->dwRef += 0x1;
+        }
         return (this);
     }
 }
