@@ -59,7 +59,8 @@ namespace TelnovexAPI
 
             foreach (ValueType key in m_keyArray)
             {
-                if (key.Equals(item))
+                // A Graph is a new wrapper on each read, so the graph is matched by its ID.
+                if (item != null && ((GraphDef)key).id == ((GraphDef)item.GetGraphDef()).id)
                 {
                     return true;
                 }
@@ -70,7 +71,10 @@ namespace TelnovexAPI
         public virtual void CopyTo(Graph[] someArray, int arrayIndex)
         {
             CheckUpdateStatus(false);
-            m_keyArray.CopyTo(someArray, arrayIndex);
+            foreach (Graph graph in this)
+            {
+                someArray[arrayIndex++] = graph;
+            }
         }
 
         public virtual void Add(Graph item) { throw new NotImplementedException(); }
