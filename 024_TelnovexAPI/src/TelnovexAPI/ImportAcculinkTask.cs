@@ -72,7 +72,7 @@ namespace TelnovexAPI
             sites_ = new Dictionary<string, int>();
             devices_ = new Dictionary<string, int>();
             // The object state is tied to the schedule task ID. Only this constructor sets it, so
-            // Enabled needs this path.
+            // only tasks built this way post changes from Enabled.
             this.m_objectState = initData.GetNewObjectState(typeof(ImportAcculinkTask), task.m_nScheduleTaskID);
 
             FinishConstruction(task);
@@ -93,8 +93,8 @@ namespace TelnovexAPI
             sites_ = new Dictionary<string, int>();
             devices_ = new Dictionary<string, int>();
 
-            // This path leaves m_objectState null. Enabled then cannot be used on a task built
-            // this way.
+            // This path leaves m_objectState null. Enabled then skips the state check and the
+            // change posting on a task built this way.
             FinishConstruction(task);
         }
 
@@ -153,7 +153,7 @@ namespace TelnovexAPI
         public bool Enabled
         {
             get { 
-                if (m_objectState.NeedsUpdate)
+                if (m_objectState != null && m_objectState.NeedsUpdate)
                 {
                     Debug.Fail("Object needs updating but that functionality is not implemented.");
                 }
@@ -167,7 +167,8 @@ namespace TelnovexAPI
                 {
                     int value2 = value ? 0 : 1;
                     m_task.m_bDisabled = value2 != 0;
-                    m_objectState.PostDataChanged();
+                    if (m_objectState != null)
+                        m_objectState.PostDataChanged();
                 }
             }
         }
