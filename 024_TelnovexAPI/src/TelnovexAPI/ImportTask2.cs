@@ -76,7 +76,7 @@ namespace TelnovexAPI
             importLastSessionOnly_ = true;
             overwrite_ = false;
             // The object state is tied to the schedule task ID. Only this constructor sets it, so
-            // Enabled needs this path.
+            // change tracking for Enabled needs this path.
             this.m_objectState = initData.GetNewObjectState(typeof(ImportTask), task.m_nScheduleTaskID);
 
             FinishConstruction(task);
@@ -97,8 +97,8 @@ namespace TelnovexAPI
             importLastSessionOnly_ = true;
             overwrite_ = false;
 
-            // This path leaves m_objectState null. Enabled then cannot be used on a task built
-            // this way.
+            // This path leaves m_objectState null. Enabled then works on the task flag alone,
+            // without change tracking.
             FinishConstruction(task);
         }
 
@@ -161,7 +161,7 @@ namespace TelnovexAPI
         public bool Enabled
         {
             get { 
-                if (m_objectState.NeedsUpdate)
+                if (m_objectState != null && m_objectState.NeedsUpdate)
                 {
                     Debug.Fail("Object needs updating but that functionality is not implemented.");
                 }
@@ -173,7 +173,10 @@ namespace TelnovexAPI
                 {
                     int value2 = value ? 0 : 1;
                     m_task.m_bDisabled = value2 != 0;
-                    m_objectState.PostDataChanged();
+                    if (m_objectState != null)
+                    {
+                        m_objectState.PostDataChanged();
+                    }
                 }
             }
         }
