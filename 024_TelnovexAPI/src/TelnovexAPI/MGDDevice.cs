@@ -2077,11 +2077,12 @@ namespace TelnovexAPI
             // never reloaded and properties return whatever m_mgdDevice already holds.
             if (m_state != null && m_state.NeedsUpdate)
             {
-                // A reload reads through m_transaction, so this recursive call with true turns a
+                // A reload reads through m_transaction, so this check turns a
                 // stale read outside a transaction into ReadOnlyException instead of a null
                 // dereference further down. A getter can therefore throw even though getters never
                 // ask for a transaction themselves.
-                CheckUpdateStatus(true);
+                if (m_transaction == null)
+                    throw new System.Data.ReadOnlyException();
                 var modbusDeviceDef = GetDeviceDefFromDatabase();
 
                 // The definition is replaced first and the configuration is then rebuilt from it.
