@@ -29,6 +29,8 @@ public class TelnovexAPITests
                 Assert.Equal(DatabaseType.SQLite, db.Type);
                 Assert.Contains("Site A", db.Model.Sites.Select(s => s.Descrition));
                 Assert.Equal("Schedules", db.Model.NodeTree.SchedulesRoot.NodeDef.Name);
+                // A node found by name leads on to its parent.
+                Assert.Equal(db.Model.NodeTree.Root.NodeDef.ID, db.Model.NodeTree.FindNode("Schedules").Parent.NodeDef.ID);
                 db.Disconnect();
                 Assert.False(db.IsConnected);
             }

@@ -37,11 +37,11 @@ namespace TelnovexAPI
     }
 
     /// <summary>
-    /// Used when the NodeDef is already loaded. m_state stays null here, so Parent and Children
-    /// must not be used on a node built this way.
+    /// Used when the NodeDef is already loaded.
     /// </summary>
     internal Node(IObjectMetadata intiData, NodeDef nodeDef)
     {
+      m_state = intiData.GetNewObjectState(typeof(Node), nodeDef.ID);
       m_nodeDef = nodeDef;
     }
 
