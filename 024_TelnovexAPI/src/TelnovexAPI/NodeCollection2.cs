@@ -92,9 +92,9 @@ namespace TelnovexAPI
 
 			for (int entryIndex = 0; entryIndex < this.m_keyArray.Length; entryIndex++)
 			{
-				// Each stored definition is compared by its own Equals against the node passed in,
-				// so a match depends on how that definition type compares itself to a Node.
-				if (this.m_keyArray[entryIndex].Equals(item) == true)
+				// Each stored definition is matched by ID against the definition the node passed in
+				// wraps.
+				if (item != null && this.m_keyArray[entryIndex].ID == item.NodeDef.ID)
 				{
 					return true;
 				}
@@ -106,9 +106,12 @@ namespace TelnovexAPI
 		public virtual void CopyTo(Node[] someArray, int arrayIndex)
 		{
 			this.CheckUpdateStatus(false);
-			// Copies the key definitions straight into the target array, so the array must have
+			// Copies the nodes built from the key definitions into the target array, so the array must have
 			// room from arrayIndex for every key.
-			this.m_keyArray.CopyTo(someArray, arrayIndex);
+			foreach (Node node in this)
+			{
+				someArray[arrayIndex++] = node;
+			}
 		}
 
 		public virtual void Add(Node item) { throw new NotImplementedException(); }
