@@ -250,9 +250,10 @@ namespace TelnovexAPI
             // loop.
             foreach (WeakReference reference in referenceList.ToArray())
             {
-                if (reference.IsAlive)
+                ManagedObject target = (ManagedObject)reference.Target;
+                if (target != null)
                 {
-                    ((ManagedObject)reference.Target).DataUpdated();
+                    target.DataUpdated();
                 }
                 else
                 {
@@ -275,9 +276,10 @@ namespace TelnovexAPI
             List<WeakReference> referenceList = m_objectMap[objectState.Type][objectState.ID];
             foreach (WeakReference reference in referenceList.ToArray())
             {
-                if (reference.IsAlive)
+                ManagedObject target = (ManagedObject)reference.Target;
+                if (target != null)
                 {
-                    ((ManagedObject)reference.Target).DataDeleted();
+                    target.DataDeleted();
                 }
                 else
                 {
