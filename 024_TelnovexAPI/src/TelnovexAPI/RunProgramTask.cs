@@ -77,8 +77,8 @@ namespace TelnovexAPI
 			}
 			set
 			{
-				// Equals is called on the current arguments, so a null stored value throws here.
-				if (this.Arguments.Equals(value) == false)
+				// The static string.Equals is used, so a null stored value is compared safely.
+				if (string.Equals(this.Arguments, value) == false)
 				{
 					this.m_task.m_strActionParameters = value;
 
