@@ -136,10 +136,7 @@ public class TelnovexAPITests
             }
             using (TelnovexAPI.Database db = TelnovexAPI.Database.ConnectDatabase(t.Db.ConnectString))
             {
-                // Enumerated: the collection's CopyTo copies NodeDef keys and fails on a ScheduledTime[].
-                var schedule = new System.Collections.Generic.List<ScheduledTime>();
-                foreach (ScheduledTime time in db.Model.Schedule)
-                    schedule.Add(time);
+                var schedule = db.Model.Schedule.ToList();
                 DateTime now = new DateTime(2024, 2, 7, 12, 0, 0); // a Wednesday
                 Assert.Equal(new DateTime(2024, 2, 12, 8, 30, 0), schedule.Single(s => s.Name == "daily").GetNextExecution(now));
                 Assert.Equal(new DateTime(2024, 2, 29, 8, 30, 0), schedule.Single(s => s.Name == "monthly").GetNextExecution(now));

@@ -26,11 +26,10 @@ namespace TelnovexAPI
     {
       // Every read goes through CheckUpdateStatus(false) first, because m_keyArray starts as null.
       CheckUpdateStatus(false);
-      foreach (NodeDef key in m_keyArray)
+      foreach (ScheduledTime scheduledTime in this)
       {
-        // The comparison is between a NodeDef and a ScheduledTime, so the result rests entirely on
-        // NodeDef.Equals.
-        if (key.Equals(item))
+        // Each key is compared as the ScheduledTime that the enumerator yields for it.
+        if (object.Equals(scheduledTime, item))
         {
           return true;
         }
@@ -41,8 +40,11 @@ namespace TelnovexAPI
     public virtual void CopyTo(ScheduledTime[] someArray, int arrayIndex)
     {
       CheckUpdateStatus(false);
-      // Relies on the array conversion from NodeDef elements to ScheduledTime elements.
-      m_keyArray.CopyTo(someArray, arrayIndex);
+      // Each key is copied as the ScheduledTime that the enumerator yields for it.
+      foreach (ScheduledTime scheduledTime in this)
+      {
+        someArray[arrayIndex++] = scheduledTime;
+      }
     }
 
     public virtual void Add(ScheduledTime item) { throw new NotImplementedException(); }
