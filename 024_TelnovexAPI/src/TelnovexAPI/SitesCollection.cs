@@ -28,9 +28,8 @@ namespace TelnovexAPI
       CheckUpdateStatus(false);
       foreach (SiteDef key in m_keyArray)
       {
-        // The keys are SiteDef records, so equality against a Site depends on how SiteDef.Equals
-        // treats that type.
-        if (key.Equals(item))
+        // The keys are SiteDef records, so the site passed in is matched by its ID.
+        if (item != null && key.id == item.ID)
         {
           return true;
         }
@@ -41,9 +40,11 @@ namespace TelnovexAPI
     public virtual void CopyTo(Site[] someArray, int arrayIndex)
     {
       CheckUpdateStatus(false);
-      // This copies SiteDef keys into a Site array, so it relies on the runtime array conversion
-      // between those element types.
-      m_keyArray.CopyTo(someArray, arrayIndex);
+      // Each SiteDef key is wrapped in a Site before it is stored in the array.
+      for (int i = 0; i < m_keyArray.Length; i++)
+      {
+        someArray[arrayIndex + i] = new Site(m_state.Metadata, m_keyArray[i]);
+      }
     }
 
     public virtual void Add(Site item) { throw new NotImplementedException(); }
