@@ -83,8 +83,9 @@ namespace TelnovexAPI
 
 			for (int entryIndex = 0; entryIndex < this.m_keyArray.Length; entryIndex++)
 			{
-				// Each stored definition is compared by its own Equals against the task passed in.
-				if (this.m_keyArray[entryIndex].Equals(item) == true)
+				// Each stored definition points at its task, so the task passed in is matched by its
+				// task ID.
+				if (item != null && this.m_keyArray[entryIndex].Pointer.Equals(item.TaskID) == true)
 				{
 					return true;
 				}
@@ -97,7 +98,10 @@ namespace TelnovexAPI
 		{
 			this.CheckUpdateStatus(false);
 			// The target array needs room from arrayIndex for every key.
-			this.m_keyArray.CopyTo(someArray, arrayIndex);
+			foreach (ITask entryTask in this)
+			{
+				someArray[arrayIndex++] = entryTask;
+			}
 		}
 
 		public virtual void Add(ITask item) { throw new NotImplementedException(); }
