@@ -26,8 +26,8 @@ namespace TelnovexAPI
         }
 
         /// <summary>
-        /// A new site gets ID -1 and no object state. Any property that calls CheckUpdateStatus
-        /// reads m_state.Metadata first, so it throws NullReferenceException on such a site.
+        /// A new site gets ID -1 and no object state. Setting its properties only changes the
+        /// local SiteDef.
         /// </summary>
         public Site()
         {
@@ -197,12 +197,11 @@ namespace TelnovexAPI
 
         /// <summary>
         /// Checks the transaction first, then reloads the whole SiteDef if the object state is
-        /// marked stale and clears the mark. Because the transaction check reads m_state.Metadata
-        /// before the null check on m_state, a null state fails there.
+        /// marked stale and clears the mark. A site with no object state skips both.
         /// </summary>
         private void CheckUpdateStatus(bool throwIfNotInTransaction)
         {
-            if (throwIfNotInTransaction == true && m_state.Metadata.IsTransacted == false)
+            if (throwIfNotInTransaction == true && m_state != null && m_state.Metadata.IsTransacted == false)
             {
                 throw new System.Data.ReadOnlyException();
             }
@@ -223,6 +222,10 @@ namespace TelnovexAPI
         /// </summary>
         private void Update() 
         {
+            if (m_state == null)
+            {
+                return;
+            }
             IDatabaseConnection conn = m_state.Metadata.Connection;
             IDatabaseTransaction trans = m_state.Metadata.Transaction;
 
