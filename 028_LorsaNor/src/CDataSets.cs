@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 using Utility;
 
 namespace LorsaNor
@@ -376,18 +377,18 @@ namespace LorsaNor
 			{
 				Utility.Logger.LogDebug("Trying explicit Channel lookup");
 				ENUM_SUB_QUAL eSubQual=ENUM_SUB_QUAL.ANALOG_4_20_OUT_16;
-				if(sSysProcName.Contains("1"))
+				if(Regex.IsMatch(sSysProcName, @"(?<!\d)1(?!\d)"))
 				{
 					eSubQual=ENUM_SUB_QUAL.ANALOG_4_20_OUT_1;
 				}
-				else if(sSysProcName.Contains("2"))
+				else if(Regex.IsMatch(sSysProcName, @"(?<!\d)2(?!\d)"))
 				{
 					eSubQual=ENUM_SUB_QUAL.ANALOG_4_20_OUT_2;
 				}
-				// This is a separate if, not an else-if, so a "3" anywhere in the name overrides 1
-				// and 2. For example, "Channel 13" resolves to OUT_3, and "Channel 16" resolves to
-				// OUT_1.
-				if(sSysProcName.Contains("3"))
+				// This is a separate if, not an else-if, so a standalone "3" in the name overrides
+				// 1 and 2. Digits inside longer numbers, such as "Channel 13" or "Channel 16", do
+				// not count.
+				if(Regex.IsMatch(sSysProcName, @"(?<!\d)3(?!\d)"))
 				{
 					eSubQual=ENUM_SUB_QUAL.ANALOG_4_20_OUT_3;
 				}
