@@ -41,9 +41,11 @@ namespace LorsaNor
                 //For Oracle the input parameters cannot have more than 2000bytes.
                 if (conn.DatabaseType == DatabaseType.Oracle && strDescription.Length > 2000)
                 {
-                    // Oracle descriptions longer than 2000 characters are skipped without being
-                    // written, yet the call still reports success and leaves m_eError unchanged.
-                    return true;
+                    // Oracle descriptions longer than 2000 characters are not written, and the
+                    // call reports failure with the error for the description type.
+                    m_eError = GetError1(eDeviceType);
+                    Utility.Logger.LogError("ERR_DM_QUERY_FAILED");
+                    return false;
                 }
 
                 // Overwrite if it is already used
