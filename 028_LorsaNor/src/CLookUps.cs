@@ -316,9 +316,9 @@ namespace LorsaNor
 				string [] unitsArray = cDataTypeLayer.GetUnitsForGenericQuantity(trans, cElnonoQuanData.m_nGenericQuantityID);
 				// The comparison is ordinal and case-sensitive on the array entries. Any
 				// difference in case or spacing fails the check.
-				if (Array.IndexOf(unitsArray, cDataType.unitsLabel) < 0)
+				if (Array.IndexOf(unitsArray, strUnitsLabel) < 0)
 				{
-					string msgStringOut = "FindDataType: Cannot get index of units for " + cDataType.unitsLabel + " in [";
+					string msgStringOut = "FindDataType: Cannot get index of units for " + strUnitsLabel + " in [";
 					foreach (string str in unitsArray)
 						msgStringOut += (str + " ");
 					msgStringOut += "]";
