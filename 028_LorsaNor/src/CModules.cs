@@ -376,9 +376,8 @@ namespace LorsaNor
 			// A failed lookup leaves oldModuleDef as a fresh default, and its module ID then
 			// overwrites the caller's before Update.
 			GetModuleOnModuleID(trans, nModuleID, ref oldModuleDef);
-			// The change test compares model names, but the primary device is renamed to the
-			// module name.
-			bool bNameChanged = oldModuleDef.m_strModelName != cModuleData.m_strModelName;
+			// The change test compares module names, the name the primary device is renamed to.
+			bool bNameChanged = oldModuleDef.m_strModuleName != cModuleData.m_strModuleName;
 			cModuleData.m_nModuleID = oldModuleDef.m_nModuleID;
 			(new Module(conn)).Update(trans, cModuleData);
 
@@ -397,7 +396,7 @@ namespace LorsaNor
 			// The overload takes a UnitID despite the parameter name, and looks the module up by
 			// unit.
 			GetModuleOnUnitID(trans, new UnitID(nModuleID.IDValue), ref oldModuleDef);
-			bool bNameChanged = oldModuleDef.m_strModelName != cModuleData.m_strModelName;
+			bool bNameChanged = oldModuleDef.m_strModuleName != cModuleData.m_strModuleName;
 			cModuleData.m_nModuleID = oldModuleDef.m_nModuleID;
 			(new Module(conn)).Update(trans, cModuleData);
 
