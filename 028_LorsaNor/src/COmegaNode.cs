@@ -1506,6 +1506,10 @@ namespace LorsaNor
                     Logger.LogError("ERR_DM_DATABASE_FIND_FAILED");
                     return false; // Not found
                 }
+                // A dataset with the name exists, but no parent matched
+                m_eError = ENUM_ERR_EX.ERR_DM_DATABASE_FIND_FAILED;
+                Logger.LogError("ERR_DM_DATABASE_FIND_FAILED");
+                return false;
             }
             catch (Exception ex)
             {
