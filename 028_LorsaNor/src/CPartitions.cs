@@ -304,10 +304,9 @@ namespace LorsaNor
                         {
                             cPartDef.m_nDeviceID = new DeviceID(Convert.ToInt64(dbRead["uilDeviceID"]));
                             cPartDef.m_strPartitionName = Convert.ToString(dbRead["sPartitionName"]).Trim();
-                            // This reads the numeric eReadingType column as text, not
-                            // sReadingType, so m_strReadingType holds the reading type's number in
-                            // string form here.
-                            cPartDef.m_strReadingType = Convert.ToString(dbRead["eReadingType"]);
+                            // This reads the sReadingType column, so m_strReadingType holds the
+                            // reading type's name here.
+                            cPartDef.m_strReadingType = Convert.ToString(dbRead["sReadingType"]).Trim();
                             // Convert.ToInt16 throws OverflowException for stored values above
                             // 32767, and DBNull in any of these columns throws too; either ends in
                             // the catch with false.
@@ -621,37 +620,36 @@ namespace LorsaNor
                             temp.m_dtTimeTriggerEnabled = conn.ParseDateTime(dbRead, "dtTimeTriggerEnabled");
                             temp.m_sLastInterrogatedDataBlock = Convert.ToInt16(dbRead["uiwLastInterrogatedDataBlock"]);
                             
-                            // The null checks fill an unset date from the current time, formatted
-                            // for the database and parsed back, so every listed partition carries
-                            // five set dates; the earlier reads into these fields are overwritten
-                            // here.
+                            // The null checks fill an unset date from the current time, so every
+                            // listed partition carries five set dates; the earlier reads into
+                            // these fields are overwritten here.
                             object dbDate = dbRead["dtTimeLastInterrogatedDataBloc"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(conn.FormatDate(DateTime.Now));
+                                temp.m_dtTimeLastInterrogatedDataBloc = DateTime.Now;
                             else
                                 temp.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtTimePartitionCreated"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimePartitionCreated = Convert.ToDateTime(conn.FormatDate(DateTime.Now));
+                                temp.m_dtTimePartitionCreated = DateTime.Now;
                             else
                                 temp.m_dtTimePartitionCreated = Convert.ToDateTime(dbDate);
                             
                             dbDate = dbRead["dtLastInterrogationTime"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtLastInterrogationTime = Convert.ToDateTime(conn.FormatDate(DateTime.Now));
+                                temp.m_dtLastInterrogationTime = DateTime.Now;
                             else
                                 temp.m_dtLastInterrogationTime = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtLastStorageTime"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtLastStorageTime = Convert.ToDateTime(conn.FormatDate(DateTime.Now));
+                                temp.m_dtLastStorageTime = DateTime.Now;
                             else
                                 temp.m_dtLastStorageTime = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtTimeTriggerEnabled"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimeTriggerEnabled = Convert.ToDateTime(conn.FormatDate(DateTime.Now));
+                                temp.m_dtTimeTriggerEnabled = DateTime.Now;
                             else
                                 temp.m_dtTimeTriggerEnabled = Convert.ToDateTime(dbDate);
 

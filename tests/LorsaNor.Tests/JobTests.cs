@@ -249,5 +249,27 @@ namespace LorsaNor.Tests
                 new History_Digital_Input_Saved(at, 72010, 71999, 60, 0, "DI1").ToString());
             Assert.Equal("1 minute", new History_Firmware_Updated(at, 0, 0, 0, "").FormatSeconds(60));
         }
+
+        [Fact]
+        public void Partition_KeepsItsReadingTypeName_WhenLoadedAndSaved()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                CPartitions partitions = new CPartitions(t.Conn);
+                PartitionDef def = new PartitionDef { m_nDeviceID = new DeviceID(5), m_sPartitionNumber = 1 };
+                Assert.True(partitions.CreatePartition(null, ref def));
+                def.m_strPartitionName = "Level log";
+                def.m_strReadingType = "Level";
+                def.m_eReadingType = ENUM_PORT_TYPE.LEVEL;
+                Assert.True(partitions.UpdatePartition(null, def));
+
+                PartitionDef loaded = new PartitionDef { m_nPartitionID = def.m_nPartitionID };
+                Assert.True(partitions.GetPartition(null, ref loaded));
+                Assert.Equal("Level", loaded.m_strReadingType);
+                loaded.m_sTimeInterval = 15;
+                Assert.True(partitions.UpdatePartition(null, loaded));
+                Assert.Equal("Level", partitions.GetAllPartitions(null).Single().m_strReadingType);
+            }
+        }
     }
 }
