@@ -872,10 +872,11 @@ public class CPrimaryDevices: DataAccessBase
             List<PrimaryDeviceID> arrNamedPrimaryDeviceIDs = new List<PrimaryDeviceID>();
    
 
-            // An empty table leaves bSuccess false and the array empty. Callers cannot tell that
+            // No named device leaves bSuccess false and the array empty. Callers cannot tell that
             // case from a query error without calling GetError.
             using (IDataReader reader = conn.CreateSQLCommand("SELECT uilPrimaryDeviceID " +
-                    "FROM   tblPrimaryDevices").ExecuteReader(trans))
+                    "FROM   tblPrimaryDevices " +
+                    "WHERE  uilSysProcID = 0").ExecuteReader(trans))
             {
                 bSuccess = false;
                 while (reader.Read())
