@@ -205,7 +205,7 @@ namespace LorsaNor
 			catch (Exception ex)
 			{
 				Logger.LogError(ex);
-				bVal = true;
+				bVal = false;
 			}
 			return bVal;
 		}
