@@ -54,7 +54,7 @@ namespace LorsaNor
                      nSiteID.ToString() + ", " +
                      alarmID.ToString() + ", " +
                      conn.FormatDate(dtTimestamp) + ", " +
-                     ((int)type).ToString() + ", '<no message>', 0 )";
+                     ((int)type).ToString() + ", '<no message>', " + conn.FormatBoolean(acknowledged) + " )";
 
                 IIdentityCommand cmd = conn.CreateIdentityCommand(strSQL);
                 nID = cmd.Execute(trans);
