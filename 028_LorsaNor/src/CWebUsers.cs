@@ -99,15 +99,14 @@ namespace LorsaNor
                 string blobParam = conn.FormatParameter("blobParam");
 
                 strSQL = "UPDATE web_Users SET Name=" + nameParam + ", UserPassword=" + passwordParam + ", Salt=" + saltParam + ", Role=" + ((short)data.role).ToString() + ", Details=" + blobParam + " WHERE ID=" + data.ID.ToString();
-                IIdentityCommand command = conn.CreateIdentityCommand(strSQL);
+                ISQLCommand command = conn.CreateSQLCommand(strSQL);
                 new webuiserialization.CSharpAdapter().deserializeUserProperties(data.details);
                 command.AddString(nameParam, data.name);
                 command.AddBlob(passwordParam, data.password);
                 command.AddBlob(saltParam, data.salt);
                 command.AddBlob(blobParam, data.details);
-                // Runs through the identity-command interface. A result of zero or less counts as
-                // failure.
-                if (command.Execute(trans) <= 0)
+                // Runs as a plain SQL command. No updated row counts as failure.
+                if (command.ExecuteNonQuery(trans) <= 0)
                 {
                     m_eError = ENUM_ERR_EX.ERR_DM_CANT_UPDATE_DATA;
                     Logger.LogError("ERR_DM_CANT_UPDATE_DATA");
