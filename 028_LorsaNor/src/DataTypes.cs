@@ -141,6 +141,7 @@ namespace LorsaNor
 								" WHERE ID = " + d.id);
 			cmd.AddString(dataLabelParam, d.dataLabel ?? "");
 			cmd.AddString(unitsLabelParam, d.unitsLabel ?? "");
+			conn.Cache.Invalidate_DataTypes();
 			cmd.ExecuteNonQuery(trans);
 		}
 		
