@@ -180,7 +180,7 @@ namespace LorsaNor
 			}
 			else
 			{
-				retStr = Convert.ToString(o);
+				retStr = Convert.ToString(o, USNumberFormat);
 			}
 			return retStr;
 		}
