@@ -2760,7 +2760,7 @@ namespace LorsaNor
 						}
 						else
 						{
-							r.Add(elem);
+							r.Add(cache_tblSysProcs_bySysProcID_[elem.m_nSysProcID]);
 						}
 					}
 
