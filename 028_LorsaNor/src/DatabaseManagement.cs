@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.IO;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -836,7 +837,7 @@ namespace LorsaNor
 									stmtValues += s;
 								}
 								else {
-									stmtValues += Convert.ToString(valueSrc);
+									stmtValues += Convert.ToString(valueSrc, CultureInfo.InvariantCulture);
 								}
 							}
 						}
@@ -1063,7 +1064,7 @@ namespace LorsaNor
 						stmtValues += s;
 					}
 					else {
-						stmtValues +=  Convert.ToString(value);
+						stmtValues +=  Convert.ToString(value, CultureInfo.InvariantCulture);
 					}
 				}
 				
