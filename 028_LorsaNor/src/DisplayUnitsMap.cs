@@ -189,6 +189,8 @@ namespace LorsaNor
                     if (m_isEditing) {
                         if (m_tempUnitsConversion != null) {
                             return m_tempUnitsConversion;
+                        } else if (m_parent.m_conversionMap.ContainsKey(m_dataType)) {
+                            return m_parent.m_conversionMap[m_dataType];
                         } else {
                             return m_parent.GetStandardUnit(m_dataType);
                         }
@@ -225,16 +227,17 @@ namespace LorsaNor
             }
 
             /// <summary>
-            /// Leaves the temp value in place, so a later edit session starts from it.
+            /// Discards the temp value, so a later edit session starts from the stored choice.
             /// </summary>
             public void CancelEdit() 
             {
+                this.m_tempUnitsConversion = null;
                 this.m_isEditing = false;
             }
 
             /// <summary>
-            /// With no temp value, this removes the stored choice and the type reverts to standard,
-            /// but no event fires and editing is not switched off.
+            /// With no temp value, the stored choice is kept, no event fires and editing is switched
+            /// off.
             /// </summary>
             public void EndEdit()
             {
@@ -245,9 +248,7 @@ namespace LorsaNor
                     m_isEditing = false;
                     m_parent.FireUnitsChanged(new UnitsChangedEventArgs(m_dataType, temp));
                 } else {
-                    if (m_parent.m_conversionMap.ContainsKey(m_dataType)) {
-                        m_parent.m_conversionMap.Remove(m_dataType);
-                    }
+                    m_isEditing = false;
                 }
             }
         }

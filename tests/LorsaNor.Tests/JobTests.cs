@@ -271,5 +271,32 @@ namespace LorsaNor.Tests
                 Assert.Equal("Level", partitions.GetAllPartitions(null).Single().m_strReadingType);
             }
         }
+
+        [Fact]
+        public void DisplayUnits_KeepTheUsersChoice_ThroughEditsThatChangeNothing()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                DisplayUnitsMap map = new DisplayUnitsMap(t.Conn);
+                IDataTypeDisplayUnits level = map.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
+                IUnits standard = map.GetStandardUnit(ENUM_DATA_TYPE.LEVEL);
+                IUnits chosen = level.AvailableUnits.Cast<IUnits>().First(u => u.ID != standard.ID);
+                level.Units = chosen;
+
+                // A binding source opens and closes an edit with no change.
+                level.BeginEdit();
+                Assert.Equal(chosen.ID, level.Units.ID);
+                level.EndEdit();
+                Assert.Equal(chosen.ID, map[ENUM_DATA_TYPE.LEVEL].ID);
+
+                // A cancelled change stays cancelled.
+                level.BeginEdit();
+                level.Units = standard;
+                level.CancelEdit();
+                level.BeginEdit();
+                level.EndEdit();
+                Assert.Equal(chosen.ID, map[ENUM_DATA_TYPE.LEVEL].ID);
+            }
+        }
     }
 }
