@@ -266,9 +266,13 @@ namespace LorsaNor {
 		/// <returns>true if a default graph was found, false otherwise.</returns>
 		public bool GetDefaultGraph (IDatabaseTransaction trans, string username, ref GraphDef g){
 			try{
-				// The filter is IsDefault only; the first row by ID wins if several are flagged.
+				// The query filters on IsDefault; on a server database the rows are then limited to
+				// this user. The first row by ID wins if several are flagged.
 				QueryProperties q = new QueryProperties (QueryProperty.ISDEFAULT, true);
 				GraphDef [] gs = Read (trans, q);
+				if (conn.IsServerDatabase){
+					gs = Array.FindAll (gs, delegate (GraphDef x) { return x.username == (username ?? ""); });
+				}
 				if (gs.Length == 0){
 					return false;
 				} else {
