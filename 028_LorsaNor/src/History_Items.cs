@@ -310,7 +310,7 @@ namespace LorsaNor
       public override string ToString()
       {
          // Name is split on '/', and the short branch reads strList[1], so a Name without at least
-         // one '/' throws IndexOutOfRangeException here.
+         // one '/' shows the unknown label for that part.
          string[] strList = Name.Split(new char[] { '/' });
          DataMappingDef processedDM = new DataMappingDef();
          // The label comes from the data map at the time of formatting, not when the entry was
@@ -321,7 +321,7 @@ namespace LorsaNor
          if(strList.Length > 2)
             return BrasaVia.FLStrings.CM_ConditionalProxyConfigured2Format(processedDM.dataTypeLabel, ConditionType, Action, strList[0], strList[1], strList[2]);
          else
-            return BrasaVia.FLStrings.CM_ConditionalProxyConfigured1Format(processedDM.dataTypeLabel, ConditionType, Action, strList[0], strList[1]);
+            return BrasaVia.FLStrings.CM_ConditionalProxyConfigured1Format(processedDM.dataTypeLabel, ConditionType, Action, strList[0], (strList.Length > 1) ? strList[1] : BrasaVia.FLStrings.CM_Unknown);
       }
    }
 
