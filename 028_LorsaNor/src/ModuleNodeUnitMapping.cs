@@ -158,7 +158,8 @@ namespace LorsaNor
             return obj1.m_strModuleName == obj2.m_strModuleName && obj1.m_strModelName == obj2.m_strModelName && obj1.m_strModelNumber == obj2.m_strModelNumber && obj1.m_strNeuronID == obj2.m_strNeuronID 
                 && obj1.m_strSoftwareVersion == obj2.m_strSoftwareVersion && obj1.m_strHardwareVersion == obj2.m_strHardwareVersion && obj1.m_nModuleID == obj2.m_nModuleID 
                 && obj1.m_UnitID == obj2.m_UnitID && obj1.m_sDomain == obj2.m_sDomain && obj1.m_sSubnet == obj2.m_sSubnet && obj1.m_sNode == obj2.m_sNode 
-                && obj1.m_bIsPresent == obj2.m_bIsPresent && obj1.liFile == obj2.liFile && obj1.irFile == obj2.irFile && obj1.fwsFile == obj2.fwsFile 
+                && obj1.m_bIsPresent == obj2.m_bIsPresent && StructuralComparisons.StructuralEqualityComparer.Equals( obj1.liFile, obj2.liFile )
+                && StructuralComparisons.StructuralEqualityComparer.Equals( obj1.irFile, obj2.irFile ) && StructuralComparisons.StructuralEqualityComparer.Equals( obj1.fwsFile, obj2.fwsFile )
                 && obj1.m_strModemName == obj2.m_strModemName && obj1.m_strTCPAddress == obj2.m_strTCPAddress && obj1.m_TCPPort == obj2.m_TCPPort && obj1.m_strPhoneNumber == obj2.m_strPhoneNumber 
                 && obj1.m_oldStylePhoneNumberField == obj2.m_oldStylePhoneNumberField && obj1.m_eCommPortType == obj2.m_eCommPortType && obj1.m_nCommPort == obj2.m_nCommPort 
                 && obj1.m_nBaudRate == obj2.m_nBaudRate && obj1.m_bPushed == obj2.m_bPushed && obj1.m_uChecksum == obj2.m_uChecksum;        
@@ -196,11 +197,11 @@ namespace LorsaNor
             bTempArray &= StructuralComparisons.StructuralEqualityComparer.Equals( irFile, other.irFile );
             bTempArray &= StructuralComparisons.StructuralEqualityComparer.Equals( fwsFile, other.fwsFile );
 
-            return m_strModuleName.Equals( other.m_strModuleName ) && m_strModelName.Equals( other.m_strModelName ) && m_strModelNumber.Equals( other.m_strModelNumber )
-                && m_strNeuronID.Equals( other.m_strNeuronID ) && m_strSoftwareVersion.Equals( other.m_strSoftwareVersion ) && m_strHardwareVersion.Equals( other.m_strHardwareVersion )
+            return string.Equals( m_strModuleName, other.m_strModuleName ) && string.Equals( m_strModelName, other.m_strModelName ) && string.Equals( m_strModelNumber, other.m_strModelNumber )
+                && string.Equals( m_strNeuronID, other.m_strNeuronID ) && string.Equals( m_strSoftwareVersion, other.m_strSoftwareVersion ) && string.Equals( m_strHardwareVersion, other.m_strHardwareVersion )
                 && m_nModuleID.Equals( other.m_nModuleID ) && m_UnitID.Equals( other.m_UnitID ) && m_sDomain.Equals( other.m_sDomain ) && m_sSubnet.Equals( other.m_sSubnet )
-                && m_sNode.Equals( other.m_sNode ) && m_bIsPresent.Equals( other.m_bIsPresent ) && bTempArray && m_strModemName.Equals( other.m_strModemName )
-                && m_strTCPAddress.Equals( other.m_strTCPAddress ) && m_TCPPort.Equals( other.m_TCPPort ) && m_strPhoneNumber.Equals( other.m_strPhoneNumber ) 
+                && m_sNode.Equals( other.m_sNode ) && m_bIsPresent.Equals( other.m_bIsPresent ) && bTempArray && string.Equals( m_strModemName, other.m_strModemName )
+                && string.Equals( m_strTCPAddress, other.m_strTCPAddress ) && m_TCPPort.Equals( other.m_TCPPort ) && string.Equals( m_strPhoneNumber, other.m_strPhoneNumber ) 
                 && m_oldStylePhoneNumberField.Equals( other.m_oldStylePhoneNumberField ) && m_eCommPortType.Equals( other.m_eCommPortType )
                 && m_nCommPort.Equals( other.m_nCommPort ) && m_nBaudRate.Equals( other.m_nBaudRate ) && m_oldStylePhoneNumberField.Equals( other.m_oldStylePhoneNumberField )
                 && m_eCommPortType.Equals( other.m_eCommPortType ) && m_bPushed.Equals( other.m_bPushed ) && m_uChecksum.Equals( other.m_uChecksum );
@@ -243,12 +244,13 @@ namespace LorsaNor
         /// </summary>
         public override int GetHashCode()
         {
-            return m_strModuleName.GetHashCode() ^ m_strModelName.GetHashCode() ^ m_strModelNumber.GetHashCode() ^ m_strNeuronID.GetHashCode()
-                ^ m_strSoftwareVersion.GetHashCode() ^ m_strHardwareVersion.GetHashCode() ^ m_nModuleID.GetHashCode()
+            return ( m_strModuleName ?? "" ).GetHashCode() ^ ( m_strModelName ?? "" ).GetHashCode() ^ ( m_strModelNumber ?? "" ).GetHashCode() ^ ( m_strNeuronID ?? "" ).GetHashCode()
+                ^ ( m_strSoftwareVersion ?? "" ).GetHashCode() ^ ( m_strHardwareVersion ?? "" ).GetHashCode() ^ m_nModuleID.GetHashCode()
                 ^ m_UnitID.GetHashCode() ^ m_sDomain.GetHashCode() ^ m_sSubnet.GetHashCode() ^ m_sNode.GetHashCode()
-                ^ m_bIsPresent.GetHashCode() ^ liFile.GetHashCode() ^ irFile.GetHashCode() ^ fwsFile.GetHashCode()
-                ^ m_strModemName.GetHashCode() ^ m_strTCPAddress.GetHashCode() ^ m_TCPPort.GetHashCode()
-                ^ m_strPhoneNumber.GetHashCode() ^ m_oldStylePhoneNumberField.GetHashCode()
+                ^ m_bIsPresent.GetHashCode() ^ StructuralComparisons.StructuralEqualityComparer.GetHashCode( liFile )
+                ^ StructuralComparisons.StructuralEqualityComparer.GetHashCode( irFile ) ^ StructuralComparisons.StructuralEqualityComparer.GetHashCode( fwsFile )
+                ^ ( m_strModemName ?? "" ).GetHashCode() ^ ( m_strTCPAddress ?? "" ).GetHashCode() ^ m_TCPPort.GetHashCode()
+                ^ ( m_strPhoneNumber ?? "" ).GetHashCode() ^ m_oldStylePhoneNumberField.GetHashCode()
                 ^ m_eCommPortType.GetHashCode() ^ m_nCommPort.GetHashCode() ^ m_nBaudRate.GetHashCode()
                 ^ m_bPushed.GetHashCode() ^ m_uChecksum.GetHashCode();
         }
@@ -429,7 +431,7 @@ namespace LorsaNor
             }
 
             return id.Equals(other.id) && nameStr.Equals(other.nameStr) && sequence.Equals(other.sequence)
-                && nodeIsPermanent.Equals(other.nodeIsPermanent) && pointer.Equals(other.pointer)
+                && nodeIsPermanent.Equals(other.nodeIsPermanent) && Object.Equals(pointer, other.pointer)
                 && parentID.Equals(other.parentID);
         }
 
@@ -466,7 +468,7 @@ namespace LorsaNor
         public override int GetHashCode()
         {
             return id.GetHashCode() ^ nameStr.GetHashCode() ^ sequence.GetHashCode() ^ nodeIsPermanent.GetHashCode()
-                ^ pointer.GetHashCode() ^ parentID.GetHashCode();
+                ^ (pointer == null ? 0 : pointer.GetHashCode()) ^ parentID.GetHashCode();
         }
     };
 }
