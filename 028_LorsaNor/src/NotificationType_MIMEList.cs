@@ -108,7 +108,7 @@ namespace LorsaNor
             // Starts at 1 because _text[0] was already used as the body.
             for (int d = 1; d < _text.Count; d++)
             {
-                Attachment attachment = new Attachment(new MemoryStream(System.Text.UTF8Encoding.UTF8.GetBytes(_text[d])), "text/html");
+                Attachment attachment = new Attachment(new MemoryStream(System.Text.UTF8Encoding.UTF8.GetBytes(_text[d])), new ContentType(MediaTypeNames.Text.Html));
                 ContentDisposition disposition = attachment.ContentDisposition;
                 disposition.CreationDate = currentDate;
                 disposition.ModificationDate = currentDate;
@@ -117,7 +117,7 @@ namespace LorsaNor
             }
             foreach (byte[] b in _jpg)
             {
-                Attachment attachment = new Attachment(new MemoryStream(b), "image/jpg");
+                Attachment attachment = new Attachment(new MemoryStream(b), new ContentType(MediaTypeNames.Image.Jpeg));
                 ContentDisposition disposition = attachment.ContentDisposition;
                 disposition.CreationDate = currentDate;
                 disposition.ModificationDate = currentDate;
