@@ -46,7 +46,7 @@ namespace LorsaNor
             return new NotificationType_Test(
                 System.Convert.ToString(details[MessageKey]),
                 System.Convert.ToString(details[BytesTypeKey]),
-                System.Convert.FromBase64String(System.Convert.ToString(details[BytesKey])));
+                details[BytesKey] == null ? null : System.Convert.FromBase64String(System.Convert.ToString(details[BytesKey])));
         }
 
         /// <summary>
@@ -57,8 +57,8 @@ namespace LorsaNor
             Dictionary<string, object> d = InitDetails();
             d.Add(MessageKey, _message);
             d.Add(BytesTypeKey, _bytesType);
-            // Serializing throws if _bytes is null, even though ToEmail tolerates a null _bytes.
-            d.Add(BytesKey, System.Convert.ToBase64String(_bytes));
+            // A null _bytes is stored as null, matching ToEmail, which tolerates a null _bytes.
+            d.Add(BytesKey, _bytes == null ? null : System.Convert.ToBase64String(_bytes));
             return d;
         }
 
