@@ -171,10 +171,9 @@ namespace LorsaNor
                 throw new ArgumentException("An IdentityCommand cannot have parameters if the identity value is to be returned.");
             }
 
-            // SCOPE_IDENTITY() is read in a separate batch. It reports identities from the current
-            // scope only, so this separate command may return DBNull, and then Convert.ToInt64
-            // gives 0.
-            using (SqlCommand cmd = new SqlCommand("SELECT SCOPE_IDENTITY();", this.connection))
+            // @@IDENTITY is read in a separate batch. It reports the last identity produced on this
+            // session, so the separate command still sees the insert above.
+            using (SqlCommand cmd = new SqlCommand("SELECT @@IDENTITY;", this.connection))
             {
                 cmd.Transaction = (SqlTransaction)(trans == null ? null : trans.Transaction);
 
@@ -386,7 +385,12 @@ namespace LorsaNor
         override public void AllowIdentityValueInsert(IDatabaseTransaction trans, String table, bool allow)
         {
             // The first call loads the identity flag of every user table: one query lists the
-            // tables, then there is one more query per table. The cache stays until Open or Close.
+            // tables, then there is one more query per table. The cache stays until Open or Close,
+            // or until a table that is not in it is named.
+            if (table_has_identity != null && !table_has_identity.ContainsKey(table.ToUpper()))
+            {
+                table_has_identity = null;
+            }
             if (table_has_identity == null)
             {
                 table_has_identity = new Dictionary<String, bool>();
@@ -424,7 +428,7 @@ namespace LorsaNor
                 }
             }
 
-            // A table created after the cache was filled, or one not found, raises
+            // A table still not found after the cache is reloaded raises
             // KeyNotFoundException here.
             if (table_has_identity[table.ToUpper()])
             {
@@ -469,8 +473,8 @@ namespace LorsaNor
             {
                 List<IndexInfo> indices = new List<IndexInfo>();
 
-                // These SqlClient schema columns are lower-case, unlike the SQLite ones. Grouping
-                // by index name alone can merge same-named indexes from different tables.
+                // These SqlClient schema columns are lower-case, unlike the SQLite ones. Indexes
+                // are grouped by table name and index name.
                 foreach (DataRow r in connection.GetSchema("IndexColumns").Select(null, null, DataViewRowState.CurrentRows))
                 {
                     String tblName = Convert.ToString(r["table_name"]);
@@ -480,7 +484,7 @@ namespace LorsaNor
                     IndexInfo idx = null;
                     foreach (IndexInfo ndx in indices)
                     {
-                        if (ndx.Name == idxName)
+                        if (ndx.Name == idxName && ndx.Table == tblName)
                         {
                             idx = ndx;
                             break;
