@@ -73,8 +73,8 @@ namespace LorsaNor
                 {
                     // A GetBytes call with a null buffer returns the field length, so the blob is
                     // sized first and then copied in a second call.
-                    element.data = new byte[r.GetBytes(1, 0, null, 0, int.MaxValue)];
-                    r.GetBytes(1, 0, element.data, 0, element.data.Length);
+                    element.data = new byte[r.GetBytes(3, 0, null, 0, int.MaxValue)];
+                    r.GetBytes(3, 0, element.data, 0, element.data.Length);
                 }
                 // Convert.ToString turns a DBNull filename into an empty string.
                 element.filename = Convert.ToString(r["Filename"]);

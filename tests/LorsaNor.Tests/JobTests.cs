@@ -251,6 +251,22 @@ namespace LorsaNor.Tests
         }
 
         [Fact]
+        public void SiteInfo_KeepsItsFileAndData()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                SiteID siteID = new Site(t.Conn).Create(null, "Site A");
+                SiteInfo siteInfo = new SiteInfo(t.Conn);
+                SiteInfoDef def = new SiteInfoDef { id = siteInfo.Create(null, siteID), site_id = siteID.IDValue, filename = "weir.jpg", data = new byte[] { 0xFF, 0xD8, 7 } };
+                siteInfo.Update(null, def);
+
+                SiteInfoDef read = siteInfo.Read(null, new QueryProperties(QueryProperty.ID, def.id)).Single();
+                Assert.Equal("weir.jpg", read.filename);
+                Assert.Equal(new byte[] { 0xFF, 0xD8, 7 }, read.data);
+            }
+        }
+
+        [Fact]
         public void Partition_KeepsItsReadingTypeName_WhenLoadedAndSaved()
         {
             using (TempDatabase t = new TempDatabase())
