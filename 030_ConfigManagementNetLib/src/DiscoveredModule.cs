@@ -23,6 +23,8 @@ namespace ConfigManagementNetLib
             modelNumber_ = m.modelNumber_;
             modelName_ = m.modelName_;
             routerRev_ = m.routerRev_;
+            minProxySPID_ = m.minProxySPID_;
+            maxProxySPID_ = m.maxProxySPID_;
         }
         public DiscoveredModule(string siteName, string neuronID, SysProcAddress routerSPA, string hardwareRev, string softwareRev, string modelNumber, string modelName, string routerRev)
         {
