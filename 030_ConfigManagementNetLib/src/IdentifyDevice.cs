@@ -39,6 +39,11 @@ namespace ConfigManagementNetLib
         {
             try
             {
+                using ( var bufferLock = new MutexLock( _bufferMutex ) )
+                {
+                    _buffer = "";
+                    _haveID = false;
+                }
                 if ( !cd.Open() )
                 {
                     Logger.LogError( "Could not open communications device" );

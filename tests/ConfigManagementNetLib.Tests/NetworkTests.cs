@@ -119,6 +119,9 @@ namespace ConfigManagementNetLib.Tests
                 Assert.Equal(File.ReadAllText(Path.Combine(module.Folder, "identity.txt")), id.Item2);
                 // Once identified, the module is told to quit with 'Q' and a carriage return.
                 Assert.True(module.Took(r => r == "Q"));
+                // The same instance identifies the next device on the line anew.
+                File.WriteAllText(Path.Combine(module.Folder, "identity.txt"), "FLOWMOD 2150 V2.0\r\n");
+                Assert.Equal("FLOWMOD 2150 V2.0\r\n", identify.IdentifyTCP("127.0.0.1", module.Port).Item2);
             }
         }
     }
