@@ -155,6 +155,21 @@ namespace Utility
         }
 
         /// <summary>
+        /// Gets the event logger, running the initializer first if it has not run yet.
+        /// </summary>
+        private static EventLogLogger EventLogger
+        {
+            get
+            {
+                if (null == m_eventLogger)
+                {
+                    CompositeLogger log = Log;
+                }
+                return m_eventLogger;
+            }
+        }
+
+        /// <summary>
         /// Creates the log line to output.
         /// </summary>
         /// <param name="obj">Log object. Usually a message string.</param>
@@ -314,11 +329,11 @@ namespace Utility
         /// <param name="obj">Log object.</param>
         public static void LogEventError(object obj)
         {
-            // The event logger is created only by Init, so these calls log nothing until a
-            // file-log call has triggered Init.
+            // The event logger is created only by Init, which these calls trigger if it has not
+            // run yet.
             try
             {
-                m_eventLogger.LogError(obj);
+                EventLogger.LogError(obj);
             }
             catch (Exception)
             {
@@ -333,7 +348,7 @@ namespace Utility
         {
             try
             {
-                m_eventLogger.LogWarning(obj);
+                EventLogger.LogWarning(obj);
             }
             catch (Exception)
             {
@@ -348,7 +363,7 @@ namespace Utility
         {
             try
             {
-                m_eventLogger.LogInfo(obj);
+                EventLogger.LogInfo(obj);
             }
             catch (Exception)
             {
@@ -487,7 +502,7 @@ namespace Utility
         {
             try
             {
-                m_eventLogger.LogError(msg);
+                EventLogger.LogError(msg);
             }
             catch (Exception)
             {
@@ -502,7 +517,7 @@ namespace Utility
         {
             try
             {
-                m_eventLogger.LogWarning(msg);
+                EventLogger.LogWarning(msg);
             }
             catch (Exception)
             {
@@ -517,7 +532,7 @@ namespace Utility
         {
             try
             {
-                m_eventLogger.LogInfo(msg);
+                EventLogger.LogInfo(msg);
             }
             catch (Exception)
             {
