@@ -33,7 +33,7 @@ namespace Utility
 
                 if (File.Exists(file))
                 {
-                    using (BinaryReader br = new BinaryReader(new FileStream(file, FileMode.Open)))
+                    using (BinaryReader br = new BinaryReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                     {
                         // search for 0x7f 0x7f blocks
                         try
@@ -75,7 +75,7 @@ namespace Utility
                                 // The scan jumps to the end of the block measured from the marker;
                                 // a bad length that seeks past the end ends the file through
                                 // EndOfStreamException.
-                                br.BaseStream.Position = curOffset + len;
+                                br.BaseStream.Position = curOffset + Math.Max(len, 1);
                             }
                         }
                         catch (EndOfStreamException)
