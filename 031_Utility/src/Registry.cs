@@ -487,7 +487,7 @@ namespace Utility
 
         static public RegistryKey ServiceHive(string service, string instance, bool writeable)
         {
-            RegistryKey hive = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("AppID", true);
+            RegistryKey hive = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("AppID", writeable);
             if(hive == null)
             {
                 hive = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("AppID");
