@@ -205,7 +205,7 @@ namespace Utility
         {
             // The trailing backslash keeps the prefix check below from accepting a sibling folder
             // such as "C:\out2" for "C:\out".
-            string outputDir = Path.GetDirectoryName(ZipFile) + "\\";
+            string outputDir = Path.GetDirectoryName(Path.GetFullPath(ZipFile)) + "\\";
             string basePath = Path.GetFullPath(outputDir);
 
             using (ZipInputStream s = new ZipInputStream(File.OpenRead(ZipFile)))
@@ -222,6 +222,13 @@ namespace Utility
                         {
                             continue;
                         }
+
+                        if (theEntry.IsDirectory)
+                        {
+                            Directory.CreateDirectory(targetPath);
+                            continue;
+                        }
+                        Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
 
                         if (File.Exists(targetPath))
                         {
@@ -310,6 +317,7 @@ namespace Utility
                             {
                                 // Reusing the read entry keeps its name and metadata. z.Read
                                 // returns decompressed data, which s compresses again.
+                                theEntry.CompressedSize = -1;
                                 s.PutNextEntry(theEntry);
 
                                 size = 0;
