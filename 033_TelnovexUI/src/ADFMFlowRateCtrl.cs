@@ -69,6 +69,12 @@ namespace Telnovex.UI
 					mounting_fcpTextBox.Visible = false;
 					mounting_FCP.Visible = false;
 				}
+				else
+				{
+					mounting_fcpUnitLabel.Visible = true;
+					mounting_fcpTextBox.Visible = true;
+					mounting_FCP.Visible = true;
+				}
 
 			}
 		}
