@@ -5,6 +5,7 @@ using System.ComponentModel;
 using Telnovex.MGDIntegration;
 using LorsaNor;
 using System.Data;
+using System.Globalization;
 
 namespace Telnovex.UI
 {
@@ -328,7 +329,8 @@ namespace Telnovex.UI
             sampling_SampleIntervalComboBox.DataSource = quickMinSampleInterval;
 
             // fill in value in sapmle interval combobox
-            sampling_SampleIntervalComboBox.SelectedValue = m_configuration.SampleInterval;
+            if (m_configuration != null)
+                sampling_SampleIntervalComboBox.SelectedValue = m_configuration.SampleInterval;
             // If the m_configuration.SampleInterval is not contained in the combo box, we should set
             // the selected index to 0.
             if (sampling_SampleIntervalComboBox.SelectedIndex == -1)
@@ -391,7 +393,7 @@ namespace Telnovex.UI
             {
                 // the sample window size when firmware version greater then 4.1 is 30 (seconds),
                 // because of new firmware command for length
-                if (Convert.ToDouble(Configuration.FirmwareRevision) >= 4.1)
+                if (Convert.ToDouble(Configuration.FirmwareRevision, CultureInfo.InvariantCulture) >= 4.1)
                 {
                     sampleWindowSize = 30;
                 }
@@ -418,7 +420,8 @@ namespace Telnovex.UI
             sampling_samplesAveragedComboBox.DisplayMember = "Text";
             sampling_samplesAveragedComboBox.ValueMember = "Value";
             sampling_samplesAveragedComboBox.DataSource = sampleAvgs;
-            sampling_samplesAveragedComboBox.SelectedValue = m_configuration.QSampleAvg;
+            if (m_configuration != null)
+                sampling_samplesAveragedComboBox.SelectedValue = m_configuration.QSampleAvg;
             if (sampling_samplesAveragedComboBox.SelectedIndex == -1)
             {
                 sampling_samplesAveragedComboBox.SelectedIndex = 0;
@@ -433,7 +436,7 @@ namespace Telnovex.UI
             {
                 // the sample window size when firmware version greater then 4.1 is 30 (seconds),
                 // because of new firmware command for length
-                if (Convert.ToDouble(Configuration.FirmwareRevision) >= 4.1)
+                if (Convert.ToDouble(Configuration.FirmwareRevision, CultureInfo.InvariantCulture) >= 4.1)
                 {
                     sampleWindowSize = 30;
                 }
