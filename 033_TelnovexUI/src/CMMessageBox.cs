@@ -47,10 +47,11 @@ namespace Telnovex.UI
 
         private void CMMessageBox_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Utility.Registry.SetSettingsInt(VAR_SETTINGS_X, Location.X);
-            Utility.Registry.SetSettingsInt(VAR_SETTINGS_Y, Location.Y);
-            Utility.Registry.SetSettingsInt(VAR_SETTINGS_W, Width);
-            Utility.Registry.SetSettingsInt(VAR_SETTINGS_H, Height);
+            Rectangle bounds = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds;
+            Utility.Registry.SetSettingsInt(VAR_SETTINGS_X, bounds.X);
+            Utility.Registry.SetSettingsInt(VAR_SETTINGS_Y, bounds.Y);
+            Utility.Registry.SetSettingsInt(VAR_SETTINGS_W, bounds.Width);
+            Utility.Registry.SetSettingsInt(VAR_SETTINGS_H, bounds.Height);
         }
 
         private void textBox_KeyDown(object sender, KeyEventArgs e)
