@@ -55,6 +55,7 @@ namespace Telnovex.UI.ChannelCtrl
             : this()
         {
             m_unitConversionBindingSource = bindingSource;
+            SetBindingSource(m_unitConversionBindingSource);
         }
 
         #endregion
