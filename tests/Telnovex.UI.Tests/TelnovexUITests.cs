@@ -280,6 +280,14 @@ namespace Telnovex.UI.Tests
                 Assert.True(Find<Panel>(measurements, "actionButtonsPanel").Enabled);
                 Assert.Equal(feet.ID, config.LevelUnits);
                 Assert.Equal("ft", units.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.Abbreviation);
+
+                // The M1 meter has no FCP thickness; the next meter's configuration shows it again.
+                Assert.False(Find<TextBox>(flowRate, "mounting_fcpTextBox").Visible);
+                using (var next = new MGDConfiguration(MGDMeterType.ACCQMIN))
+                {
+                    flowRate.Configuration = next;
+                    Assert.True(Find<TextBox>(flowRate, "mounting_fcpTextBox").Visible);
+                }
             }
         }
 

@@ -49,8 +49,8 @@ namespace Telnovex.UI.ChannelCtrl
             set
             {
                 m_bindingSource = value;
-                // Assign this only once. A second assignment adds a second binding to the same
-                // control property, which Windows Forms rejects with an exception.
+                // The flow-rate pages assign it again with each configuration, so SetupBindings
+                // first drops the bindings of an earlier assignment.
                 SetupBindings(m_bindingSource);
             }
         }
@@ -68,7 +68,11 @@ namespace Telnovex.UI.ChannelCtrl
 
         private void SetupBindings(UnitConversionBindingSource bindingSource)
         {
+            foreach (Control control in Controls)
+                control.DataBindings.Clear();
+
             // Height 1
+            HookUpBinding(h1TextBox.DataBindings.Add("Text", bindingSource, "TrapHeight1", true, DataSourceUpdateMode.OnPropertyChanged, 0d, "0.###"));
             h1UnitsLabel.DataBindings.Add("Text", bindingSource, "TrapHeight1UnitsText", false, DataSourceUpdateMode.Never);
 
             // Width 1
