@@ -217,7 +217,10 @@ namespace Telnovex.UI
         {
             // The channel type is written straight to the configuration as well as through the
             // binding, and then listeners are told.
-            m_configuration.ChannelType = m_channelCtrl.ChannelType;
+            if (m_configuration != null)
+            {
+                m_configuration.ChannelType = m_channelCtrl.ChannelType;
+            }
 
             NotifyChanged();
         }
