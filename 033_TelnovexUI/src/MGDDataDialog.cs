@@ -285,18 +285,24 @@ namespace Telnovex.UI
                     // Ratio of the raw reading to the displayed level string, so dividing any raw
                     // depth by it gives that depth in display units. Example: raw level 10 shown
                     // as "2.5" gives 4, and a raw bin depth of 8 then plots as 2. When the level
-                    // is empty or INVALID_VALUE the ratio from an earlier reading is kept, and it
-                    // starts at 1.0.
-                    l_UnitMultiplier = objMGDDataReading.Level / lvLevel;
+                    // is empty, zero or INVALID_VALUE the ratio from an earlier reading is kept,
+                    // and it starts at 1.0.
+                    if (lvLevel != 0)
+                    {
+                        l_UnitMultiplier = objMGDDataReading.Level / lvLevel;
+                    }
                 }
 
                 if (item.Velocity.Length != 0 && Convert.ToDouble(item.Velocity) != INVALID_VALUE)
                 {
                     float vvVelocity = (float)Convert.ToDouble(item.Velocity);
                     // Same ratio for velocity. Example: raw velocity 3 shown as "1.5" gives 2, so
-                    // a raw bin velocity of 5 plots as 2.5. An empty or INVALID_VALUE velocity
-                    // keeps the previous ratio.
-                    v_UnitMultiplier = objMGDDataReading.Velocity / vvVelocity;
+                    // a raw bin velocity of 5 plots as 2.5. An empty, zero or INVALID_VALUE
+                    // velocity keeps the previous ratio.
+                    if (vvVelocity != 0)
+                    {
+                        v_UnitMultiplier = objMGDDataReading.Velocity / vvVelocity;
+                    }
                 }
 
                 // Float copies read by every beam graph method; they must be refreshed before the
@@ -895,10 +901,11 @@ namespace Telnovex.UI
 
                 float tempX = 0.0F;
                 float tempY = 0.0F;
+                Correlation.PeData.Points = 1;
                 Correlation.PeData.X[0, 0] = tempX; Correlation.PeData.Y[0, 0] = tempY;
                 Correlation.PeData.X[1, 0] = tempX; Correlation.PeData.Y[1, 0] = tempY;
-                Correlation.PeData.X[2, 0] = tempX; Correlation.PeData.Y[2, 0] = tempY;
-                Correlation.PeData.X[3, 0] = tempX; Correlation.PeData.Y[3, 0] = tempY;
+                if (nSubsets > 2) { Correlation.PeData.X[2, 0] = tempX; Correlation.PeData.Y[2, 0] = tempY; }
+                if (nSubsets > 3) { Correlation.PeData.X[3, 0] = tempX; Correlation.PeData.Y[3, 0] = tempY; }
             }
             Correlation.PeFunction.ReinitializeResetImage();
             Correlation.Refresh();
@@ -1050,10 +1057,11 @@ namespace Telnovex.UI
 
                 float tempX = 0.0F;
                 float tempY = 0.0F;
+                Amplitude.PeData.Points = 1;
                 Amplitude.PeData.X[0, 0] = tempX; Amplitude.PeData.Y[0, 0] = tempY;
                 Amplitude.PeData.X[1, 0] = tempX; Amplitude.PeData.Y[1, 0] = tempY;
-                Amplitude.PeData.X[2, 0] = tempX; Amplitude.PeData.Y[2, 0] = tempY;
-                Amplitude.PeData.X[3, 0] = tempX; Amplitude.PeData.Y[3, 0] = tempY;
+                if (nSubsets > 2) { Amplitude.PeData.X[2, 0] = tempX; Amplitude.PeData.Y[2, 0] = tempY; }
+                if (nSubsets > 3) { Amplitude.PeData.X[3, 0] = tempX; Amplitude.PeData.Y[3, 0] = tempY; }
             }
             Amplitude.PeFunction.ReinitializeResetImage();
             Amplitude.Refresh();
