@@ -558,7 +558,8 @@ namespace Telnovex.UI
 
         /// <summary>
         /// Deletes the stored entries of every configuration id gathered as non-permanent in
-        /// InitializeQueries, then recreates entries only for configurations that are not ReadOnly.
+        /// InitializeQueries or added here from non-ReadOnly configurations, then recreates entries
+        /// only for configurations that are not ReadOnly.
         /// Permanent configurations are never deleted here. An entry whose configuration id is not
         /// found in Configurations counts as read-only and is not written.
         /// </summary>
@@ -567,6 +568,16 @@ namespace Telnovex.UI
             List<RMSConfigEntryDef> configEntryDefsList = m_recentMeasurementConfigurations.GetConfigurationEntryDefs();
 
             m_configEntryDefsList = configEntryDefsList;
+
+            foreach (IConfigurationSelection currSelection in m_recentMeasurementConfigurations.Configurations)
+            {
+                if (!currSelection.ReadOnly &&
+                    !m_configEntryQueryProps.Contains(currSelection.ConfigurationID) &&
+                    !m_readOnlyConfigEntryQueryProps.Contains(currSelection.ConfigurationID))
+                {
+                    m_configEntryQueryProps.Add(currSelection.ConfigurationID);
+                }
+            }
 
             foreach (long id in m_configEntryQueryProps)
             {
