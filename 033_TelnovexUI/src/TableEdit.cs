@@ -23,8 +23,8 @@ namespace Telnovex.UI
     private TableInfo ti_;
     /// <summary>
     /// Rows as read from the database, with calculated fields filled in. Each row is keyed by field
-    /// name, and the list is indexed in the same order as the grid rows. SelectedRowIsPermanent
-    /// depends on that matching order.
+    /// name, and the list is indexed in the same order as the rows of table_. SelectedRowIsPermanent
+    /// maps grid rows back to that order.
     /// </summary>
     private List<Dictionary<string, object>> rows_;
     private DataGridView dataGridView_;
@@ -185,7 +185,7 @@ namespace Telnovex.UI
           int k = 0;
           foreach (KeyValuePair<string, FieldInfo> pair in ti.Fields)
             if (pair.Value.IsKey)
-              keys[k++] = dt.Columns[pair.Key];
+              keys[k++] = dt.Columns[pair.Value.ColumnName];
           dt.PrimaryKey = keys;
         }
 
@@ -267,6 +267,10 @@ namespace Telnovex.UI
         // permanent.
         if (rowIndex >= rows_.Count)
           return false;
+
+        DataRowView view = dataGridView_.Rows[rowIndex].DataBoundItem as DataRowView;
+        if (view != null)
+          rowIndex = table_.Rows.IndexOf(view.Row);
 
         bool ret = false;
 
@@ -1062,11 +1066,15 @@ namespace Telnovex.UI
           return;
 
         Dictionary<string, string> parameters = new Dictionary<string, string>();
-        // Counts rows in the same group that are already marked true in the database. Any nonzero
-        // count rejects the new selection.
+        // Counts other rows in the same group that are already marked true in the database. Any
+        // nonzero count rejects the new selection.
+        string groupElement = conn.FormatElement(Convert.ChangeType(group, groupFieldType_), ref parameters);
+        string exclude = "";
+        if (ti.HasKeyField)
+          exclude = " AND " + ti.KeyField + " <> " + conn.FormatElement(Convert.ChangeType(row.Cells[ti.KeyColumn].Value, ti.KeyFieldType), ref parameters);
         ISQLCommand cmd = conn.CreateSQLCommand("SELECT COUNT(" + countField_ + ") FROM "
           + table_ + " WHERE " + countField_ + " = " + conn.FormatBoolean(true) + " AND "
-          + groupField_ + " = " + conn.FormatElement(Convert.ChangeType(group, groupFieldType_), ref parameters));
+          + groupField_ + " = " + groupElement + exclude);
         AddParameters(cmd, parameters);
         if (Convert.ToInt64(cmd.ExecuteScalar(trans)) > 0)
             throw new ValidateException("A value is already selected in this group.");

@@ -66,7 +66,8 @@ namespace Telnovex.UI.Tests
         }
 
         // The data unit names tab: Add writes a row, an edited cell is written back, Delete removes
-        // the row; a value that is not an integer fails the group field's check.
+        // the row; the group's primary name may stay primary; a value that is not an integer fails
+        // the group field's check.
         [Fact]
         public void TableEditor_AddsEditsAndDeletesRows()
         {
@@ -93,8 +94,41 @@ namespace Telnovex.UI.Tests
                 Assert.Equal(0L, Convert.ToInt64(Scalar(db.Conn, "SELECT COUNT(*) FROM DataUnitNames WHERE ID = " + id)));
                 Assert.Equal(before, grid.Rows.Count);
 
+                // Leaving the cell of a group's primary name, even in edit, passes the group's check.
+                DataGridViewRow primary = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToInt64(r.Cells["ID"].Value) == 1);
+                grid.CurrentCell = primary.Cells["Primary Representation"];
+                grid.BeginEdit(false);
+                grid.CurrentCell = primary.Cells["Name"];
+                Assert.Equal("", primary.ErrorText);
+                Assert.Equal("Name", grid.CurrentCell.OwningColumn.Name);
+
                 var ex = Assert.Throws<TableEdit.ValidateException>(() => new TableEdit.ValidateIntegerField().Validate(db.Conn, null, "12a", null, null));
                 Assert.Equal("The field must contain an integer.", ex.Message);
+            }
+        }
+
+        // The data units tab sorted by a column: each row keeps its own permanence, so an added
+        // unit can be deleted and a built-in one cannot.
+        [Fact]
+        public void TableEditor_SortedRows_KeepTheirPermanence()
+        {
+            using (var db = new TempDatabase())
+            using (var form = new TableEditTab(db.Conn, null))
+            {
+                form.Show();
+                Find<TabControl>(form, "tabControl1").SelectedTab = Find<TabPage>(form, "tabDataUnits");
+                Application.DoEvents();
+                DataGridView grid = Find<DataGridView>(form, "dataGridViewDataUnits");
+                Button delete = Find<Button>(form, "deleteDataUnits");
+
+                Find<Button>(form, "addDataUnits").PerformClick();
+                long id = Convert.ToInt64(Scalar(db.Conn, "SELECT MAX(uilDataUnitID) FROM tblDataUnits"));
+                grid.Sort(grid.Columns["ID"], System.ComponentModel.ListSortDirection.Descending);
+                grid.Rows[0].Selected = true;
+                Assert.Equal(id, Convert.ToInt64(grid.Rows[0].Cells["ID"].Value));
+                Assert.True(delete.Enabled);
+                grid.Rows[1].Selected = true;
+                Assert.False(delete.Enabled);
             }
         }
 
