@@ -87,7 +87,7 @@ namespace FLServerCnfg2
             const int length = 4096;
             StringBuilder sb = new StringBuilder(length);
 
-            GetCueBanner(control.Handle, msg, sb, length + 3);
+            GetCueBanner(control.Handle, msg, sb, length);
 
             return sb.ToString();
         }
