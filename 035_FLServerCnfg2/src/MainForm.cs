@@ -364,7 +364,12 @@ namespace FLServerCnfg2
                 return;
             }
 
-            int port = Convert.ToInt32(tb_ip_Port.Text);
+            int port;
+            if (!int.TryParse(tb_ip_Port.Text, out port))
+            {
+                MessageBox.Show(Resources.InvalidParameters);
+                return;
+            }
             string connectString = "";
             // With the database option off, the connect string stays empty and only the cipher
             // settings define the listener.
