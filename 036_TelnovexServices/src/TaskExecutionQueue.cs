@@ -236,6 +236,7 @@ namespace Telnovex.Services
 			lock (m_taskQueueLock) 
 			{
 				m_taskQueue = newTaskQueue;
+				Monitor.Pulse(m_taskQueueLock);
 			}
 		}
 		#endregion 
@@ -324,7 +325,14 @@ namespace Telnovex.Services
 		{
             if (TaskCompleted != null)
             {
-                TaskCompleted(eventArgs);
+                try
+                {
+                    TaskCompleted(eventArgs);
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogError("TaskExecutionQueue.FireTaskCompleted - exception in event handler: " + ex);
+                }
             }
 		}
 

@@ -111,4 +111,37 @@ public class ScheduleServiceTests
         Assert.Equal(new DateTime(2021, 3, 31, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MONTHLY), after));
         Assert.Equal(new DateTime(2021, 4, 30, 9, 15, 0), ScheduleManager.NextExecution(time(ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_MONTHLY), new DateTime(2021, 4, 1)));
     }
+
+    // A completion handler that throws leaves the queue running: the next task still runs.
+    [Fact]
+    public void TaskQueue_GoesOnAfterACompletionHandlerThrows()
+    {
+        TaskExecutionQueue queue = new TaskExecutionQueue("test queue");
+        try
+        {
+            List<string> completed = new List<string>();
+            queue.TaskCompleted += e =>
+            {
+                lock (completed) completed.Add(e.Task.Name);
+                throw new InvalidOperationException("handler failed");
+            };
+            queue.Add(new NamedTask("first"));
+            queue.Add(new NamedTask("second"));
+            Stopwatch watch = Stopwatch.StartNew();
+            while (completed.Count < 2 && watch.Elapsed < TimeSpan.FromSeconds(10))
+                Thread.Sleep(50);
+            lock (completed) Assert.Equal(new[] { "first", "second" }, completed);
+        }
+        finally
+        {
+            queue.Stop();
+        }
+    }
+
+    private class NamedTask : ITask
+    {
+        public NamedTask(string name) { Name = name; }
+        public string Name { get; private set; }
+        public bool Execute() { return true; }
+    }
 }
