@@ -168,7 +168,7 @@ namespace Telnovex.Services
                         }
                         else
                         {
-                            m_timer.Interval = span.TotalMilliseconds;
+                            m_timer.Interval = Math.Min(span.TotalMilliseconds, int.MaxValue);
                             m_timer.Start();
                             loopfortimediff = false;
 
