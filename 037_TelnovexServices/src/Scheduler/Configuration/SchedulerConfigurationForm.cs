@@ -195,7 +195,7 @@ namespace Telnovex.Services.Scheduler.Configuration
             // ServiceController caches its status, so Refresh re-reads it before deciding whether
             // to Start. Start does not wait for the service to reach Running.
             m_serviceWatcher.Controller.Refresh();
-            if (m_serviceWatcher.Controller.Status != ServiceControllerStatus.Running)
+            if (m_serviceWatcher.Controller.Status == ServiceControllerStatus.Stopped)
             {
                 m_serviceWatcher.Controller.Start();
             }
@@ -207,7 +207,9 @@ namespace Telnovex.Services.Scheduler.Configuration
             startServiceButton.Enabled = true;
             // Refresh so a service that is already stopped is not sent Stop again.
             m_serviceWatcher.Controller.Refresh();
-            if (m_serviceWatcher.Controller.Status != ServiceControllerStatus.Stopped)
+            if (m_serviceWatcher.Controller.Status != ServiceControllerStatus.Stopped
+                && m_serviceWatcher.Controller.Status != ServiceControllerStatus.StopPending
+                && m_serviceWatcher.Controller.Status != ServiceControllerStatus.StartPending)
             {
                 m_serviceWatcher.Controller.Stop();
             }
