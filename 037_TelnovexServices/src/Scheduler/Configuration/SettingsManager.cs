@@ -236,8 +236,9 @@ namespace Telnovex.Services.Scheduler.Configuration {
         public bool RemoveDatabase(IDatabaseInfo database) {
             // Matching uses the list's equality on stored copies, so pass an instance taken from
             // Databases.
-            m_requiresSave = m_databases.Remove(database);
-            return m_requiresSave;
+            bool removed = m_databases.Remove(database);
+            m_requiresSave |= removed;
+            return removed;
         }
 
         #region Load/Save Methods
