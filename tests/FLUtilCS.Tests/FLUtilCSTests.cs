@@ -58,6 +58,13 @@ public class FLUtilCSTests
                 var names = zip.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n).ToArray();
                 Assert.Equal(new[] { "flow.mdb", "site1.igd" }, names);
             }
+
+            // A copy named with parentheses is matched as written; the original beside it stays out.
+            string copy = Path.Combine(dir, "flow (2).mdb");
+            File.WriteAllText(copy, "copy");
+            new FileDatabaseManager().BackupAccessDatabase(copy, Path.Combine(dir, "copy.zip"), false);
+            using (var zip = new ZipFile(Path.Combine(dir, "copy.zip")))
+                Assert.Equal(new[] { "flow (2).mdb", "site1.igd" }, zip.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n).ToArray());
         }
         finally { Directory.Delete(dir, true); }
     }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using Utility;
@@ -153,7 +154,7 @@ namespace Telnovex.FLUtilCS
             Logger.LogInfo("... to zip: " + newZipFileName);
 
             // assemble the filter command for database file
-            string fileFilter = Path.GetFileName(dbName);
+            string fileFilter = "(^|[\\\\/])" + Regex.Escape(Path.GetFileName(dbName)) + "$";
             
             // FastZip filters are semicolon-separated regular expressions. The database name is
             // one pattern, and any .igd file in the same directory is another. Recursion is off,
