@@ -87,7 +87,8 @@ namespace ImportLib
                         dataSetInfo.Item1.DataType == ENUM_DATA_TYPE.eDATA_SET_AWR_SENSOR_SETTINGS ||
                         dataSetInfo.Item1.DataType == ENUM_DATA_TYPE.eDATA_SET_BIN_SENSOR_SETTINGS ||
                         dataSetInfo.Item1.DataType == ENUM_DATA_TYPE.eDATA_SET_AWR_CRC16_STATUS ||
-                        dataSetInfo.Item1.DataType == ENUM_DATA_TYPE.eDATA_SET_CONFIG_CRC16_STATUS)
+                        dataSetInfo.Item1.DataType == ENUM_DATA_TYPE.eDATA_SET_CONFIG_CRC16_STATUS ||
+                        (dataSetInfo.Item3 != null && dataSetInfo.Item3.Count > 0))
                     {
                         // For these types only the event files in Item3 are written; any samples
                         // in Item2 are skipped.

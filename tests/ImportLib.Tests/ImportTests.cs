@@ -275,5 +275,36 @@ namespace ImportLib.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DdpReport_IsUploadedAsAnEventThroughFlicapi()
+        {
+            using (TempDatabase t = new TempDatabase())
+            using (IngestionStandIn server = new IngestionStandIn())
+            {
+                byte[] report = Encoding.ASCII.GetBytes("Program 1: sample every 15 min");
+                byte[] digest;
+                using (SHA1 sha = SHA1.Create()) digest = sha.ComputeHash(report);
+                string file = WriteDdp("Plant D", "920", report, digest);
+                try
+                {
+                    DDPImport2 reader = new DDPImport2();
+                    reader.Read(file);
+                    using (FLICAPI api = new FLICAPI(t.Conn))
+                    {
+                        Assert.True(api.connect(server.AuthUrl, IngestionStandIn.AuthService, "meter", "secret", server.WsUrl, IngestionStandIn.DataService));
+                        Assert.True(new DDPFLICWriter(api).write(reader.Devices));
+                    }
+                    // The token, the site, the device, its level readings, then the program report.
+                    string received = server.Next(5)[4];
+                    Assert.Equal("Create Event Plant D/CM 1/PROGRAM 2021-06-01T08:00:00: Success", IngestionStandIn.Summary(received));
+                    Assert.Equal("Program 1: sample every 15 min", (string)IngestionStandIn.Resource(received)["message"]);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
     }
 }
