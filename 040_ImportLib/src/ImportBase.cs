@@ -350,9 +350,10 @@ namespace ImportLib
                 long sub_count = dataPtr_.CountOriginal(trans, dataSetID, start, end);
 
                 // When the database already holds as many rows in the time span as there are
-                // samples, the whole range is treated as present and skipped, with only a log
-                // entry. Example: indices 10..19 give count 9, so 10 existing rows skip all ten.
-                if (count + 1 == sub_count)
+                // samples and each sample's time is found, the whole range is skipped, with only a
+                // log entry. Example: indices 10..19 give count 9, so 10 existing rows at those
+                // times skip all ten.
+                if (count + 1 == sub_count && AllOriginalsExist(samples, index_start, index_end))
                 {
                     if (_importLogEnabled)//minimize expense on large imports
                     {
@@ -407,6 +408,21 @@ namespace ImportLib
             }
         }
 
+
+        /// <summary>
+        /// True when an original value exists at the time of every sample in the range
+        /// </summary>
+        private bool AllOriginalsExist(List<DataSampleItem> samples, int index_start, int index_end)
+        {
+            var dataSetID = samples[index_start].Sample.dataSetID;
+            var trans = samples[index_start].Trans;
+            for (int i = index_start; i <= index_end; ++i)
+            {
+                if (dataPtr_.CountOriginal(trans, dataSetID, samples[i].AcquisitionTime) == 0)
+                    return false;
+            }
+            return true;
+        }
 
         /// <summary>
         /// Cancels current operation

@@ -92,6 +92,36 @@ namespace ImportLib.Tests
         }
 
         [Fact]
+        public void CsvFileBetweenStoredReadings_WritesItsNewTimes()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                string level = ((long)ENUM_DATA_TYPE.LEVEL).ToString();
+                string units = t.Conn.Cache.GetDataTypeByDataTypeID(null, new DataTypeID(ENUM_DATA_TYPE.LEVEL)).unitsLabel;
+                // Six readings ten minutes apart, then six in the same span: two at stored times, four between them.
+                int[][] files = { new[] { 0, 10, 20, 30, 40, 50 }, new[] { 0, 5, 15, 25, 35, 50 } };
+                string file = TempFile(".csv");
+                try
+                {
+                    foreach (int[] minutes in files)
+                    {
+                        File.WriteAllText(file, Csv(new[] {
+                            new[] { "Site Name", "Weir" }, new[] { "Label", "Depth" }, new[] { "Units", units },
+                            new[] { "Resolution", "0.001" }, new[] { "Significant Digits", "3" }, new[] { "Elnono Data Type ID", level } }
+                            .Concat(minutes.Select(m => new[] { T0.AddMinutes(m).ToString(), "1" })).ToArray()));
+                        new CSVImport2(null, t.Conn, false, false).Import(file);
+                    }
+                    Assert.Equal(new[] { 0, 5, 10, 15, 20, 25, 30, 35, 40, 50 }.Select(m => T0.AddMinutes(m)),
+                        Readings(t.Conn, "Weir")["Depth"].Select(s => s.acquisitionTime));
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
         public void CsvWithBadLabelCount_IsRefusedWithItsMessage()
         {
             using (TempDatabase t = new TempDatabase())
