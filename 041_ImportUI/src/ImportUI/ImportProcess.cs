@@ -53,19 +53,19 @@ namespace ImportUI
             get
             {
                 List<string> l = new List<string>();
-                if (files_["csv"].Count > 0)
+                if (files_.ContainsKey("csv") && files_["csv"].Count > 0)
                 {
                     l.Add(FileList(files_["csv"]));
                 }
-                if (files_["ddp"].Count > 0)
+                if (files_.ContainsKey("ddp") && files_["ddp"].Count > 0)
                 {
                     l.Add(FileList(files_["ddp"]));
                 }
-                if (files_["stn"].Count > 0)
+                if (files_.ContainsKey("stn") && files_["stn"].Count > 0)
                 {
                     l.Add(FileList(files_["stn"]));
                 }
-                if (files_["pddata"].Count > 0)
+                if (files_.ContainsKey("pddata") && files_["pddata"].Count > 0)
                 {
                     l.Add(FileList(files_["pddata"]));
                 }
@@ -198,8 +198,9 @@ namespace ImportUI
                 }
                 else
                 {
-                    // the user canceled so, remove possible pddata files so that selecting
-                    // pd data works following this selection
+                    // the user canceled so, remove the station files and possible pddata
+                    // files, since no single station file was chosen
+                    files_.Remove("stn");
                     files_.Remove("pddata");
                 }
             }
