@@ -45,6 +45,11 @@ namespace ImportUI {
 				if (tbOffset.Text == "") return;
 				Convert.ToDouble(tbOffset.Text);
 			}
+			catch(OverflowException)
+			{
+				MessageBox.Show(FLStrings.ImportUILevelFormat);
+				e.Cancel = true;
+			}
 			catch(FormatException)
 			{
 				MessageBox.Show(FLStrings.ImportUILevelFormat);
@@ -69,6 +74,11 @@ namespace ImportUI {
 					offset_ = 0.0;
 				else
 					offset_ = Convert.ToDouble(tbOffset.Text);
+			}
+			catch(OverflowException)
+			{
+				MessageBox.Show(FLStrings.ImportUILevelFormat);
+				e.Cancel = true;
 			}
 			catch(FormatException)
 			{
