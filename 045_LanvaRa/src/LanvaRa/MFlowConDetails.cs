@@ -61,8 +61,18 @@ namespace LanvaRa
             this.m_strAbbrUnit = "";
         }
 
-        private void ReleaseResources()
+        ~MFlowConDetails()
         {
+            this.ReleaseResources();
+        }
+
+        private unsafe void ReleaseResources()
+        {
+            if (this.bHasPrimaryDeviceData && (this.m_cPrimaryDeviceDataPtr != null))
+            {
+                Module1.delete(this.m_cPrimaryDeviceDataPtr, 0xc0);
+                this.m_cPrimaryDeviceDataPtr = null;
+            }
         }
 
         public void SetDataTypeID(DataTypeID dataTypeID)
