@@ -144,8 +144,10 @@ internal partial class Module1
 		{
 			ENUM_SYMBOL symbol = (ENUM_SYMBOL)0;
 			bool done = false;
-			// If all 13 symbols are taken by the earlier series this loop never ends, since done
-			// is only set when an unused symbol is found or iSeries is zero.
+			int attempts = 0;
+			// If all 13 symbols are taken by the earlier series the loop stops after trying each
+			// once and keeps the last symbol tried; otherwise done is set when an unused symbol is
+			// found or iSeries is zero.
 			while (!done)
 			{
 				symbol = byh;
@@ -177,7 +179,7 @@ internal partial class Module1
 						break;
 					}
 				}
-				if (!used)
+				if (!used || ++attempts >= 13)
 					done = true;
 			}
 			return symbol;
