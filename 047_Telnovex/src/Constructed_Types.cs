@@ -158,6 +158,8 @@ public sealed partial class CommunicationsHandle : System.IDisposable
     {
         // The old counter is kept so its reference can be dropped before the field is overwritten.
         CommunicationsRefCounter* current = m_pRefCounter;
+        if (current == rhs.m_pRefCounter)
+            return this;
         if (current != null)
         {
             *(int*)current -= 1;
@@ -247,13 +249,16 @@ public sealed partial class EventDisplayHandle : System.IDisposable
     [System.Runtime.CompilerServices.SpecialName]
     unsafe public EventDisplayHandle op_Assign(EventDisplayHandle rhs)
     {
+        if (m_pRefCounter == rhs.m_pRefCounter)
+            return this;
         // The previous reference is released through the native helper before the handle takes on
         // rhs's counter.
         if (m_pRefCounter != null)
             Module1.ReleaseRef(m_pRefCounter);
         // The shared count is incremented so this handle and rhs each hold their own reference.
         m_pRefCounter = rhs.m_pRefCounter;
-        *(int*)m_pRefCounter += 1;
+        if (m_pRefCounter != null)
+            *(int*)m_pRefCounter += 1;
         return this;
     }
     
