@@ -215,7 +215,8 @@ namespace Telnovex.NORVIVOIntegration {
     /// </summary>
     /// <param name="isAsync">Indicates if the monitoring occurs asynchronously or synchronously</param>
     public unsafe void StartRealTimeCollection ([MarshalAs (UnmanagedType.U1)] bool isAsync) {
-      ExceptionTest(Module1.NORVIVOCommunications_StartRealtimeCollection  (m_pNorvivoCommunications, 1));
+      int asynch = isAsync ? 1 : 0;
+      ExceptionTest(Module1.NORVIVOCommunications_StartRealtimeCollection  (m_pNorvivoCommunications, asynch));
     }
 
     /// <summary>
