@@ -136,24 +136,30 @@ namespace BribeNor
         private void generateReportButton_Click(object sender, EventArgs e)
         {
             generateReportButton.Enabled = false;
-            string template = "";
-            using (StreamReader sr = File.OpenText(selectTemplateText.Text))
-            {
-                template = sr.ReadToEnd();
-            }
             string result = "";
-            using (Database database = new Database(this._odf.SelectedDatabase.ConnectionString))
+            try
             {
-                database.Open();
-                // With MaxSelectionCount set to 1, SelectionStart is the single day picked in each
-                // calendar.
-                result = ReportParser.Parse(database.Connection, startDateCalendar.SelectionStart, endDateCalendar.SelectionStart, template);
+                string template = "";
+                using (StreamReader sr = File.OpenText(selectTemplateText.Text))
+                {
+                    template = sr.ReadToEnd();
+                }
+                using (Database database = new Database(this._odf.SelectedDatabase.ConnectionString))
+                {
+                    database.Open();
+                    // With MaxSelectionCount set to 1, SelectionStart is the single day picked in each
+                    // calendar.
+                    result = ReportParser.Parse(database.Connection, startDateCalendar.SelectionStart, endDateCalendar.SelectionStart, template);
+                }
+                using (TextWriter tw = new StreamWriter(outputFileText.Text))
+                {
+                    tw.Write(result);
+                }
             }
-            using (TextWriter tw = new StreamWriter(outputFileText.Text))
+            finally
             {
-                tw.Write(result);
+                generateReportButton.Enabled = true;
             }
-            generateReportButton.Enabled = true;
             // An empty result counts as failure and shows the parser's Error text; the output file
             // has already been written either way.
             System.Windows.Forms.MessageBox.Show(
