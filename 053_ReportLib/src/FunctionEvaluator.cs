@@ -242,7 +242,7 @@ namespace ReportLib
     }
 
     /// <summary>
-    /// The mean is total divided by count, so the units conversion applies to the total first; an
+    /// The mean is total divided by count, and the units conversion applies to the mean itself; an
     /// empty range returns 0 instead of dividing by zero.
     /// </summary>
     public double Average(string what, string units = null)
@@ -252,8 +252,13 @@ namespace ReportLib
       {
         return 0;
       }
-      double total = Total(what, units);
-      return total / count;
+      double total = Total(what);
+      double mean = total / count;
+      if (!String.IsNullOrEmpty(units))
+      {
+        mean = ConvertFromDBUnits(GetDataSetFromPath(what).m_sDataTypeID, mean, units);
+      }
+      return mean;
     }
 
     public DateTime DataStartDate(string what)

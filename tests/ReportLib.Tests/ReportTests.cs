@@ -15,14 +15,14 @@ namespace ReportLib.Tests
         private static readonly DateTime Start = new DateTime(2020, 5, 1);
         private static readonly DateTime End = new DateTime(2020, 5, 31);
 
-        // Site A, its module and a level data set with readings 1, 2, 3, 6 in May and 100 in June.
-        private static string MakeData(IDatabaseConnection conn)
+        // Site A, its module and a level (or the given) data set with readings 1, 2, 3, 6 in May and 100 in June.
+        private static string MakeData(IDatabaseConnection conn, string name = "Level", ENUM_DATA_TYPE type = ENUM_DATA_TYPE.LEVEL)
         {
             SiteID siteID = new Site(conn).Create(null, "Site A");
             ModuleDef module = new ModuleDef { m_strModuleName = "Unit 1" };
             new FLDCCreate(conn).CreateModule(null, siteID, ref module);
             DataSetID dataSetID = new DataSetID(0);
-            Assert.True(new CModules(conn).MakeDataSetOnUnitID(null, siteID, "Level", new DataTypeID(ENUM_DATA_TYPE.LEVEL),
+            Assert.True(new CModules(conn).MakeDataSetOnUnitID(null, siteID, name, new DataTypeID(type),
                 module.m_UnitID, 0.001, 3, ref dataSetID, false));
             Data data = new Data(conn);
             double[] readings = { 1, 2, 3, 6, 100 };
@@ -32,13 +32,13 @@ namespace ReportLib.Tests
                 DataSample ds = new DataSample
                 {
                     acquisitionTime = at, collectionTime = at, reading = readings[i],
-                    dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
+                    dataType = new DataTypeID(type), parentID = new DataID(-1),
                     unitID = module.m_UnitID, dataSetID = dataSetID, source = DataSourceType.ORIGINAL
                 };
                 bool inserted;
                 data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
             }
-            return "Site A : " + new UnitOp(conn).GetUnitName(null, module.m_UnitID) + " : Level";
+            return "Site A : " + new UnitOp(conn).GetUnitName(null, module.m_UnitID) + " : " + name;
         }
 
         private static string Report(IDatabaseConnection conn, string template)
@@ -70,6 +70,17 @@ namespace ReportLib.Tests
                 Assert.Contains("$(\"#" + id + "\")", report.Substring(0, report.IndexOf("</head>")));
                 // The tree counts the data set's whole history, June included.
                 Assert.Contains("<TD>Level (5 samples, from ", report);
+            }
+        }
+
+        [Fact]
+        public void Average_InUnitsWithAnOffset_IsTheMeanConverted()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                string path = "\"" + MakeData(t.Conn, "Water", ENUM_DATA_TYPE.TEMPERATURE) + "\"";
+                // 1, 2, 3 and 6 degrees Celsius average 3, which is 37.4 degrees Fahrenheit.
+                Assert.Equal(37.4, double.Parse(Report(t.Conn, "$$Average(" + path + ", \"degrees Fahrenheit\")$$")), 9);
             }
         }
 
