@@ -182,6 +182,7 @@ namespace SiteReport
                 // The previous database was disposed before the failed open, so _db must not keep
                 // pointing at it.
                 _db = null;
+                EnableControls(false);
                 return;
             }
 
