@@ -645,7 +645,7 @@ internal partial class Module1
 		{
 			if (edb((CSysProcAddress*)((byte*)b + 252)) == uiDomain && ecz((CSysProcAddress*)((byte*)b + 252)) == uiSubnet && ecx((CSysProcAddress*)((byte*)b + 252)) == uiNode)
 			{
-				if (ebi((CSimpleString*)strOldModuleName) || ebg((CString*)((byte*)b + 376), eed((CSimpleString*)strNewModuleName)) != 0)
+				if (ebi((CSimpleString*)strOldModuleName) || ebg((CString*)((byte*)b + 376), eed((CSimpleString*)strOldModuleName)) == 0)
 				{
 					if (ebg(strNewModuleName, eed((CSimpleString*)((byte*)b + 376))) != 0)
 					{
