@@ -279,23 +279,9 @@ namespace StringUtilsNS
           switch (uilPrimaryDeviceType)
           {
             case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_VNOTCH:
-              switch (uilPrimaryDeviceSize)
-              {
-                case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_VNOTCH:
-                  return BrasaVia.FLStrings.IDS_FLOW_INSERT_TYPE_VNOTCH;
-                case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_ROUND:
-                  return BrasaVia.FLStrings.IDS_FLOW_INSERT_TYPE_ROUND;
-              }
-              return BrasaVia.FLStrings.IDS_UNKNOWN_STRING;
+              return GetString((Telnovex.EnumFlowInsertSize)uilPrimaryDeviceSize);
             case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_ROUND:
-              switch (uilPrimaryDeviceSize)
-              {
-                case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_VNOTCH:
-                  return BrasaVia.FLStrings.IDS_FLOW_INSERT_TYPE_VNOTCH;
-                case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_ROUND:
-                  return BrasaVia.FLStrings.IDS_FLOW_INSERT_TYPE_ROUND;
-              }
-              return BrasaVia.FLStrings.IDS_UNKNOWN_STRING;
+              return GetString((Telnovex.EnumFlowInsertSize)uilPrimaryDeviceSize);
           }
           // A flow insert type that matches neither case falls through to here.
           return BrasaVia.FLStrings.IDS_UNKNOWN_STRING;
