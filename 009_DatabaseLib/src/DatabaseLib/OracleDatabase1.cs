@@ -158,9 +158,9 @@ namespace DatabaseLib {
                                     0, 0, null, DataRowVersion.Current, (byte[])o);
       }
       else if (type == typeof(string)) {
-        // The size is fixed to the first string's length, so reusing the cache with longer strings
-        // depends on the provider resizing the parameter.
-        param = new OracleParameter(paramName, OracleType.NVarChar, ((string)o).Length, ParameterDirection.Input, false,
+        // The size is left unset so it is taken from each value when the cache is reused with
+        // longer strings.
+        param = new OracleParameter(paramName, OracleType.NVarChar, 0, ParameterDirection.Input, false,
                                     0, 0, null, DataRowVersion.Current, (string)o);
       }
       else if (type == typeof(short)) {
