@@ -238,10 +238,10 @@ namespace ConfigManagementLib
         public override int GetHashCode()
         {
             return (fileSysProcSPA_.GetHashCode()
-                    ^ configFileID_.GetHashCode()
+                    ^ configFileID_.FileID.GetHashCode()
                     ^ fileSysProcSPA_.GetHashCode()
                     ^ configFileTime_.GetHashCode()
-                    ^ calibFileID_.GetHashCode()
+                    ^ calibFileID_.FileID.GetHashCode()
                     ^ calibFileTime_.GetHashCode());
         }
     }
