@@ -69,7 +69,7 @@ namespace TelnovexAPI
 			}
 			set
 			{
-				if (this.Arguments.Equals(value) == false)
+				if (string.Equals(this.Arguments, value) == false)
 				{
 					this.m_task.m_strActionParameters = value;
 
