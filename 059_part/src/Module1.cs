@@ -2167,7 +2167,7 @@ internal partial class Module1
                             }
                             *__pexit_list_size = currentSize + growSize;
                         } catch (OutOfMemoryException) {
-                            IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr((void*)begin), new IntPtr((int)*__pexit_list_size * 4 + 8));
+                            IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr((void*)begin), new IntPtr((int)*__pexit_list_size * 4 + 16));
                             // The end pointer is moved by the same distance the block moved, so
                             // the used count stays the same.
                             end = (delegate*<void>*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);
