@@ -67,10 +67,6 @@ namespace Oracle.DataAccess.Client
             ParameterName = parameterName; OracleDbType = type; Size = size; Direction = direction; IsNullable = isNullable;
             SourceColumn = srcColumn; SourceVersion = srcVersion; Value = obj;
         }
-        public OracleParameter(string parameterName, OracleDbType type, object obj, ParameterDirection direction)
-        {
-            ParameterName = parameterName; OracleDbType = type; Value = obj; Direction = direction;
-        }
         public OracleDbType OracleDbType { get; set; }
         public override DbType DbType { get; set; }
         public override ParameterDirection Direction { get; set; }

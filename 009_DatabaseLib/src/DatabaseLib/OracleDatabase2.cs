@@ -198,7 +198,7 @@ namespace DatabaseLib
             else if (t == typeof(byte[]))
                 param = new OracleParameter(paramName, OracleDbType.Blob, ((byte[])o).Length, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (byte[])o);
             else if (t == typeof(string))
-                param = new OracleParameter(paramName, OracleDbType.NVarchar2, (string)o, ParameterDirection.Input);
+                param = new OracleParameter(paramName, OracleDbType.NVarchar2, 0, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (string)o);
             else if (t == typeof(Int16))
                 param = new OracleParameter(paramName, OracleDbType.Int16, 0, ParameterDirection.Input, false, 0, 0, null, DataRowVersion.Current, (Int16)o);
             else if (t == typeof(Int32))
