@@ -1392,9 +1392,7 @@ namespace LorsaNor
             string tablename = "";
             string datasetname = "";
 
-            //Assume, We don't find the dataset
             NodeDef tnode = new NodeDef();
-            bool bFound = false;
             System.Collections.ArrayList matches = new System.Collections.ArrayList();
 
             try
@@ -1415,7 +1413,6 @@ namespace LorsaNor
                             && String.Compare(nd.Name, datasetname, true) == 0)
                         if (nd.ID.IDValue != 0)
                         {
-                            bFound = true;
                             NodeDef tmpNd = new NodeDef();
                             tmpNd.Pointer = nd.Pointer;
                             tmpNd.Name = nd.Name.Trim();
@@ -1499,17 +1496,10 @@ namespace LorsaNor
                     }
                 }
 
-                // Check If Flag was altered from default
-                if (!bFound)
-                {
-                    m_eError = ENUM_ERR_EX.ERR_DM_DATABASE_FIND_FAILED;
-                    Logger.LogError("ERR_DM_DATABASE_FIND_FAILED");
-                    return false; // Not found
-                }
-                // A dataset with the name exists, but no parent matched
+                // No dataset with the name, or none whose parents matched
                 m_eError = ENUM_ERR_EX.ERR_DM_DATABASE_FIND_FAILED;
                 Logger.LogError("ERR_DM_DATABASE_FIND_FAILED");
-                return false;
+                return false; // Not found
             }
             catch (Exception ex)
             {
