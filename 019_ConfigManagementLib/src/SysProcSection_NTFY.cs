@@ -291,9 +291,7 @@ namespace ConfigManagementLib
                     // also ends the list.
                     if (offset == file.Length || file[offset] == '!')
                     {
-                        tapContacts_.IsModified = false;
-                        pgrContacts_.IsModified = false;
-                        smsContacts_.IsModified = false;
+                        ClearContactListFlags();
                         return;
                     }
                 } while (contactsCount <= 5);
@@ -322,9 +320,7 @@ namespace ConfigManagementLib
 
                     if (offset == file.Length || file[offset] == '!')
                     {
-                        tapContacts_.IsModified = false;
-                        pgrContacts_.IsModified = false;
-                        smsContacts_.IsModified = false;
+                        ClearContactListFlags();
                         return;
                     }
                 }
@@ -349,15 +345,22 @@ namespace ConfigManagementLib
                     contactsCount++;
                     if (offset == file.Length || file[offset] == '!')
                     {
-                        tapContacts_.IsModified = false;
-                        pgrContacts_.IsModified = false;
-                        smsContacts_.IsModified = false;
+                        ClearContactListFlags();
                         return;
                     }
                 } while (contactsCount <= 5);
                 Validate.CheckRange(contactsCount, 0, 5);
 
             }
+            ClearContactListFlags();
+        }
+
+        /// <summary>
+        /// Clears the flags of the three contact lists, so a freshly parsed section reports no
+        /// unsaved changes.
+        /// </summary>
+        private void ClearContactListFlags()
+        {
             tapContacts_.IsModified = false;
             pgrContacts_.IsModified = false;
             smsContacts_.IsModified = false;
