@@ -279,7 +279,6 @@ namespace StringUtilsNS
           switch (uilPrimaryDeviceType)
           {
             case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_VNOTCH:
-              return GetString((Telnovex.EnumFlowInsertSize)uilPrimaryDeviceSize);
             case (UInt32)Telnovex.EnumFlowInsertType.FLOW_INSERT_TYPE_ROUND:
               return GetString((Telnovex.EnumFlowInsertSize)uilPrimaryDeviceSize);
           }
