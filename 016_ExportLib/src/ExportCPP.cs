@@ -17,10 +17,7 @@ namespace ExportLib
         {
             // Characters removed so the joined names form a C++ identifier. Only letters, digits
             // and underscore stay, and a name starting with a digit gets a leading underscore.
-            string digits = " !@#$%^&*();':\",./<>?\\|`~-";
             string str = (siteName + "_" + deviceName + "_" + dataSetName).ToUpper();
-            for (int i = 0; i < digits.Length; i++)
-                str = str.Replace(digits[i].ToString(), "");
             string result = "";
             foreach (char c in str)
                 if (char.IsLetterOrDigit(c) || c == '_')
