@@ -312,19 +312,11 @@ namespace WakeupMonitor
         /// <summary>
         /// Fills in the databases tree with names
         /// </summary>
-        private void RefreshSettingsInvoker()
-        {
-            RefreshSettings();
-        }
-
-        /// <summary>
-        /// Fills in the databases tree with names
-        /// </summary>
         private void RefreshSettings(bool warn = false)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new MethodInvoker(RefreshSettingsInvoker));
+                this.Invoke(new MethodInvoker(delegate { RefreshSettings(warn); }));
                 return;
             }
 
