@@ -1,5 +1,5 @@
-// Stand-in for LanvaRa.MFlowConDetails (045_LanvaRa, a mixed MFC assembly). The managed wrapper in
-// 045_LanvaRa/src/LanvaRa/MFlowConDetails.cs only forwards to the native CFlowConDetails, whose
+// Stand-in for LanvaRa.MFlowConDetails (LanvaRa, a mixed MFC assembly). The managed wrapper in
+// LanvaRa/src/LanvaRa/MFlowConDetails.cs only forwards to the native CFlowConDetails, whose
 // flow-conversion texts are not in the decompiled code, so these calls return no text.
 // Only the members DatabaseTransfer (017) calls.
 using LorsaNor;
