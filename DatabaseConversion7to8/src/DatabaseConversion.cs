@@ -58,8 +58,8 @@ namespace DatabaseConversion7to8
         /// For example, 250 mm * 0.001 = 0.25 m.
         /// </summary>
         private const double M_PER_MM = 0.001;
-        private const double CF_PER_M3 = 0.028317;
-        private const double FT_PER_M = 0.3048;
+        private const double M3_PER_CF = 0.028317;
+        private const double M_PER_FT = 0.3048;
 
         private List<String> m_SourceDbTableNameList = new List<string>();
 

@@ -358,8 +358,8 @@ namespace DatabaseConversion7to8
                     DataSetID NewDataSetID = new DataSetID(Convert.ToInt64(idCmd.Execute(tg.Trans)));
                     m_OldNewDataSetIDPairs.Add(DataSetDef.m_DataSetID, NewDataSetID);
 
-                    // DL is 28, set its Resolution to 1.
-                    if (DataSetDef.m_DataTypeID == 28)
+                    // Sample event data sets get a Resolution of 1.
+                    if (DataSetDef.m_DataTypeID == (long)ENUM_DATA_TYPE.SAMPLE_EVENT)
                     {
                         destination_database_.Cache.Invalidate_DataSets();
                         destination_database_.CreateSQLCommand("UPDATE tblDataSets SET Resolution = 1" +
@@ -394,7 +394,7 @@ namespace DatabaseConversion7to8
                     {
                         // Unlike the other steps, a cancel here stops reading, but the rows read
                         // so far are still written below.
-                        if (m_Cancel || m_Cancel)
+                        if (m_Cancel)
                             break;
 
                         DescriptionStruct Desc = new DescriptionStruct();

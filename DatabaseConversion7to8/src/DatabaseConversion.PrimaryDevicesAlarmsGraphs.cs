@@ -50,7 +50,7 @@ namespace DatabaseConversion7to8
 					}
 				}
 
-				List<CPrimaryDeviceDataEx> PrimaryDevices_V11 = new List<CPrimaryDeviceDataEx>();
+				List<CPrimaryDeviceDataEx> ConvertedPrimaryDevices = new List<CPrimaryDeviceDataEx>();
 
 				CPrimaryDevices PrimaryDevices_V7 = new CPrimaryDevices(source_database_);
 
@@ -85,21 +85,21 @@ namespace DatabaseConversion7to8
 					// The record is rewritten in place with the new SysProc ID, so the list holds
 					// only destination-ready records.
 					Neu_CPrimaryDeviceDataEx.m_nSysProcID = m_OldNewSysProcIDPairs[Neu_CPrimaryDeviceDataEx.m_nSysProcID];
-					PrimaryDevices_V11.Add(Neu_CPrimaryDeviceDataEx);
+					ConvertedPrimaryDevices.Add(Neu_CPrimaryDeviceDataEx);
 				}
 
 				int i = 1;
 
 				CPrimaryDevices PrimaryDevices_V8 = new CPrimaryDevices(destination_database_);
 
-				foreach (CPrimaryDeviceDataEx Neu_CPrimaryDeviceDataEx in PrimaryDevices_V11)
+				foreach (CPrimaryDeviceDataEx Neu_CPrimaryDeviceDataEx in ConvertedPrimaryDevices)
 				{
 					if (m_Cancel == true)
 					{
 						break;
 					}
 
-					UpdateStatusCtrl("Populating tblPrimaryDevices - " + Convert.ToString(i++) + "/" + Convert.ToString(PrimaryDevices_V11.Count));
+					UpdateStatusCtrl("Populating tblPrimaryDevices - " + Convert.ToString(i++) + "/" + Convert.ToString(ConvertedPrimaryDevices.Count));
 
 					// The %column% and %% markers are filled in by CreateIdentityCommand for the
 					// identity key. Execute returns the new key.
@@ -295,9 +295,9 @@ namespace DatabaseConversion7to8
 
 					// The new set ID is taken from the identity command and paired with the source
 					// set ID.
-					long Neu_nDataPointsDetailsID = Convert.ToInt64(IdentityCommand.Execute(tg.Trans));
+					long Neu_nDataPointsSetID = Convert.ToInt64(IdentityCommand.Execute(tg.Trans));
 
-					m_OldNewDataPointsSetsIDPairs.Add(Neu_DataPointsSetDef.m_nDataPointsSetID, Neu_nDataPointsDetailsID);
+					m_OldNewDataPointsSetsIDPairs.Add(Neu_DataPointsSetDef.m_nDataPointsSetID, Neu_nDataPointsSetID);
 				}
 			}
 			catch (Exception e)

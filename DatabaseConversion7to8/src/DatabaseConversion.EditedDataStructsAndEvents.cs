@@ -498,13 +498,13 @@ namespace DatabaseConversion7to8
 
         private double Convert_cf_to_m3(double cubicfeet)
         {
-            return cubicfeet * CF_PER_M3;
+            return cubicfeet * M3_PER_CF;
         }
 
 
         private double Convert_ft_to_m(double feet)
         {
-            return feet * FT_PER_M;
+            return feet * M_PER_FT;
         }
         #endregion
 

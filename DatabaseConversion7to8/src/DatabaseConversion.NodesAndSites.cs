@@ -200,8 +200,7 @@ namespace DatabaseConversion7to8
 
                     UpdateStatusCtrl( "Populating Nodes - " + Convert.ToString( i + 1 ) + "/" + Convert.ToString( orderedNodes.Count ) );
 
-                    IDatabaseConnection c = destination_database_;
-                    IIdentityCommand dest_sql = c.CreateIdentityCommand( "INSERT INTO Nodes (%ID%, Name, Sequence," +
+                    IIdentityCommand dest_sql = destination_database_.CreateIdentityCommand( "INSERT INTO Nodes (%ID%, Name, Sequence," +
                         " NodeIsPermanent, Type, Pointer, ParentID)" +
                         " VALUES (%%, NULL, " + sNodeSequence + ", " + destination_database_.FormatBoolean( bNodeIsPermanent ) +
                         ", " + Convert.ToInt32( ( int )node.m_eNodeType ) + ", " + idPointer + ", " + newParentID + ")" );
@@ -212,8 +211,7 @@ namespace DatabaseConversion7to8
 
                     // Now update the name...
                     string paramName = destination_database_.FormatParameter( "stringparam" );
-                    c = destination_database_;
-                    ISQLCommand update_sql = c.CreateSQLCommand( "UPDATE Nodes SET Name = " + paramName + " WHERE ID =" + node.m_nID );
+                    ISQLCommand update_sql = destination_database_.CreateSQLCommand( "UPDATE Nodes SET Name = " + paramName + " WHERE ID =" + node.m_nID );
                     update_sql.AddString( paramName, strNodeName );
                     update_sql.ExecuteNonQuery( tg.Trans );
 
@@ -263,8 +261,7 @@ namespace DatabaseConversion7to8
                         "SELECT ID FROM Nodes WHERE Type = " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_SITE ) +
                         " AND Pointer = " + unitSiteID ).ExecuteScalar( tg.Trans ) );
 
-                    IDatabaseConnection c = destination_database_;
-                    IIdentityCommand dest_sql = c.CreateIdentityCommand( "INSERT INTO Nodes (%ID%, Name, Sequence," +
+                    IIdentityCommand dest_sql = destination_database_.CreateIdentityCommand( "INSERT INTO Nodes (%ID%, Name, Sequence," +
                         " NodeIsPermanent, Type, Pointer, ParentID)" +
                         " VALUES (%%, NULL, " + 1 + ", " + destination_database_.FormatBoolean( false ) +
                         ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DEVICE ) + ", " + newDeviceID +
@@ -330,8 +327,7 @@ namespace DatabaseConversion7to8
                     {
                         if( m_Cancel ) break;
 
-                        // Graph node type is 5
-                        if( 5 == Convert.ToInt32( reader["Type"] ) ) graphNodeIDList.Add( new GraphID( Convert.ToInt32( reader["id"] ) ) );
+                        if( Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_GRAPH ) == Convert.ToInt32( reader["Type"] ) ) graphNodeIDList.Add( new GraphID( Convert.ToInt32( reader["id"] ) ) );
                     }
                 }
 
@@ -414,8 +410,7 @@ namespace DatabaseConversion7to8
 
                     ++sequence;
 
-                    IDatabaseConnection c = destination_database_;
-                    IIdentityCommand new_id_sql = c.CreateIdentityCommand(
+                    IIdentityCommand new_id_sql = destination_database_.CreateIdentityCommand(
                         "INSERT INTO Nodes (%ID%, Name, Sequence, NodeIsPermanent, Type, Pointer, ParentID)" +
                         " VALUES (%%, NULL, " + sequence + ", " + destination_database_.FormatBoolean( false ) +
                         ", " + Convert.ToInt32( ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET ) +

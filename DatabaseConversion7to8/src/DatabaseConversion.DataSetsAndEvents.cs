@@ -373,11 +373,11 @@ namespace DatabaseConversion7to8
 
                     ExtendedInfoID extendedInfoID = new ExtendedInfoID(-1);
 
-                    // Data type 28 is treated as an event. Its reading is rounded to an Int32 with
+                    // Sample events are treated as events. The reading is rounded to an Int32 with
                     // Convert.ToInt32, which rounds halves to even (2.5 becomes 2), and is then
                     // stored as 4 bytes in the machine's byte order. The ID returned for that blob
                     // is written into the Data row.
-                    if (tmp.dataType == 28) //event type means there is extended event reason text
+                    if (tmp.dataType == (long)ENUM_DATA_TYPE.SAMPLE_EVENT) //event type means there is extended event reason text
                     {
                         tmp.extendedInfoType = ExtendedDataInfoType.EVENT;
                         //Convert reading to int; turn it into 4 bytes.  Write those 4 bytes byte[] as the extended info and take the ID it returns and use it in the insert below.
@@ -432,8 +432,7 @@ namespace DatabaseConversion7to8
                         ((numRemaining < 100 && numRemaining > 10) && (((i + 1) % 10) == 0)) ||
                         (numRemaining < 10))
                     {
-                        string CurrenProgress = Convert.ToString(i + 1) + "/" + Convert.ToString(DataList.Count);
-                        UpdateRecordCtrl(CurrenProgress);
+                        UpdateRecordCtrl(Convert.ToString(i + 1) + "/" + Convert.ToString(DataList.Count));
                     }
                 }
                 // WriteFailed can only be set inside the loop, so DataList has at least one
@@ -499,8 +498,7 @@ namespace DatabaseConversion7to8
                         ((numRemaining < 100 && numRemaining > 10) && (((i + 1) % 10) == 0)) ||
                         (numRemaining < 10))
                     {
-                        string CurrenProgress = Convert.ToString(i + 1) + "/" + Convert.ToString(DataList.Count);
-                        UpdateRecordCtrl(CurrenProgress);
+                        UpdateRecordCtrl(Convert.ToString(i + 1) + "/" + Convert.ToString(DataList.Count));
                     }
                 }
             }

@@ -34,7 +34,7 @@ namespace DatabaseConversion7to8
                 Dictionary<GenericQuantityID, GenericQuantityID> gqKVPairs = new Dictionary<GenericQuantityID, GenericQuantityID>();
                 for (int index = 13; index <= 18; ++index)
                     gqKVPairs.Add(new GenericQuantityID(index), new GenericQuantityID(index + 4));
-                List<CGenericQuanDataEx> cgenericQuanDataExList1 = new List<CGenericQuanDataEx>();
+                List<CGenericQuanDataEx> srcGenericQuanList = new List<CGenericQuanDataEx>();
                 ISQLCommand genericQuantitiesCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblGenericQuantities");
                 using (IDataReader dataReader = genericQuantitiesCommand.ExecuteReader(null))
                 {
@@ -53,7 +53,7 @@ namespace DatabaseConversion7to8
                             if (this.source_database_.DatabaseType == DatabaseType.SQLServer && gqKVPairs.ContainsKey(cgenericQuanDataEx.m_nGenericQuantityID))
                                 cgenericQuanDataEx.m_nGenericQuantityID = gqKVPairs[cgenericQuanDataEx.m_nGenericQuantityID];
                             cgenericQuanDataEx.m_strDescription = Convert.ToString(dataReader["sDescription"]);
-                            cgenericQuanDataExList1.Add(cgenericQuanDataEx);
+                            srcGenericQuanList.Add(cgenericQuanDataEx);
                         }
                     }
                     catch (Exception ex)
@@ -62,10 +62,10 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading source tblGenericQuantities.");
                     }
                 }
-                List<CGenericQuanDataEx> cgenericQuanDataExList2 = new List<CGenericQuanDataEx>();
-                foreach (CGenericQuanDataEx cgenericQuanDataEx1 in cgenericQuanDataExList1)
+                List<CGenericQuanDataEx> unmatchedGenericQuanList = new List<CGenericQuanDataEx>();
+                foreach (CGenericQuanDataEx srcGenericQuan in srcGenericQuanList)
                 {
-                    string str = cgenericQuanDataEx1.m_strDescription;
+                    string str = srcGenericQuan.m_strDescription;
                     try
                     {
                         // A source description of "ATU" is matched against the destination's "NTU"
@@ -78,16 +78,16 @@ namespace DatabaseConversion7to8
                         {
                             if (dataReader.Read())
                             {
-                                CGenericQuanDataEx cgenericQuanDataEx2 = default(CGenericQuanDataEx);
-                                cgenericQuanDataEx2.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
-                                cgenericQuanDataEx2.m_strDescription = str;
+                                CGenericQuanDataEx destGenericQuan = default(CGenericQuanDataEx);
+                                destGenericQuan.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
+                                destGenericQuan.m_strDescription = str;
                                 // Dictionary.Add throws on a duplicate key. Two source rows with
                                 // the same ID (possible after the SQL Server remap) would abort
                                 // the whole conversion.
-                                this.m_OldNewGenericQuantityIDPairs.Add(cgenericQuanDataEx1.m_nGenericQuantityID, cgenericQuanDataEx2.m_nGenericQuantityID);
+                                this.m_OldNewGenericQuantityIDPairs.Add(srcGenericQuan.m_nGenericQuantityID, destGenericQuan.m_nGenericQuantityID);
                             }
                             else
-                                cgenericQuanDataExList2.Add(cgenericQuanDataEx1);
+                                unmatchedGenericQuanList.Add(srcGenericQuan);
                         }
                     }
                     catch (Exception ex)
@@ -96,8 +96,8 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading destination tblGenericQuantities - " + str);
                     }
                 }
-                List<CDataUnitDataEx> cdataUnitDataExList1 = new List<CDataUnitDataEx>();
-                string abbrUnitsName1;
+                List<CDataUnitDataEx> srcDataUnitList = new List<CDataUnitDataEx>();
+                string srcAbbrUnitsName;
                 ISQLCommand dataUnitsCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblDataUnits");
                 using (IDataReader dataReader = dataUnitsCommand.ExecuteReader(null))
                 {
@@ -112,7 +112,7 @@ namespace DatabaseConversion7to8
                             cdataUnitDataEx.m_strUnitsName = Convert.ToString(dataReader["sUnitsName"]);
                             cdataUnitDataEx.m_strAbbrUnitsName = Convert.ToString(dataReader["sAbbrUnitsName"]);
                             cdataUnitDataEx.m_dStdUnitMultiplier = Convert.ToDouble(dataReader["dStdUnitMultiplier"]);
-                            cdataUnitDataExList1.Add(cdataUnitDataEx);
+                            srcDataUnitList.Add(cdataUnitDataEx);
                         }
                     }
                     catch
@@ -122,11 +122,11 @@ namespace DatabaseConversion7to8
                 }
                 // Collects quantities that match neither by description nor by unit abbreviation;
                 // these are inserted as new destination rows.
-                Dictionary<GenericQuantityID, string> dictionary = new Dictionary<GenericQuantityID, string>();
-                foreach (CGenericQuanDataEx cgenericQuanDataEx in cgenericQuanDataExList2)
+                Dictionary<GenericQuantityID, string> newGenericQuantities = new Dictionary<GenericQuantityID, string>();
+                foreach (CGenericQuanDataEx cgenericQuanDataEx in unmatchedGenericQuanList)
                 {
                     bool flag = false;
-                    foreach (CDataUnitDataEx cdataUnitDataEx in cdataUnitDataExList1)
+                    foreach (CDataUnitDataEx cdataUnitDataEx in srcDataUnitList)
                     {
                         if (cdataUnitDataEx.m_nGenericQuantityID == cgenericQuanDataEx.m_nGenericQuantityID)
                         {
@@ -136,9 +136,9 @@ namespace DatabaseConversion7to8
                                 // Takes whichever source unit the scalar query returns first for
                                 // this quantity, not necessarily the unit in the current loop
                                 // iteration.
-                                ISQLCommand cmd1 = this.source_database_.CreateSQLCommand("SELECT sAbbrUnitsName FROM tblDataUnits WHERE uilGenericQuantityID = " + (object)cdataUnitDataEx.m_nGenericQuantityID);
-                                abbrUnitsName1 = Convert.ToString(cmd1.ExecuteScalar(null));
-                                ISQLCommand cmd2 = this.destination_database_.CreateSQLCommand("SELECT uilGenericQuantityID FROM tblDataUnits WHERE sAbbrUnitsName = '" + EscapeSqlLiteral(abbrUnitsName1) + "'");
+                                ISQLCommand cmd1 = this.source_database_.CreateSQLCommand("SELECT sAbbrUnitsName FROM tblDataUnits WHERE uilGenericQuantityID = " + cdataUnitDataEx.m_nGenericQuantityID);
+                                srcAbbrUnitsName = Convert.ToString(cmd1.ExecuteScalar(null));
+                                ISQLCommand cmd2 = this.destination_database_.CreateSQLCommand("SELECT uilGenericQuantityID FROM tblDataUnits WHERE sAbbrUnitsName = '" + EscapeSqlLiteral(srcAbbrUnitsName) + "'");
                                 using (IDataReader dataReader = cmd2.ExecuteReader(tg.Trans))
                                 {
                                     if (dataReader.Read())
@@ -152,7 +152,7 @@ namespace DatabaseConversion7to8
                                     }
                                     else
                                     {
-                                        dictionary.Add(cgenericQuanDataEx.m_nGenericQuantityID, cgenericQuanDataEx.m_strDescription);
+                                        newGenericQuantities.Add(cgenericQuanDataEx.m_nGenericQuantityID, cgenericQuanDataEx.m_strDescription);
                                         break;
                                     }
                                 }
@@ -160,21 +160,21 @@ namespace DatabaseConversion7to8
                             catch (Exception ex)
                             {
                                 Utility.Logger.LogDebug(ex);
-                                throw new Exception("Failure while reading destination tblDataUnits.  ID: " + (object)cdataUnitDataEx.m_nGenericQuantityID);
+                                throw new Exception("Failure while reading destination tblDataUnits.  ID: " + cdataUnitDataEx.m_nGenericQuantityID);
                             }
                         }
                     }
                     // A quantity with no source data units at all is also inserted as new.
                     if (!flag)
-                        dictionary.Add(cgenericQuanDataEx.m_nGenericQuantityID, cgenericQuanDataEx.m_strDescription);
+                        newGenericQuantities.Add(cgenericQuanDataEx.m_nGenericQuantityID, cgenericQuanDataEx.m_strDescription);
                 }
-                foreach (GenericQuantityID key in dictionary.Keys)
+                foreach (GenericQuantityID key in newGenericQuantities.Keys)
                 {
                     try
                     {
                         // %uilGenericQuantityID% and %% are placeholders for the identity column
                         // handled by the identity command; Execute returns the generated ID.
-                        IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblGenericQuantities (%uilGenericQuantityID%, sDescription) VALUES (%%, '" + EscapeSqlLiteral(dictionary[key]) + "')");
+                        IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblGenericQuantities (%uilGenericQuantityID%, sDescription) VALUES (%%, '" + EscapeSqlLiteral(newGenericQuantities[key]) + "')");
                         GenericQuantityID genericQuantityId = new GenericQuantityID(Convert.ToInt64(identityCommand.Execute(tg.Trans)));
                         this.m_OldNewGenericQuantityIDPairs.Add(key, genericQuantityId);
                     }
@@ -186,14 +186,14 @@ namespace DatabaseConversion7to8
                 }
                 // Keeps only units whose abbreviation is absent from the destination. Units
                 // already present are not added to the data unit ID map.
-                List<CDataUnitDataEx> cdataUnitDataExList2 = new List<CDataUnitDataEx>();
-                foreach (CDataUnitDataEx cdataUnitDataEx in cdataUnitDataExList1)
+                List<CDataUnitDataEx> newDataUnitList = new List<CDataUnitDataEx>();
+                foreach (CDataUnitDataEx cdataUnitDataEx in srcDataUnitList)
                 {
                     try
                     {
                         ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT COUNT(*) FROM tblDataUnits WHERE sAbbrUnitsName = '" + EscapeSqlLiteral(cdataUnitDataEx.m_strAbbrUnitsName) + "'");
                         if (Convert.ToInt32(isqlCommand.ExecuteScalar(tg.Trans)) == 0)
-                            cdataUnitDataExList2.Add(cdataUnitDataEx);
+                            newDataUnitList.Add(cdataUnitDataEx);
                     }
                     catch (Exception ex)
                     {
@@ -201,7 +201,7 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading from destination tblDataUnits - " + cdataUnitDataEx.m_strAbbrUnitsName);
                     }
                 }
-                foreach (CDataUnitDataEx cdataUnitDataEx in cdataUnitDataExList2)
+                foreach (CDataUnitDataEx cdataUnitDataEx in newDataUnitList)
                 {
                     try
                     {
@@ -212,7 +212,7 @@ namespace DatabaseConversion7to8
                             GenericQuantityID newGenericQuantityId = this.m_OldNewGenericQuantityIDPairs[cdataUnitDataEx.m_nGenericQuantityID];
                             // m_dStdUnitOffset and m_bIsPermanent were never read from the source,
                             // so they keep their default values: 0 and false.
-                            IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblDataUnits (%uilDataUnitID%, uilGenericQuantityID, bStandard, sUnitsName, sAbbrUnitsName, dStdUnitMultiplier, dStdUnitOffset, IsPermanent) VALUES (%%, " + (object)newGenericQuantityId + ", " + this.destination_database_.FormatBoolean(cdataUnitDataEx.m_bStandard) + ", '" + EscapeSqlLiteral(cdataUnitDataEx.m_strUnitsName) + "', '" + EscapeSqlLiteral(cdataUnitDataEx.m_strAbbrUnitsName) + "', " + this.destination_database_.FormatDouble(cdataUnitDataEx.m_dStdUnitMultiplier) + ", " + this.destination_database_.FormatDouble(cdataUnitDataEx.m_dStdUnitOffset) + ", " + this.destination_database_.FormatBoolean(cdataUnitDataEx.m_bIsPermanent) + ")");
+                            IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblDataUnits (%uilDataUnitID%, uilGenericQuantityID, bStandard, sUnitsName, sAbbrUnitsName, dStdUnitMultiplier, dStdUnitOffset, IsPermanent) VALUES (%%, " + newGenericQuantityId + ", " + this.destination_database_.FormatBoolean(cdataUnitDataEx.m_bStandard) + ", '" + EscapeSqlLiteral(cdataUnitDataEx.m_strUnitsName) + "', '" + EscapeSqlLiteral(cdataUnitDataEx.m_strAbbrUnitsName) + "', " + this.destination_database_.FormatDouble(cdataUnitDataEx.m_dStdUnitMultiplier) + ", " + this.destination_database_.FormatDouble(cdataUnitDataEx.m_dStdUnitOffset) + ", " + this.destination_database_.FormatBoolean(cdataUnitDataEx.m_bIsPermanent) + ")");
                             DataUnitID dataUnitId = new DataUnitID(Convert.ToInt64(identityCommand.Execute(tg.Trans)));
                             this.m_OldNewDataUnitIDPairs.Add(cdataUnitDataEx.m_nDataUnitID, dataUnitId);
                             // The cache is invalidated after every insert so that later lookups
@@ -229,44 +229,44 @@ namespace DatabaseConversion7to8
                 // ExecuteScalar returns null when the label is missing, and Convert.ToInt64(null)
                 // gives 0. The "> 0" checks below rely on this to skip absent types.
                 ISQLCommand percentCommand = this.source_database_.CreateSQLCommand("SELECT uiwDataTypeID FROM tblDataTypes WHERE sDataLabel = 'Percent'");
-                DataTypeID dataTypeId1 = new DataTypeID(Convert.ToInt64(percentCommand.ExecuteScalar(null)));
+                DataTypeID percentTypeID = new DataTypeID(Convert.ToInt64(percentCommand.ExecuteScalar(null)));
                 ISQLCommand wirelessSignalCommand = this.source_database_.CreateSQLCommand("SELECT uiwDataTypeID FROM tblDataTypes WHERE sDataLabel = 'Wireless Signal'");
-                DataTypeID dataTypeId2 = new DataTypeID(Convert.ToInt64(wirelessSignalCommand.ExecuteScalar(null)));
+                DataTypeID wirelessSignalTypeID = new DataTypeID(Convert.ToInt64(wirelessSignalCommand.ExecuteScalar(null)));
                 ISQLCommand velocitySignalCommand = this.source_database_.CreateSQLCommand("SELECT uiwDataTypeID FROM tblDataTypes WHERE sDataLabel = 'Velocity Signal'");
-                DataTypeID dataTypeId3 = new DataTypeID(Convert.ToInt64(velocitySignalCommand.ExecuteScalar(null)));
+                DataTypeID velocitySignalTypeID = new DataTypeID(Convert.ToInt64(velocitySignalCommand.ExecuteScalar(null)));
                 ISQLCommand velocitySpectrumCommand = this.source_database_.CreateSQLCommand("SELECT uiwDataTypeID FROM tblDataTypes WHERE sDataLabel = 'Velocity Spectrum'");
-                DataTypeID dataTypeId4 = new DataTypeID(Convert.ToInt64(velocitySpectrumCommand.ExecuteScalar(null)));
+                DataTypeID velocitySpectrumTypeID = new DataTypeID(Convert.ToInt64(velocitySpectrumCommand.ExecuteScalar(null)));
                 ISQLCommand velSpectrumRatioCommand = this.source_database_.CreateSQLCommand("SELECT uiwDataTypeID FROM tblDataTypes WHERE sDataLabel = 'Vel Spectrum Ratio'");
-                DataTypeID dataTypeId5 = new DataTypeID(Convert.ToInt64(velSpectrumRatioCommand.ExecuteScalar(null)));
+                DataTypeID velSpectrumRatioTypeID = new DataTypeID(Convert.ToInt64(velSpectrumRatioCommand.ExecuteScalar(null)));
                 ISQLCommand analogPercentCommand = this.destination_database_.CreateSQLCommand("SELECT ID FROM DataTypes WHERE DataLabel = 'Analog Percent'");
-                DataTypeID key1 = new DataTypeID(Convert.ToInt64(analogPercentCommand.ExecuteScalar(tg.Trans)));
+                DataTypeID analogPercentTypeID = new DataTypeID(Convert.ToInt64(analogPercentCommand.ExecuteScalar(tg.Trans)));
                 ISQLCommand destinationPercentCommand = this.destination_database_.CreateSQLCommand("SELECT ID FROM DataTypes WHERE DataLabel = 'Percent'");
                 new DataTypeID(Convert.ToInt64(destinationPercentCommand.ExecuteScalar(tg.Trans)));
                 // All five source types (percent, wireless signal and the three velocity types)
                 // fold into the destination "Analog Percent" type, but only if that type exists.
                 // Each group shares one info object, so a later edit to one entry shows up in all
                 // the others in that group.
-                if (key1 > 0L)
+                if (analogPercentTypeID > 0L)
                 {
                     DatabaseConversion.DataTypeConversionInfo typeConversionInfo = new DatabaseConversion.DataTypeConversionInfo();
-                    typeConversionInfo.NewDataType = key1;
-                    if (dataTypeId1 > 0L)
-                        this.m_DataTypeConsolidationMap.Add(dataTypeId1, typeConversionInfo);
-                    if (dataTypeId2 > 0L)
-                        this.m_DataTypeConsolidationMap.Add(dataTypeId2, typeConversionInfo);
+                    typeConversionInfo.NewDataType = analogPercentTypeID;
+                    if (percentTypeID > 0L)
+                        this.m_DataTypeConsolidationMap.Add(percentTypeID, typeConversionInfo);
+                    if (wirelessSignalTypeID > 0L)
+                        this.m_DataTypeConsolidationMap.Add(wirelessSignalTypeID, typeConversionInfo);
                 }
-                if (key1 > 0L)
+                if (analogPercentTypeID > 0L)
                 {
                     DatabaseConversion.DataTypeConversionInfo typeConversionInfo = new DatabaseConversion.DataTypeConversionInfo();
-                    typeConversionInfo.NewDataType = key1;
-                    if (dataTypeId3 > 0L)
-                        this.m_DataTypeConsolidationMap.Add(dataTypeId3, typeConversionInfo);
-                    if (dataTypeId4 > 0L)
-                        this.m_DataTypeConsolidationMap.Add(dataTypeId4, typeConversionInfo);
-                    if (dataTypeId5 > 0L)
-                        this.m_DataTypeConsolidationMap.Add(dataTypeId5, typeConversionInfo);
+                    typeConversionInfo.NewDataType = analogPercentTypeID;
+                    if (velocitySignalTypeID > 0L)
+                        this.m_DataTypeConsolidationMap.Add(velocitySignalTypeID, typeConversionInfo);
+                    if (velocitySpectrumTypeID > 0L)
+                        this.m_DataTypeConsolidationMap.Add(velocitySpectrumTypeID, typeConversionInfo);
+                    if (velSpectrumRatioTypeID > 0L)
+                        this.m_DataTypeConsolidationMap.Add(velSpectrumRatioTypeID, typeConversionInfo);
                 }
-                List<List<DataTypeDef>> list1 = new List<List<DataTypeDef>>();
+                List<List<DataTypeDef>> srcDataTypeListList = new List<List<DataTypeDef>>();
                 ISQLCommand dataTypesCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblDataTypes");
                 using (IDataReader dataReader = dataTypesCommand.ExecuteReader(null))
                 {
@@ -278,7 +278,7 @@ namespace DatabaseConversion7to8
                             dataTypeDef.id = new DataTypeID(Convert.ToInt64(dataReader["uiwDataTypeID"]));
                             // The five consolidated types are excluded here so they are not mapped
                             // a second time; Add would throw on the duplicate key.
-                            if (!(dataTypeDef.id == dataTypeId1) && !(dataTypeDef.id == dataTypeId2) && (!(dataTypeDef.id == dataTypeId3) && !(dataTypeDef.id == dataTypeId4)) && !(dataTypeDef.id == dataTypeId5))
+                            if (!(dataTypeDef.id == percentTypeID) && !(dataTypeDef.id == wirelessSignalTypeID) && (!(dataTypeDef.id == velocitySignalTypeID) && !(dataTypeDef.id == velocitySpectrumTypeID)) && !(dataTypeDef.id == velSpectrumRatioTypeID))
                             {
                                 dataTypeDef.elnonoQuantityID_ = new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"]));
                                 dataTypeDef.dataLabel = Convert.ToString(dataReader["sDataLabel"]);
@@ -287,11 +287,11 @@ namespace DatabaseConversion7to8
                                 bool flag = true;
                                 // Groups source types by Elnono quantity. Each inner list is
                                 // never empty, so index 0 is always safe to read.
-                                for (int index = 0; index < list1.Count; ++index)
+                                for (int index = 0; index < srcDataTypeListList.Count; ++index)
                                 {
-                                    if (list1[index][0].elnonoQuantityID_ == dataTypeDef.elnonoQuantityID_)
+                                    if (srcDataTypeListList[index][0].elnonoQuantityID_ == dataTypeDef.elnonoQuantityID_)
                                     {
-                                        list1[index].Add(dataTypeDef);
+                                        srcDataTypeListList[index].Add(dataTypeDef);
                                         flag = false;
                                         break;
                                     }
@@ -300,7 +300,7 @@ namespace DatabaseConversion7to8
                                 {
                                     List<DataTypeDef> dataTypeDefList = new List<DataTypeDef>();
                                     dataTypeDefList.Add(dataTypeDef);
-                                    list1.Add(dataTypeDefList);
+                                    srcDataTypeListList.Add(dataTypeDefList);
                                 }
                             }
                         }
@@ -311,38 +311,38 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading from source tblDataTypes.");
                     }
                 }
-                List<DataTypeDef> dataTypeDefList1 = new List<DataTypeDef>();
-                for (int index = 0; index < list1.Count; ++index)
+                List<DataTypeDef> singleDataTypeDefs = new List<DataTypeDef>();
+                for (int index = 0; index < srcDataTypeListList.Count; ++index)
                 {
                     try
                     {
                         // A type that is alone in its quantity is mapped by label only. A missing
                         // destination label gives NewDataType 0, which the final pass treats as
                         // "to be identified".
-                        if (list1[index].Count == 1)
+                        if (srcDataTypeListList[index].Count == 1)
                         {
                             DatabaseConversion.DataTypeConversionInfo typeConversionInfo = new DatabaseConversion.DataTypeConversionInfo();
-                            ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT ID FROM DataTypes WHERE DataLabel = '" + EscapeSqlLiteral(list1[index][0].dataLabel) + "'");
+                            ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT ID FROM DataTypes WHERE DataLabel = '" + EscapeSqlLiteral(srcDataTypeListList[index][0].dataLabel) + "'");
                             typeConversionInfo.NewDataType = new DataTypeID(Convert.ToInt64(isqlCommand.ExecuteScalar(tg.Trans)));
-                            this.m_DataTypeConsolidationMap.Add(list1[index][0].id, typeConversionInfo);
-                            dataTypeDefList1.Add(list1[index][0]);
-                            list1[index].Clear();
+                            this.m_DataTypeConsolidationMap.Add(srcDataTypeListList[index][0].id, typeConversionInfo);
+                            singleDataTypeDefs.Add(srcDataTypeListList[index][0]);
+                            srcDataTypeListList[index].Clear();
                         }
                     }
                     catch (Exception ex)
                     {
                         Utility.Logger.LogDebug(ex);
-                        throw new Exception("Failure while reading from destination DataTypes - " + list1[index][0].dataLabel);
+                        throw new Exception("Failure while reading from destination DataTypes - " + srcDataTypeListList[index][0].dataLabel);
                     }
                 }
                 // Iterates backwards so that removing an emptied group does not shift the indices
                 // still to be visited.
-                for (int index = list1.Count - 1; index >= 0; --index)
+                for (int index = srcDataTypeListList.Count - 1; index >= 0; --index)
                 {
                     try
                     {
-                        if (list1[index].Count == 0)
-                            list1.Remove(list1[index]);
+                        if (srcDataTypeListList[index].Count == 0)
+                            srcDataTypeListList.Remove(srcDataTypeListList[index]);
                     }
                     catch (Exception ex)
                     {
@@ -353,11 +353,11 @@ namespace DatabaseConversion7to8
                 // In each shared-quantity group, the first member whose label exists in the
                 // destination becomes the anchor. The remaining members map onto the same
                 // destination type via a unit conversion.
-                foreach (List<DataTypeDef> list2 in list1)
+                foreach (List<DataTypeDef> dataTypeGroup in srcDataTypeListList)
                 {
-                    DataTypeID dataTypeId6 = new DataTypeID(-1);
-                    DataTypeID dataTypeId7 = new DataTypeID(-1);
-                    foreach (DataTypeDef dataTypeDef in list2)
+                    DataTypeID anchorNewTypeID = new DataTypeID(-1);
+                    DataTypeID anchorOldTypeID = new DataTypeID(-1);
+                    foreach (DataTypeDef dataTypeDef in dataTypeGroup)
                     {
                         try
                         {
@@ -365,13 +365,13 @@ namespace DatabaseConversion7to8
                             if (Convert.ToInt64(isqlCommand.ExecuteScalar(tg.Trans)) > 0L)
                             {
                                 ISQLCommand isqlCommand2 = this.destination_database_.CreateSQLCommand("SELECT ID FROM DataTypes WHERE DataLabel = '" + EscapeSqlLiteral(dataTypeDef.dataLabel) + "'");
-                                DataTypeID dataTypeId8 = new DataTypeID(Convert.ToInt64(isqlCommand2.ExecuteScalar(tg.Trans)));
-                                if (dataTypeId8 > 0L)
+                                DataTypeID destTypeID = new DataTypeID(Convert.ToInt64(isqlCommand2.ExecuteScalar(tg.Trans)));
+                                if (destTypeID > 0L)
                                 {
-                                    dataTypeId6 = dataTypeId8;
-                                    dataTypeId7 = dataTypeDef.id;
+                                    anchorNewTypeID = destTypeID;
+                                    anchorOldTypeID = dataTypeDef.id;
                                     DatabaseConversion.DataTypeConversionInfo typeConversionInfo = new DatabaseConversion.DataTypeConversionInfo();
-                                    typeConversionInfo.NewDataType = dataTypeId6;
+                                    typeConversionInfo.NewDataType = anchorNewTypeID;
                                     this.m_DataTypeConsolidationMap.Add(dataTypeDef.id, typeConversionInfo);
                                 }
                                 // The loop stops at the first label found, even if its ID is not
@@ -385,15 +385,15 @@ namespace DatabaseConversion7to8
                             throw new Exception("Failure while reading from destination DataTypes.");
                         }
                     }
-                    string abbrUnitsName2 = "";
-                    if (dataTypeId6 > 0L)
+                    string anchorAbbrUnitsName = "";
+                    if (anchorNewTypeID > 0L)
                     {
                         try
                         {
                             CDataUnitDataEx dataUnitData=default(CDataUnitDataEx);
                             CLookUps clookUps = new CLookUps(this.destination_database_);
-                            if (clookUps.FindStandardDataUnitOnDataTypeID((IDatabaseTransaction)tg.Trans, dataTypeId6, ref dataUnitData))
-                                abbrUnitsName2 = dataUnitData.m_strAbbrUnitsName;
+                            if (clookUps.FindStandardDataUnitOnDataTypeID(tg.Trans, anchorNewTypeID, ref dataUnitData))
+                                anchorAbbrUnitsName = dataUnitData.m_strAbbrUnitsName;
                         }
                         catch (Exception ex)
                         {
@@ -401,20 +401,20 @@ namespace DatabaseConversion7to8
                             throw new Exception("Failure from FindStandardDataUnitOnDataTypeID.");
                         }
                     }
-                    foreach (DataTypeDef dataTypeDef1 in list2)
+                    foreach (DataTypeDef dataTypeDef1 in dataTypeGroup)
                     {
                         DataTypeDef dataTypeDef2 = dataTypeDef1;
                         try
                         {
                             DatabaseConversion.DataTypeConversionInfo typeConversionInfo = new DatabaseConversion.DataTypeConversionInfo();
-                            if (dataTypeId6 > 0L)
+                            if (anchorNewTypeID > 0L)
                             {
                                 // The anchor was already added to the map above, so skipping it
                                 // here avoids a duplicate-key exception.
-                                if (dataTypeDef2.id == dataTypeId7)
+                                if (dataTypeDef2.id == anchorOldTypeID)
                                     continue;
                                 string str = "";
-                                ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + (object)dataTypeDef2.id.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + this.source_database_.FormatBoolean(true));
+                                ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT tblDataUnits.sAbbrUnitsName FROM tblDataTypes, tblElnonoQuantities, tblGenericQuantities,  tblDataUnits WHERE tblDataTypes.uiwDataTypeID = " + dataTypeDef2.id.value + " and tblDataTypes.uilElnonoQuantityID = tblElnonoQuantities.uilElnonoQuantityID and tblElnonoQuantities.uilGenericQuantityID = tblGenericQuantities.uilGenericQuantityID and tblGenericQuantities.uilGenericQuantityID = tblDataUnits.uilGenericQuantityID and tblDataUnits.bStandard = " + this.source_database_.FormatBoolean(true));
                                 using (IDataReader dataReader = isqlCommand.ExecuteReader(null))
                                 {
                                     // When problems are ignored and no row exists, the source unit
@@ -427,11 +427,11 @@ namespace DatabaseConversion7to8
                                     else
                                         str = dataReader.GetString(0).Trim();
                                 }
-                                typeConversionInfo.NewDataType = dataTypeId6;
+                                typeConversionInfo.NewDataType = anchorNewTypeID;
                                 // The member keeps the anchor type only if the units are equal or
                                 // a conversion between them can be registered. Otherwise it is
                                 // marked -1.
-                                if (str != abbrUnitsName2 && !new MDataType(this.destination_database_).bSetConversionType((IDatabaseTransaction)tg.Trans, dataTypeId6, str, abbrUnitsName2, ""))
+                                if (str != anchorAbbrUnitsName && !new MDataType(this.destination_database_).bSetConversionType(tg.Trans, anchorNewTypeID, str, anchorAbbrUnitsName, ""))
                                     typeConversionInfo.NewDataType = new DataTypeID(-1);
                             }
                             // Members of a group without an anchor are added with NewDataType 0,
@@ -448,13 +448,13 @@ namespace DatabaseConversion7to8
                 // Keeps only groups whose members use differing units labels; groups with uniform
                 // labels need no unit reconciliation below. An empty label is treated as "not yet
                 // seen", so it never counts as a difference.
-                for (int index = list1.Count - 1; index >= 0; --index)
+                for (int index = srcDataTypeListList.Count - 1; index >= 0; --index)
                 {
                     try
                     {
                         bool flag = false;
                         string str = "";
-                        foreach (DataTypeDef dataTypeDef in list1[index])
+                        foreach (DataTypeDef dataTypeDef in srcDataTypeListList[index])
                         {
                             if (str.CompareTo("") == 0)
                                 str = dataTypeDef.unitsLabel;
@@ -465,7 +465,7 @@ namespace DatabaseConversion7to8
                             }
                         }
                         if (!flag)
-                            list1.Remove(list1[index]);
+                            srcDataTypeListList.Remove(srcDataTypeListList[index]);
                     }
                     catch (Exception ex)
                     {
@@ -474,22 +474,22 @@ namespace DatabaseConversion7to8
                     }
                 }
                 // This list is filled but is not read anywhere in this method.
-                List<CElnonoQuanDataEx> cisoQuanDataExList1 = new List<CElnonoQuanDataEx>();
-                foreach (DataTypeDef dataTypeDef1 in dataTypeDefList1)
+                List<CElnonoQuanDataEx> srcElnonoQuanDataList = new List<CElnonoQuanDataEx>();
+                foreach (DataTypeDef dataTypeDef1 in singleDataTypeDefs)
                 {
                     try
                     {
-                        ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblElnonoQuantities where uilElnonoQuantityID = " + (object)dataTypeDef1.elnonoQuantityID_);
+                        ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblElnonoQuantities where uilElnonoQuantityID = " + dataTypeDef1.elnonoQuantityID_);
                         using (IDataReader dataReader = isqlCommand.ExecuteReader(null))
                         {
                             while (dataReader.Read() && !this.m_Cancel)
                             {
-                                CElnonoQuanDataEx cisoQuanDataEx = default(CElnonoQuanDataEx);
-                                cisoQuanDataEx.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
-                                cisoQuanDataEx.m_nElnonoQuantityID = dataTypeDef1.elnonoQuantityID_;
-                                cisoQuanDataEx.m_strAbbrDescription = Convert.ToString(dataReader["sAbbrDescription"]);
-                                cisoQuanDataEx.m_strDescription = Convert.ToString(dataReader["sDescription"]);
-                                cisoQuanDataExList1.Add(cisoQuanDataEx);
+                                CElnonoQuanDataEx elnonoQuanData = default(CElnonoQuanDataEx);
+                                elnonoQuanData.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
+                                elnonoQuanData.m_nElnonoQuantityID = dataTypeDef1.elnonoQuantityID_;
+                                elnonoQuanData.m_strAbbrDescription = Convert.ToString(dataReader["sAbbrDescription"]);
+                                elnonoQuanData.m_strDescription = Convert.ToString(dataReader["sDescription"]);
+                                srcElnonoQuanDataList.Add(elnonoQuanData);
                             }
                         }
                     }
@@ -499,8 +499,8 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while adding items to SrcElnonoQuanDataList.");
                     }
                 }
-                List<CElnonoQuanDataEx> cisoQuanDataExList2 = new List<CElnonoQuanDataEx>();
-                List<CElnonoQuanDataEx> cisoQuanDataExList3 = new List<CElnonoQuanDataEx>();
+                List<CElnonoQuanDataEx> unmatchedElnonoQuanList = new List<CElnonoQuanDataEx>();
+                List<CElnonoQuanDataEx> mappedElnonoQuanList = new List<CElnonoQuanDataEx>();
                 ISQLCommand elnonoQuantitiesCommand = this.source_database_.CreateSQLCommand("SELECT * FROM tblElnonoQuantities");
                 using (IDataReader dataReader = elnonoQuantitiesCommand.ExecuteReader(null))
                 {
@@ -508,18 +508,18 @@ namespace DatabaseConversion7to8
                     {
                         while (dataReader.Read())
                         {
-                            CElnonoQuanDataEx cisoQuanDataEx = default(CElnonoQuanDataEx);
-                            cisoQuanDataEx.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
+                            CElnonoQuanDataEx elnonoQuanData = default(CElnonoQuanDataEx);
+                            elnonoQuanData.m_nGenericQuantityID = new GenericQuantityID(Convert.ToInt64(dataReader["uilGenericQuantityID"]));
                             // Only Elnono quantities whose generic quantity got a destination ID
                             // are carried over. The stored generic ID is already the destination
                             // ID, ready for the insert below.
-                            if (this.m_OldNewGenericQuantityIDPairs.ContainsKey(cisoQuanDataEx.m_nGenericQuantityID))
+                            if (this.m_OldNewGenericQuantityIDPairs.ContainsKey(elnonoQuanData.m_nGenericQuantityID))
                             {
-                                cisoQuanDataEx.m_nGenericQuantityID = this.m_OldNewGenericQuantityIDPairs[cisoQuanDataEx.m_nGenericQuantityID];
-                                cisoQuanDataEx.m_nElnonoQuantityID = new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"]));
-                                cisoQuanDataEx.m_strDescription = Convert.ToString(dataReader["sDescription"]);
-                                cisoQuanDataEx.m_strAbbrDescription = Convert.ToString(dataReader["sAbbrDescription"]);
-                                cisoQuanDataExList3.Add(cisoQuanDataEx);
+                                elnonoQuanData.m_nGenericQuantityID = this.m_OldNewGenericQuantityIDPairs[elnonoQuanData.m_nGenericQuantityID];
+                                elnonoQuanData.m_nElnonoQuantityID = new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"]));
+                                elnonoQuanData.m_strDescription = Convert.ToString(dataReader["sDescription"]);
+                                elnonoQuanData.m_strAbbrDescription = Convert.ToString(dataReader["sAbbrDescription"]);
+                                mappedElnonoQuanList.Add(elnonoQuanData);
                             }
                         }
                     }
@@ -529,19 +529,19 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading from source tblElnonoQuantities.");
                     }
                 }
-                foreach (CElnonoQuanDataEx cisoQuanDataEx in cisoQuanDataExList3)
+                foreach (CElnonoQuanDataEx elnonoQuanData in mappedElnonoQuanList)
                 {
                     try
                     {
                         // Matches Elnono quantities by description alone; a duplicate old ID
                         // would make the Add throw.
-                        ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT uilElnonoQuantityID FROM tblElnonoQuantities WHERE sDescription = '" + EscapeSqlLiteral(cisoQuanDataEx.m_strDescription) + "'");
+                        ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT uilElnonoQuantityID FROM tblElnonoQuantities WHERE sDescription = '" + EscapeSqlLiteral(elnonoQuanData.m_strDescription) + "'");
                         using (IDataReader dataReader = isqlCommand.ExecuteReader(tg.Trans))
                         {
                             if (dataReader.Read())
-                                this.m_OldNewElnonoQuantityIDPairs.Add(cisoQuanDataEx.m_nElnonoQuantityID, new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"])));
+                                this.m_OldNewElnonoQuantityIDPairs.Add(elnonoQuanData.m_nElnonoQuantityID, new ElnonoQuantityID(Convert.ToInt64(dataReader["uilElnonoQuantityID"])));
                             else
-                                cisoQuanDataExList2.Add(cisoQuanDataEx);
+                                unmatchedElnonoQuanList.Add(elnonoQuanData);
                         }
                     }
                     catch (Exception ex)
@@ -550,16 +550,16 @@ namespace DatabaseConversion7to8
                         throw new Exception("Failure while reading from destination tblElnonoQuantities.");
                     }
                 }
-                foreach (CElnonoQuanDataEx cisoQuanDataEx in cisoQuanDataExList2)
+                foreach (CElnonoQuanDataEx elnonoQuanData in unmatchedElnonoQuanList)
                 {
                     try
                     {
                         // Invalidated before each insert so that the cache does not serve the
                         // table from before this loop started.
                         this.destination_database_.Cache.Invalidate_tblElnonoQuantities();
-                        IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblElnonoQuantities (%uilElnonoQuantityID%, uilGenericQuantityID, sDescription, sAbbrDescription) VALUES (%%, " + (object)cisoQuanDataEx.m_nGenericQuantityID + ", '" + EscapeSqlLiteral(cisoQuanDataEx.m_strDescription) + "', '" + EscapeSqlLiteral(cisoQuanDataEx.m_strAbbrDescription) + "')");
+                        IIdentityCommand identityCommand = this.destination_database_.CreateIdentityCommand("INSERT INTO tblElnonoQuantities (%uilElnonoQuantityID%, uilGenericQuantityID, sDescription, sAbbrDescription) VALUES (%%, " + elnonoQuanData.m_nGenericQuantityID + ", '" + EscapeSqlLiteral(elnonoQuanData.m_strDescription) + "', '" + EscapeSqlLiteral(elnonoQuanData.m_strAbbrDescription) + "')");
                         ElnonoQuantityID elnonoQuantityId = new ElnonoQuantityID(Convert.ToInt64(identityCommand.Execute(tg.Trans)));
-                        this.m_OldNewElnonoQuantityIDPairs.Add(cisoQuanDataEx.m_nElnonoQuantityID, elnonoQuantityId);
+                        this.m_OldNewElnonoQuantityIDPairs.Add(elnonoQuanData.m_nElnonoQuantityID, elnonoQuantityId);
                     }
                     catch (Exception ex)
                     {
@@ -569,11 +569,11 @@ namespace DatabaseConversion7to8
                 }
                 // For each mixed-unit group, finds the primary unit name of the unit group of the
                 // first member whose destination label resolves.
-                foreach (List<DataTypeDef> dataTypeDefList2 in list1)
+                foreach (List<DataTypeDef> mixedUnitGroup in srcDataTypeListList)
                 {
-                    int num = -1;
+                    int unitGroupID = -1;
                     string str = "";
-                    foreach (DataTypeDef dataTypeDef in dataTypeDefList2)
+                    foreach (DataTypeDef dataTypeDef in mixedUnitGroup)
                     {
                         string unitsLabel = "";
                         try
@@ -590,9 +590,9 @@ namespace DatabaseConversion7to8
                             Utility.Logger.LogDebug(ex);
                             throw new Exception("Failure while reading from destination DataTypes.");
                         }
-                        // num is reset for each member. After the loop it reflects only the member
-                        // that broke the loop, or the last member tried.
-                        num = -1;
+                        // unitGroupID is reset for each member. After the loop it reflects only the
+                        // member that broke the loop, or the last member tried.
+                        unitGroupID = -1;
                         if (unitsLabel.CompareTo("") != 0)
                         {
                             try
@@ -601,7 +601,7 @@ namespace DatabaseConversion7to8
                                 using (IDataReader dataReader = isqlCommand.ExecuteReader(tg.Trans))
                                 {
                                     if (dataReader.Read())
-                                        num = Convert.ToInt32(dataReader["GroupID"]);
+                                        unitGroupID = Convert.ToInt32(dataReader["GroupID"]);
                                 }
                             }
                             catch (Exception ex)
@@ -610,11 +610,11 @@ namespace DatabaseConversion7to8
                                 throw new Exception("Failure while reading from destination DataUnitNames.  UnitsLabel = " + unitsLabel);
                             }
                         }
-                        if (num >= 0)
+                        if (unitGroupID >= 0)
                         {
                             try
                             {
-                                ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT Name FROM DataUnitNames WHERE GroupID = " + (object)num + " AND PrimaryRepresentation = " + this.destination_database_.FormatBoolean(true));
+                                ISQLCommand isqlCommand = this.destination_database_.CreateSQLCommand("SELECT Name FROM DataUnitNames WHERE GroupID = " + unitGroupID + " AND PrimaryRepresentation = " + this.destination_database_.FormatBoolean(true));
                                 using (IDataReader dataReader = isqlCommand.ExecuteReader(tg.Trans))
                                 {
                                     if (dataReader.Read())
@@ -624,15 +624,15 @@ namespace DatabaseConversion7to8
                             catch (Exception ex)
                             {
                                 Utility.Logger.LogDebug(ex);
-                                throw new Exception("Failure while reading from destination DataUnitNames.  GroupID = " + (object)num);
+                                throw new Exception("Failure while reading from destination DataUnitNames.  GroupID = " + unitGroupID);
                             }
                         }
                         if (str.CompareTo("") != 0)
                             break;
                     }
-                    if (num >= 0)
+                    if (unitGroupID >= 0)
                     {
-                        foreach (DataTypeDef dataTypeDef in dataTypeDefList2)
+                        foreach (DataTypeDef dataTypeDef in mixedUnitGroup)
                         {
                             try
                             {
@@ -641,7 +641,7 @@ namespace DatabaseConversion7to8
                                 // untouched.
                                 if (dataTypeDef.unitsLabel.CompareTo(str) != 0)
                                 {
-                                    ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT uilGenericQuantityID FROM tblElnonoQuantities WHERE uilElnonoQuantityID = " + (object)dataTypeDef.elnonoQuantityID_);
+                                    ISQLCommand isqlCommand = this.source_database_.CreateSQLCommand("SELECT uilGenericQuantityID FROM tblElnonoQuantities WHERE uilElnonoQuantityID = " + dataTypeDef.elnonoQuantityID_);
                                     if (this.m_DataTypeConsolidationMap.ContainsKey(dataTypeDef.id))
                                     {
                                         this.m_DataTypeConsolidationMap[dataTypeDef.id].GenericQuantityID = Convert.ToInt64(isqlCommand.ExecuteScalar(null));
@@ -653,7 +653,7 @@ namespace DatabaseConversion7to8
                             catch (Exception ex)
                             {
                                 Utility.Logger.LogDebug(ex);
-                                throw new Exception("Failure while reading from source tblElnonoQuantities.  ID = " + (object)dataTypeDef.elnonoQuantityID_);
+                                throw new Exception("Failure while reading from source tblElnonoQuantities.  ID = " + dataTypeDef.elnonoQuantityID_);
                             }
                         }
                     }
