@@ -2,7 +2,7 @@ using LorsaNor;
 
 namespace DatabaseTransfer
 {
-    // The unit look-ups and the unit insert that the Source/Destination helpers of DatabaseTransfer.5.cs
+    // The unit look-ups and the unit insert that the Source/Destination helpers of DatabaseTransfer.PulseDopplerAndUnits.cs
     // call, written as GetDevice and AddDevice there are.
     public partial class DatabaseTransfer
     {

@@ -41,14 +41,14 @@ namespace DatabaseTransfer
                     catch { }
 
                     // Logged destination ID is 0 when the insert fails.
-                    long dateDestId = exists ? existingData.ID : 0;
+                    long alarmDestId = exists ? existingData.ID : 0;
                     
                     bool created = !exists && destWebAlarms.InsertAlarm(m_TransDest, alarmData.siteID, alarmData.dateTime,
                         alarmData.alarmID, alarmData.type == CWebAlarms.AlarmType.Standard, alarmData.message,
-                        alarmData.acknowledged, alarmData.details, out dateDestId);
+                        alarmData.acknowledged, alarmData.details, out alarmDestId);
 
                     if (m_doLog)
-                        Utility.Logger.LogInfo("TransferWebAlarmsTable: map src " + alarmData.ID.ToString() + " to dest " + dateDestId.ToString() + (created ? " [created]" : ""));
+                        Utility.Logger.LogInfo("TransferWebAlarmsTable: map src " + alarmData.ID.ToString() + " to dest " + alarmDestId.ToString() + (created ? " [created]" : ""));
                 }
             }
             catch (Exception ex)

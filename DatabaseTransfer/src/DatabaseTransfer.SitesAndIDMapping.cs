@@ -827,11 +827,11 @@ namespace DatabaseTransfer
                     return;
                 }
 
-                TimeSyncConfig ss = new TimeSyncConfig(m_DBSrc.Connection);
-                var tss = ss.Read(null);
+                TimeSyncConfig srcTimeSync = new TimeSyncConfig(m_DBSrc.Connection);
+                var timeSyncSettings = srcTimeSync.Read(null);
 
-                TimeSyncConfig sd = new TimeSyncConfig(m_DBDest.Connection);
-                sd.Write(m_TransDest, tss);
+                TimeSyncConfig destTimeSync = new TimeSyncConfig(m_DBDest.Connection);
+                destTimeSync.Write(m_TransDest, timeSyncSettings);
 
                 if(m_doLog)
                 {
@@ -851,14 +851,14 @@ namespace DatabaseTransfer
         /// </summary>
         protected void TransferWebAdminTable()
         {
-            webuiserialization.CSharpAdapter csa = new webuiserialization.CSharpAdapter();
+            webuiserialization.CSharpAdapter adapter = new webuiserialization.CSharpAdapter();
 
             //get the source table
-            CWebAdminData[] sad = null;
+            CWebAdminData[] srcAdmins = null;
             try
             {
-                CWebAdmin wads = new CWebAdmin(m_DBSrc.Connection);
-                sad = wads.GetAdmins(null);
+                CWebAdmin srcWebAdmin = new CWebAdmin(m_DBSrc.Connection);
+                srcAdmins = srcWebAdmin.GetAdmins(null);
             }
             catch
             {
@@ -869,19 +869,19 @@ namespace DatabaseTransfer
             //we have a source to work from - get destination and populate it if necessary
             try
             {
-                CWebAdmin wadd = new CWebAdmin(m_DBDest.Connection);
-                CWebAdminData[] dad = wadd.GetAdmins(m_TransDest);
-                foreach (var sa in sad)
+                CWebAdmin destWebAdmin = new CWebAdmin(m_DBDest.Connection);
+                CWebAdminData[] destAdmins = destWebAdmin.GetAdmins(m_TransDest);
+                foreach (var srcAdmin in srcAdmins)
                 {
                     bool mapped = false;
                     long destID = 0;
-                    webuiserialization.AdminProperties pp = csa.deserializeAdminProperties(sa.details);
-                    foreach (var da in dad)
+                    webuiserialization.AdminProperties srcProperties = adapter.deserializeAdminProperties(srcAdmin.details);
+                    foreach (var destAdmin in destAdmins)
                     {
-                        webuiserialization.AdminProperties ppp = csa.deserializeAdminProperties(da.details);
-                        if (pp.equals(ppp))
+                        webuiserialization.AdminProperties destProperties = adapter.deserializeAdminProperties(destAdmin.details);
+                        if (srcProperties.equals(destProperties))
                         {
-                            destID = da.ID;
+                            destID = destAdmin.ID;
                             mapped = true;
                             break;
                         }
@@ -889,10 +889,10 @@ namespace DatabaseTransfer
 
                     // The insert only runs when no match was found. When it fails, destID is
                     // whatever InsertAdmin set, and the entry is logged without "[created]".
-                    bool createdNew = (mapped == false) && wadd.InsertAdmin(m_TransDest, sa.details, out destID);
+                    bool createdNew = (mapped == false) && destWebAdmin.InsertAdmin(m_TransDest, srcAdmin.details, out destID);
                     if(m_doLog)
                     {
-                        Logger.LogInfo("TransferWebAdminTable: map src " + sa.ID + " to dest " + destID + (createdNew ? " [created]" : ""));
+                        Logger.LogInfo("TransferWebAdminTable: map src " + srcAdmin.ID + " to dest " + destID + (createdNew ? " [created]" : ""));
                     }
                 }
             }

@@ -611,7 +611,7 @@ namespace DatabaseTransfer
         protected void BeginTransactions()
         {
             // Only the destination gets a transaction. Source reads pass a null transaction.
-            m_TransDest = (IDatabaseTransaction)m_DBDest.Connection.BeginTransaction();
+            m_TransDest = m_DBDest.Connection.BeginTransaction();
         }
 
         protected void CommitTransactions()
