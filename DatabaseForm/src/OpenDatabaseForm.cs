@@ -131,7 +131,6 @@ namespace DatabaseForm
 
         private void helpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Control ctrl = (Control)sender;
             hlpevent.Handled = true;
             ShowHelp();
         }
