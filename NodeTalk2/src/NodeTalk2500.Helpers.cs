@@ -6,10 +6,10 @@ using System.Runtime.InteropServices;
 internal static unsafe partial class NodeTalk2500
 {
    // Serial operation logging switch, read from the registry by InitSerialOpLogging.
-   internal static bool ba;
+   internal static bool serialOpLogEnabled;
 
    // Text of a Windows error code.
-   internal static string dw(uint error)
+   internal static string ErrorText(uint error)
    {
       return new Win32Exception((int)error).Message;
    }
@@ -21,7 +21,7 @@ internal static unsafe partial class NodeTalk2500
    }
 
    // Address text of a LonMsg; for a response (virtualNeId) it is the address the response came from.
-   internal static string ex(bool virtualNeId, LonExplicitAddr addr)
+   internal static string ExplicitAddrToString(bool virtualNeId, LonExplicitAddr addr)
    {
       byte* a = addr.bytes;
       string text = virtualNeId ? "from " : "to ";
@@ -42,7 +42,7 @@ internal static unsafe partial class NodeTalk2500
    }
 
    // Link address text: its bytes in hex.
-   internal static string fb(SysProLinkStruct link)
+   internal static string LinkToString(SysProLinkStruct link)
    {
       string text = "";
       for (int i = 0; i < 8; i++)
@@ -50,12 +50,12 @@ internal static unsafe partial class NodeTalk2500
       return text;
    }
 
-   internal static uint el(TLonRptTimer* t)
+   internal static uint RptTimerValue(TLonRptTimer* t)
    {
       return (uint)*t;
    }
 
-   internal static uint em(TLonTxTimer* t)
+   internal static uint TxTimerValue(TLonTxTimer* t)
    {
       return (uint)*t;
    }

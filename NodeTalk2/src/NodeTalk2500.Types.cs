@@ -51,8 +51,8 @@ internal unsafe struct ELNONO_AppMsg
 }
 
 // Holders of one GCHandle (to a Wrapper, to an SLTA).
-internal unsafe struct au { public void* handle; }
-internal unsafe struct ai { public void* handle; }
+internal unsafe struct WrapperHandle { public void* handle; }
+internal unsafe struct SltaHandle { public void* handle; }
 
 internal unsafe struct _OVERLAPPED
 {

@@ -275,14 +275,14 @@ internal static unsafe partial class NodeTalk2500
    internal static void LogSerialOp(string msg)
    {
       // Stays quiet until InitSerialOpLogging has read the registry switch.
-      if (ba)
+      if (serialOpLogEnabled)
       Utility.Logger.LogDebug(msg);
    }
 
    // Function: InitSerialOpLogging
    internal static void InitSerialOpLogging()
    {
-      ba = Utility.Registry.GetLogEnabled("SerialOp");
+      serialOpLogEnabled = Utility.Registry.GetLogEnabled("SerialOp");
    }
 
    // Function: ResetOverlapped
@@ -311,7 +311,7 @@ internal static unsafe partial class NodeTalk2500
       // the handle themselves.
       if (r == null)
       {
-         Utility.Logger.LogError(string.Format("Cannot create overlapped {0} event: {1}", which, dw(GetLastError())));
+         Utility.Logger.LogError(string.Format("Cannot create overlapped {0} event: {1}", which, ErrorText(GetLastError())));
       }
       else
       {
@@ -366,21 +366,21 @@ internal static unsafe partial class NodeTalk2500
    internal static unsafe int Send(uint s, sbyte* buf, int* len)
    {
       int nptr = 0;
-      int num = *len;
-      int num2 = num;
-      int num3 = 0;
+      int length = *len;
+      int remaining = length;
+      int sent = 0;
       // A zero or negative length makes no call and returns 0 with *len set to 0.
-      if (num > 0)
+      if (length > 0)
       {
          while (true)
          {
-            num3 = send(s, buf + nptr, num2, 0);
-            if (num3 == -1)
+            sent = send(s, buf + nptr, remaining, 0);
+            if (sent == -1)
             {
                break;
             }
-            nptr += num3;
-            num2 -= num3;
+            nptr += sent;
+            remaining -= sent;
             if (nptr >= *len)
             {
                break;
@@ -388,46 +388,46 @@ internal static unsafe partial class NodeTalk2500
          }
       }
       *len = nptr;
-      return (num3 == -1) ? (-1) : 0;
+      return (sent == -1) ? (-1) : 0;
    }
 
    // Function: ParseHexByte
    internal static unsafe sbyte* ParseHexByte(sbyte* s, int* b)
    {
-      int num = 1;
-      int num2 = 0;
+      int isHex = 1;
+      int digit = 0;
       if (*s == 0 || isxdigit((byte)*s) == 0)
       {
-         num = 0;
+         isHex = 0;
       }
-      if (num != 0)
+      if (isHex != 0)
       {
-         sbyte b2 = *s;
-         if (isdigit((byte)b2) != 0)
+         sbyte ch = *s;
+         if (isdigit((byte)ch) != 0)
          {
-            num2 = *s - 48;
+            digit = *s - 48;
          }
          else
          {
             // Letters are upper-cased first, so 'a' and 'A' both give 10.
-            num2 = toupper(*s) - 65 + 10;
+            digit = toupper(*s) - 65 + 10;
          }
-         *b = num2;
+         *b = digit;
          s++;
-         b2 = *s;
-         if (isxdigit((byte)b2) != 0)
+         ch = *s;
+         if (isxdigit((byte)ch) != 0)
          {
-            b2 = *s;
-            int num3;
-            if (isdigit((byte)b2) != 0)
+            ch = *s;
+            int nextDigit;
+            if (isdigit((byte)ch) != 0)
             {
-               num3 = *s - 48;
+               nextDigit = *s - 48;
             }
             else
             {
-               num3 = toupper(*s) - 65 + 10;
+               nextDigit = toupper(*s) - 65 + 10;
             }
-            *b = *b * 16 + num3;
+            *b = *b * 16 + nextDigit;
             s++;
          }
       }
@@ -442,14 +442,14 @@ internal static unsafe partial class NodeTalk2500
    internal static unsafe int GetHexBytes(sbyte* s, int* b, int maxnb, sbyte* sepchars)
    {
       sbyte* ptr = null;
-      sbyte b2 = 0;
-      int num2 = 0;
+      sbyte separator = 0;
+      int count = 0;
       int* ptr2 = b;
-      while (num2 < maxnb && *s != 0)
+      while (count < maxnb && *s != 0)
       {
          sbyte* ptr3 = ParseHexByte(s, ptr2);
          s = ptr3;
-         num2++;
+         count++;
          // Moves ahead by one int slot.
          ptr2 = ptr2 + 4 / sizeof(int);
          if (ptr3 == null)
@@ -464,10 +464,10 @@ internal static unsafe partial class NodeTalk2500
             ptr = strchr(sepchars, c);
             if (ptr != null)
             {
-               b2 = *ptr;
+               separator = *ptr;
             }
          }
-         if (b2 != 0 && *s == b2)
+         if (separator != 0 && *s == separator)
          {
             s++;
          }
@@ -475,14 +475,14 @@ internal static unsafe partial class NodeTalk2500
       // Text left over once maxnb bytes have been read also counts as failure.
       if (s == null || *s != 0)
       {
-         num2 = -1;
+         count = -1;
       }
-      return num2;
+      return count;
    }
 
    // Function: GetSlta
    [SecuritySafeCritical]
-   internal static unsafe NodeTalk2.SLTA GetSlta(ai* b)
+   internal static unsafe NodeTalk2.SLTA GetSlta(SltaHandle* b)
    {
       // The first pointer-sized field holds a GCHandle. It must still be allocated, because a
       // freed handle cannot be turned back into its target.
@@ -494,7 +494,7 @@ internal static unsafe partial class NodeTalk2500
    // Function: FreeSltaHandle
    [DebuggerStepThrough]
    [SecurityCritical]
-   internal static unsafe void FreeSltaHandle(ai* b)
+   internal static unsafe void FreeSltaHandle(SltaHandle* b)
    {
       IntPtr value = new IntPtr(*(void**)b);
       GCHandle gCHandle = (GCHandle)value;
@@ -506,22 +506,22 @@ internal static unsafe partial class NodeTalk2500
    // Function: LonMsgToBytes
    internal static unsafe byte[] LonMsgToBytes(LonMsg* m)
    {
-      int num = 0;
+      int i = 0;
       // The data length in byte 2 is added to a fixed 14-byte header; for example, a length of 5
       // gives a 19-byte array. The source must hold at least that many bytes.
-      int num2 = ((byte*)m)[2] + 14;
-      byte[] array = new byte[num2];
-      num = 0;
-      if (0 < num2)
+      int size = ((byte*)m)[2] + 14;
+      byte[] bytes = new byte[size];
+      i = 0;
+      if (0 < size)
       {
          do
          {
-            array[num] = ((byte*)m)[num];
-            num++;
+            bytes[i] = ((byte*)m)[i];
+            i++;
          }
-         while (num < num2);
+         while (i < size);
       }
-      return array;
+      return bytes;
    }
 
    // Function: SetLonMsgAddress
@@ -535,18 +535,18 @@ internal static unsafe partial class NodeTalk2500
       uint length = *(uint*)(a + 69);
       // The retry count is clamped to 15 because it goes into a 4-bit field at the end, for
       // example 20 becomes 15.
-      uint num2 = (length <= 15) ? length : 15;
-      int num3 = *(int*)(a + 81);
+      uint retryCount = (length <= 15) ? length : 15;
+      int serviceType = *(int*)(a + 81);
       // Byte 14 is the message code. The value 126 acts as an escape, and the real code is then
       // taken from byte 15.
-      int nr2 = msg[14];
-      if (nr2 == 126)
+      int code = msg[14];
+      if (code == 126)
       {
-         nr2 = msg[15];
+         code = msg[15];
       }
       // For the codes listed here the service type from the address is overridden with 3. Code 108
       // gets 2, but only when byte 15 equals 2; otherwise it keeps the caller's value.
-      switch (nr2)
+      switch (code)
       {
          case 81:
          case 82:
@@ -566,30 +566,30 @@ internal static unsafe partial class NodeTalk2500
          case 122:
          case 123:
          case 124:
-            num3 = 3;
+            serviceType = 3;
             break;
          case 108:
             if (msg[15] != 2)
             {
                break;
             }
-            num3 = 2;
+            serviceType = 2;
             break;
       }
       // Every code with both top bits set (0xC0 to 0xFF) is also forced to service type 3. This
       // check runs after the switch, so it wins over the code 108 case.
-      if ((nr2 & 192) == 192)
+      if ((code & 192) == 192)
       {
-         num3 = 3;
+         serviceType = 3;
       }
       byte b = msg[0];
-      // The service type fills bits 5 and 6 of byte 0; for example, num3 = 3 sets 0x60. Only the
-      // low two bits of num3 survive the mask.
-      b = (byte)((b & 0x9F) | ((num3 << 5) & 0x60));
+      // The service type fills bits 5 and 6 of byte 0; for example, serviceType = 3 sets 0x60. Only the
+      // low two bits of serviceType survive the mask.
+      b = (byte)((b & 0x9F) | ((serviceType << 5) & 0x60));
       msg[0] = b;
-      int num4 = (a[85] != 0) ? 1 : 0;
+      int priority = (a[85] != 0) ? 1 : 0;
       // Bit 7 of byte 1 is set from a nonzero flag at address offset 85 and is otherwise cleared.
-      msg[1] = (byte)((msg[1] & 0x7F) | (num4 << 7));
+      msg[1] = (byte)((msg[1] & 0x7F) | (priority << 7));
       // This starts from b, which already holds the new service type, so both updates to byte 0
       // are kept. Bit 4 comes from bit 0 of the byte at offset 86.
       msg[0] = (byte)((b & 0xEF) | ((a[86] << 4) & 0x10));
@@ -658,19 +658,19 @@ internal static unsafe partial class NodeTalk2500
             // written, but the timers and retry count are not.
             return;
       }
-      uint rptTimer = el((TLonRptTimer*)(a + 77));
+      uint rptTimer = RptTimerValue((TLonRptTimer*)(a + 77));
       // The repeat timer takes the high nibble of byte 5. The retry count is written into the low
       // nibble afterwards, so this order leaves both in place.
       msg[5] = (byte)((msg[5] & 0x0F) | ((int)rptTimer << 4));
-      uint txTimer = em((TLonTxTimer*)(a + 73));
+      uint txTimer = TxTimerValue((TLonTxTimer*)(a + 73));
       msg[6] = (byte)((msg[6] & 0xF0) | ((int)txTimer & 0x0F));
-      msg[5] = (byte)((msg[5] & 0xF0) | (num2 & 0x0F));
+      msg[5] = (byte)((msg[5] & 0xF0) | (retryCount & 0x0F));
    }
 
    // Function: FreeWrapperHandle
    [DebuggerStepThrough]
    [SecurityCritical]
-   internal static unsafe void FreeWrapperHandle(au* b)
+   internal static unsafe void FreeWrapperHandle(WrapperHandle* b)
    {
       IntPtr value = new IntPtr(*(void**)b);
       GCHandle gCHandle = (GCHandle)value;
@@ -680,7 +680,7 @@ internal static unsafe partial class NodeTalk2500
 
    // Function: InitWrapperHandle
    [SpecialName]
-   internal static unsafe au* InitWrapperHandle(au* b, au* r)
+   internal static unsafe WrapperHandle* InitWrapperHandle(WrapperHandle* b, WrapperHandle* r)
    {
       // Allocates a second, independent handle to the same target. Each copy must be freed on its
       // own with FreeWrapperHandle.
@@ -692,7 +692,7 @@ internal static unsafe partial class NodeTalk2500
    }
 
    // Function: InitWrapperHandle
-   internal static unsafe au* InitWrapperHandle(au* b, Wrapper t)
+   internal static unsafe WrapperHandle* InitWrapperHandle(WrapperHandle* b, Wrapper t)
    {
       // The handle keeps t reachable until FreeWrapperHandle releases it.
       IntPtr value = (IntPtr)GCHandle.Alloc(t);
@@ -702,7 +702,7 @@ internal static unsafe partial class NodeTalk2500
 
    // Function: GetWrapper
    [SecuritySafeCritical]
-   internal static unsafe Wrapper GetWrapper(au* b)
+   internal static unsafe Wrapper GetWrapper(WrapperHandle* b)
    {
       IntPtr value = new IntPtr(*(void**)b);
       GCHandle gCHandle = (GCHandle)value;
@@ -723,7 +723,7 @@ internal static unsafe partial class NodeTalk2500
       // Bit 0 of byte 1 is shown as the response flag and is also passed on as the flag for the
       // address text.
       bool virtualNeId = (msg[1] & 1) != 0;
-      text += ex(virtualNeId, *(LonExplicitAddr*)(msg + 3));
+      text += ExplicitAddrToString(virtualNeId, *(LonExplicitAddr*)(msg + 3));
       text += "]";
       if (msg[2] > 0)
       {
@@ -1101,8 +1101,8 @@ internal static unsafe partial class NodeTalk2500
       // read from offset 0 and the source link from offset 10.
       text += string.Format("AppMsgType={0}  ", AppMsgTypeName(msg[8]));
       text += string.Format("Validate={0}  ", msg[9]);
-      text += string.Format("ToAddress={0}  ", fb(*(SysProLinkStruct*)iam));
-      text += string.Format("FromAddress={0}", fb(*(SysProLinkStruct*)(msg + 10)));
+      text += string.Format("ToAddress={0}  ", LinkToString(*(SysProLinkStruct*)iam));
+      text += string.Format("FromAddress={0}", LinkToString(*(SysProLinkStruct*)(msg + 10)));
       text += " <";
       text += string.Format("[{0}] ", 64);
       int num = 0;

@@ -30,7 +30,7 @@ public class Wrapper : IDisposable
         GC.SuppressFinalize(this);
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean dcc)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean disposing)
     {
     }
 }      

@@ -16,7 +16,7 @@ namespace NodeTalk2
     protected Mutex dataMutex_;
     protected AutoResetEvent dataArrived_;
 
-    protected void OnSerialData(object _, CommunicationsDevice_DataReceived_EventArgs args)
+    protected void OnSerialData(object sender, CommunicationsDevice_DataReceived_EventArgs args)
     {
       using (MutexLock lock1 = new MutexLock(dataMutex_, -1))
       {
@@ -203,9 +203,9 @@ namespace NodeTalk2
       return temp;
     }
 
-    protected virtual void Dispose(bool _)
+    protected virtual void Dispose(bool disposing)
     {
-      if (_)
+      if (disposing)
       {
         Cleanup();
       }

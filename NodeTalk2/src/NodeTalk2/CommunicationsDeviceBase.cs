@@ -123,10 +123,10 @@ namespace NodeTalk2
     }
 
     [HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose(bool _)
+    protected virtual void Dispose(bool disposing)
     {
       // The mutex is disposed only on an explicit Dispose, never from a finalizer.
-      if (_)
+      if (disposing)
       {
         try
         {

@@ -97,7 +97,7 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
     finally
     {
       NodeTalk2500.LogSerialOp("ReadLoop exit, TID="+Thread.CurrentThread.ManagedThreadId); // easily delineate the start/end of this method when multiple instances are running (multiple COM ports)
-      Utility.Logger.LogDebug(string.Format("ReadLoop(): _lastError = {0}: {1}",comm._lastError,NodeTalk2500.dw(comm._lastError)));
+      Utility.Logger.LogDebug(string.Format("ReadLoop(): _lastError = {0}: {1}",comm._lastError,NodeTalk2500.ErrorText(comm._lastError)));
     }
 
   }
@@ -110,7 +110,7 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
     // cancel current IO
     if( NodeTalk2500.CancelIo((void*)comPort_)==0)
     {
-      Utility.Logger.LogError(string.Format("CancelIo error: {0}",NodeTalk2500.dw(SetLastError(NodeTalk2500.GetLastError()))));
+      Utility.Logger.LogError(string.Format("CancelIo error: {0}",NodeTalk2500.ErrorText(SetLastError(NodeTalk2500.GetLastError()))));
       return false;
     }
 
@@ -125,7 +125,7 @@ public abstract partial class CommunicationsDevice_SerialBase : CommunicationsDe
     // abort pending IO
     if( NodeTalk2500.PurgeComm((void*)comPort_, PURGE_TXABORT|PURGE_RXABORT)==0)
     {
-      Utility.Logger.LogError(string.Format("PurgeComm error: {0}",NodeTalk2500.dw(SetLastError(NodeTalk2500.GetLastError()))));
+      Utility.Logger.LogError(string.Format("PurgeComm error: {0}",NodeTalk2500.ErrorText(SetLastError(NodeTalk2500.GetLastError()))));
       return false;
     }
 
@@ -315,7 +315,7 @@ public partial class CommunicationsDevice_Serial : CommunicationsDevice_SerialBa
     // A null port marks a closed port, so calling ClosePort twice closes the port only once.
     if( port!=null)
     {
-      if( NodeTalk2500.ba)
+      if( NodeTalk2500.serialOpLogEnabled)
       {
         Utility.Logger.LogDebug("ClosePort>Close");
       }

@@ -45,7 +45,7 @@ do
 timer.Start();
 if (wfp != null)
 wfp();
-if (_communicationsDevice.Read((byte*)c, Math.Max(1, timeout / 10)))
+if (_communicationsDevice.Read(c, Math.Max(1, timeout / 10)))
 {
 _communicationsDevice.ProcessBytes(1);
 return true;
@@ -148,22 +148,22 @@ if (_communicationsDevice != null) _communicationsDevice.Dispose();
 public bool Open()
 {
 _messageTimingEnabled = Registry.GetLogEnabled("SigMessageTiming");
-bool returner = _communicationsDevice.Open();
+bool opened = _communicationsDevice.Open();
 
-if (returner)
+if (opened)
 {
 StartInactivityTimer();
 }
 
-return returner;
+return opened;
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 public bool Close()
 {
-bool returner = _communicationsDevice.Close();
+bool closed = _communicationsDevice.Close();
 StopInactivityTimer();
-return returner;
+return closed;
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
@@ -206,7 +206,7 @@ return _communicationsDevice.Write(packet);
 public byte[] ReceiveResponse(CMP_WaitForPacket wfp, ResponseProgressHandler responseProgress)
 {
 byte[] curr = null;
-byte[] returner = null;
+byte[] response = null;
 int totalpackets = 0;
 int badpacketattempts = 0;
 bool more;
@@ -246,14 +246,14 @@ somethingReceived = true;
 badpacketattempts = 0;
 
 // realloc so we can add the current packet
-if (returner == null)
-returner = curr;
+if (response == null)
+response = curr;
 else
 {
-byte[] b = new byte[curr.Length + returner.Length];
-returner.CopyTo(b, 0);
-Array.Copy(curr, 0, b, returner.Length, curr.Length);
-returner = b;
+byte[] b = new byte[curr.Length + response.Length];
+response.CopyTo(b, 0);
+Array.Copy(curr, 0, b, response.Length, curr.Length);
+response = b;
 }
 
 if (responseProgress != null)
@@ -279,7 +279,7 @@ return null;
 if (responseProgress != null)
 responseProgress(-1);
 
-return returner;
+return response;
 }
 
 public void Clear()

@@ -46,9 +46,9 @@ namespace NodeTalk2
       }
     }
 
-    protected virtual void Dispose(bool _)
+    protected virtual void Dispose(bool disposing)
     {
-      if (_)
+      if (disposing)
       {
         Release();
       }

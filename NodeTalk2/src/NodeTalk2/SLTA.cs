@@ -152,12 +152,10 @@ namespace NodeTalk2
               return false;
 
           // Waits at most 2000 ms for the control response.
-          bool ret = controlMessageResponseArrived_.WaitOne(2000, false);
-
-          return ret;
+          return controlMessageResponseArrived_.WaitOne(2000, false);
       }
 
-	protected void  OnSerialData(object __unnamed000, CommunicationsDevice_DataReceived_EventArgs args)
+	protected void  OnSerialData(object sender, CommunicationsDevice_DataReceived_EventArgs args)
 	{
       if (enableSerialLog_)
           Logger.LogDebug("OnSerialData");
@@ -179,9 +177,9 @@ namespace NodeTalk2
             }
             protocolStrategy_.OnSerialData(args.Data);
 	}
-	catch(System.Exception A_1)
+	catch(System.Exception ex)
 	{
-            Logger.LogError(A_1);
+            Logger.LogError(ex);
 	    // Logged, then rethrown to whatever raised the data event.
 	    throw;
 	}
@@ -218,7 +216,7 @@ namespace NodeTalk2
         byte sum = command;
         for (int i = 3; i < (dataLength + 3); ++i)
         {
-            sum += (byte)sltaMessage[i];
+            sum += sltaMessage[i];
         }
 
         // The checksum is the two's complement of the byte sum of the command and payload, so
@@ -228,9 +226,7 @@ namespace NodeTalk2
 
 		if (protocolStrategy_.SendMessage(sltaMessage, ref done_))
         {
-            DateTime dt = DateTime.Now;
-
-            lastActivity_ = dt;
+            lastActivity_ = DateTime.Now;
 		    return true;
         }
 		return false;
@@ -284,9 +280,9 @@ namespace NodeTalk2
                     // exit the loop if the call to ProcessMessages wants to
 		       }
 	}
-	catch(System.Exception A_0)
+	catch(System.Exception ex)
 	{
-		Logger.LogError(A_0);
+		Logger.LogError(ex);
 	    throw;
 	}
 	}
@@ -344,9 +340,7 @@ namespace NodeTalk2
         using (MutexLock ml = new MutexLock(incomingSLTAMessagesMutex_, -1))
         {
             imcomingSLTAMessages_.Add(message.Message);
-            DateTime dt = DateTime.Now;
-
-            lastActivity_ = dt;
+            lastActivity_ = DateTime.Now;
         }
 	// Signalled after the lock is released, so the woken thread can take the mutex at once.
 	incomingSLTAMessageWaiting_.Set();
@@ -422,10 +416,10 @@ namespace NodeTalk2
 	#region IDisposable Members
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-	protected virtual void  Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	protected virtual void  Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
 		// The nested finally blocks dispose every handle even if an earlier Dispose throws.
-		if(A_0)
+		if(disposing)
 		{
 			try
 			{
@@ -435,59 +429,59 @@ namespace NodeTalk2
 			{
 				try
 				{
-					((System.IDisposable) sltaMutex_).Dispose();
+					sltaMutex_.Dispose();
 				}
 				finally
 				{
 					try
 					{
-						((System.IDisposable) controlMessageResponseArrived_).Dispose();
+						controlMessageResponseArrived_.Dispose();
 					}
 					finally
 					{
 						try
 						{
-							((System.IDisposable) pendingMessagesMutex_).Dispose();
+							pendingMessagesMutex_.Dispose();
 						}
 						finally
 						{
 							try
 							{
-								((System.IDisposable) tagManager_).Dispose();
+								tagManager_.Dispose();
 							}
 							finally
 							{
 								try
 								{
-									((System.IDisposable) completeSLTAMessageWaiting_).Dispose();
+									completeSLTAMessageWaiting_.Dispose();
 								}
 								finally
 								{
 									try
 									{
-										((System.IDisposable) completeSLTAMessagesMutex_).Dispose();
+										completeSLTAMessagesMutex_.Dispose();
 									}
 									finally
 									{
 										try
 										{
-											((System.IDisposable) incomingSLTAMessageWaiting_).Dispose();
+											incomingSLTAMessageWaiting_.Dispose();
 										}
 										finally
 										{
 											try
 											{
-												((System.IDisposable) incomingSLTAMessagesMutex_).Dispose();
+												incomingSLTAMessagesMutex_.Dispose();
 											}
 											finally
 											{
 												try
 												{
-													((System.IDisposable) autobaudAckReceived_).Dispose();
+													autobaudAckReceived_.Dispose();
 												}
 												finally
 												{
-													((System.IDisposable) messageThreadStartEvent_).Dispose();
+													messageThreadStartEvent_.Dispose();
 												}
 											}
 										}
@@ -761,10 +755,10 @@ namespace NodeTalk2
 
               }
         }
-	catch(System.Exception A_0)
+	catch(System.Exception ex)
 	{
 		// Logged, then rethrown unchanged to the caller.
-		Utility.Logger.LogError(A_0);
+		Utility.Logger.LogError(ex);
 	    throw;
 	}
 	}

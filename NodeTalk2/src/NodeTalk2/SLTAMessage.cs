@@ -23,8 +23,7 @@ namespace NodeTalk2
       command_ = command;
       // The array is kept by reference, not copied.
       data_ = data;
-      DateTime now = DateTime.Now;
-      timestamp_ = now;
+      timestamp_ = DateTime.Now;
       key_ = keyPool_++;
       responses_ = new List<SLTAMessage>();
     }
@@ -75,9 +74,9 @@ namespace NodeTalk2
       get { return responses_; }
     }
 
-    protected virtual void Dispose(bool _)
+    protected virtual void Dispose(bool disposing)
     {
-      if (_)
+      if (disposing)
       {
         Cleanup();
       }

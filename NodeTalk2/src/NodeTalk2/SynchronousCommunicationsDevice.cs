@@ -176,7 +176,7 @@ public unsafe bool Read(byte* c, int timeout)
 byte[] data = Read(1, timeout);
 
 if (data == null) return false;
-*c = (byte)data[0];
+*c = data[0];
 return true;
 }
 
@@ -229,9 +229,9 @@ public byte[] Read()
 {
 using (var l = new MutexLock(dataMutex_))
 {
-byte[] returner = data_;
+byte[] data = data_;
 data_ = null;
-return returner;
+return data;
 }
 }
 

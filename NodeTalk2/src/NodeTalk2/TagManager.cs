@@ -71,9 +71,9 @@ namespace NodeTalk2
 	#region IDisposable Members
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-	protected virtual void  Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	protected virtual void  Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
-		if(A_0)
+		if(disposing)
 		{
 			try
 			{
@@ -81,7 +81,7 @@ namespace NodeTalk2
 			}
 			finally
 			{
-				((System.IDisposable) tagMutex_).Dispose();
+				tagMutex_.Dispose();
 			}
 		}
 	}
