@@ -161,13 +161,13 @@ namespace ConfigManagementLib
             for (int i = 0; i < 9999; i++)
             {
                 if ((offset == file.Length) || (file[offset] == '!')) { break; }
-                int val1 = ParseInt(file, ref offset);
+                int spid = ParseInt(file, ref offset);
                 ParseComma(file, ref offset);
-                string val2 = ParseQStr(file, ref offset);
+                string dataSetName = ParseQStr(file, ref offset);
                 ParseNL(file, ref offset);
                 // The constructor checks the SPID range, so a file value outside 0 to 255 is
                 // checked during parsing as well.
-                _entries.Add(new DataSetMapEntry(val1, val2));
+                _entries.Add(new DataSetMapEntry(spid, dataSetName));
             }
             // Reset last so that a freshly parsed list reads as unchanged.
             _entries.IsModified = false;

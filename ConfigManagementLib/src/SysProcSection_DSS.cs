@@ -225,17 +225,17 @@ namespace ConfigManagementLib
             // DSMAP, there is no limit on the count.
             while ((offset < file.Length) && (file[offset] != '!'))
             {
-                int v1 = ParseInt(file, ref offset);
+                int index = ParseInt(file, ref offset);
                 ParseComma(file, ref offset);
-                DateTime v2 = ParseDateTime(file, ref offset);
+                DateTime recentReading = ParseDateTime(file, ref offset);
                 ParseComma(file, ref offset);
-                int v3 = ParseInt(file, ref offset);
+                int readings = ParseInt(file, ref offset);
                 ParseComma(file, ref offset);
-                int v4 = ParseInt(file, ref offset);
+                int errors = ParseInt(file, ref offset);
                 ParseNL(file, ref offset);
                 // Each line is index, recent reading, readings, errors, in the order ToString
                 // writes them.
-                entries_.Add(new DataStoreStatsEntries(v1, v2, v3, v4));
+                entries_.Add(new DataStoreStatsEntries(index, recentReading, readings, errors));
             }
             // Reset last so that a freshly parsed list reads as unchanged.
             entries_.IsModified = false;

@@ -70,19 +70,19 @@ namespace ConfigManagementLib
             ParseComma(file, ref offset);
             // Convert.ToUInt16 throws OverflowException for values outside 0..65535; for example,
             // 70000 fails here before the rest of the line is read.
-            UInt16 u1 = Convert.ToUInt16(ParseInt(file, ref offset));
+            UInt16 configID = Convert.ToUInt16(ParseInt(file, ref offset));
             ParseComma(file, ref offset);
             configFileTime_ = ParseInt(file, ref offset);
             ParseComma(file, ref offset);
-            UInt16 u2 = Convert.ToUInt16(ParseInt(file, ref offset));
+            UInt16 calibID = Convert.ToUInt16(ParseInt(file, ref offset));
             ParseComma(file, ref offset);
             calibFileTime_ = ParseInt(file, ref offset);
             ParseNL(file, ref offset);
 
             // Both IDs are built only after the whole line is read, and both use the one parsed
             // address.
-            configFileID_ = new OmegaFileID(fileSysProcSPA_, u1);
-            calibFileID_ = new OmegaFileID(fileSysProcSPA_, u2);
+            configFileID_ = new OmegaFileID(fileSysProcSPA_, configID);
+            calibFileID_ = new OmegaFileID(fileSysProcSPA_, calibID);
         }
 
         public override SysProcSectionBase Clone()

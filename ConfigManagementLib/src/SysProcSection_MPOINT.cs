@@ -160,7 +160,7 @@ namespace ConfigManagementLib
         public sealed override void Clear()
         {
             //Clear all settings
-            _updated = new DateTime(1977, 1, 1, 0, 0, 0);
+            _updated = Constants.ElnonoEpoch;
             // These defaults match the sample above Parse: 0.0, 0.9, 0.0, 5000 and 100.
             _A = 0.0;
             _B = 0.9;
@@ -180,7 +180,7 @@ namespace ConfigManagementLib
         public void ClearAll()
         {
             //Clear all settings
-            _updated = new DateTime(1977, 1, 1, 0, 0, 0);
+            _updated = Constants.ElnonoEpoch;
             _A = 0.0;
             _B = 0.9;
             _C = 0.0;

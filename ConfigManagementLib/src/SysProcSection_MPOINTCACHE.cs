@@ -63,8 +63,7 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            SysProcSection_MPOINTCACHE s = new SysProcSection_MPOINTCACHE(_mpointDiagFile);
-            return s;
+            return new SysProcSection_MPOINTCACHE(_mpointDiagFile);
         }
 
         public sealed override void Clear()

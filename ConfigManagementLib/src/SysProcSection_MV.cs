@@ -47,8 +47,7 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            SysProcSection_MV s = new SysProcSection_MV(interpolate_, minimum_);
-            return s;
+            return new SysProcSection_MV(interpolate_, minimum_);
         }
 
         public sealed override void Clear()

@@ -68,8 +68,7 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            SysProcSection_NET s = new SysProcSection_NET(netType_);
-            return s;
+            return new SysProcSection_NET(netType_);
         }
 
         public sealed override void Clear()

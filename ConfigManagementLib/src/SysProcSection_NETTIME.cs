@@ -40,8 +40,7 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            SysProcSection_NETTIME s = new SysProcSection_NETTIME(netTime_);
-            return s;
+            return new SysProcSection_NETTIME(netTime_);
         }
 
         public sealed override void Clear()

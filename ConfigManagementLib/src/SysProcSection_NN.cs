@@ -37,8 +37,7 @@ namespace ConfigManagementLib
 
         public override SysProcSectionBase Clone()
         {
-            SysProcSection_NN s = new SysProcSection_NN(nodeName_);
-		    return s;
+            return new SysProcSection_NN(nodeName_);
 	    }
 
         public sealed override void Clear()

@@ -90,9 +90,7 @@ namespace ConfigManagementLib
          if ((object) a == null || (object) b == null) return false;
 
          // Equality rests on the flag alone. The modified state is ignored.
-         bool retVal = a.flag_ == b.flag_;
-
-         return retVal;
+         return a.flag_ == b.flag_;
       }
 
      //--------------------------------------------------

@@ -130,9 +130,7 @@ namespace ConfigManagementLib
          if ((object) a == null || (object) b == null) return false;
 
          // All bits take part, including those with no named member.
-         bool retVal = a._parameterProperties == b._parameterProperties;
-
-         return retVal;
+         return a._parameterProperties == b._parameterProperties;
       }
 
 

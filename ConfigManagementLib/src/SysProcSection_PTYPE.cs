@@ -99,9 +99,7 @@ namespace ConfigManagementLib
          if ((object) a == null || (object) b == null) return false;
 
          // Only the stored integer is compared. The modified state is ignored.
-         bool retVal = a.locSubQual_ == b.locSubQual_;
-
-         return retVal;
+         return a.locSubQual_ == b.locSubQual_;
       }
 
      //--------------------------------------------------

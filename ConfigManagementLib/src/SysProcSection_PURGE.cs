@@ -91,9 +91,7 @@ namespace ConfigManagementLib
          if ((object) a == null || (object) b == null) return false;
 
          // Compares the interval only. The modified state is ignored.
-         bool retVal = a._purgeInterval == b._purgeInterval;
-
-         return retVal;
+         return a._purgeInterval == b._purgeInterval;
       }
 
      //--------------------------------------------------

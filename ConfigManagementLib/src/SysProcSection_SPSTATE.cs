@@ -59,8 +59,7 @@ namespace ConfigManagementLib
 		
 		public override string ToString()
         {
-			string sec = SectionName + "\n" + ConfigFormat.FormatBool(state_) + "\n";
-			return sec;
+			return SectionName + "\n" + ConfigFormat.FormatBool(state_) + "\n";
 		}
 
         /// <summary>

@@ -64,8 +64,7 @@ namespace ConfigManagementLib
 		/// </summary>
 		public override string ToString()
 		{
-			string sec = SectionName + "\n" + subQual_.ToString() + "\n";
-			return sec;
+			return SectionName + "\n" + subQual_.ToString() + "\n";
 		}
 
         /// <summary>

@@ -60,8 +60,7 @@ namespace ConfigManagementLib
 		
 		public override string ToString()
         {
-			string sec = SectionName + "\n" + ConfigFormat.FormatBool(enabled_) + "\n";
-			return sec;
+			return SectionName + "\n" + ConfigFormat.FormatBool(enabled_) + "\n";
 		}
 
         /// <summary>

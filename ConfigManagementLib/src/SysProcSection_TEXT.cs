@@ -62,8 +62,7 @@ namespace ConfigManagementLib
         /// </summary>
         public override string ToString()
         {
-            string sec = SectionName + "\n" + _Interval.ToString() + "\n";
-            return sec;
+            return SectionName + "\n" + _Interval.ToString() + "\n";
         }
 
         /// <summary>

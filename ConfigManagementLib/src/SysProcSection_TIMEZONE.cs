@@ -60,8 +60,7 @@ namespace ConfigManagementLib
 
         public override string ToString()
         {
-            string sec = SectionName + "\n" + index_.ToString() + "\n";
-            return sec;
+            return SectionName + "\n" + index_.ToString() + "\n";
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // ConfigManagementCommonCPPLib (the managed wrapper of the native COmegaFileID) is held by no part of
-// the suite; the members its callers (019, 022, 030) use are written here, in the namespace they name.
+// the suite; the members its callers (ConfigManagementLib, ModuleResolutionLib, ConfigManagementNetLib) use
+// are written here, in the namespace they name.
 using ConfigManagementSPALib;
 
 namespace ConfigManagementCommonCPPLib
