@@ -1,5 +1,5 @@
 // COmegaNetwork: the Omega network server OmegaNetwork drives through a pointer. The native one (NetSvr,
-// part 029, a mixed assembly whose C++ half is not in the suite) is not built; this one is written on
+// a mixed assembly whose C++ half is not in the suite) is not built; this one is written on
 // NodeTalk2: a TCP device to the network's gateway, with the buffered SLTA framing
 // (1, length, ~length, command, data, checksum).
 // A request and its reply are each one or more frames whose command is the ENUM_OMEGA_COMMAND; the first

@@ -1,4 +1,4 @@
-// IOmegaNetwork: the network of field modules as ModuleResolutionLib (022) and its dialogs (026) use it,
+// IOmegaNetwork: the network of field modules as ModuleResolutionLib and its dialogs (ModuleResolutionGUILib) use it,
 // with the members those callers and OmegaNetwork call.
 using System;
 using System.Collections.Generic;
