@@ -276,11 +276,11 @@ namespace ModuleResolutionLib
             {
                 SysProcSection_SPSTATE spstate =
                     new SysProcSection_SPSTATE(true);
-                SysProcSection_PTYPE v =
+                SysProcSection_PTYPE ptype =
                     new SysProcSection_PTYPE(ENUM_SUB_QUAL.FLOW_SENSOR);
                 SysProcSection_PPROP pprop = new SysProcSection_PPROP(
                     SysProcSection_PPROP.ParameterProperty.SS_PROP_FLOW_CONV);
-                sysProcConfig = spstate.ToString() + v.ToString() +
+                sysProcConfig = spstate.ToString() + ptype.ToString() +
                     pprop.ToString() + sysProcConfig;
             }
             return new SysProcFactory().Create(into, source.PrimaryQual,
@@ -394,15 +394,15 @@ namespace ModuleResolutionLib
             SysProcBase copy = CopySource(source, id);
             // Zero database ID leaves the new proxy without a stored database record.
             copy.DatabaseSysProcID = new SysProcID(0L);
-            OmegaFileID f1 = null;
-            OmegaFileID f2 = null;
+            OmegaFileID configFileID = null;
+            OmegaFileID calibFileID = null;
 
             SysProcAddress spa = new SysProcAddress(chosen.Domain,
                 chosen.Subnet, chosen.Node, id);
 
             // A new proxy needs file IDs from the network for its address; without them it cannot
             // be created, so the whole operation fails.
-            bool success = omegaNetwork_.GetSysProcFileIDs(spa, ref f1, ref f2);
+            bool success = omegaNetwork_.GetSysProcFileIDs(spa, ref configFileID, ref calibFileID);
             if (success == false)
             {
                 throw new TelnovexException(
@@ -410,7 +410,7 @@ namespace ModuleResolutionLib
                     chosen.ModuleName, chosen.NeuronID);
             }
 
-            copy.AuxDataFile = new SysProcSection_FILEIDS(f1, 0, f2, 0).ToString();
+            copy.AuxDataFile = new SysProcSection_FILEIDS(configFileID, 0, calibFileID, 0).ToString();
 
             existing_.Add(id);
 

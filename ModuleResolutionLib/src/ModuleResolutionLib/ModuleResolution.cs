@@ -28,7 +28,7 @@ namespace ModuleResolutionLib
         // *************************************************
         protected int maximumModuleCount_ = 99;
 
-        protected bool _doNotReryIfNoReply = true;
+        protected bool _doNotRetryIfNoReply = true;
         // *************************************************
         /// <summary>
         /// Normally we automatically retry modules that don't respond.  Setting this property to true
@@ -37,8 +37,8 @@ namespace ModuleResolutionLib
         // *************************************************
         public bool DoNotRetryIfNoReply
         {
-            get { return _doNotReryIfNoReply; }
-            set { _doNotReryIfNoReply = value; }
+            get { return _doNotRetryIfNoReply; }
+            set { _doNotRetryIfNoReply = value; }
         }
 
         protected IOmegaNetwork omegaNetwork_;
@@ -677,7 +677,7 @@ namespace ModuleResolutionLib
                 OmegaProgress("<1>");
                 if (omegaConnectionLogEnabled_) Logger.LogDebug("ConnectionLog - SiteConnect - calling DiscoverModules");
                 ModuleStack physicalStack;
-                DiscoverModules(false, _doNotReryIfNoReply, out physicalStack,        // Get all of the devices on the field network
+                DiscoverModules(false, _doNotRetryIfNoReply, out physicalStack,        // Get all of the devices on the field network
                                 new ProgressHandler(DiscoverModulesProgressHandler));
 
                 OmegaProgress("<2><3>");
@@ -800,7 +800,7 @@ namespace ModuleResolutionLib
 
                 OmegaProgress("<1>");
                 if (omegaConnectionLogEnabled_) Logger.LogDebug("ConnectionLog - QuickConnect - calling DiscoverModules");
-                DiscoverModules(false, _doNotReryIfNoReply, out physicalStack, // Get all of the devices on the field network
+                DiscoverModules(false, _doNotRetryIfNoReply, out physicalStack, // Get all of the devices on the field network
                                 new ProgressHandler(DiscoverModulesProgressHandler));
 
                 OmegaProgress("<2><3>");
@@ -1260,19 +1260,19 @@ namespace ModuleResolutionLib
                     if (similarVirtualModule != null &&
                         physicalSysProc.PrimaryQual == ENUM_PRIMARY_QUAL.TIME_SYS_PRO)
                     {
-                        SysProcBase similaVirtualSysProc = similarVirtualModule.FindSysProc(physicalSysProc.OmegaSPID);
-                        if (similaVirtualSysProc != null)
+                        SysProcBase similarVirtualSysProc = similarVirtualModule.FindSysProc(physicalSysProc.OmegaSPID);
+                        if (similarVirtualSysProc != null)
                         {
-                            if (similaVirtualSysProc.SubQual != physicalSysProc.SubQual)
+                            if (similarVirtualSysProc.SubQual != physicalSysProc.SubQual)
                             {
                                 if (omegaLogEnabled_)
                                 {
                                     Logger.LogDebug("Time subqual for " + similarVirtualModule.SiteName + "::" +
                                                      similarVirtualModule.ModuleName + "(" + similarVirtualModule.NeuronID +
-                                                     ") was " + similaVirtualSysProc.SubQual + ", setting it to " +
+                                                     ") was " + similarVirtualSysProc.SubQual + ", setting it to " +
                                                      physicalSysProc.SubQual);
                                 }
-                                similaVirtualSysProc.SubQual = physicalSysProc.SubQual;
+                                similarVirtualSysProc.SubQual = physicalSysProc.SubQual;
                             }
                         }
                     }
@@ -2379,7 +2379,7 @@ namespace ModuleResolutionLib
                         }
 
                         // Make sure the physical sysproc cannot receive the unset value.  Doesn't need to be in the database, though
-                        SysProcBase thmm = null;
+                        SysProcBase physicalMatch = null;
                         // physicalSysProc is an element of physicalModule, so this search normally
                         // finds it again. The modified flags are then cleared so later writes skip
                         // files that were just read.
@@ -2388,23 +2388,23 @@ namespace ModuleResolutionLib
                             if (physicalModule[j].OmegaSPID == physicalSysProc.OmegaSPID)
                             {
                                 if (omegaLogEnabled_) Logger.LogDebug("Found physical sysproc match at SPID " + physicalSysProc.OmegaSPID);
-                                thmm = physicalModule[j];
+                                physicalMatch = physicalModule[j];
                                 break;
                             }
                         }
-                        if (thmm == null)
+                        if (physicalMatch == null)
                         {
                             if (omegaLogEnabled_) Logger.LogDebug("Did not find physical sysproc match at SPID " + physicalSysProc.OmegaSPID);
-                            thmm = physicalSysProc.Clone();
-                            physicalModule.AddSysProc(thmm);
+                            physicalMatch = physicalSysProc.Clone();
+                            physicalModule.AddSysProc(physicalMatch);
                         }
-                        thmm.IsPresent = true;
-                        thmm.ConfigFile = localConfigFile;
-                        thmm.CalibFile = localCalibFile;
-                        thmm.AuxDataFile = localAuxDataFile;
-                        thmm.ConfigFileIsModified = false; // Make sure it doesn't ever cause us harm later
-                        thmm.CalibFileIsModified = false;
-                        thmm.AuxDataFileIsModified = false;
+                        physicalMatch.IsPresent = true;
+                        physicalMatch.ConfigFile = localConfigFile;
+                        physicalMatch.CalibFile = localCalibFile;
+                        physicalMatch.AuxDataFile = localAuxDataFile;
+                        physicalMatch.ConfigFileIsModified = false; // Make sure it doesn't ever cause us harm later
+                        physicalMatch.CalibFileIsModified = false;
+                        physicalMatch.AuxDataFileIsModified = false;
                     }
                     if (omegaLogEnabled_) ShowModule(physicalModule, "physicalModule B: ");
                     // This progress message is logged once for each matched module, not once for
