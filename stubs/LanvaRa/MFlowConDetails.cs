@@ -1,7 +1,7 @@
 // Stand-in for LanvaRa.MFlowConDetails (the LanvaRa part, a mixed MFC assembly). The managed wrapper in
 // LanvaRa/src/LanvaRa/MFlowConDetails.cs only forwards to the native CFlowConDetails, whose
 // flow-conversion texts are not in the suite's code, so these calls return no text.
-// Only the members DatabaseTransfer (017) calls.
+// Only the members DatabaseTransfer calls.
 using LorsaNor;
 
 namespace LanvaRa

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.mshtml (Internet Explorer's DOM through COM interop): only the members
-// 018 CMLib reads (form inputs and selects, a document's style sheets, an image's attributes).
+// CMLib.Controller reads (form inputs and selects, a document's style sheets, an image's attributes).
 // Nothing creates these objects here, so a cast of a DOM object to them gives null.
 namespace mshtml
 {
