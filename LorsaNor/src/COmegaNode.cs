@@ -210,8 +210,8 @@ namespace LorsaNor
 
             try
             {
-                int n1stPart = 1;
-                int n2ndPart = 1;
+                int initialCount = 1;
+                int maximumCount = 1;
 
                 // The semaphore is a named system semaphore with an initial and maximum count of
                 // 1, so it acts as a mutex shared by every process on this machine. Its name
@@ -220,7 +220,7 @@ namespace LorsaNor
                 // it is held. Without it, two callers could read the same maximum sequence or find
                 // the same free name.
                 string sLockName = "BriveTor_" + nParentNodeID;
-                lclSema = new System.Threading.Semaphore(n1stPart, n2ndPart, sLockName);
+                lclSema = new System.Threading.Semaphore(initialCount, maximumCount, sLockName);
                 lclSema.WaitOne();  
 
                 using (TransGuard guard = new TransGuard(Connection, trans))

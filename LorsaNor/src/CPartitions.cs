@@ -600,60 +600,60 @@ namespace LorsaNor
 
                         while (dbRead.Read())
                         {
-                            PartitionDef temp = new PartitionDef();
-                            temp.m_nPartitionID = Convert.ToInt64(dbRead["uilPartitionID"]);
-                            temp.m_nDeviceID = new DeviceID(Convert.ToInt64(dbRead["uilDeviceID"]));
-                            temp.m_sPartitionNumber = Convert.ToInt16(dbRead["uibPartitionNumber"]);
-                            temp.m_strPartitionName = Convert.ToString(dbRead["sPartitionName"]).Trim();
-                            temp.m_eLoggingType = (ENUM_PART_LOGGING_TYPE_EX)Convert.ToInt16(dbRead["eLoggingType"]);
-                            temp.m_sDataWidth = Convert.ToInt16(dbRead["uiwDataWidth"]);
-                            temp.m_sTimeInterval = Convert.ToInt16(dbRead["uiwTimeInterval"]);
-                            temp.m_sNumDataBlocks = Convert.ToInt16(dbRead["uiwNumDataBlocks"]);
-                            temp.m_sDataInputPort = Convert.ToInt16(dbRead["uibDataInputPort"]);
-                            temp.m_sExtRangeFactor = Convert.ToInt16(dbRead["uibExtRangeFactor"]);
-                            temp.m_eRecordingMode = (ENUM_PART_RECORDING_MODE_EX)Convert.ToInt16(dbRead["eRecordingMode"]);
-                            temp.m_sSlateStatus = Convert.ToInt16(dbRead["uibSlateStatus"]);
-                            temp.m_dtLastInterrogationTime = conn.ParseDateTime(dbRead, "dtLastInterrogationTime");
-                            temp.m_dtLastStorageTime = conn.ParseDateTime(dbRead, "dtLastStorageTime");
-                            temp.m_eReadingType = (ENUM_PORT_TYPE)Convert.ToInt16(dbRead["eReadingType"]);
-                            temp.m_strReadingType = (Convert.ToString(dbRead["sReadingType"])).Trim();
-                            temp.m_dtTimeTriggerEnabled = conn.ParseDateTime(dbRead, "dtTimeTriggerEnabled");
-                            temp.m_sLastInterrogatedDataBlock = Convert.ToInt16(dbRead["uiwLastInterrogatedDataBlock"]);
+                            PartitionDef partition = new PartitionDef();
+                            partition.m_nPartitionID = Convert.ToInt64(dbRead["uilPartitionID"]);
+                            partition.m_nDeviceID = new DeviceID(Convert.ToInt64(dbRead["uilDeviceID"]));
+                            partition.m_sPartitionNumber = Convert.ToInt16(dbRead["uibPartitionNumber"]);
+                            partition.m_strPartitionName = Convert.ToString(dbRead["sPartitionName"]).Trim();
+                            partition.m_eLoggingType = (ENUM_PART_LOGGING_TYPE_EX)Convert.ToInt16(dbRead["eLoggingType"]);
+                            partition.m_sDataWidth = Convert.ToInt16(dbRead["uiwDataWidth"]);
+                            partition.m_sTimeInterval = Convert.ToInt16(dbRead["uiwTimeInterval"]);
+                            partition.m_sNumDataBlocks = Convert.ToInt16(dbRead["uiwNumDataBlocks"]);
+                            partition.m_sDataInputPort = Convert.ToInt16(dbRead["uibDataInputPort"]);
+                            partition.m_sExtRangeFactor = Convert.ToInt16(dbRead["uibExtRangeFactor"]);
+                            partition.m_eRecordingMode = (ENUM_PART_RECORDING_MODE_EX)Convert.ToInt16(dbRead["eRecordingMode"]);
+                            partition.m_sSlateStatus = Convert.ToInt16(dbRead["uibSlateStatus"]);
+                            partition.m_dtLastInterrogationTime = conn.ParseDateTime(dbRead, "dtLastInterrogationTime");
+                            partition.m_dtLastStorageTime = conn.ParseDateTime(dbRead, "dtLastStorageTime");
+                            partition.m_eReadingType = (ENUM_PORT_TYPE)Convert.ToInt16(dbRead["eReadingType"]);
+                            partition.m_strReadingType = (Convert.ToString(dbRead["sReadingType"])).Trim();
+                            partition.m_dtTimeTriggerEnabled = conn.ParseDateTime(dbRead, "dtTimeTriggerEnabled");
+                            partition.m_sLastInterrogatedDataBlock = Convert.ToInt16(dbRead["uiwLastInterrogatedDataBlock"]);
                             
                             // The null checks fill an unset date from the current time, so every
                             // listed partition carries five set dates; the earlier reads into
                             // these fields are overwritten here.
                             object dbDate = dbRead["dtTimeLastInterrogatedDataBloc"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimeLastInterrogatedDataBloc = DateTime.Now;
+                                partition.m_dtTimeLastInterrogatedDataBloc = DateTime.Now;
                             else
-                                temp.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(dbDate);
+                                partition.m_dtTimeLastInterrogatedDataBloc = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtTimePartitionCreated"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimePartitionCreated = DateTime.Now;
+                                partition.m_dtTimePartitionCreated = DateTime.Now;
                             else
-                                temp.m_dtTimePartitionCreated = Convert.ToDateTime(dbDate);
+                                partition.m_dtTimePartitionCreated = Convert.ToDateTime(dbDate);
                             
                             dbDate = dbRead["dtLastInterrogationTime"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtLastInterrogationTime = DateTime.Now;
+                                partition.m_dtLastInterrogationTime = DateTime.Now;
                             else
-                                temp.m_dtLastInterrogationTime = Convert.ToDateTime(dbDate);
+                                partition.m_dtLastInterrogationTime = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtLastStorageTime"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtLastStorageTime = DateTime.Now;
+                                partition.m_dtLastStorageTime = DateTime.Now;
                             else
-                                temp.m_dtLastStorageTime = Convert.ToDateTime(dbDate);
+                                partition.m_dtLastStorageTime = Convert.ToDateTime(dbDate);
 
                             dbDate = dbRead["dtTimeTriggerEnabled"];
                             if (dbDate == null || dbDate == DBNull.Value)
-                                temp.m_dtTimeTriggerEnabled = DateTime.Now;
+                                partition.m_dtTimeTriggerEnabled = DateTime.Now;
                             else
-                                temp.m_dtTimeTriggerEnabled = Convert.ToDateTime(dbDate);
+                                partition.m_dtTimeTriggerEnabled = Convert.ToDateTime(dbDate);
 
-                            partitions.Add(temp);
+                            partitions.Add(partition);
                         }
 
                     }

@@ -1584,7 +1584,7 @@ namespace LorsaNor
         private List<DataSample10> GetAllDataInAcquisitionTimeRange9As10(IDatabaseTransaction trans, 
             DataSetID dataSetID, DateTime dtBegin, DateTime dtEnd)
         {
-            List<DataSample> anards9a = new List<DataSample>();
+            List<DataSample> ds9List = new List<DataSample>();
             string sql = "SELECT * FROM Data WHERE DataSetID = " + dataSetID
                 + " AND AcquisitionTime >= " + conn.FormatDate(dtBegin) + " AND AcquisitionTime <= " + conn.FormatDate(dtEnd)
                 + " AND Source <> " + Convert.ToInt16(DataSourceType.HIDDEN) + " ORDER BY AcquisitionTime";
@@ -1593,11 +1593,11 @@ namespace LorsaNor
             {
                 while (reader.Read())
                 {
-                    anards9a.Add(ReadDataSample9(reader, ""));
+                    ds9List.Add(ReadDataSample9(reader, ""));
                 }
             }
             Dictionary<DataID, DataSample10> dctDs10 = new Dictionary<DataID, DataSample10>();
-            foreach (DataSample ds9 in anards9a)
+            foreach (DataSample ds9 in ds9List)
             {
                 if (ds9.parentID == -1)
                 {
@@ -1622,7 +1622,7 @@ namespace LorsaNor
                     dctDs10.Add(ds10.id, ds10);
                 }
             }
-            foreach (DataSample ds9 in anards9a)
+            foreach (DataSample ds9 in ds9List)
             {
                 if (ds9.parentID != -1 && dctDs10.ContainsKey(ds9.parentID))
                 {
@@ -1756,8 +1756,8 @@ namespace LorsaNor
             retval.Sort(Comparer<DataSample>.Create(
                 (DataSample x, DataSample y) =>
                 {
-                    int sss = x.acquisitionTime.CompareTo(y.acquisitionTime);
-                    if (sss != 0) return sss;
+                    int order = x.acquisitionTime.CompareTo(y.acquisitionTime);
+                    if (order != 0) return order;
                     return x.collectionTime.CompareTo(y.collectionTime);
                 }
             ));
@@ -1772,8 +1772,8 @@ namespace LorsaNor
             retval.Sort(Comparer<DataSample>.Create(
                 (DataSample x, DataSample y) =>
                 {
-                    int sss = x.acquisitionTime.CompareTo(y.acquisitionTime);
-                    if (sss != 0) return sss;
+                    int order = x.acquisitionTime.CompareTo(y.acquisitionTime);
+                    if (order != 0) return order;
                     return x.collectionTime.CompareTo(y.collectionTime);
                 }
             ));
@@ -1789,8 +1789,8 @@ namespace LorsaNor
             retval.Sort(Comparer<DataSample>.Create(
                 (DataSample x, DataSample y) =>
                 {
-                    int sss = x.acquisitionTime.CompareTo(y.acquisitionTime);
-                    if (sss != 0) return sss;
+                    int order = x.acquisitionTime.CompareTo(y.acquisitionTime);
+                    if (order != 0) return order;
                     return x.collectionTime.CompareTo(y.collectionTime);
                 }
             ));
@@ -1806,8 +1806,8 @@ namespace LorsaNor
             retval.Sort(Comparer<DataSample>.Create(
                 (DataSample x, DataSample y) =>
                 {
-                    int sss = x.acquisitionTime.CompareTo(y.acquisitionTime);
-                    if (sss != 0) return sss;
+                    int order = x.acquisitionTime.CompareTo(y.acquisitionTime);
+                    if (order != 0) return order;
                     return x.collectionTime.CompareTo(y.collectionTime);
                 }
             ));
@@ -2934,8 +2934,8 @@ namespace LorsaNor
         {
             try
             {
-                string sst = conn.FormatDate(startTime);
-                string eed = conn.FormatDate(endTime);
+                string startText = conn.FormatDate(startTime);
+                string endText = conn.FormatDate(endTime);
                 // Readings are paired where both data sets share an acquisition time. Pairs with
                 // equal readings are grouped, so count is the number of times that pair occurs and
                 // acquisitionTime is the latest of them.
@@ -2944,11 +2944,11 @@ namespace LorsaNor
                     " AS MaxDS2ErrorCode, count(*) AS TheCount FROM " +
                     "(SELECT acquisitionTime, Reading, ErrorCode FROM Data WHERE DataSetID = " +
                     ds1 + " AND (Source = " + Convert.ToInt16(DataSourceType.ORIGINAL) +
-                    " OR Source = " + Convert.ToInt16(DataSourceType.CALCULATED) + ") AND AcquisitionTime BETWEEN " + sst + " AND " + eed +
+                    " OR Source = " + Convert.ToInt16(DataSourceType.CALCULATED) + ") AND AcquisitionTime BETWEEN " + startText + " AND " + endText +
                     ") t1, (SELECT acquisitionTime, Reading, ErrorCode FROM " +
                     "Data WHERE DataSetID = " + ds2 + " AND (Source = " +
                     Convert.ToInt16(DataSourceType.ORIGINAL) + " OR Source = " +
-                    Convert.ToInt16(DataSourceType.CALCULATED) + ") AND AcquisitionTime BETWEEN " + sst + " AND " + eed +
+                    Convert.ToInt16(DataSourceType.CALCULATED) + ") AND AcquisitionTime BETWEEN " + startText + " AND " + endText +
                     ") t2 WHERE t1.AcquisitionTime = t2.AcquisitionTime " +
                     "GROUP BY t1.Reading, t2.Reading order by max(t1.AcquisitionTime)";
 
@@ -3165,7 +3165,7 @@ namespace LorsaNor
         public static void FormatExtendedInfo(EventRecordDataV2 rec, out byte[] a)
         {
             byte[] x = null;
-            x = Serializer.ObjectToByteArray((object)rec);
+            x = Serializer.ObjectToByteArray(rec);
             byte[] retVal = new byte[1 + x.Length];
             retVal[0] = 2; //Version: [uint8(Version), uint8(Blob[])]
             Array.Copy(x, 0, retVal, 1, x.Length);
@@ -3224,9 +3224,9 @@ namespace LorsaNor
                 byte formatVersion = info[0];
                 if (formatVersion == 1)
                 {
-                    byte[] bloci = new byte[info.Length - 1];
-                    Array.Copy(info, 1, bloci, 0, info.Length - 1);
-                    EventRecordDataV1 rec = (EventRecordDataV1)Serializer.ByteArrayToObject(bloci);
+                    byte[] recordBytes = new byte[info.Length - 1];
+                    Array.Copy(info, 1, recordBytes, 0, info.Length - 1);
+                    EventRecordDataV1 rec = (EventRecordDataV1)Serializer.ByteArrayToObject(recordBytes);
                     eei.DataType = rec.DataType;
                     eei.EventFileName = rec.EventFileName;
                     eei.EventFileTime = rec.EventFileTime;
@@ -3240,9 +3240,9 @@ namespace LorsaNor
                 }
                 else if (formatVersion == 2)
                 {
-                    byte[] bloci = new byte[info.Length - 1];
-                    Array.Copy(info, 1, bloci, 0, info.Length - 1);
-                    EventRecordDataV2 rec = (EventRecordDataV2)Serializer.ByteArrayToObject(bloci);
+                    byte[] recordBytes = new byte[info.Length - 1];
+                    Array.Copy(info, 1, recordBytes, 0, info.Length - 1);
+                    EventRecordDataV2 rec = (EventRecordDataV2)Serializer.ByteArrayToObject(recordBytes);
                     eei.FirmwareRevision = rec.FirmwareRevision;
                     eei.DataType = rec.DataType;
                     eei.EventFileName = rec.EventFileName;

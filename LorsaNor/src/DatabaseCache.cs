@@ -612,60 +612,60 @@ namespace LorsaNor
 			UnitOp uop = new UnitOp(conn_);
 			foreach ( CDataSetEx datarec in sets )
 			{
-				CDataSetEx tmp = datarec;
+				CDataSetEx dataSet = datarec;
 
 				// A missing unit or site leaves that name unset instead of failing the reload. The
 				// error is logged only when corruption logging is on.
-				try { tmp.m_strModuleName = uop.GetUnitName(trans, tmp.m_UnitID);	}
+				try { dataSet.m_strModuleName = uop.GetUnitName(trans, dataSet.m_UnitID);	}
 				catch ( Exception e )	{ if ( this._showDatabaseCorruption ) Logger.LogError("Cannot read unit name: " + e); }
 
-				try { tmp.m_strSiteName = uop.GetSiteName(trans, tmp.m_nSiteID);	}
+				try { dataSet.m_strSiteName = uop.GetSiteName(trans, dataSet.m_nSiteID);	}
 				catch ( Exception e )	{	if ( this._showDatabaseCorruption ) Logger.LogError("Cannot read site name: " + e);	}
 
 				// Handle default set names - look them up in the symbol table
 				// Do this here because GetDataSetByDataSetID only returns a copy
 				// which means m_strDataSetName would not be modified
-				if ( tmp.m_strDataSetName == "default" )
+				if ( dataSet.m_strDataSetName == "default" )
 				{
-					using ( IDataReader node_reader = conn_.CreateSQLCommand("SELECT * FROM Nodes WHERE Type = " + (int)ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET + " AND Pointer = " + tmp.m_nDataSetID).ExecuteReader(trans) )
+					using ( IDataReader node_reader = conn_.CreateSQLCommand("SELECT * FROM Nodes WHERE Type = " + (int)ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET + " AND Pointer = " + dataSet.m_nDataSetID).ExecuteReader(trans) )
 					{
 						// If no node points at the data set, the name stays "default" and the
 						// UPDATE below writes "default" to no rows.
 						if ( node_reader.Read() )
 						{
 							NodeDef nodeRec = ReadNode(node_reader);
-							tmp.m_strDataSetName = nodeRec.Name;
+							dataSet.m_strDataSetName = nodeRec.Name;
 						}
 					}
 					
-					string  localeParam = conn_.FormatParameter("param");
-					ISQLCommand    cmd1 = conn_.CreateSQLCommand("UPDATE Nodes SET Name=" + localeParam + " WHERE Type = " + (int)ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET + " AND Pointer = " + tmp.m_nDataSetID);
-					cmd1.AddString(localeParam, tmp.m_strDataSetName);
+					string  nameParam = conn_.FormatParameter("param");
+					ISQLCommand    cmd1 = conn_.CreateSQLCommand("UPDATE Nodes SET Name=" + nameParam + " WHERE Type = " + (int)ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET + " AND Pointer = " + dataSet.m_nDataSetID);
+					cmd1.AddString(nameParam, dataSet.m_strDataSetName);
 					cmd1.ExecuteNonQuery(trans);
 				}
 
-				cache_DataSets_byDataSetID_.Add(tmp.m_nDataSetID, tmp);
+				cache_DataSets_byDataSetID_.Add(dataSet.m_nDataSetID, dataSet);
 				// Only the first data set for a given SysProc ID is kept in this index. Later ones
 				// are still in the ID and unit indexes, and the duplicate is logged only when
 				// cache logging is on.
-				try	{ cache_DataSets_bySysProcID_.Add(tmp.m_nSysProcID, tmp);} 
+				try	{ cache_DataSets_bySysProcID_.Add(dataSet.m_nSysProcID, dataSet);} 
 				catch ( ArgumentException )
 				{
 					if ( enableCacheLog_)
 					{
-						Utility.Logger.LogError("Cannot add key of " + tmp.m_nSysProcID + " for data set ID " + tmp.m_nDataSetID + " to cache_DataSets_bySysProcID_ as it already exists");
+						Utility.Logger.LogError("Cannot add key of " + dataSet.m_nSysProcID + " for data set ID " + dataSet.m_nDataSetID + " to cache_DataSets_bySysProcID_ as it already exists");
 					}
 				}
 
-				if ( cache_DataSets_byUnitID_.ContainsKey(tmp.m_UnitID) == true )
+				if ( cache_DataSets_byUnitID_.ContainsKey(dataSet.m_UnitID) == true )
 				{
-					cache_DataSets_byUnitID_[tmp.m_UnitID].Add(tmp);
+					cache_DataSets_byUnitID_[dataSet.m_UnitID].Add(dataSet);
 				}
 				else
 				{
 					List<CDataSetEx> l = new List<CDataSetEx>();
-					l.Add(tmp);
-					cache_DataSets_byUnitID_.Add(tmp.m_UnitID, l);
+					l.Add(dataSet);
+					cache_DataSets_byUnitID_.Add(dataSet.m_UnitID, l);
 				}
 			}
 

@@ -42,11 +42,11 @@ namespace LorsaNor
         this.Add(k, e);
         return e;
       }
-      E e1 = this._dict[k];
+      E cached = this._dict[k];
       // LinkedList.Remove is a linear scan, so a hit costs O(limit).
       this._keysByUse.Remove(k);
       this._keysByUse.AddFirst(k);
-      return e1;
+      return cached;
     }
 
     public void Clear()

@@ -31,7 +31,7 @@ namespace LorsaNor
       this.conn.Cache.Invalidate_Modules();
       // The unit ID is concatenated into the SQL text via its ToString; the %ID% and %% markers
       // are expanded by the identity command to produce the new key.
-      return new ModuleID(this.conn.CreateIdentityCommand("INSERT INTO Modules (%ID%, UnitID) VALUES (%%, " + (object) unitID + ")").Execute(trans));
+      return new ModuleID(this.conn.CreateIdentityCommand("INSERT INTO Modules (%ID%, UnitID) VALUES (%%, " + unitID + ")").Execute(trans));
     }
 
     /// <summary>
@@ -127,30 +127,30 @@ namespace LorsaNor
       {
         // An empty array is treated like null: the blob column is set to NULL rather than bound to
         // a zero-length parameter, matching Read, which yields null for both.
-        bool flag1 = m.liFile != null && m.liFile.Length != 0;
-        bool flag2 = m.irFile != null && m.irFile.Length != 0;
-        bool flag3 = m.fwsFile != null && m.fwsFile.Length != 0;
-        string parameter1 = this.conn.FormatParameter("neuronIDParam");
-        string parameter2 = this.conn.FormatParameter("moduleNameParam");
-        string parameter3 = this.conn.FormatParameter("modelNameParam");
-        string parameter4 = this.conn.FormatParameter("modelNumberParam");
-        string parameter5 = this.conn.FormatParameter("softwareVersionParam");
-        string parameter6 = this.conn.FormatParameter("hardwareVersionParam");
-        string blobData1 = string.Empty;
-        string blobData2 = string.Empty;
-        string blobData3 = string.Empty;
-        if (flag1)
-          blobData1 = this.conn.FormatParameter("blobparam1");
-        if (flag2)
-          blobData2 = this.conn.FormatParameter("blobparam2");
-        if (flag3)
-          blobData3 = this.conn.FormatParameter("blobparam3");
-        string parameter7 = this.conn.FormatParameter("phoneNumberParam");
-        string parameter8 = this.conn.FormatParameter("modemNameParam");
+        bool hasLIFile = m.liFile != null && m.liFile.Length != 0;
+        bool hasIRFile = m.irFile != null && m.irFile.Length != 0;
+        bool hasFWSFile = m.fwsFile != null && m.fwsFile.Length != 0;
+        string neuronIDParam = this.conn.FormatParameter("neuronIDParam");
+        string moduleNameParam = this.conn.FormatParameter("moduleNameParam");
+        string modelNameParam = this.conn.FormatParameter("modelNameParam");
+        string modelNumberParam = this.conn.FormatParameter("modelNumberParam");
+        string softwareVersionParam = this.conn.FormatParameter("softwareVersionParam");
+        string hardwareVersionParam = this.conn.FormatParameter("hardwareVersionParam");
+        string liFileParam = string.Empty;
+        string irFileParam = string.Empty;
+        string fwsFileParam = string.Empty;
+        if (hasLIFile)
+          liFileParam = this.conn.FormatParameter("blobparam1");
+        if (hasIRFile)
+          irFileParam = this.conn.FormatParameter("blobparam2");
+        if (hasFWSFile)
+          fwsFileParam = this.conn.FormatParameter("blobparam3");
+        string phoneNumberParam = this.conn.FormatParameter("phoneNumberParam");
+        string modemNameParam = this.conn.FormatParameter("modemNameParam");
         // Numeric fields are inlined as text and strings are bound as parameters. Each blob
         // placeholder appears only when its flag is set, and AddBlob below must use the same
         // flags, or a placeholder is left unbound.
-        cmdText = "UPDATE Modules SET UnitID = " + (object) m.m_UnitID + ", ModuleDomain = " + (object) m.m_sDomain + ", Subnet = " + (object) m.m_sSubnet + ", Node = " + (object) m.m_sNode + ", NeuronID = " + parameter1 + ", ModuleName = " + parameter2 + ", ModelName = " + parameter3 + ", ModelNumber = " + parameter4 + ", SoftwareVersion = " + parameter5 + ", HardwareVersion = " + parameter6 + ", LIFile = " + (flag1 ? blobData1 : "NULL") + ", IRFile = " + (flag2 ? blobData2 : "NULL") + ", FWSFile = " + (flag3 ? blobData3 : "NULL") + ", IsPresent = " + this.conn.FormatBoolean(m.m_bIsPresent) + ", PhoneNumber = " + parameter7 + ", CommPort = " + (object) m.m_nCommPort + ", CommPortType = " + Convert.ToInt16((object) m.m_eCommPortType) + ", BaudRate = " + (object) m.m_nBaudRate + ", ModemName = " + parameter8 + " WHERE ID = " + (object) m.m_nModuleID;
+        cmdText = "UPDATE Modules SET UnitID = " + m.m_UnitID + ", ModuleDomain = " + m.m_sDomain + ", Subnet = " + m.m_sSubnet + ", Node = " + m.m_sNode + ", NeuronID = " + neuronIDParam + ", ModuleName = " + moduleNameParam + ", ModelName = " + modelNameParam + ", ModelNumber = " + modelNumberParam + ", SoftwareVersion = " + softwareVersionParam + ", HardwareVersion = " + hardwareVersionParam + ", LIFile = " + (hasLIFile ? liFileParam : "NULL") + ", IRFile = " + (hasIRFile ? irFileParam : "NULL") + ", FWSFile = " + (hasFWSFile ? fwsFileParam : "NULL") + ", IsPresent = " + this.conn.FormatBoolean(m.m_bIsPresent) + ", PhoneNumber = " + phoneNumberParam + ", CommPort = " + m.m_nCommPort + ", CommPortType = " + Convert.ToInt16(m.m_eCommPortType) + ", BaudRate = " + m.m_nBaudRate + ", ModemName = " + modemNameParam + " WHERE ID = " + m.m_nModuleID;
         ISQLCommand sqlCommand = this.conn.CreateSQLCommand(cmdText);
         // Null strings become empty before binding. m is a copy, so the caller's value is
         // unchanged.
@@ -170,31 +170,31 @@ namespace LorsaNor
           m.m_strModemName = "";
         if (m.m_strPhoneNumber == null)
           m.m_strPhoneNumber = "";
-        sqlCommand.AddString(parameter1, m.m_strNeuronID);
-        sqlCommand.AddString(parameter2, m.m_strModuleName);
-        sqlCommand.AddString(parameter3, m.m_strModelName);
-        sqlCommand.AddString(parameter4, m.m_strModelNumber);
-        sqlCommand.AddString(parameter5, m.m_strSoftwareVersion);
-        sqlCommand.AddString(parameter6, m.m_strHardwareVersion);
-        if (flag1)
-          sqlCommand.AddBlob(blobData1, m.liFile);
-        if (flag2)
-          sqlCommand.AddBlob(blobData2, m.irFile);
-        if (flag3)
-          sqlCommand.AddBlob(blobData3, m.fwsFile);
+        sqlCommand.AddString(neuronIDParam, m.m_strNeuronID);
+        sqlCommand.AddString(moduleNameParam, m.m_strModuleName);
+        sqlCommand.AddString(modelNameParam, m.m_strModelName);
+        sqlCommand.AddString(modelNumberParam, m.m_strModelNumber);
+        sqlCommand.AddString(softwareVersionParam, m.m_strSoftwareVersion);
+        sqlCommand.AddString(hardwareVersionParam, m.m_strHardwareVersion);
+        if (hasLIFile)
+          sqlCommand.AddBlob(liFileParam, m.liFile);
+        if (hasIRFile)
+          sqlCommand.AddBlob(irFileParam, m.irFile);
+        if (hasFWSFile)
+          sqlCommand.AddBlob(fwsFileParam, m.fwsFile);
         // An old-style field with no TCP address is written back unchanged; otherwise the phone
         // number and IP address are re-encoded together into the single column.
         if (m.m_oldStylePhoneNumberField && string.IsNullOrEmpty(m.m_strTCPAddress))
-          sqlCommand.AddString(parameter7, m.m_strPhoneNumber);
+          sqlCommand.AddString(phoneNumberParam, m.m_strPhoneNumber);
         else
-          sqlCommand.AddString(parameter7, PhoneNumberFieldParser.Encode(m.m_strPhoneNumber, IPAddressParser.Encode(m.m_strTCPAddress, m.m_TCPPort)));
-        sqlCommand.AddString(parameter8, m.m_strModemName);
+          sqlCommand.AddString(phoneNumberParam, PhoneNumberFieldParser.Encode(m.m_strPhoneNumber, IPAddressParser.Encode(m.m_strTCPAddress, m.m_TCPPort)));
+        sqlCommand.AddString(modemNameParam, m.m_strModemName);
         sqlCommand.ExecuteNonQuery(trans);
       }
       catch (Exception ex)
       {
         // The error is logged and rethrown unchanged; cmdText is declared outside the try.
-        Logger.LogError((object) ex);
+        Logger.LogError(ex);
         throw;
       }
     }

@@ -32,12 +32,12 @@ namespace LorsaNor
       this.conn.Cache.Invalidate_Nodes();
       // The name is inserted as an empty literal, then set through a bound parameter in a second
       // command; both run in the same transaction.
-      long num = this.conn.CreateIdentityCommand("INSERT INTO Nodes (%ID%, Name) VALUES (%%, '')").Execute(trans);
+      long newID = this.conn.CreateIdentityCommand("INSERT INTO Nodes (%ID%, Name) VALUES (%%, '')").Execute(trans);
       string parameter = this.conn.FormatParameter("param");
-      ISQLCommand sqlCommand = this.conn.CreateSQLCommand("UPDATE Nodes SET Name=" + parameter + " WHERE ID=" + (object) num);
+      ISQLCommand sqlCommand = this.conn.CreateSQLCommand("UPDATE Nodes SET Name=" + parameter + " WHERE ID=" + newID);
       sqlCommand.AddString(parameter, name);
       sqlCommand.ExecuteNonQuery(trans);
-      return new NodeID(num);
+      return new NodeID(newID);
     }
 
     /// <summary>
@@ -92,7 +92,7 @@ namespace LorsaNor
     {
       this.conn.Cache.Invalidate_Nodes();
       string parameter = this.conn.FormatParameter("stringparam");
-      string cmdText = "UPDATE Nodes SET Name = " + parameter + ", NodeIsPermanent = " + this.conn.FormatBoolean(n.NodeIsPermanent) + ", ParentID = " + (object) n.ParentID + ", Pointer = " + n.Pointer.ToString() + ", Sequence = " + (object) n.Sequence + ", Type = " + Convert.ToInt16((object) n.Pointer.NodeType) + " WHERE ID = " + (object) n.ID;
+      string cmdText = "UPDATE Nodes SET Name = " + parameter + ", NodeIsPermanent = " + this.conn.FormatBoolean(n.NodeIsPermanent) + ", ParentID = " + n.ParentID + ", Pointer = " + n.Pointer.ToString() + ", Sequence = " + n.Sequence + ", Type = " + Convert.ToInt16(n.Pointer.NodeType) + " WHERE ID = " + n.ID;
       ISQLCommand sqlCommand = this.conn.CreateSQLCommand(cmdText);
       sqlCommand.AddString(parameter, n.Name);
       sqlCommand.ExecuteNonQuery(trans);

@@ -19,7 +19,7 @@ namespace LorsaNor
       // A JSON round trip deep-copies details so the record shares no mutable state with the
       // caller. Nested objects come back as JSON.NET token types rather than their original types,
       // and a null dictionary stays null.
-      this._details = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject((object) details));
+      this._details = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(details));
     }
 
     public NotificationDef(NotificationDef d)
@@ -29,7 +29,7 @@ namespace LorsaNor
       this._notificationGroup = d._notificationGroup;
       // Same deep copy as above; assigning d._details directly would share one dictionary between
       // both structs.
-      this._details = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject((object) d._details));
+      this._details = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(d._details));
     }
   }
 }

@@ -104,28 +104,28 @@ namespace LorsaNor
             conn.Cache.Invalidate_Sites();
             // A null string field is written as a SQL NULL literal, and its parameter is then left
             // unbound to match.
-            string p1 = (s.description == null ? "NULL" : conn.FormatParameter("stringparam1"));
-            string p2 = (s.address == null ? "NULL" : conn.FormatParameter("stringparam2"));
-            string p3 = (s.manholeNumber == null ? "NULL" : conn.FormatParameter("stringparam3"));
-            string p4 = (s.comments == null ? "NULL" : conn.FormatParameter("stringparam4"));
+            string descriptionParam = (s.description == null ? "NULL" : conn.FormatParameter("stringparam1"));
+            string addressParam = (s.address == null ? "NULL" : conn.FormatParameter("stringparam2"));
+            string manholeNumberParam = (s.manholeNumber == null ? "NULL" : conn.FormatParameter("stringparam3"));
+            string commentsParam = (s.comments == null ? "NULL" : conn.FormatParameter("stringparam4"));
 
             string str = "UPDATE Sites SET "
-                + "Description" + " = " + p1 + ", "
-                + "Address" + " = " + p2 + ", "
+                + "Description" + " = " + descriptionParam + ", "
+                + "Address" + " = " + addressParam + ", "
                 + "Latitude" + " = " + conn.FormatDouble(s.latitude) + ", "
                 + "Longitude" + " = " + conn.FormatDouble(s.longitude) + ", "
                 + "Timezone" + " = " + s.timezone + ", "
                 + "Altitude" + " = " + conn.FormatDouble(s.altitude) + ", "
-                + "ManholeNumber" + " = " + p3 + ", "
-                + "Comments" + " = " + p4
+                + "ManholeNumber" + " = " + manholeNumberParam + ", "
+                + "Comments" + " = " + commentsParam
                 + " WHERE ID = " + s.id;
 
             ISQLCommand cmd = conn.CreateSQLCommand(str);
 
-            if (s.description != null) cmd.AddString(p1, s.description);
-            if (s.address != null) cmd.AddString(p2, s.address);
-            if (s.manholeNumber != null) cmd.AddString(p3, s.manholeNumber);
-            if (s.comments != null) cmd.AddString(p4, s.comments);
+            if (s.description != null) cmd.AddString(descriptionParam, s.description);
+            if (s.address != null) cmd.AddString(addressParam, s.address);
+            if (s.manholeNumber != null) cmd.AddString(manholeNumberParam, s.manholeNumber);
+            if (s.comments != null) cmd.AddString(commentsParam, s.comments);
 
             cmd.ExecuteNonQuery(trans);
         }
