@@ -431,9 +431,9 @@ namespace CMLib
             StringBuilder stringBuilder;
             string text;
             IDisposable disposable, disposable2, disposable3, disposable4;
-            Encoding uTF;
+            Encoding utf8;
             DateTime time;
-            uint num4, num5, num6, num7;
+            uint seconds, num5, num6, num7;
 
             int ptr = 0;
 
@@ -455,8 +455,8 @@ namespace CMLib
                         num7 = (uint)(section_Raw.Bytes[3] * 256);
                         num6 = (uint)((section_Raw.Bytes[2] + num7) * 256);
                         num5 = (uint)((section_Raw.Bytes[1] + num6) * 256);
-                        num4 = section_Raw.Bytes[0] + num5;
-                        time = new DateTime(1977, 1, 1, 0, 0, 0).AddSeconds(num4);
+                        seconds = section_Raw.Bytes[0] + num5;
+                        time = new DateTime(1977, 1, 1, 0, 0, 0).AddSeconds(seconds);
                         list.Add(new Section_Time(section_Raw.SectionID, time));
                         // Disposes only when the section type implements IDisposable. Otherwise
                         // the cast yields null and nothing happens.
@@ -472,8 +472,8 @@ namespace CMLib
 
                         // The whole payload of section 2 is decoded as UTF-8 text, with no further
                         // structure assumed.
-                        uTF = Encoding.UTF8;
-                        list.Add(new Section_SensorInfo(section_Raw.SectionID, uTF.GetString(section_Raw.Bytes)));
+                        utf8 = Encoding.UTF8;
+                        list.Add(new Section_SensorInfo(section_Raw.SectionID, utf8.GetString(section_Raw.Bytes)));
                         disposable3 = section_Raw as IDisposable;
                         if (disposable3 != null)
                         {
@@ -557,16 +557,15 @@ namespace CMLib
         protected static Section_Raw GetRecord(byte[] diagnosticRecord, ref int ptr)
         {
             int ptr2;
-            ushort Length;
-            int ptr3 = ptr;
-            ptr2 = ptr3 + 2;
+            ushort length;
+            int sectionStart = ptr;
+            ptr2 = sectionStart + 2;
 
             if (ptr2 < diagnosticRecord.Length)
             {
                 byte[] bytes;
-                int num;
 
-                ushort sectionID = (ushort)((diagnosticRecord[ptr3 + 1] * 256) + diagnosticRecord[ptr3]);
+                ushort sectionID = (ushort)((diagnosticRecord[sectionStart + 1] * 256) + diagnosticRecord[sectionStart]);
 
                 // ptr advances in steps, so after a throw it may point into a section header.
                 // Parse does not resume from there.
@@ -574,24 +573,22 @@ namespace CMLib
 
                 if (ptr2 + 2 < diagnosticRecord.Length)
                 {
-                    Length = (ushort)((diagnosticRecord[ptr2 + 1] * 256) + diagnosticRecord[ptr2]);
+                    length = (ushort)((diagnosticRecord[ptr2 + 1] * 256) + diagnosticRecord[ptr2]);
                     ptr2 = ptr2 + 2;
 
-                    num = ptr2;
-
-                    ptr = num;
+                    ptr = ptr2;
 
                     // The payload must fit inside the record. A length running past the end throws
                     // instead of returning a partial section.
-                    if ((Length + ptr2) <= diagnosticRecord.Length)
+                    if ((length + ptr2) <= diagnosticRecord.Length)
                     {
-                        bytes = new byte[Length];
+                        bytes = new byte[length];
 
                         // The payload is copied, so the returned section does not share the record
                         // buffer.
-                        Array.Copy(diagnosticRecord, ptr2, bytes, 0, Length);
+                        Array.Copy(diagnosticRecord, ptr2, bytes, 0, length);
 
-                        ptr += Length;
+                        ptr += length;
 
                         return new Section_Raw(sectionID, bytes);
 
