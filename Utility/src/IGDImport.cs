@@ -29,7 +29,7 @@ namespace Utility
                             out spStorage);
             // A failed open throws with the HRESULT in hex, for example "StgOpenStorage:
             // 80030003".
-            if ((hr) != (0))
+            if (hr != S_OK)
             {   //failed
                 throw new Exception(String.Format("StgOpenStorage: {0:X8}", hr));
             }

@@ -57,12 +57,9 @@ namespace Utility
             string tempdef;
 
             tempdef = System.IO.Path.GetTempPath();
-            string myTemp;
             
             // The registry setting "TempPath" overrides the system temp folder.
-            myTemp = Utility.Registry.GetSettingsString("TempPath", tempdef);
-
-            return myTemp;
+            return Utility.Registry.GetSettingsString("TempPath", tempdef);
 		}
 
         /// <summary>

@@ -51,18 +51,18 @@ namespace Utility
                                 if (b0 != b1) continue;
                                 long curOffset = br.BaseStream.Position - 2;
 
-                                byte lenMsb = br.ReadByte();
-                                long lenLsb = br.ReadByte();
+                                byte lenLsb = br.ReadByte();
+                                long lenMsb = br.ReadByte();
                                 // The length is little-endian: bytes 10 00 give 16. A 7F block
                                 // adds 2 more, while an 8F block's length is measured from the
                                 // marker.
-                                long len = lenLsb * 0x100 + lenMsb;
+                                long len = lenMsb * 0x100 + lenLsb;
                                 if (b0 == 0x7f) len += 2;
 
                                 if (b0 == 0x8f)
                                 {   // found a heartbeat
-                                    byte x = br.ReadByte();
-                                    int bottle = br.ReadByte() * 0x100 + x;
+                                    byte bottleLsb = br.ReadByte();
+                                    int bottle = br.ReadByte() * 0x100 + bottleLsb;
                                     // A count is added each time the bottle number falls below
                                     // every earlier one in the file, so bottles 5, 3, 4, 1 add 3.
                                     if (bottle < minBottle)

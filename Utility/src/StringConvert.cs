@@ -16,33 +16,33 @@ namespace Utility
         /// </summary>
         static public byte[] ToByteArray(string s)
         {
-            char itemp = 'x';
+            char ch = 'x';
 
             try
             {
                 List<byte> ba = new List<byte>();
                 for (int i = 0; i < s.Length; i++)
                 {
-                    itemp = s[i];
+                    ch = s[i];
 
-                    long temp = Convert.ToInt64(itemp);
+                    long code = Convert.ToInt64(ch);
                     // Char 0xFF10 is stored as the single byte 0xB0, which ToString reads back as
                     // U+00B0.
-                    if (temp == 0xFF10)
+                    if (code == 0xFF10)
                     {
-                        itemp = Convert.ToChar(0xB0);
-                        ba.Add(Convert.ToByte(itemp));
+                        ch = Convert.ToChar(0xB0);
+                        ba.Add(Convert.ToByte(ch));
                     }
-                    else if (temp > 0xFF)	// wide character
+                    else if (code > 0xFF)	// wide character
                     {
                         ba.Add(Convert.ToByte(0xFF));
                         ba.Add(Convert.ToByte(0xFF));
-                        ba.Add(Convert.ToByte(itemp % 0X100));
-                        ba.Add(Convert.ToByte(itemp / 0X100));
+                        ba.Add(Convert.ToByte(ch % 0X100));
+                        ba.Add(Convert.ToByte(ch / 0X100));
                     }
                     else
                     {
-                        ba.Add(Convert.ToByte(itemp));
+                        ba.Add(Convert.ToByte(ch));
                     }
                 }
                 ba.Add(0);
@@ -51,8 +51,8 @@ namespace Utility
             }
             catch (Exception)
             {
-                long l = Convert.ToInt64(itemp);
-                Logger.LogError("ToByteArray: cannot convert character '" + itemp + "' (" + l + ") to a byte");
+                long code = Convert.ToInt64(ch);
+                Logger.LogError("ToByteArray: cannot convert character '" + ch + "' (" + code + ") to a byte");
                 throw;
             }
         }

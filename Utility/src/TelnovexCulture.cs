@@ -146,8 +146,7 @@ namespace Utility
         /// by priority of subpatterns. </returns>
         private List<string> GetCultureSubstrings(string cultureString)
         {
-            string tmp = cultureString;
-            string[] arr = tmp.Split(new char[] { '-' });
+            string[] arr = cultureString.Split(new char[] { '-' });
             List<string> ret = new List<string>();
             // The longest prefix comes first: "zh-Hans-CN" yields "zh-Hans-CN", "zh-Hans", "zh".
             for (int i = arr.Length - 1; i >= 0; i--)
