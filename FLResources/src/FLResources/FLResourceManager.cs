@@ -25,8 +25,7 @@ namespace FLResources
         {
             if (rm_ == null)
             {
-                Assembly o = Assembly.GetExecutingAssembly();
-                rm_ = new ResourceManager("FLResources.strings", o); 
+                rm_ = new ResourceManager("FLResources.strings", Assembly.GetExecutingAssembly()); 
             }
             return rm_;
         }
@@ -117,7 +116,7 @@ namespace FLResources
             out int group_id,
             out int res_id)
         {
-            app_id = (FLResourcesTypes.APP)0;
+            app_id = FLResourcesTypes.APP.ANY;
             type_id = FLResourcesTypes.RESOURCE_TYPE.STRING;
             group_id = 0;
             res_id = 0;
@@ -152,7 +151,7 @@ namespace FLResources
         /// </summary>
         private bool ParseAppId(String key, out FLResourcesTypes.APP app_id)
         {
-            app_id = (FLResourcesTypes.APP)0;
+            app_id = FLResourcesTypes.APP.ANY;
             int iAppID = 0;
             int i = 0;
             foreach (char ch in key)
