@@ -144,7 +144,6 @@ namespace DBConnFileLib
                 else if (DBNull.Value.Equals(other)) { ret = false; }
                 else
                 {
-                    ConnInfo o = (ConnInfo)other;
                     if (this.Equals((ConnInfo)other)) { ret = true; }
                     else { ret = false; }
                 }
@@ -158,9 +157,7 @@ namespace DBConnFileLib
 
         public override int GetHashCode()
         {
-            int connHashCode = (string.IsNullOrEmpty(_connection) ? 17 : _connection.GetHashCode());
-
-            return connHashCode;
+            return (string.IsNullOrEmpty(_connection) ? 17 : _connection.GetHashCode());
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

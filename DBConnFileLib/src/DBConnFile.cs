@@ -72,9 +72,9 @@ namespace DBConnFileLib
 					var en = Encoding.ASCII;
 					// Records are 260 + 260 + 4 = 524 bytes each, and a trailing partial record is
 					// ignored; a 1100-byte file yields 2 entries.
-					var e = (long)(f.Length / (260 + 260 + 4));
+					var recordCount = f.Length / (260 + 260 + 4);
 
-					for (int i = 0; i < e; i++)
+					for (int i = 0; i < recordCount; i++)
 					{
 						disp = r.ReadBytes(260);
 
@@ -83,7 +83,7 @@ namespace DBConnFileLib
 						if (index >= 0)
 							Array.Resize(ref disp, index);
 
-						var disps = en.GetString((disp));
+						var display = en.GetString((disp));
 
 						pass = r.ReadBytes(260);
 
@@ -91,9 +91,9 @@ namespace DBConnFileLib
 						var len = ((lenb[3] * 256u + lenb[2]) * 256u + lenb[1]) * 256u + lenb[0];
 						// Trims the zero padding so only the stored ciphertext is decrypted.
 						Array.Resize(ref pass, (int)len);
-						var passs = c.DecryptString(pass);
+						var connection = c.DecryptString(pass);
 
-						list.Add(new ConnInfo(disps, passs));
+						list.Add(new ConnInfo(display, connection));
 					}
 				}
 			}
