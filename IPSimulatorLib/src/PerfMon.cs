@@ -18,11 +18,11 @@ namespace IPSimulatorLib
 			System.Diagnostics.CounterCreationDataCollection counters,
 			string name, string help)
 		{
-			CounterCreationData i = new CounterCreationData();
-			i.CounterName = name;
-			i.CounterHelp = help;
-			i.CounterType = PerformanceCounterType.NumberOfItems32;
-			counters.Add(i);
+			CounterCreationData counterData = new CounterCreationData();
+			counterData.CounterName = name;
+			counterData.CounterHelp = help;
+			counterData.CounterType = PerformanceCounterType.NumberOfItems32;
+			counters.Add(counterData);
 		}
 
 		/// <summary>
@@ -32,11 +32,11 @@ namespace IPSimulatorLib
 			System.Diagnostics.CounterCreationDataCollection counters,
 			string name, string help)
 		{
-			CounterCreationData i = new CounterCreationData();
-			i.CounterName = name;
-			i.CounterHelp = help;
-			i.CounterType = PerformanceCounterType.RateOfCountsPerSecond32;
-			counters.Add(i);
+			CounterCreationData counterData = new CounterCreationData();
+			counterData.CounterName = name;
+			counterData.CounterHelp = help;
+			counterData.CounterType = PerformanceCounterType.RateOfCountsPerSecond32;
+			counters.Add(counterData);
 		}
 
 		/// <summary>
@@ -48,24 +48,24 @@ namespace IPSimulatorLib
 			string counterName, string counterHelp,
 			string baseCounterName, string baseCounterHelp)
 		{
-			CounterCreationData i;
+			CounterCreationData baseCounterData;
 
 			// Create the average time counter. This counter must have a paired counter
 			// that measures units.
 
-			CounterCreationData p = new CounterCreationData();
-			p.CounterName = counterName;
-			p.CounterHelp = counterHelp;
-			p.CounterType = PerformanceCounterType.AverageTimer32;
-			counters.Add(p);
+			CounterCreationData counterData = new CounterCreationData();
+			counterData.CounterName = counterName;
+			counterData.CounterHelp = counterHelp;
+			counterData.CounterType = PerformanceCounterType.AverageTimer32;
+			counters.Add(counterData);
 
 			// Create the base counter that goes with the average time counter.
 
-			i = new CounterCreationData();
-			i.CounterName = baseCounterName;
-			i.CounterHelp = baseCounterHelp;
-			i.CounterType = PerformanceCounterType.AverageBase;
-			counters.Add(i);
+			baseCounterData = new CounterCreationData();
+			baseCounterData.CounterName = baseCounterName;
+			baseCounterData.CounterHelp = baseCounterHelp;
+			baseCounterData.CounterType = PerformanceCounterType.AverageBase;
+			counters.Add(baseCounterData);
 		}
 
 		/// <summary>
