@@ -144,16 +144,16 @@ namespace DataExport
             // Backslashes become underscores so the connect string works as one instance key name.
             // SaveControls writes the selection under the same transformed name, so both places
             // must change together. Without a matching instance, the selection list is emptied.
-            var ks = DataExport.DataExportRegistry.GetInstances().Where(i => i == _db.ConnectString.Replace('\\', '_')).ToList();
+            var instances = DataExport.DataExportRegistry.GetInstances().Where(i => i == _db.ConnectString.Replace('\\', '_')).ToList();
             selectedData.Database = _db;
-            if (ks.Count == 0)
+            if (instances.Count == 0)
             {
                 selectedData.FromString("");
                 return;
             }
 
-            string k = ks[0];
-            selectedData.FromString(DataExport.DataExportRegistry.GetString(k, SelectedDataKey, ""));
+            string instance = instances[0];
+            selectedData.FromString(DataExport.DataExportRegistry.GetString(instance, SelectedDataKey, ""));
         }
 
         private void SaveControls()

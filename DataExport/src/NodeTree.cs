@@ -230,7 +230,7 @@ namespace DataExport {
     public void GetDataSets(TreeNodeCollection tnc, ref HashSet<DataSetID> dataSetIDs) {
       foreach (TreeNode tn in tnc) {
         NodeDef n = (NodeDef)tn.Tag;
-        // Only EXPERIMENT nodes contribute data sets; the HashSet drops duplicates.
+        // Only data set nodes contribute data sets; the HashSet drops duplicates.
         if (n.Pointer.NodeType == ENUM_NODE_TYPE_EX.NODE_TYPE_DATASET) {
           dataSetIDs.Add((DataSetID)n.Pointer);
         }

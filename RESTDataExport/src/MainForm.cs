@@ -124,7 +124,7 @@ namespace RESTDataExport
             DateTime now = DateTime.Now;
 
 			authUnameText.Text = RESTDataExportRegistry.AuthUser;
-			authUrlText.Text = RESTDataExportRegistry.RestApiHost.ToString();
+			authUrlText.Text = RESTDataExportRegistry.RestApiHost;
 
             dateDataStart.Value = RESTDataExportRegistry.GetDate(null, StartDateKey, now);
             dateDataEnd.Value = RESTDataExportRegistry.GetDate(null, EndDateKey, now);
@@ -158,15 +158,15 @@ namespace RESTDataExport
             // The instance name is the connect string with every backslash turned into an
             // underscore. It must be built the same way as the key written in SaveControls, or a
             // saved selection is never found again.
-            var matchGUIDS = RESTDataExportRegistry.GetInstances()
+            var matchingInstances = RESTDataExportRegistry.GetInstances()
                 .Where(i => (i == _db.ConnectString.Replace('\\', '_'))).ToList();
-            if (matchGUIDS.Count == 0)
+            if (matchingInstances.Count == 0)
                 return;
 
             // If several instance names match, the first one wins.
-            string GUID = matchGUIDS[0];
+            string instance = matchingInstances[0];
             selectedData.Database = _db;
-            selectedData.FromString(RESTDataExportRegistry.GetString(GUID, SelectedDataKey, ""));
+            selectedData.FromString(RESTDataExportRegistry.GetString(instance, SelectedDataKey, ""));
 
             
         }
