@@ -174,7 +174,6 @@ namespace ShowSchema
 
         private static void Show(IDatabaseConnection conn)
         {
-            string fileName = conn.DatabaseType.ToString() + ".html";
             // The report is named after the database type, for example "SQLServer.html", in the
             // working directory and overwrites any earlier report of that type.
             StreamWriter sw = new StreamWriter(conn.DatabaseType.ToString() + ".html");

@@ -65,15 +65,15 @@ namespace SiteReport
             UnitInfo = new List<UnitInfo>();
             try
             {
-                foreach (UnitDef uniDef in conn.Cache.GetUnitsBySiteID(null, siteDef.id))
+                foreach (UnitDef unitDef in conn.Cache.GetUnitsBySiteID(null, siteDef.id))
                 {
                     try
                     {
-                        UnitInfo.Add(new UnitInfo(conn, uniDef));
+                        UnitInfo.Add(new UnitInfo(conn, unitDef));
                     }
                     catch (Exception ex)
                     {
-                        Utility.Logger.LogError("Cannot load unit " + uniDef.id + ": " + ex);
+                        Utility.Logger.LogError("Cannot load unit " + unitDef.id + ": " + ex);
                     }
                 }
             }

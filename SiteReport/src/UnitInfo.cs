@@ -41,7 +41,7 @@ namespace SiteReport
                     _moduleDef = conn.Cache.GetModuleByUnitID(null, _unitDef.id);
                     break;
                 case UNIT_TYPE.MGD:
-                    _mgdDeviceDef = conn.Cache.GetMGDDeviceByUnitID(null, _unitDef.id); ;
+                    _mgdDeviceDef = conn.Cache.GetMGDDeviceByUnitID(null, _unitDef.id);
                     break;
                 case UNIT_TYPE.CMDEVICE:
                     _cmDeviceDef = conn.Cache.GetCMDeviceByUnitID(null, _unitDef.id);
