@@ -48,8 +48,7 @@ namespace TelnovexAPI
             {
                 if (Enabled != value)
                 {
-                    int v = !value ? 1 : 0;
-                    m_task.m_bDisabled = v != 0;
+                    m_task.m_bDisabled = !value;
 
                     Debug.Fail("Changes are not persisted to the database.");
 

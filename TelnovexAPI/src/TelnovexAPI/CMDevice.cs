@@ -27,7 +27,7 @@ namespace TelnovexAPI
         private Boolean _fileImported;
         private string _filename;
 
-        private void OnFileImported(Object __unnamed000, EventArgs args)
+        private void OnFileImported(Object sender, EventArgs args)
         {
             var e = (FileImportedEventArgs)args;
             _fileImported = true;

@@ -212,9 +212,9 @@ namespace TelnovexAPI
         /// Resolves the CM device through the connection cache, then reads its unit. As with
         /// pre-Omega devices, an empty unit result throws from [0].
         /// </summary>
-        private static IDevice GetCMDevice(IObjectMetadata initData, LorsaNor.CMDeviceID __unnamed001)
+        private static IDevice GetCMDevice(IObjectMetadata initData, LorsaNor.CMDeviceID deviceId)
         {
-            LorsaNor.CMDeviceDef cmDeviceDef = initData.Connection.Cache.GetCMDeviceByDeviceID(initData.Transaction, __unnamed001);
+            LorsaNor.CMDeviceDef cmDeviceDef = initData.Connection.Cache.GetCMDeviceByDeviceID(initData.Transaction, deviceId);
             LorsaNor.Unit unit = new LorsaNor.Unit(initData.Connection);
             LorsaNor.UnitDef []unitDefAry = unit.Read(initData.Transaction, 
                 new LorsaNor.QueryProperties(LorsaNor.QueryProperty.UNITID, cmDeviceDef._unitID));

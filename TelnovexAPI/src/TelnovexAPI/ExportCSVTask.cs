@@ -71,8 +71,7 @@ namespace TelnovexAPI
             set
             {
                 // The stored flag means disabled, so it is the inverse of the value passed in.
-                int value2 = value ? 0 : 1;
-                m_task.m_bDisabled = value2 != 0;
+                m_task.m_bDisabled = !value;
                 // Every assignment marks the object as changed, even when the value is the same.
                 m_objectState.PostDataChanged();
             }

@@ -76,8 +76,7 @@ namespace TelnovexAPI
                 if (this.Enabled != value)
                 {
                     // The stored flag means disabled, so it is the inverse of the value passed in.
-                    int value2 = value ? 0 : 1;
-                    m_task.m_bDisabled = value2 != 0;
+                    m_task.m_bDisabled = !value;
 
                     Debug.Fail("Changes are not persisted to the database.");
                     m_objectState.PostDataChanged();

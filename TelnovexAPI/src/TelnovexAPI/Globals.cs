@@ -63,9 +63,9 @@ namespace TelnovexAPI
         public virtual bool Contains(Module item)
         {
             CheckUpdateStatus(false);
-            foreach (ModuleDef ii in m_keyArray)
+            foreach (ModuleDef moduleDef in m_keyArray)
             {
-                if (item != null && ii.m_nModuleID == item.Module_ID)
+                if (item != null && moduleDef.m_nModuleID == item.Module_ID)
                 {
                     return true;
                 }

@@ -171,8 +171,7 @@ namespace TelnovexAPI
             {
                 if (this.Enabled != value)
                 {
-                    int value2 = value ? 0 : 1;
-                    m_task.m_bDisabled = value2 != 0;
+                    m_task.m_bDisabled = !value;
                     if (m_objectState != null)
                     {
                         m_objectState.PostDataChanged();
@@ -325,24 +324,24 @@ namespace TelnovexAPI
 
         #region Event Handlers
 
-        void OnSite(IDatabaseTransaction __unnamed000, string siteName)
+        void OnSite(IDatabaseTransaction trans, string siteName)
 		{
             siteCount_++;
             AddToSet(sites_, siteName);
 		}
 		
-		void OnDevice(IDatabaseTransaction __unnamed000, string deviceName)
+		void OnDevice(IDatabaseTransaction trans, string deviceName)
 		{
             deviceCount_++;
             AddToSet(devices_, deviceName);
 		}
 		
-		void OnDataSampleWritten(IDatabaseTransaction A_0, ref DataSample A_1)
+		void OnDataSampleWritten(IDatabaseTransaction trans, ref DataSample sample)
 		{
 			sampleCount_++;
 		}
 		
-		void OnDataSet(IDatabaseTransaction A_0, string A_1, int A_2)
+		void OnDataSet(IDatabaseTransaction trans, string dataSetName, int count)
 		{
 			dataSetCount_++;
 		}

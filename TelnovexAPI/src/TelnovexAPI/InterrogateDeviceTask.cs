@@ -95,8 +95,7 @@ namespace TelnovexAPI
       {
         // The record stores a disabled flag, so Enabled is its negation in both the getter and the
         // setter.
-        bool bDisable = !value;
-        m_task.m_bDisabled = bDisable;
+        m_task.m_bDisabled = !value;
 
         m_state.PostDataChanged();
       }

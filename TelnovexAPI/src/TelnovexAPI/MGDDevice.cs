@@ -23,9 +23,8 @@ namespace TelnovexAPI
         /// </summary>
         internal MGDDevice(IObjectMetadata initData, UnitDef unitDef)
         {
-            var newState = initData.GetNewObjectState(typeof(MGDDevice),
+            m_state = initData.GetNewObjectState(typeof(MGDDevice),
                 (MGDDeviceID)unitDef.unitPointer);
-            m_state = newState;
 
 
             var deviceDefs = new LorsaNor.MGDDevice(initData.Connection).GetAllMGDDevices(initData.Transaction, unitDef.siteID);
@@ -2045,8 +2044,8 @@ namespace TelnovexAPI
         public virtual void Interrogate(string actionParameters)
         {
             // Both arguments are passed as -1. What the retrieval does with them is decided inside
-            // bRetrieveDataFromDevice.
-            bRetrieveDataFromDevice(-1, -1);
+            // RetrieveDataFromDevice.
+            RetrieveDataFromDevice(-1, -1);
         }
         #endregion
         #region Private Functions
@@ -2058,7 +2057,7 @@ namespace TelnovexAPI
         /// <summary>
         /// Downloads the given deployment (-1: the current one) from the connected instrument.
         /// </summary>
-        private void bRetrieveDataFromDevice(int deployment, int ensemble)
+        private void RetrieveDataFromDevice(int deployment, int ensemble)
         {
             m_mgdCommunications.DownloadDeployment(deployment);
         }
@@ -2083,12 +2082,10 @@ namespace TelnovexAPI
                 // ask for a transaction themselves.
                 if (m_transaction == null)
                     throw new System.Data.ReadOnlyException();
-                var modbusDeviceDef = GetDeviceDefFromDatabase();
-
                 // The definition is replaced first and the configuration is then rebuilt from it.
                 // This keeps the properties and the object used to create the communications
                 // channel in step.
-                m_mgdDevice = modbusDeviceDef;
+                m_mgdDevice = GetDeviceDefFromDatabase();
                 m_mgdConfiguration = MGDUtilLib.FLConversions.ToMGDConfiguration(m_mgdDevice);
 
                 // The flag is cleared only after both the fetch and the conversion succeed. If
@@ -2107,9 +2104,7 @@ namespace TelnovexAPI
             var deviceDefs = new LorsaNor.MGDDevice(m_state.Metadata.FLDCDatabase.Connection).GetAllMGDDevices(m_transaction.DatabaseTransaction,m_unitDef.siteID);
             // Only the first definition returned for the site is used. Any further devices on the
             // same site are ignored, and the code assumes at least one is returned.
-            var retrievedDeviceDef = deviceDefs[0];
-
-            return retrievedDeviceDef;
+            return deviceDefs[0];
         }
 
         #endregion

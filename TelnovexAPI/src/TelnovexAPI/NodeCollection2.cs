@@ -142,7 +142,7 @@ namespace TelnovexAPI
 		{
 			// Routes the non-generic enumeration through this virtual method, so a derived class
 			// only needs to override one place to change both.
-			return (IEnumerator)this.GetEnumerator();
+			return this.GetEnumerator();
 		}
 
 		IEnumerator System.Collections.IEnumerable.GetEnumerator()

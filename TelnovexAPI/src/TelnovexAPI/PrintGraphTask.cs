@@ -114,8 +114,7 @@ namespace TelnovexAPI
 				if (this.Enabled != value)
 				{
 					// The stored flag means disabled, so it is the inverse of the enabled value.
-					bool newValue = value ? false : true;
-					this.m_task.m_bDisabled = newValue;
+					this.m_task.m_bDisabled = !value;
 					// Only reached on a real change, so setting the same value raises no change
 					// notice.
 					this.m_state.PostDataChanged();

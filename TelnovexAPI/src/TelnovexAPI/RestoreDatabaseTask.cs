@@ -67,8 +67,7 @@ using DatabaseTransfer;
 			{
 				if (this.Enabled != value)
 				{
-					bool newValue = value ? false : true;
-					this.m_task.m_bDisabled = newValue;
+					this.m_task.m_bDisabled = !value;
 					this.m_objectState.PostDataChanged();
 				}
 			}
@@ -114,12 +113,12 @@ using DatabaseTransfer;
 
 			string val;
 			int indx;	
-			int lengthStr;
+			int siteCount;
 
 			////
 			/// the first word is site id array size
 			////
-			lengthStr = 0;
+			siteCount = 0;
 			
 			try{
 				// The action data is a comma-separated list read field by field in a fixed order;
@@ -128,7 +127,7 @@ using DatabaseTransfer;
 				if (indx > 0)
 				{
 					val = actionData.Substring(0, indx);
-					lengthStr=System.Convert.ToInt32(val);
+					siteCount=System.Convert.ToInt32(val);
 					if(actionData.Length > indx)
 						actionData = actionData.Substring(indx+1);
 				}
@@ -139,16 +138,16 @@ using DatabaseTransfer;
 			}
 			
 			// Also catches a string with no leading comma, because then the count stays 0.
-			if(lengthStr <= 0)
+			if(siteCount <= 0)
 			{
 				throw (new RestoreDatabaseTaskException("No sites are specified"));
 			}
 
 			try
 			{
-				dataStruct_.SiteIDArray = new SiteID[lengthStr];
+				dataStruct_.SiteIDArray = new SiteID[siteCount];
 			
-				for(int i = 0; i < lengthStr; ++i)
+				for(int i = 0; i < siteCount; ++i)
 				{
 					indx = actionData.IndexOf(",");
 					// If a comma is missing, that entry is left unset and the text is not

@@ -111,8 +111,7 @@ namespace TelnovexAPI
 				if (this.Enabled != value)
 				{
 					// The stored flag means disabled, so it is the inverse of the enabled value.
-					bool newValue = value ? false : true;
-					this.m_task.m_bDisabled = newValue;
+					this.m_task.m_bDisabled = !value;
 
 					Debug.Fail("Changes are not persisted to the database.");
 					this.m_objectState.PostDataChanged();

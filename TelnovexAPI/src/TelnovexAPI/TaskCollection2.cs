@@ -132,7 +132,7 @@ namespace TelnovexAPI
 		{
 			// Routes the non-generic enumeration through this virtual method, so a derived class
 			// only needs to override one place.
-			return (IEnumerator)this.GetEnumerator();
+			return this.GetEnumerator();
 		}
 
 		IEnumerator System.Collections.IEnumerable.GetEnumerator()

@@ -190,9 +190,7 @@ namespace TelnovexAPI
         private SiteDef GetSiteFromDatabase()
         {
             IObjectMetadata metadata = m_state.Metadata;
-            SiteDef returnDef = new UnitOp(metadata.Connection).GetSite(metadata.Transaction, m_siteDef.id);
-
-            return returnDef;
+            return new UnitOp(metadata.Connection).GetSite(metadata.Transaction, m_siteDef.id);
         }
 
         /// <summary>
@@ -208,8 +206,7 @@ namespace TelnovexAPI
             IObjectState state = m_state;
             if (state != null)
             {
-                bool ok = state.NeedsUpdate;
-                if (ok)
+                if (state.NeedsUpdate)
                 {
                     m_siteDef = GetSiteFromDatabase();
                     m_state.ClearNeedsUpdate();

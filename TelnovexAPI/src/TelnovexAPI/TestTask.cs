@@ -101,8 +101,7 @@ namespace TelnovexAPI
 			{
 				if (this.Enabled != value)
 				{
-					bool newValue = value ? false : true;
-					this.m_task.m_bDisabled = newValue;
+					this.m_task.m_bDisabled = !value;
 
 					Debug.Fail("Changes are not persisted to the database.");
 					this.m_objectState.PostDataChanged();
