@@ -176,7 +176,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The real-time loop: one ensemble after another into the real-time data set.</summary>
-    internal static void adr(CMGDCommunications* self, int flags)
+    internal static void RunRealTimeLoop(CMGDCommunications* self, int flags)
     {
         DeviceLink link;
         lock (s_links)

@@ -6,9 +6,10 @@ using System.Runtime.InteropServices;
 // Native functions of the mixed assembly that the decompiled code calls, whose native code is not
 // in the suite: the MFC arrays and strings, the configuration's segment and point getters, the
 // ensemble decoder of a data reading, the data set, and the handle counters. Readings are
-// instrument ensembles in the RDI PD0 layout the readers of Module1.3 follow (fixed leader at zda,
-// cells at +9, cell length at +12, bin 1 at +32; velocity, correlation, intensity and percent-good
-// profiles with a 2-byte id; the checksum of ComputeChecksum in the last two bytes).
+// instrument ensembles in the RDI PD0 layout the readers of Module1.EnsembleReadersAndFlowProfile.cs
+// follow (fixed leader at zda, cells at +9, cell length at +12, bin 1 at +32; velocity,
+// correlation, intensity and percent-good profiles with a 2-byte id; the checksum of
+// ComputeChecksum in the last two bytes).
 internal unsafe partial class Module1
 {
     const double Missing = -32768.0;
@@ -51,22 +52,22 @@ internal unsafe partial class Module1
         *(int*)(array + 12) = 0;
     }
 
-    internal static void axb(CObArray* array, int nIndex, CObject* element)
+    internal static void ObArraySetAtGrow(CObArray* array, int nIndex, CObject* element)
     {
         ArraySetAtGrow((byte*)array, nIndex, (int)element);
     }
 
-    internal static void awc(CPtrArray* array, int nIndex, void* element)
+    internal static void PtrArraySetAtGrow(CPtrArray* array, int nIndex, void* element)
     {
         ArraySetAtGrow((byte*)array, nIndex, (int)element);
     }
 
-    internal static void awd(CPtrArray* array, int nNewSize, int nGrowBy)
+    internal static void PtrArraySetSize(CPtrArray* array, int nNewSize, int nGrowBy)
     {
         ArraySetSize((byte*)array, nNewSize);
     }
 
-    internal static void awx(CStringArray* array, int nNewSize, int nGrowBy)
+    internal static void StringArraySetSize(CStringArray* array, int nNewSize, int nGrowBy)
     {
         int* elements = (int*)*(int*)((byte*)array + 4);
         for (int i = nNewSize; i < *(int*)((byte*)array + 8); i++)
@@ -75,7 +76,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>SetAtGrow(nIndex, the CString at address pString).</summary>
-    internal static void aww(CStringArray* array, int nIndex, int pString)
+    internal static void StringArraySetAtGrow(CStringArray* array, int nIndex, int pString)
     {
         if (nIndex >= *(int*)((byte*)array + 8))
             ArraySetSize((byte*)array, nIndex + 1);
@@ -106,13 +107,13 @@ internal unsafe partial class Module1
         free((void*)old);
     }
 
-    internal static void awa(VariantValue* dst, VariantValue* src)
+    internal static void AssignVariant(VariantValue* dst, VariantValue* src)
     {
         if (dst != src)
             SetCString((int*)dst, ReadCString(*(int*)src));
     }
 
-    internal static void avc(ElementRef* dst, ElementRef* src)
+    internal static void AssignElement(ElementRef* dst, ElementRef* src)
     {
         if (dst != src)
             SetCString((int*)dst, ReadCString(*(int*)src));
@@ -182,8 +183,8 @@ internal unsafe partial class Module1
         return ReadCString(((int*)*(int*)((byte*)c + 856))[nIndex]);
     }
 
-    // The segment getters take the same 1-based index (1 to 3) as the setters of Module1.2 and
-    // give -1.0 outside it.
+    // The segment getters take the same 1-based index (1 to 3) as the setters of
+    // Module1.ConfigurationAndReadings.cs and give -1.0 outside it.
     internal static double GetTrapWidth(CMGDConfiguration* c, int nIndex)
     {
         nIndex--;
@@ -241,7 +242,7 @@ internal unsafe partial class Module1
             ((byte*)c)[i] = 0;
     }
 
-    internal static byte akr(CMGDDataReading* c, int nIndex)
+    internal static byte ReadDataByte(CMGDDataReading* c, int nIndex)
     {
         return ((byte*)c->pData)[nIndex];
     }
@@ -282,7 +283,7 @@ internal unsafe partial class Module1
         if (c->nLength != 0 && c->nData == c->nLength)
         {
             c->valid = ValidateReading(c);
-            int types = akr(c, 5);
+            int types = ReadDataByte(c, 5);
             for (int i = 0; i < types && 7 + 2 * i < c->nLength - 2; i++)
             {
                 int offset = (ushort)ReadInt16(c, 6 + 2 * i);
@@ -311,13 +312,13 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Copy construction: the memory becomes a copy of the source reading.</summary>
-    internal static CMGDDataReading* akh(CMGDDataReading* memory, CMGDDataReading* source)
+    internal static CMGDDataReading* ConstructReadingCopy(CMGDDataReading* memory, CMGDDataReading* source)
     {
-        aki(memory, source);
+        CopyReading(memory, source);
         return memory;
     }
 
-    internal static void aki(CMGDDataReading* c, CMGDDataReading* source)
+    internal static void CopyReading(CMGDDataReading* c, CMGDDataReading* source)
     {
         *c = *source;
         c->pData = 0;
@@ -337,7 +338,7 @@ internal unsafe partial class Module1
     {
         if (c->nVariableLeader == 0)
             return -32768;
-        return (ushort)ReadInt16(c, c->nVariableLeader + 2) + akr(c, c->nVariableLeader + 11) * 65536;
+        return (ushort)ReadInt16(c, c->nVariableLeader + 2) + ReadDataByte(c, c->nVariableLeader + 11) * 65536;
     }
 
     /// <summary>The real-time clock of the variable leader (year, month, day, hour, minute, second, 1/100 s).</summary>
@@ -346,16 +347,16 @@ internal unsafe partial class Module1
         int v = c->nVariableLeader;
         if (v == 0)
             return DateTime.MinValue;
-        int year = akr(c, v + 4);
-        return new DateTime(year < 80 ? 2000 + year : 1900 + year, akr(c, v + 5), akr(c, v + 6),
-            akr(c, v + 7), akr(c, v + 8), akr(c, v + 9), akr(c, v + 10) * 10);
+        int year = ReadDataByte(c, v + 4);
+        return new DateTime(year < 80 ? 2000 + year : 1900 + year, ReadDataByte(c, v + 5), ReadDataByte(c, v + 6),
+            ReadDataByte(c, v + 7), ReadDataByte(c, v + 8), ReadDataByte(c, v + 9), ReadDataByte(c, v + 10) * 10);
     }
 
     /// <summary>
     /// The bin of beams 0 and 2 that lies at the depth of bin nBin of beams 1 and 3, from the two
     /// beam factors of ComputeBinPosition.
     /// </summary>
-    internal static int amb(CMGDDataReading* c, int nBin)
+    internal static int MapBin(CMGDDataReading* c, int nBin)
     {
         double origin = ReadSoundSpeed(c);
         double step = GetTilt(c);
@@ -480,7 +481,7 @@ internal unsafe partial class Module1
     }
 
     internal static void apn(CMGDGeometry* c, int n) { throw NativeCodeMissing("CMGDGeometry reset"); }
-    internal static void abv(CMGDCommunications* c) { throw NativeCodeMissing("timeout loop"); }
+    internal static void RunTimeoutLoop(CMGDCommunications* c) { throw NativeCodeMissing("timeout loop"); }
     internal static void RunSocketLoop(CMGDSocket* c) { throw NativeCodeMissing("socket loop"); }
     internal static void aok(CMGDFlowProfile* c) { throw NativeCodeMissing("flow table"); }
     internal static double GetDelayTime(CMGDProfileSettings* c, int n) { throw NativeCodeMissing("delay time"); }

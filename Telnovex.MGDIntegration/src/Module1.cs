@@ -725,11 +725,11 @@ internal unsafe partial class Module1
         *(short*)((byte*)pDisplay + 4) = (short)nMessages;
         // Stores the message count in the display first, then appends it at the list's current
         // size (offset 24), which is the value GetDisplayListCount returns.
-        awc((CPtrArray*)((byte*)self + 16), *(int*)((byte*)self + 16 + 8), (void*)pDisplay);
+        PtrArraySetAtGrow((CPtrArray*)((byte*)self + 16), *(int*)((byte*)self + 16 + 8), (void*)pDisplay);
     }
     internal static void ClearDisplayList(CMGDCommunications* self)
     {
-        awd((CPtrArray*)((byte*)self + 16), 0, -1);
+        PtrArraySetSize((CPtrArray*)((byte*)self + 16), 0, -1);
     }
     internal static int GetDisplayListCount(CMGDCommunications* self)
     {
@@ -756,7 +756,7 @@ internal unsafe partial class Module1
     {
         // Runs the timeout loop on a worker thread and returns 0 as the thread exit code when it
         // ends.
-        abv((CMGDCommunications*)pParam);
+        RunTimeoutLoop((CMGDCommunications*)pParam);
         return (uint)0;
     }
     internal static void ClearPendingFlag(CMGDCommunications* self)
@@ -770,7 +770,7 @@ internal unsafe partial class Module1
     internal static uint MGDRealTimeThreadProc(void* pParam)
     {
         // Runs the real-time loop with 0 as its argument and returns 0 as the exit code.
-        adr((CMGDCommunications*)pParam, 0);
+        RunRealTimeLoop((CMGDCommunications*)pParam, 0);
         return 0u;
     }
     internal static void SetStateFlag(CMGDCommunications* self, int flag)
@@ -889,22 +889,22 @@ internal unsafe partial class Module1
     internal static void CopyConfiguration(CMGDConfiguration* self, CMGDConfiguration* config)
     {
         *(byte*)((byte*)self + 32) = *(byte*)((byte*)config + 32);
-        // The variant fields are copied through awa rather than by raw bytes, so whatever they own
+        // The variant fields are copied through AssignVariant rather than by raw bytes, so whatever they own
         // is handled by that call.
-        awa((VariantValue*)((byte*)self + 36), (VariantValue*)((byte*)config + 36));
-        awa((VariantValue*)((byte*)self + 56), (VariantValue*)((byte*)config + 56));
-        awa((VariantValue*)((byte*)self + 40), (VariantValue*)((byte*)config + 40));
-        awa((VariantValue*)((byte*)self + 44), (VariantValue*)((byte*)config + 44));
-        awa((VariantValue*)((byte*)self + 48), (VariantValue*)((byte*)config + 48));
+        AssignVariant((VariantValue*)((byte*)self + 36), (VariantValue*)((byte*)config + 36));
+        AssignVariant((VariantValue*)((byte*)self + 56), (VariantValue*)((byte*)config + 56));
+        AssignVariant((VariantValue*)((byte*)self + 40), (VariantValue*)((byte*)config + 40));
+        AssignVariant((VariantValue*)((byte*)self + 44), (VariantValue*)((byte*)config + 44));
+        AssignVariant((VariantValue*)((byte*)self + 48), (VariantValue*)((byte*)config + 48));
         *(short*)((byte*)self + 52) = *(short*)((byte*)config + 52);
         *(byte*)((byte*)self + 60) = *(byte*)((byte*)config + 60);
         *(int*)((byte*)self + 64) = *(int*)((byte*)config + 64);
         *(int*)((byte*)self + 68) = *(int*)((byte*)config + 68);
         *(int*)((byte*)self + 72) = *(int*)((byte*)config + 72);
         *(int*)((byte*)self + 76) = *(int*)((byte*)config + 76);
-        avc((ElementRef*)((byte*)self + 80), (ElementRef*)((byte*)config + 80));
+        AssignElement((ElementRef*)((byte*)self + 80), (ElementRef*)((byte*)config + 80));
         *(byte*)((byte*)self + 84) = *(byte*)((byte*)config + 84);
-        awa((VariantValue*)((byte*)self + 88), (VariantValue*)((byte*)config + 88));
+        AssignVariant((VariantValue*)((byte*)self + 88), (VariantValue*)((byte*)config + 88));
         *(int*)((byte*)self + 92) = *(int*)((byte*)config + 92);
         *(int*)((byte*)self + 96) = *(int*)((byte*)config + 96);
         *(byte*)((byte*)self + 100) = *(byte*)((byte*)config + 100);
@@ -1029,7 +1029,7 @@ internal unsafe partial class Module1
             CStringArray* strings = (CStringArray*)((byte*)self + 852);
             int index;
 
-            awx(strings, 0, -1);
+            StringArraySetSize(strings, 0, -1);
 
             index = 0;
             // The count at 860 and the data pointer at 856 belong to the source's CStringArray at
@@ -1044,7 +1044,7 @@ internal unsafe partial class Module1
                         AfxThrowInvalidArgException();
                     // Appends at the destination's current size, so the copied strings keep their
                     // source order.
-                    aww(strings, *(int*)((byte*)strings + 8),
+                    StringArraySetAtGrow(strings, *(int*)((byte*)strings + 8),
                         index * 4 + *(int*)((byte*)config + 852 + 4));
                     ++index;
                 }
@@ -1057,7 +1057,7 @@ internal unsafe partial class Module1
     internal static void ClearExtraStrings(CMGDConfiguration* self)
     {
         // Empties the extra string list. Nothing else in the configuration changes.
-        awx((CStringArray*)((byte*)self + 852), 0, -1);
+        StringArraySetSize((CStringArray*)((byte*)self + 852), 0, -1);
     }
 
     // Implementation

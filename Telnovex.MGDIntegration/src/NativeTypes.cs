@@ -1,7 +1,8 @@
 // The native records of the mixed assembly, written from the code that reads them: named fields
 // where Module1 and the wrappers name them, at the offsets Module1 reads by number (CopyConfiguration,
-// InitGeometry, Module1.3). The layout is the 32-bit one the decompiled code assumes: pointers held
-// in int fields point into the low native heap of Module1.Heap.cs.
+// InitGeometry, Module1.EnsembleReadersAndFlowProfile.cs). The layout is the 32-bit one the
+// decompiled code assumes: pointers held in int fields point into the low native heap of
+// Module1.Heap.cs.
 using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Explicit, Size = 872)]

@@ -14,7 +14,7 @@ namespace Telnovex.MGDIntegration
         unsafe public NORVIVODataReading GetDataReading(ExtendedInfoID id)
         {
             CMGDDataReading* copy = Module1.NewReading();
-            Module1.aki(copy, Module1.GetReadingAt(m_pDataSet, (int)id.IDValue));
+            Module1.CopyReading(copy, Module1.GetReadingAt(m_pDataSet, (int)id.IDValue));
             return new NORVIVODataReading(copy);
         }
     }

@@ -1,7 +1,7 @@
 // The public enums, Point and the device-communications interface of the flow-meter model,
-// written from their callers (this assembly, MGDUtilLib, 024 TelnovexAPI, 033 TelnovexUI). Values
-// follow the native setters in Module1.2 (which values each one stores) and the native settings
-// code in Module1.4 (meter types 1, 2, 3).
+// written from their callers (this assembly, MGDUtilLib, TelnovexAPI, Telnovex.UI). Values follow
+// the native setters in Module1.ConfigurationAndReadings.cs (which values each one stores) and the
+// native settings code in Module1.GeometryAndProfileSettings.cs (meter types 1, 2, 3).
 using System;
 
 namespace Telnovex.MGDIntegration

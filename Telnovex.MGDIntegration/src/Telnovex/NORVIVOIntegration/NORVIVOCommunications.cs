@@ -265,9 +265,7 @@ namespace Telnovex.NORVIVOIntegration {
     /// <returns>Pointer to the native NORVIVOCommunications instance</returns>
     public unsafe System.IntPtr NativePointer {
       get {
-        IntPtr pNorvivoCommunications = new System.IntPtr ((void*)m_pNorvivoCommunications);
-
-        return pNorvivoCommunications;
+        return new System.IntPtr ((void*)m_pNorvivoCommunications);
       }
     }
 

@@ -595,17 +595,17 @@ internal partial class Module1
     /// </summary>
     internal static uint MultiplyUnsigned(uint tLeft, uint tRight)
     {
-        ulong num;
-        uint num2 = 0;
-        num = tLeft * (ulong)tRight;
-        if (num > 0xffffffff)
+        ulong product;
+        uint overflowResult = 0;
+        product = tLeft * (ulong)tRight;
+        if (product > 0xffffffff)
         {
             // -2147024362 is the HRESULT for arithmetic overflow (0x80070216). The 0 return is
             // reached only if ThrowOnHResult returns.
             ThrowOnHResult(-2147024362);
-            return num2;
+            return overflowResult;
         }
-        return (uint)num;
+        return (uint)product;
     }
     /// <summary>
     /// Reverses the low width bits of s. For example, with width 8, 0x01 becomes 0x80. The loop
@@ -614,27 +614,27 @@ internal partial class Module1
     /// </summary>
     internal static ushort reflect(short s, byte width)
     {
-        short num;
-        byte num2;
-        int num3;
-        num = 0;
-        num2 = 0;
-        num3 = width - 1;
-        if (0 < num3)
+        short reflected;
+        byte bitIndex;
+        int lastBit;
+        reflected = 0;
+        bitIndex = 0;
+        lastBit = width - 1;
+        if (0 < lastBit)
         {
             do
             {
                 if ((s & 1) != 0)
-                    num = (short)(num | 1);
+                    reflected = (short)(reflected | 1);
                 s = (short)(s >> 1);
-                num = (short)(num << 1);
-                num2 = (byte)(num2 + 1u);
+                reflected = (short)(reflected << 1);
+                bitIndex = (byte)(bitIndex + 1u);
             }
-            while (num2 < num3);
+            while (bitIndex < lastBit);
         }
         if ((s & 1) != 0)
-            num = (short)(num | 1);
-        return (ushort)num;
+            reflected = (short)(reflected | 1);
+        return (ushort)reflected;
     }
     /// <summary>
     /// Bitwise MSB-first CRC-16. The config layout is the polynomial at offset 0, the initial value
@@ -643,61 +643,61 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ushort CRC_Slow(sbyte* s, ushort len, CRC_TYPE* crcconfig)
     {
-        ushort num = *(ushort*)((byte*)crcconfig + 2);
-        ushort num2;
+        ushort crc = *(ushort*)((byte*)crcconfig + 2);
+        ushort bitIndex;
         ushort i;
-        ushort num3;
-        short num4;
-        sbyte* crcconfig2 = (sbyte*)((byte*)crcconfig + 4);
+        ushort inputByte;
+        short signedByte;
+        sbyte* reflectFlag = (sbyte*)((byte*)crcconfig + 4);
         ushort poly = *(ushort*)crcconfig;
         // The initial value is reflected only when the length is exactly 1; longer inputs use it
         // as given.
-        if (len == 1 && *crcconfig2 != 0)
-            num = reflect((short)num, 16);
+        if (len == 1 && *reflectFlag != 0)
+            crc = reflect((short)crc, 16);
         for (i = len; i != 0; i--)
         {
-            if (*crcconfig2 != 0)
+            if (*reflectFlag != 0)
             {
                 // The sbyte is sign-extended to short, but reflect only examines the low 8 bits,
                 // so the sign does not affect the result.
-                num4 = *s;
-                num3 = reflect(num4, 8);
+                signedByte = *s;
+                inputByte = reflect(signedByte, 8);
                 s++;
             }
             else
             {
                 // A negative sbyte sign-extends here, so bytes 0x80 and above set the high bits of
-                // num3 before the shift into the CRC.
-                num3 = (ushort)(*s);
+                // inputByte before the shift into the CRC.
+                inputByte = (ushort)(*s);
                 s++;
             }
-            num = (ushort)((uint)num3 << 8 ^ num);
-            num2 = 0;
+            crc = (ushort)((uint)inputByte << 8 ^ crc);
+            bitIndex = 0;
             do
             {
-                if ((num & 0x8000) != 0)
-                    num = (ushort)((uint)num << 1 ^ poly);
+                if ((crc & 0x8000) != 0)
+                    crc = (ushort)((uint)crc << 1 ^ poly);
                 else
-                    num = (ushort)((uint)num << 1);
-                num2 = (ushort)(num2 + 1u);
+                    crc = (ushort)((uint)crc << 1);
+                bitIndex = (ushort)(bitIndex + 1u);
             }
-            while (num2 < 8);
+            while (bitIndex < 8);
         }
-        if (*crcconfig2 != 0)
-            return reflect((short)num, 16);
-        return num;
+        if (*reflectFlag != 0)
+            return reflect((short)crc, 16);
+        return crc;
     }
 
     /// <summary>
-    /// Assignment that guards against self-assignment, since ClearReading would clear the source before aki
+    /// Assignment that guards against self-assignment, since ClearReading would clear the source before CopyReading
     /// copies from it.
     /// </summary>
-    internal static unsafe CMGDDataReading* AssignReading(CMGDDataReading* c, CMGDDataReading* A_0)
+    internal static unsafe CMGDDataReading* AssignReading(CMGDDataReading* c, CMGDDataReading* source)
     {
-        if (c != A_0)
+        if (c != source)
         {
             ClearReading(c);
-            aki(c, A_0);
+            CopyReading(c, source);
         }
         return c;
     }
@@ -727,10 +727,10 @@ internal partial class Module1
     {
         int res, b, c;
 
-        c = akr(data, nIndex + 3) * 256;
-        b = (akr(data, nIndex + 2) + c) * 256;
-        res = (akr(data, nIndex + 1) + b) * 256;
-        return akr(data, nIndex) + res;
+        c = ReadDataByte(data, nIndex + 3) * 256;
+        b = (ReadDataByte(data, nIndex + 2) + c) * 256;
+        res = (ReadDataByte(data, nIndex + 1) + b) * 256;
+        return ReadDataByte(data, nIndex) + res;
     }
     /// <summary>
     /// Little-endian 16-bit read. The cast to short makes values of 0x8000 and above negative, so
@@ -738,8 +738,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe short ReadInt16(CMGDDataReading* c, int nIndex)
     {
-        int nTotal = akr(c, nIndex + 1) * 256;
-        return (short)(akr(c, nIndex) + nTotal);
+        int nTotal = ReadDataByte(c, nIndex + 1) * 256;
+        return (short)(ReadDataByte(c, nIndex) + nTotal);
     }
     /// <summary>
     /// Sums every byte except the last two, which presumably hold the stored checksum. The sum
@@ -754,7 +754,7 @@ internal partial class Module1
         {
             do
             {
-                nSum = (ushort)((uint)akr(c, i) + (uint)nSum);
+                nSum = (ushort)((uint)ReadDataByte(c, i) + (uint)nSum);
                 i = i + 1;
             }
             while (i < (c->nLength - 2));
@@ -813,17 +813,17 @@ internal partial class Module1
                 if (gga == 0)
                 {
                     if (c->vtg == 0)
-                        return -32768d;
+                        return Missing;
                     return ans(c, 3);
                 }
                 // The 16-bit status word at gga+22 gates which gga fields hold data; this method
                 // uses bit 0x100.
                 currSub = gga + 22;
-                index = akr(c, currSub + 1) * 256;
-                if (((akr(c, currSub) + index) & 256) == 0)
+                index = ReadDataByte(c, currSub + 1) * 256;
+                if (((ReadDataByte(c, currSub) + index) & 256) == 0)
                 {
                     if (c->vtg == 0)
-                        return -32768d;
+                        return Missing;
                     return ans(c, 3);
                 }
                 dist2Bottom = ReadInt32(c, c->gga + 56);
@@ -836,11 +836,11 @@ internal partial class Module1
         {
             return (double)dist2Bottom / 1e6;
         }
-        return -32768d;
+        return Missing;
     }
     internal static unsafe double GetUnusedValue(CMGDDataReading* c)
     {
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// Uses the dbtbase block, or else gga when status bit 8 is set. This method has no ter or vtg
@@ -864,13 +864,13 @@ internal partial class Module1
             ggav_con = c->gga;
             if (ggav_con == 0)
             {
-                return -32768d;
+                return Missing;
             }
             ggacurr_sub = ggav_con + 22;
-            index_init = akr(c, ggacurr_sub + 1) * 256;
-            if (((akr(c, ggacurr_sub) + index_init) & 8) == 0)
+            index_init = ReadDataByte(c, ggacurr_sub + 1) * 256;
+            if (((ReadDataByte(c, ggacurr_sub) + index_init) & 8) == 0)
             {
-                return -32768d;
+                return Missing;
             }
             dist2Bottom = ReadInt32(c, c->gga + 28);
         }
@@ -879,7 +879,7 @@ internal partial class Module1
         {
             return (double)dist2Bottom / 1e6;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// Uses dbtbase, then ter, then gga when status bit 4 is set.
@@ -907,13 +907,13 @@ internal partial class Module1
                 index = c->gga;
                 if (index == 0)
                 {
-                    return -32768d;
+                    return Missing;
                 }
                 index_ = index + 22;
-                index_2 = akr(c, index_ + 1) * 256;
-                if (((akr(c, index_) + index_2) & 4) == 0)
+                index_2 = ReadDataByte(c, index_ + 1) * 256;
+                if (((ReadDataByte(c, index_) + index_2) & 4) == 0)
                 {
-                    return -32768d;
+                    return Missing;
                 }
                 offset = ReadInt32(c, c->gga + 32);
             }
@@ -922,7 +922,7 @@ internal partial class Module1
         {
             return offset / 1e6;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// The dbtbase field at offset 52 is read only when more than 56 bytes of that block are
@@ -947,7 +947,7 @@ internal partial class Module1
 
             if (num_var <= 56)
             {
-                return -32768d;
+                return Missing;
             }
             dist2Bank = ReadInt32(c, c->dbtbase + 52);
         }
@@ -956,13 +956,13 @@ internal partial class Module1
             dbt = c->gga;
             if (dbt == 0)
             {
-                return -32768d;
+                return Missing;
             }
             int temp_dbt = dbt + 22;
-            int temp_dbt_2 = akr(c, temp_dbt + 1) * 256;
-            if (((akr(c, temp_dbt) + temp_dbt_2) & 32) == 0)
+            int temp_dbt_2 = ReadDataByte(c, temp_dbt + 1) * 256;
+            if (((ReadDataByte(c, temp_dbt) + temp_dbt_2) & 32) == 0)
             {
-                return -32768d;
+                return Missing;
             }
             dist2Bank = ReadInt32(c, c->gga + 44);
         }
@@ -970,7 +970,7 @@ internal partial class Module1
         {
             return (double)dist2Bank / 1e6;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// Prefers the ter field in thousandths, then ans(c, 4). As a last resort it divides the
@@ -984,12 +984,12 @@ internal partial class Module1
         if (c->ter != 0)
         {
             index = c->ter + 18;
-            int temp_1 = akr(c, index + 1) * 256;
-            if ((short)(akr(c, index) + temp_1) != -32768)
+            int temp_1 = ReadDataByte(c, index + 1) * 256;
+            if ((short)(ReadDataByte(c, index) + temp_1) != -32768)
             {
                 xR = c->ter + 18;
-                int temp_2 = akr(c, xR + 1) * 256;
-                return (double)(short)(akr(c, xR) + temp_2) / 1000d;
+                int temp_2 = ReadDataByte(c, xR + 1) * 256;
+                return (double)(short)(ReadDataByte(c, xR) + temp_2) / 1000d;
             }
         }
 
@@ -1000,11 +1000,11 @@ internal partial class Module1
 
         // Requiring a positive sound speed prevents division by zero; negative or sentinel values
         // also fail the check.
-        if (GetSoundSpeed(c) > 0d && GetPrimaryDistance(c) != -32768d)
+        if (GetSoundSpeed(c) > 0d && GetPrimaryDistance(c) != Missing)
         {
             return GetPrimaryDistance(c) / GetSoundSpeed(c);
         }
-        return -32768d;
+        return Missing;
     }
     internal static unsafe double GetAltitude(CMGDDataReading* c)
     {
@@ -1015,25 +1015,25 @@ internal partial class Module1
         if (c->dbtbase != 0)
         {
             dbtOffset = c->dbtbase + 22;
-            int temp_dbt = akr(c, dbtOffset + 1) * 256;
-            textOffset = (short)(akr(c, dbtOffset) + temp_dbt);
+            int temp_dbt = ReadDataByte(c, dbtOffset + 1) * 256;
+            textOffset = (short)(ReadDataByte(c, dbtOffset) + temp_dbt);
         }
         else
         {
             int draft = c->gga;
             if (draft == 0)
             {
-                return -32768d;
+                return Missing;
             }
             ottextOffset = draft + 8;
-            int ott_temp = akr(c, ottextOffset + 1) * 256;
-            textOffset = (short)(akr(c, ottextOffset) + ott_temp);
+            int ott_temp = ReadDataByte(c, ottextOffset + 1) * 256;
+            textOffset = (short)(ReadDataByte(c, ottextOffset) + ott_temp);
         }
         if (textOffset != -32768)
         {
             return (double)textOffset / 1000d;
         }
-        return -32768d;
+        return Missing;
     }
     internal static unsafe double GetDistance(CMGDDataReading* c)
     {
@@ -1043,25 +1043,25 @@ internal partial class Module1
         if (c->dbtbase != 0)
         {
             dbtOffset = c->dbtbase + 24;
-            int temp_dbt = akr(c, dbtOffset + 1) * 256;
-            textOffset = (short)(akr(c, dbtOffset) + temp_dbt);
+            int temp_dbt = ReadDataByte(c, dbtOffset + 1) * 256;
+            textOffset = (short)(ReadDataByte(c, dbtOffset) + temp_dbt);
         }
         else
         {
             int draft = c->gga;
             if (draft == 0)
             {
-                return -32768d;
+                return Missing;
             }
             ottextOffset = draft + 10;
-            int ott_temp = akr(c, ottextOffset + 1) * 256;
-            textOffset = (short)(akr(c, ottextOffset) + ott_temp);
+            int ott_temp = ReadDataByte(c, ottextOffset + 1) * 256;
+            textOffset = (short)(ReadDataByte(c, ottextOffset) + ott_temp);
         }
         if (textOffset != -32768)
         {
             return (double)textOffset / 1e3;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// The dbtbase source is 16-bit in thousandths, while the ter source is 32-bit in
@@ -1079,12 +1079,12 @@ internal partial class Module1
         if (index != 0)
         {
             xTI = index + 20;
-            xTI_val = akr(c, xTI + 1) * 256;
-            if ((short)(akr(c, xTI) + xTI_val) != -32768)
+            xTI_val = ReadDataByte(c, xTI + 1) * 256;
+            if ((short)(ReadDataByte(c, xTI) + xTI_val) != -32768)
             {
                 xTI2 = c->dbtbase + 20;
-                xTI2_val = akr(c, xTI2 + 1) * 256;
-                return (double)(short)(akr(c, xTI2) + xTI2_val) / 1000d;
+                xTI2_val = ReadDataByte(c, xTI2 + 1) * 256;
+                return (double)(short)(ReadDataByte(c, xTI2) + xTI2_val) / 1000d;
             }
         }
 
@@ -1094,7 +1094,7 @@ internal partial class Module1
             return ReadInt32(c, c->ter + 38) / 1e4;
         }
 
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// Uses the same two-source pattern as GetFlowRate, with dbtbase at offset 14 and ter at offset
@@ -1111,12 +1111,12 @@ internal partial class Module1
         if (r != 0)
         {
             index_2 = r + 14;
-            int temp = akr(c, index_2 + 1) * 256;
-            if ((short)(akr(c, index_2) + temp) != -32768)
+            int temp = ReadDataByte(c, index_2 + 1) * 256;
+            if ((short)(ReadDataByte(c, index_2) + temp) != -32768)
             {
                 index = c->dbtbase + 14;
-                index_1 = akr(c, index + 1) * 256;
-                return (double)(short)(akr(c, index) + index_1) / 1000d;
+                index_1 = ReadDataByte(c, index + 1) * 256;
+                return (double)(short)(ReadDataByte(c, index) + index_1) / 1000d;
             }
         }
 
@@ -1124,7 +1124,7 @@ internal partial class Module1
         {
             return ReadInt32(c, c->ter + 34) / 1e4;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// Reads from the nr1 block only, in ten-thousandths; 5000 gives 0.5.
@@ -1140,16 +1140,16 @@ internal partial class Module1
         if (index != 0)
         {
             value = index + 10;
-            depth_b_val = akr(c, value + 1) * 256;
-            if ((short)(akr(c, value) + depth_b_val) != -32768)
+            depth_b_val = ReadDataByte(c, value + 1) * 256;
+            if ((short)(ReadDataByte(c, value) + depth_b_val) != -32768)
             {
                 depth_b2 = c->nr1 + 10;
-                depth_b2_val = akr(c, depth_b2 + 1) * 256;
-                return (double)(short)(akr(c, depth_b2) + depth_b2_val) / 1e4;
+                depth_b2_val = ReadDataByte(c, depth_b2 + 1) * 256;
+                return (double)(short)(ReadDataByte(c, depth_b2) + depth_b2_val) / 1e4;
             }
         }
 
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// The ter field is read as unsigned, so it can never equal -32768 and is always scaled. The
@@ -1163,14 +1163,14 @@ internal partial class Module1
         if (c->ter != 0)
         {
             offset = c->ter + 26;
-            high = akr(c, offset + 1) * 256;
-            range = (ushort)(akr(c, offset) + high);
+            high = ReadDataByte(c, offset + 1) * 256;
+            range = (ushort)(ReadDataByte(c, offset) + high);
         }
         else if (c->pa1 != 0)
         {
             offset = c->pa1 + 26;
-            high = akr(c, offset + 1) * 256;
-            range = (short)(akr(c, offset) + high);
+            high = ReadDataByte(c, offset + 1) * 256;
+            range = (short)(ReadDataByte(c, offset) + high);
         }
         else if (c->dbtbase != 0)
         {
@@ -1185,17 +1185,17 @@ internal partial class Module1
             }
             if (remaining <= 56)
             {
-                return -32768d;
+                return Missing;
             }
             offset = c->dbtbase + 56;
-            high = akr(c, offset + 1) * 256;
-            range = (short)(akr(c, offset) + high);
+            high = ReadDataByte(c, offset + 1) * 256;
+            range = (short)(ReadDataByte(c, offset) + high);
         }
         else
         {
             if (c->vtg == 0)
             {
-                return -32768d;
+                return Missing;
             }
             return ans(c, 6);
         }
@@ -1203,7 +1203,7 @@ internal partial class Module1
         {
             return range / 100d;
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// A single unsigned byte scaled as raw*0.5 - 42.4. For example, 130 gives 22.6 and 0 gives
@@ -1214,17 +1214,17 @@ internal partial class Module1
         int pa1 = c->pa1;
         if (pa1 != 0)
         {
-            return ((uint)akr(c, pa1 + 37) * 500d - 42400d) / 1000d;
+            return ((uint)ReadDataByte(c, pa1 + 37) * 500d - 42400d) / 1000d;
         }
-        return -32768d;
+        return Missing;
     }
     internal static unsafe double GetPlaceholderA(CMGDDataReading* c)
     {
-        return -32768d;
+        return Missing;
     }
     internal static unsafe double GetPlaceholderB(CMGDDataReading* c)
     {
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// The pa1 byte is scaled by 0.157, so 80 gives 12.56. The gsb byte is returned unscaled.
@@ -1239,14 +1239,14 @@ internal partial class Module1
         pa1 = c->pa1;
         if (pa1 != 0)
         {
-            unkVal2 = akr(c, pa1 + 40);
+            unkVal2 = ReadDataByte(c, pa1 + 40);
             return unkVal2 * 157d / 1000d;
         }
 
         gsb = c->gsb;
         if (gsb != 0)
         {
-            feed_B = akr(c, gsb + 60);
+            feed_B = ReadDataByte(c, gsb + 60);
             // A byte ranges from 0 to 255, so this comparison is always true and the gsb byte is
             // always returned.
             if (feed_B != -32768)
@@ -1254,7 +1254,7 @@ internal partial class Module1
                 return (uint)feed_B;
             }
         }
-        return -32768d;
+        return Missing;
     }
     /// <summary>
     /// The ter value is in millionths, while the dbtbase and gga values are in ten-thousandths.
@@ -1283,7 +1283,7 @@ internal partial class Module1
             return ReadInt32(c, c->gga + 4) / 1e4;
         }
 
-        return -32768d;
+        return Missing;
     }
     internal static unsafe int GetEmptyValue(CMGDDataReading* c)
     {
@@ -1296,7 +1296,7 @@ internal partial class Module1
     {
         if (c->zda != 0)
         {
-            return akr(c, c->zda + 2);
+            return ReadDataByte(c, c->zda + 2);
         }
         return -32768;
     }
@@ -1310,7 +1310,7 @@ internal partial class Module1
         nr = c->zda;
         if (nr != 0)
         {
-            nrVal = akr(c, nr + 3);
+            nrVal = ReadDataByte(c, nr + 3);
             return nrVal;
         }
         return -32768;
@@ -1334,27 +1334,27 @@ internal partial class Module1
         if (readingOffset != 0)
         {
             ga2 = readingOffset + 12;
-            ga2Offset = akr(c, ga2 + 1) * 256;
+            ga2Offset = ReadDataByte(c, ga2 + 1) * 256;
 
-            if ((short)(akr(c, ga2) + ga2Offset) != -32768)
+            if ((short)(ReadDataByte(c, ga2) + ga2Offset) != -32768)
             {
                 ga2Offset_2 = c->zda + 12;
-                metVal = akr(c, ga2Offset_2 + 1) * 256;
-                return (short)(akr(c, ga2Offset_2) + metVal) / 1e2;
+                metVal = ReadDataByte(c, ga2Offset_2 + 1) * 256;
+                return (short)(ReadDataByte(c, ga2Offset_2) + metVal) / 1e2;
             }
         }
         metOffset = c->gsb;
         if (metOffset != 0)
         {
             metOffset_2 = metOffset + 58;
-            metVal_2 = akr(c, metOffset_2 + 1) * 256;
-            if ((short)(akr(c, metOffset_2) + metVal_2) != -32768)
+            metVal_2 = ReadDataByte(c, metOffset_2 + 1) * 256;
+            if ((short)(ReadDataByte(c, metOffset_2) + metVal_2) != -32768)
             {
                 metOffset = c->gsb + 58;
-                metVal = akr(c, metOffset + 1) * 256;
-                return (short)(akr(c, metOffset) + metVal) / 1e4;
+                metVal = ReadDataByte(c, metOffset + 1) * 256;
+                return (short)(ReadDataByte(c, metOffset) + metVal) / 1e4;
             }
         }
-        return -32768d;
+        return Missing;
     }
 }

@@ -131,14 +131,14 @@ internal partial class Module1 {
     /// count must be at least 1.
     /// </summary>
     internal static unsafe double GetMaxRange(CMGDGeometry* c) {
-        byte num = *((byte*)c + 5);
-        switch(num) {
+        byte shape = *((byte*)c + 5);
+        switch(shape) {
             case 0:
             case 4: {
                 return (1.0-Math.Cos(*((double*)c + (nint)72 / 8))) * *((double*)c + (nint)48 / 8) + *((double*)c + (nint)16 / 8);
             }
         }
-        if ((num == 3) && (*((byte*)c + 4) == 3)) {
+        if ((shape == 3) && (*((byte*)c + 4) == 3)) {
             return *((double*)c + (nint)272 / 8);
         }
         return *((double*)c + (nint)264 / 8 + *((int*)c + (nint)104 / 4));
@@ -150,8 +150,8 @@ internal partial class Module1 {
     /// Table shapes always return 0.
     /// </summary>
     internal static unsafe double GetBeamAngleAtDepth(CMGDGeometry* c, double nDepth) {
-        byte num = *((byte*)c + 5);
-        switch(num) {
+        byte shape = *((byte*)c + 5);
+        switch(shape) {
             case 0:
             case 4: {
                 double d = *((double*)c + (nint)8 / 8);
@@ -191,15 +191,15 @@ internal partial class Module1 {
     /// with shape 3 uses the corrected difference.
     /// </summary>
     internal static unsafe double GetSpreadAtDepth(CMGDGeometry* c, double nDepth) {
-        byte num = *((byte*)c + 5);
-        switch(num) {
+        byte shape = *((byte*)c + 5);
+        switch(shape) {
             case 0:
             case 4: {
                 return GetSinSpreadAtDepth(c, nDepth);
             }
         }
         return (((*((byte*)c + 4) == 3)
-                    && (num == 3)) ? GetCorrectedBinValue(c, nDepth) : GetLinearBinValue(c, nDepth));
+                    && (shape == 3)) ? GetCorrectedBinValue(c, nDepth) : GetLinearBinValue(c, nDepth));
     }
 
     /// <summary>
@@ -209,8 +209,8 @@ internal partial class Module1 {
     internal static unsafe double GetSinSpreadAtDepth(CMGDGeometry* c, double nDepth) {
         double @num2;
         double num3 = *((double*)c + (nint)8 / 8);
-        byte num = *((byte*)c + 5);
-        switch(num) {
+        byte shape = *((byte*)c + 5);
+        switch(shape) {
             case 0:
             case 4: {
                 double d = GetBeamAngleAtDepth(c, nDepth);
@@ -247,8 +247,8 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe double GetLinearBinValue(CMGDGeometry* c, double nDepth) {
         int i = 0;
-        int num = *((int*)c + (nint)104 / 4);
-        int num2 = num;
+        int levelCount = *((int*)c + (nint)104 / 4);
+        int num2 = levelCount;
         if ((0 < num2)) {
             CMGDGeometry* gometry = (CMGDGeometry*)((byte*)c + 272);
             while(true) {
@@ -262,7 +262,7 @@ internal partial class Module1 {
                 }
             }
         };
-        if ((i < num)) {
+        if ((i < levelCount)) {
             if ((i == 0)) {
                 return (*((double*)c + (nint)112 / 8) * 2.0);
             }
@@ -282,7 +282,7 @@ internal partial class Module1 {
         }
         else {
             // Depths above every level use the width slot just past the last scanned one.
-            return (*((double*)c + (nint)112 / 8 + num) * 2.0);
+            return (*((double*)c + (nint)112 / 8 + levelCount) * 2.0);
         }
     }
 
@@ -294,8 +294,8 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe double GetCorrectedBinValue(CMGDGeometry* c, double nDepth) {
         int i = 1;
-        int num = *((int*)c + (nint)104 / 4);
-        int num2 = num;
+        int levelCount = *((int*)c + (nint)104 / 4);
+        int num2 = levelCount;
         if ((1 < num2)) {
             CMGDGeometry* gometry = (CMGDGeometry*)((byte*)c + 280);
             while(true) {
@@ -309,11 +309,11 @@ internal partial class Module1 {
                 }
             }
         };
-        if ((i < num)) {
+        if ((i < levelCount)) {
             double num3 = *((double*)c + (nint)104 / 8 + i);
             double num4 = *((double*)c + (nint)264 / 8 + i);
             double num5 = (((*((double*)c + (nint)112 / 8 + i)-num3) / (*((double*)c + (nint)272 / 8 + i)-num4)) * (nDepth-num4)) + num3;
-            int d = num-1;
+            int d = levelCount-1;
             // The second scan walks down from the last level.
             CMGDGeometry* gometry2 = (CMGDGeometry*)((double*)c + (nint)264 / 8 + d);
             if ((*((double*)gometry2) > nDepth)) {

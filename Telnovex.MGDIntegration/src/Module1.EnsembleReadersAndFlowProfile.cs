@@ -24,12 +24,12 @@ internal partial class Module1
 			int primaryOffset = *(int*)((long)reading + 32L);
 			if (primaryOffset != 0)
 			{
-				return Module1.akr(reading, primaryOffset + 9);
+				return Module1.ReadDataByte(reading, primaryOffset + 9);
 			}
 			int secondaryOffset = *(int*)((long)reading + 108L);
 			if (secondaryOffset != 0)
 			{
-				return Module1.akr(reading, secondaryOffset + 60);
+				return Module1.ReadDataByte(reading, secondaryOffset + 60);
 			}
 			// -32768 is the common missing-value sentinel, returned as int or double.
 			return -32768;
@@ -41,17 +41,17 @@ internal partial class Module1
 			if (primaryOffset != 0)
 			{
 				int position = primaryOffset + 12;
-				int high = Module1.akr(reading, position + 1) * 256;
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
 				// The temperature is stored in hundredths; example: 2150 gives 21.50. The raw
 				// sentinel passes through as -32768.0.
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
 					int valuePosition = *(int*)((long)reading + 32L) + 12;
-					int valueHigh = Module1.akr(reading, valuePosition + 1) * 256;
-					return (double)(short)(Module1.akr(reading, valuePosition) + valueHigh) / 100.0;
+					int valueHigh = Module1.ReadDataByte(reading, valuePosition + 1) * 256;
+					return (double)(short)(Module1.ReadDataByte(reading, valuePosition) + valueHigh) / 100.0;
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadSoundSpeed(CMGDDataReading* reading)
@@ -60,19 +60,19 @@ internal partial class Module1
 			if (primaryOffset != 0)
 			{
 				int position = primaryOffset + 32;
-				int high = Module1.akr(reading, position + 1) * 256;
-				return (double)(short)(Module1.akr(reading, position) + high) / 100.0;
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				return (double)(short)(Module1.ReadDataByte(reading, position) + high) / 100.0;
 			}
 			int secondaryOffset = *(int*)((long)reading + 108L);
 			if (secondaryOffset != 0)
 			{
 				int position = secondaryOffset + 56;
-				int high = Module1.akr(reading, position + 1) * 256;
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
 				// The second section's value is stored in thousandths, not hundredths like the
 				// primary one.
-				return (double)(short)(Module1.akr(reading, position) + high) / 1000.0;
+				return (double)(short)(Module1.ReadDataByte(reading, position) + high) / 1000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeBinPosition(CMGDDataReading* reading, int nBin, int nBeam)
@@ -80,7 +80,7 @@ internal partial class Module1
 			double origin = Module1.ReadSoundSpeed(reading);
 			double step = Module1.GetTilt(reading);
 			// Either input being the sentinel makes the position missing as well.
-			if (origin != -32768.0 && step != -32768.0)
+			if (origin != Missing && step != Missing)
 			{
 				switch (nBeam)
 				{
@@ -95,20 +95,20 @@ internal partial class Module1
 				}
 				return (double)nBin * step + origin;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeAverageBinValue(CMGDDataReading* reading, int nBin)
 		{
 			double position = Module1.ComputeBinPosition(reading, nBin, 1);
-			// Averages the position of bin nBin on beam 1 with the position of the bin amb maps
+			// Averages the position of bin nBin on beam 1 with the position of the bin MapBin maps
 			// nBin to on beam 0.
-			return (Module1.ComputeBinPosition(reading, Module1.amb(reading, nBin), 0) + position) * 0.5;
+			return (Module1.ComputeBinPosition(reading, Module1.MapBin(reading, nBin), 0) + position) * 0.5;
 		}
 
 		internal unsafe static double ReadBeamBinValue(CMGDDataReading* reading, int nBeam, int nBin)
 		{
-			double value = -32768.0;
+			double value = Missing;
 			int sectionOffset = *(int*)((long)reading + 52L);
 			if (sectionOffset != 0)
 			{
@@ -116,9 +116,9 @@ internal partial class Module1
 				// 2-byte header. Example: bin 3, beam 1 sits 2 + (13 * 2) = 28 bytes into the
 				// section.
 				int position = (nBin * 4 + nBeam) * 2 + sectionOffset + 2;
-				int high = Module1.akr(reading, position + 1) * 256;
-				value = (double)(short)(Module1.akr(reading, position) + high);
-				if (value != -32768.0)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				value = (double)(short)(Module1.ReadDataByte(reading, position) + high);
+				if (value != Missing)
 				{
 					value /= 1000.0;
 				}
@@ -131,26 +131,26 @@ internal partial class Module1
 			int sectionOffset = *(int*)((long)reading + 60L);
 			if (sectionOffset != 0)
 			{
-				int value = Module1.akr(reading, nBeam + (nBin * 4 + sectionOffset) + 2);
+				int value = Module1.ReadDataByte(reading, nBeam + (nBin * 4 + sectionOffset) + 2);
 				if (value != 0)
 				{
 					return (double)value;
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinSignal(CMGDDataReading* reading, int nBeam, int nBin)
 		{
 			if (*(int*)((long)reading + 56L) != 0)
 			{
-				int value = Module1.akr(reading, nBeam + (nBin * 4 + *(int*)((long)reading + 56L)) + 2);
+				int value = Module1.ReadDataByte(reading, nBeam + (nBin * 4 + *(int*)((long)reading + 56L)) + 2);
 				if (value != 0)
 				{
 					return (double)value;
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinEcho(CMGDDataReading* reading, int nBeam, int nBin)
@@ -158,71 +158,71 @@ internal partial class Module1
 			int sectionOffset = *(int*)((long)reading + 64L);
 			if (sectionOffset != 0)
 			{
-				int value = Module1.akr(reading, nBeam + (nBin * 4 + sectionOffset) + 2);
+				int value = Module1.ReadDataByte(reading, nBeam + (nBin * 4 + sectionOffset) + 2);
 				if (value != 0)
 				{
 					return (double)value;
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeVelocityU(CMGDDataReading* reading, int nBin)
 		{
-			int mappedBin = Module1.amb(reading, nBin);
+			int mappedBin = Module1.MapBin(reading, nBin);
 			double beam0 = Module1.ReadBeamBinValue(reading, 0, mappedBin);
 			double beam1 = Module1.ReadBeamBinValue(reading, 1, nBin);
 			double beam2 = Module1.ReadBeamBinValue(reading, 2, mappedBin);
 			double beam3 = Module1.ReadBeamBinValue(reading, 3, nBin);
 			// Any missing beam makes the combined component missing; beams 0 and 2 use the mapped
 			// bin and beams 1 and 3 the raw bin.
-			if (beam0 != -32768.0 && beam1 != -32768.0 && beam2 != -32768.0 && beam3 != -32768.0)
+			if (beam0 != Missing && beam1 != Missing && beam2 != Missing && beam3 != Missing)
 			{
 				return beam0 * 0.9999 - beam1 * 1.137 + beam2 - beam3 * 1.1371;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeVelocityV(CMGDDataReading* reading, int nBin)
 		{
-			int mappedBin = Module1.amb(reading, nBin);
+			int mappedBin = Module1.MapBin(reading, nBin);
 			double beam0 = Module1.ReadBeamBinValue(reading, 0, mappedBin);
 			double beam1 = Module1.ReadBeamBinValue(reading, 1, nBin);
 			double beam2 = Module1.ReadBeamBinValue(reading, 2, mappedBin);
 			double beam3 = Module1.ReadBeamBinValue(reading, 3, nBin);
-			if (beam0 != -32768.0 && beam1 != -32768.0 && beam2 != -32768.0 && beam3 != -32768.0)
+			if (beam0 != Missing && beam1 != Missing && beam2 != Missing && beam3 != Missing)
 			{
 				return beam0 * 0.3639 + beam1 * 0.2005 + beam2 * 0.364 + beam3 * 0.2005;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeVelocityW(CMGDDataReading* reading, int nBin)
 		{
-			int mappedBin = Module1.amb(reading, nBin);
+			int mappedBin = Module1.MapBin(reading, nBin);
 			double beam0 = Module1.ReadBeamBinValue(reading, 0, mappedBin);
 			double beam1 = Module1.ReadBeamBinValue(reading, 1, nBin);
 			double beam2 = Module1.ReadBeamBinValue(reading, 2, mappedBin);
 			double beam3 = Module1.ReadBeamBinValue(reading, 3, nBin);
-			if (beam0 != -32768.0 && beam1 != -32768.0 && beam2 != -32768.0 && beam3 != -32768.0)
+			if (beam0 != Missing && beam1 != Missing && beam2 != Missing && beam3 != Missing)
 			{
 				return beam0 * 0.466 + beam1 * 0.6813 - beam2 * 0.466 - beam3 * 0.6813;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ComputeVelocityE(CMGDDataReading* reading, int nBin)
 		{
-			int mappedBin = Module1.amb(reading, nBin);
+			int mappedBin = Module1.MapBin(reading, nBin);
 			double beam0 = Module1.ReadBeamBinValue(reading, 0, mappedBin);
 			double beam1 = Module1.ReadBeamBinValue(reading, 1, nBin);
 			double beam2 = Module1.ReadBeamBinValue(reading, 2, mappedBin);
 			double beam3 = Module1.ReadBeamBinValue(reading, 3, nBin);
-			if (beam0 != -32768.0 && beam1 != -32768.0 && beam2 != -32768.0 && beam3 != -32768.0)
+			if (beam0 != Missing && beam1 != Missing && beam2 != Missing && beam3 != Missing)
 			{
 				return beam0 * 0.5837 - beam1 * 0.3992 - beam2 * 0.5836 + beam3 * 0.3992;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static int ReadErrorCode(CMGDDataReading* reading)
@@ -230,7 +230,7 @@ internal partial class Module1
 			int sectionOffset = *(int*)((long)reading + 128L);
 			if (sectionOffset != 0)
 			{
-				return Module1.akr(reading, sectionOffset + 2);
+				return Module1.ReadDataByte(reading, sectionOffset + 2);
 			}
 			return 0;
 		}
@@ -243,10 +243,10 @@ internal partial class Module1
 			if (sectionOffset != 0 && nBeam <= 2 && nBin <= 2)
 			{
 				int position = sectionOffset + (nBeam * 3 + nBin) * 12 + 3;
-				int high = Module1.akr(reading, position + 1) * 256;
-				return (double)(short)(Module1.akr(reading, position) + high) / 1000.0;
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				return (double)(short)(Module1.ReadDataByte(reading, position) + high) / 1000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinOffsetB(CMGDDataReading* reading, int nBeam, int nBin)
@@ -255,10 +255,10 @@ internal partial class Module1
 			if (sectionOffset != 0 && nBeam <= 2 && nBin <= 2)
 			{
 				int position = sectionOffset + (nBeam * 3 + nBin) * 12 + 5;
-				int high = Module1.akr(reading, position + 1) * 256;
-				return (double)(short)(Module1.akr(reading, position) + high) / 1000.0;
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				return (double)(short)(Module1.ReadDataByte(reading, position) + high) / 1000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinQuality(CMGDDataReading* reading, int nBeam, int nBin)
@@ -269,21 +269,21 @@ internal partial class Module1
 				int position = sectionOffset + (nBeam * 3 + nBin) * 12 + 11;
 				int highPosition = position + 1;
 				double result;
-				int high = Module1.akr(reading, highPosition) * 256;
+				int high = Module1.ReadDataByte(reading, highPosition) * 256;
 				// The sentinel is tested on the raw short before scaling, so a stored -32768 never
 				// turns into -32.768.
-				if ((short)(Module1.akr(reading, position) + high) == -32768)
+				if ((short)(Module1.ReadDataByte(reading, position) + high) == -32768)
 				{
-					result = -32768.0;
+					result = Missing;
 				}
 				else
 				{
-					int valueHigh = Module1.akr(reading, highPosition) * 256;
-					result = (double)(short)(Module1.akr(reading, position) + valueHigh) / 1000.0;
+					int valueHigh = Module1.ReadDataByte(reading, highPosition) * 256;
+					result = (double)(short)(Module1.ReadDataByte(reading, position) + valueHigh) / 1000.0;
 				}
 				return result;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinFlagA(CMGDDataReading* reading, int nBeam, int nBin)
@@ -293,9 +293,9 @@ internal partial class Module1
 			{
 				int position = sectionOffset + (nBeam * 3 + nBin) * 12 + 13;
 				int value;
-				if (Module1.akr(reading, position) != 0)
+				if (Module1.ReadDataByte(reading, position) != 0)
 				{
-					value = Module1.akr(reading, position);
+					value = Module1.ReadDataByte(reading, position);
 				}
 				else
 				{
@@ -303,7 +303,7 @@ internal partial class Module1
 				}
 				return (double)value;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamBinFlagB(CMGDDataReading* reading, int nBeam, int nBin)
@@ -313,9 +313,9 @@ internal partial class Module1
 			{
 				int position = sectionOffset + (nBeam * 3 + nBin) * 12 + 14;
 				int value;
-				if (Module1.akr(reading, position) != 0)
+				if (Module1.ReadDataByte(reading, position) != 0)
 				{
-					value = Module1.akr(reading, position);
+					value = Module1.ReadDataByte(reading, position);
 				}
 				else
 				{
@@ -323,7 +323,7 @@ internal partial class Module1
 				}
 				return (double)value;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		/// <summary>
@@ -423,17 +423,17 @@ internal partial class Module1
 			int firstOffset = *(int*)((long)reading + 80L);
 			if (firstOffset != 0)
 			{
-				return Module1.akr(reading, firstOffset + 8);
+				return Module1.ReadDataByte(reading, firstOffset + 8);
 			}
 			int secondOffset = *(int*)((long)reading + 84L);
 			if (secondOffset != 0)
 			{
-				return Module1.akr(reading, secondOffset + 8);
+				return Module1.ReadDataByte(reading, secondOffset + 8);
 			}
 			int thirdOffset = *(int*)((long)reading + 112L);
 			if (thirdOffset != 0)
 			{
-				return Module1.akr(reading, thirdOffset + 15);
+				return Module1.ReadDataByte(reading, thirdOffset + 15);
 			}
 			return -32768;
 		}
@@ -443,17 +443,17 @@ internal partial class Module1
 			int firstOffset = *(int*)((long)reading + 80L);
 			if (firstOffset != 0)
 			{
-				return Module1.akr(reading, firstOffset + 5);
+				return Module1.ReadDataByte(reading, firstOffset + 5);
 			}
 			int secondOffset = *(int*)((long)reading + 84L);
 			if (secondOffset != 0)
 			{
-				return Module1.akr(reading, secondOffset + 5);
+				return Module1.ReadDataByte(reading, secondOffset + 5);
 			}
 			int thirdOffset = *(int*)((long)reading + 112L);
 			if (thirdOffset != 0)
 			{
-				return Module1.akr(reading, thirdOffset + 14);
+				return Module1.ReadDataByte(reading, thirdOffset + 14);
 			}
 			return -32768;
 		}
@@ -476,7 +476,7 @@ internal partial class Module1
 			}
 			// A zero at byte 4 of the section selects hundredths; anything else, or no section,
 			// selects thousandths.
-			if (Module1.akr(reading, sectionOffset + 4) == 0)
+			if (Module1.ReadDataByte(reading, sectionOffset + 4) == 0)
 			{
 				return 100.0;
 			}
@@ -495,7 +495,7 @@ internal partial class Module1
 			int firstOffset = *(int*)((long)reading + 80L);
 			if (firstOffset == 0 && *(int*)((long)reading + 84L) == 0)
 			{
-				return -32768.0;
+				return Missing;
 			}
 			int sectionOffset;
 			if (firstOffset != 0)
@@ -509,15 +509,15 @@ internal partial class Module1
 			if (sectionOffset != 0)
 			{
 				int position = sectionOffset + 2;
-				int high = Module1.akr(reading, position + 1) * 256;
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
-					int valueHigh = Module1.akr(reading, position + 1) * 256;
-					short value = (short)(Module1.akr(reading, position) + valueHigh);
+					int valueHigh = Module1.ReadDataByte(reading, position + 1) * 256;
+					short value = (short)(Module1.ReadDataByte(reading, position) + valueHigh);
 					return (double)value / Module1.GetScaleFactor(reading);
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadVelocityValue(CMGDDataReading* reading, int nIndex)
@@ -532,12 +532,12 @@ internal partial class Module1
 				{
 					return (double)Module1.ReadInt32(reading, extendedPosition) / 10000.0;
 				}
-				return -32768.0;
+				return Missing;
 			}
 			int firstOffset = *(int*)((long)reading + 80L);
 			if (firstOffset == 0 && *(int*)((long)reading + 84L) == 0)
 			{
-				return -32768.0;
+				return Missing;
 			}
 			int sectionOffset;
 			if (firstOffset != 0)
@@ -551,26 +551,26 @@ internal partial class Module1
 			if (sectionOffset != 0)
 			{
 				int position = nIndex * 2 + sectionOffset + 15;
-				int high = Module1.akr(reading, position + 1) * 256;
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
 					// Cell size 1 returns the raw count unscaled and cell size 2 takes the
 					// 4-byte-stride table; other sizes divide by GetScaleFactor.
 					if (Module1.ReadCellSize(reading) == 1)
 					{
-						int rawHigh = Module1.akr(reading, position + 1) * 256;
-						return (double)(short)(Module1.akr(reading, position) + rawHigh);
+						int rawHigh = Module1.ReadDataByte(reading, position + 1) * 256;
+						return (double)(short)(Module1.ReadDataByte(reading, position) + rawHigh);
 					}
 					if (Module1.ReadCellSize(reading) == 2)
 					{
 						return Module1.ReadScaledVelocity(reading, nIndex) / 1000.0;
 					}
-					int valueHigh = Module1.akr(reading, position + 1) * 256;
-					short value = (short)(Module1.akr(reading, position) + valueHigh);
+					int valueHigh = Module1.ReadDataByte(reading, position + 1) * 256;
+					short value = (short)(Module1.ReadDataByte(reading, position) + valueHigh);
 					return (double)value / Module1.GetScaleFactor(reading);
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadBeamVelocity(CMGDDataReading* reading, int nIndex)
@@ -583,12 +583,12 @@ internal partial class Module1
 				{
 					return (double)Module1.ReadInt32(reading, extendedPosition) / 10000.0;
 				}
-				return -32768.0;
+				return Missing;
 			}
 			int firstOffset = *(int*)((long)reading + 80L);
 			if (firstOffset == 0 && *(int*)((long)reading + 84L) == 0)
 			{
-				return -32768.0;
+				return Missing;
 			}
 			int sectionOffset;
 			if (firstOffset != 0)
@@ -602,19 +602,19 @@ internal partial class Module1
 			if (sectionOffset != 0)
 			{
 				int position = nIndex * 2 + sectionOffset + 9;
-				int high = Module1.akr(reading, position + 1) * 256;
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
 					if (Module1.ReadCellSize(reading) == 2)
 					{
 						return Module1.ReadRawVelocity(reading, nIndex) / 1000.0;
 					}
-					int valueHigh = Module1.akr(reading, position + 1) * 256;
-					short value = (short)(Module1.akr(reading, position) + valueHigh);
+					int valueHigh = Module1.ReadDataByte(reading, position + 1) * 256;
+					short value = (short)(Module1.ReadDataByte(reading, position) + valueHigh);
 					return (double)value / Module1.GetScaleFactor(reading);
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadRawVelocity(CMGDDataReading* reading, int nIndex)
@@ -632,16 +632,16 @@ internal partial class Module1
 			if (sectionOffset != 0)
 			{
 				int position = nIndex * 4 + sectionOffset + 49;
-				int high = Module1.akr(reading, position + 1) * 256;
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
-					int valueHigh = Module1.akr(reading, position + 1) * 256;
+					int valueHigh = Module1.ReadDataByte(reading, position + 1) * 256;
 					// The stored 16-bit value is doubled before returning, so ReadBeamVelocity's
 					// divide by 1000 yields twice the raw count in thousandths.
-					return (double)((short)(Module1.akr(reading, position) + valueHigh) << 1);
+					return (double)((short)(Module1.ReadDataByte(reading, position) + valueHigh) << 1);
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadScaledVelocity(CMGDDataReading* reading, int nIndex)
@@ -659,14 +659,14 @@ internal partial class Module1
 			if (sectionOffset != 0)
 			{
 				int position = nIndex * 4 + sectionOffset + 51;
-				int high = Module1.akr(reading, position + 1) * 256;
-				if ((short)(Module1.akr(reading, position) + high) != -32768)
+				int high = Module1.ReadDataByte(reading, position + 1) * 256;
+				if ((short)(Module1.ReadDataByte(reading, position) + high) != -32768)
 				{
-					int valueHigh = Module1.akr(reading, position + 1) * 256;
-					return (double)(short)(Module1.akr(reading, position) + valueHigh);
+					int valueHigh = Module1.ReadDataByte(reading, position + 1) * 256;
+					return (double)(short)(Module1.ReadDataByte(reading, position) + valueHigh);
 				}
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadPitchAngle(CMGDDataReading* reading)
@@ -676,7 +676,7 @@ internal partial class Module1
 			{
 				return (double)Module1.ReadInt32(reading, sectionOffset + 18) / 10000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadRollAngle(CMGDDataReading* reading)
@@ -686,7 +686,7 @@ internal partial class Module1
 			{
 				return (double)Module1.ReadInt32(reading, sectionOffset + 30) / 10000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadHeadingAngle(CMGDDataReading* reading)
@@ -696,7 +696,7 @@ internal partial class Module1
 			{
 				return (double)Module1.ReadInt32(reading, sectionOffset + 34) / 10000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static double ReadTiltAngle(CMGDDataReading* reading)
@@ -706,7 +706,7 @@ internal partial class Module1
 			{
 				return (double)Module1.ReadInt32(reading, sectionOffset + 26) / 10000.0;
 			}
-			return -32768.0;
+			return Missing;
 		}
 
 		internal unsafe static void FeedBytes(CMGDDataReading* reading, byte* pData, int nSize)
@@ -737,7 +737,7 @@ internal partial class Module1
 			{
 				if (memory != null)
 				{
-					copy = Module1.akh(memory, source);
+					copy = Module1.ConstructReadingCopy(memory, source);
 				}
 				constructed = true;
 			}
@@ -752,7 +752,7 @@ internal partial class Module1
 			}
 			// The copy is appended at the array's current size, read from offset 12 of the set,
 			// the same count that GetReadingCount returns.
-			Module1.axb((CObArray*)((long)dataSet + 4L), *(int*)((long)dataSet + 4L + 8L), (CObject*)copy);
+			Module1.ObArraySetAtGrow((CObArray*)((long)dataSet + 4L), *(int*)((long)dataSet + 4L + 8L), (CObject*)copy);
 		}
 
 		internal unsafe static int GetReadingCount(CMGDDataSet* dataSet)
@@ -839,7 +839,7 @@ internal partial class Module1
 			double distance = Module1.GetPrimaryDistance(pData);
 			// Only the sign of the distance is kept, as +1 or -1 at 32; a missing or zero distance
 			// leaves 0 there and fails the load.
-			if (distance != -32768.0 && distance != 0.0)
+			if (distance != Missing && distance != 0.0)
 			{
 				if (distance > 0.0)
 				{
@@ -849,7 +849,7 @@ internal partial class Module1
 				{
 					*(double*)((long)profile + 32L) = -1.0;
 				}
-				if (*(double*)((long)profile + 40L) != -32768.0 && *(int*)((long)profile + 52L) != -32768)
+				if (*(double*)((long)profile + 40L) != Missing && *(int*)((long)profile + 52L) != -32768)
 				{
 					*(double*)((long)profile + 288L) = 0.0;
 					*(double*)((long)profile + 280L) = double.MaxValue;
@@ -888,7 +888,7 @@ internal partial class Module1
 								*(double*)((long)slot + 88L) = velocity;
 								// A single missing value in either table discards the whole
 								// profile and marks its status at 16 as failed.
-								if (*slot == -32768.0 || velocity == -32768.0)
+								if (*slot == Missing || velocity == Missing)
 								{
 									*(int*)((long)profile + 16L) = 0;
 									return 0;
