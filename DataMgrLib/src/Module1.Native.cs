@@ -1,5 +1,5 @@
 // Native side of the mixed DataMgrLib assembly that the GCHandle/boost glue in Module1.cs and
-// Module1.2.cs names. No managed job runs through it: the types are opaque and the functions are
+// Module1.RecordHandles.cs names. No managed job runs through it: the types are opaque and the functions are
 // the native routines, declared as the decompiled code declares Module1.delete.
 using System.Runtime.CompilerServices;
 using System.Security;

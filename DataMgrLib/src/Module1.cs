@@ -60,7 +60,7 @@ unsafe partial class Module1
         else
             _invalid_parameter_noinfo_noreturn();
 
-        return ((void*)_Ptr);
+        return (_Ptr);
     }
 }
 
@@ -82,30 +82,22 @@ unsafe partial class Module1
     /// </summary>
     internal static LorsaNor.SiteID ConvertFldcID(SiteIdPointer* idIn)
     {
-        LorsaNor.SiteID cFldcID = new LorsaNor.SiteID(*((Int64*)(idIn)));
-
-        return (cFldcID);
+        return (new LorsaNor.SiteID(*((Int64*)(idIn))));
     }
 
     internal static LorsaNor.UnitID ConvertFldcID(UnitIdPointer* idIn)
     {
-        LorsaNor.UnitID cFldcID = new LorsaNor.UnitID(*((Int64*)(idIn)));
-
-        return (cFldcID);
+        return (new LorsaNor.UnitID(*((Int64*)(idIn))));
     }
 
     internal static LorsaNor.DataSetID ConvertFldcID(DataSetIdPointer* idIn)
     {
-        LorsaNor.DataSetID cFldcID = new LorsaNor.DataSetID(*((Int64*)(idIn)));
-
-        return (cFldcID);
+        return (new LorsaNor.DataSetID(*((Int64*)(idIn))));
     }
 
     internal static LorsaNor.DataTypeID ConvertFldcID(DataTypeIdPointer* idIn)
     {
-        LorsaNor.DataTypeID cFldcID = new LorsaNor.DataTypeID(*((Int64*)(idIn)));
-
-        return (cFldcID);
+        return (new LorsaNor.DataTypeID(*((Int64*)(idIn))));
     }
 
     internal static NodeIdPointer* ConvertFldcID(NodeIdPointer* idOut, LorsaNor.NodeID idIn)
@@ -117,9 +109,7 @@ unsafe partial class Module1
 
     internal static LorsaNor.NodeID ConvertFldcID(NodeIdPointer* idIn)
     {
-        LorsaNor.NodeID cFldcID = new LorsaNor.NodeID(*((Int64*)(idIn)));
-
-        return (cFldcID);
+        return (new LorsaNor.NodeID(*((Int64*)(idIn))));
     }
 }
 
@@ -376,9 +366,7 @@ unsafe partial class Module1
         // a request for 20 gets 20, because the larger of the two is always used.
         UInt32 _Grow = _Size + (_Size >> 1)
         ;
-        UInt32 _Botch = ((_Grow >= _Newsize) ? _Grow : _Newsize);
-
-        return (_Botch);
+        return ((_Grow >= _Newsize) ? _Grow : _Newsize);
     }
 
     internal static CDataSample* AllocateSamples(SampleAllocator* this_, UInt32 _Count)

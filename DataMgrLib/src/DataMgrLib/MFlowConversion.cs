@@ -36,8 +36,8 @@ namespace DataMgrLib
 
 		private unsafe void vFreeBuffers()
 		{
-			Module1.delete((void*)this.m_adCoef, 8u);
-			Module1.delete((void*)this.m_activeDPSet, 808u);
+			Module1.delete(this.m_adCoef, 8u);
+			Module1.delete(this.m_activeDPSet, 808u);
 		}
 
 		/// <summary>
@@ -51,22 +51,22 @@ namespace DataMgrLib
 			// Byte distance from the level array to the velocity array, so the velocity for each
 			// element is read at the same offset from the moving pointer. It is only used when
 			// pdVelocity is not null.
-			int num = (int)((byte*)pdVelocity - (byte*)adValue);
-			int num2 = iArrayLen;
-			while (0 < num2)
+			int velocityOffset = (int)((byte*)pdVelocity - (byte*)adValue);
+			int remaining = iArrayLen;
+			while (0 < remaining)
 			{
-				double num3;
+				double dVelocity;
 				if (pdVelocity == null)
 				{
-					num3 = 0.0;
+					dVelocity = 0.0;
 				}
 				else
 				{
-					num3 = *(double*)((byte*)ptr + num);
+					dVelocity = *(double*)((byte*)ptr + velocityOffset);
 				}
-				*ptr = this.dConvert(*ptr, num3);
+				*ptr = this.dConvert(*ptr, dVelocity);
 				ptr++;
-				num2--;
+				remaining--;
 			}
 		}
 
@@ -157,12 +157,12 @@ namespace DataMgrLib
 					case 1:
 					{
 						// This is the same formula as dWeirRectWithEndLevelToFlow.
-						double num = this.dFunc9(dLevel, this.m_adCoef);
-						if (num < 0.0)
+						double dFlow = this.dFunc9(dLevel, this.m_adCoef);
+						if (dFlow < 0.0)
 						{
-							num = 0.0;
+							dFlow = 0.0;
 						}
-						result = num;
+						result = dFlow;
 						break;
 					}
 					case 2:
@@ -229,23 +229,20 @@ namespace DataMgrLib
 				// a level-to-flow table or 0 for a table scaled by velocity.
 				this.m_cPrimaryDevice.m_nPrimaryDeviceType = -1;
 				CPrimaryDevices cPrimaryDevices = new CPrimaryDevices(this.conn_);
-				ushort num = 0;
-				ref PrimaryDeviceID nPrimaryDeviceID = ref this.m_cDPSet.m_nPrimaryDeviceID;
-				nPrimaryDeviceID = this.m_cPrimaryDevice.m_nPrimaryDeviceID;
-				bool flag = false;
+				ushort nPoint = 0;
+				this.m_cDPSet.m_nPrimaryDeviceID = this.m_cPrimaryDevice.m_nPrimaryDeviceID;
+				bool bDataPointSetFlag = false;
 				// These calls short-circuit in order. The set flag must be read and true before
 				// the set number is read, and GetDataPointsSet needs that number already stored in
 				// m_cDPSet.
-				if (cPrimaryDevices.GetPrimaryDeviceDataPointSetFlag(trans, this.m_cPrimaryDevice.m_nPrimaryDeviceID, ref flag) && flag && cPrimaryDevices.GetPrimaryDeviceDataPointSetNumber(trans, this.m_cPrimaryDevice.m_nPrimaryDeviceID, ref this.m_cDPSet.m_sDataPointsSetNumber) && cPrimaryDevices.GetDataPointsSet(trans, ref this.m_cDPSet))
+				if (cPrimaryDevices.GetPrimaryDeviceDataPointSetFlag(trans, this.m_cPrimaryDevice.m_nPrimaryDeviceID, ref bDataPointSetFlag) && bDataPointSetFlag && cPrimaryDevices.GetPrimaryDeviceDataPointSetNumber(trans, this.m_cPrimaryDevice.m_nPrimaryDeviceID, ref this.m_cDPSet.m_sDataPointsSetNumber) && cPrimaryDevices.GetDataPointsSet(trans, ref this.m_cDPSet))
 				{
 					// A table with fewer than three points is never loaded.
-					short num2 = 3;
-					if (this.m_cDPSet.m_sNumberOfDataPoints >= num2)
+					if (this.m_cDPSet.m_sNumberOfDataPoints >= 3)
 					{
 						CLookUps cLookUps = new CLookUps(this.conn_);
 						CDataUnitDataEx cDataUnitDataEx = default(CDataUnitDataEx);
-						ref DataUnitID nDataUnitID = ref cDataUnitDataEx.m_nDataUnitID;
-						nDataUnitID = this.m_cDPSet.m_nLevelUnitID;
+						cDataUnitDataEx.m_nDataUnitID = this.m_cDPSet.m_nLevelUnitID;
 						if (cLookUps.GetDataUnit(trans, cDataUnitDataEx.m_nDataUnitID, ref cDataUnitDataEx))
 						{
 							DataTypeID nDataTypeID = new DataTypeID(ENUM_DATA_TYPE.LEVEL);
@@ -257,8 +254,7 @@ namespace DataMgrLib
 								if (this.m_cDPSet.m_bIsLevelToFlow)
 								{
 									CDataUnitDataEx cDataUnitDataEx2 = default(CDataUnitDataEx);
-									ref DataUnitID nDataUnitID2 = ref cDataUnitDataEx2.m_nDataUnitID;
-									nDataUnitID2 = this.m_cDPSet.m_nDataUnitID;
+									cDataUnitDataEx2.m_nDataUnitID = this.m_cDPSet.m_nDataUnitID;
 									if (!cLookUps.GetDataUnit(trans, cDataUnitDataEx2.m_nDataUnitID, ref cDataUnitDataEx2))
 									{
 										return;
@@ -283,23 +279,23 @@ namespace DataMgrLib
 										return;
 									}
 								}
-								num = 0;
+								nPoint = 0;
 								if (0 < this.m_cDPSet.m_sNumberOfDataPoints)
 								{
 									do
 									{
-										int num3 = checked((int)num);
+										int iPoint = checked((int)nPoint);
 										// Each table entry is 16 bytes, a level then its data
 										// point, starting after an 8-byte header. For point 2,
-										// num4 is 32, so the level sits at byte 40 and the value
+										// nEntryOffset is 32, so the level sits at byte 40 and the value
 										// at byte 48. The 808-byte block holds the header plus 50
 										// such entries.
-										int num4 = num3 * 16;
-										*(double*)((byte*)this.m_activeDPSet + num4 + 8) = this.m_cDPSet.m_adLevel[num3];
-										*(double*)((byte*)this.m_activeDPSet + num4 + 16) = this.m_cDPSet.m_adDataPoint[checked((int)num)];
-										num = unchecked((ushort)(num + 1));
+										int nEntryOffset = iPoint * 16;
+										*(double*)((byte*)this.m_activeDPSet + nEntryOffset + 8) = this.m_cDPSet.m_adLevel[iPoint];
+										*(double*)((byte*)this.m_activeDPSet + nEntryOffset + 16) = this.m_cDPSet.m_adDataPoint[checked((int)nPoint)];
+										nPoint = unchecked((ushort)(nPoint + 1));
 									}
-									while (unchecked((int)num) < this.m_cDPSet.m_sNumberOfDataPoints);
+									while (unchecked((int)nPoint) < this.m_cDPSet.m_sNumberOfDataPoints);
 								}
 								DATAPOINTSET* activeDPSet = this.m_activeDPSet;
 								// If BubbleSort returns anything other than the stored count, the
@@ -327,22 +323,22 @@ namespace DataMgrLib
 			{
 				return 0.0;
 			}
-			double num = Module1.dCalculate(dlevel, this.m_activeDPSet);
+			double dTableValue = Module1.dCalculate(dlevel, this.m_activeDPSet);
 			double result;
 			if (this.m_cPrimaryDevice.m_nPrimaryDeviceType == 1)
 			{
-				double num2 = num;
+				double dFlow = dTableValue;
 				// Table results at or below zero are reported as zero flow.
-				if (num <= 0.0)
+				if (dTableValue <= 0.0)
 				{
-					num2 = 0.0;
+					dFlow = 0.0;
 				}
-				result = num2;
+				result = dFlow;
 			}
 			else
 			{
-				num = this.m_cLevelConvert.dReverseConvert(num, 1);
-				result = this.m_cLevelConvert.dReverseConvert(num, 1) * dVelocity;
+				dTableValue = this.m_cLevelConvert.dReverseConvert(dTableValue, 1);
+				result = this.m_cLevelConvert.dReverseConvert(dTableValue, 1) * dVelocity;
 			}
 			return result;
 		}
@@ -533,7 +529,6 @@ namespace DataMgrLib
 
 		protected unsafe double dFlumeParshallLevelToFlow(double dLevel)
 		{
-			double result;
 			double num;
 			checked
 			{
@@ -549,8 +544,7 @@ namespace DataMgrLib
 					num = 0.0;
 				}
 			}
-			result = num;
-			return result;
+			return num;
 		}
 
 		protected unsafe double dFlumePalmerLevelToFlow(double dLevel, int pbSize)
@@ -641,7 +635,6 @@ namespace DataMgrLib
 
 		protected unsafe double dFlumeLeopoldLevelToFlow(double dLevel)
 		{
-			double result;
 			double num;
 			checked
 			{
@@ -655,8 +648,7 @@ namespace DataMgrLib
 					num = 0.0;
 				}
 			}
-			result = num;
-			return result;
+			return num;
 		}
 
 		protected unsafe double dFlumeTrapezoidalLevelToFlow(double dLevel, int trSize)
@@ -827,7 +819,6 @@ namespace DataMgrLib
 
 		protected unsafe double dWeirVNotchLevelToFlow(double dLevel)
 		{
-			double result;
 			double num;
 			checked
 			{
@@ -841,8 +832,7 @@ namespace DataMgrLib
 					num = 0.0;
 				}
 			}
-			result = num;
-			return result;
+			return num;
 		}
 
 		protected unsafe double dWeirRectWithEndLevelToFlow(double dLevel)
@@ -862,7 +852,6 @@ namespace DataMgrLib
 
 		protected unsafe double dWeirRectWithoutEndLevelToFlow(double dLevel)
 		{
-			double result;
 			double num;
 			checked
 			{
@@ -876,13 +865,11 @@ namespace DataMgrLib
 					num = 0.0;
 				}
 			}
-			result = num;
-			return result;
+			return num;
 		}
 
 		protected unsafe double dWeirCipolettiLevelToFlow(double dLevel)
 		{
-			double result;
 			double num;
 			checked
 			{
@@ -896,8 +883,7 @@ namespace DataMgrLib
 					num = 0.0;
 				}
 			}
-			result = num;
-			return result;
+			return num;
 		}
 
 		protected double dWeirThelmarLevelToFlow(double dLevel, int thSize)

@@ -198,7 +198,7 @@ internal partial class Module1
   {
     // The boxed value is disposed only if it implements IDisposable. Otherwise nothing is done
     // before teardown.
-    IDisposable disposable = (object) Module1.GetValueType((NativeThunk15*) ptr) as IDisposable;
+    IDisposable disposable = Module1.GetValueType((NativeThunk15*) ptr) as IDisposable;
     if (disposable != null)
       disposable.Dispose();
   }
@@ -262,7 +262,7 @@ internal partial class Module1
     // The existing handle is retargeted in place instead of being replaced. No handle is allocated
     // or freed, and the slot value stays the same.
     GCHandle gcHandle = (GCHandle) new IntPtr(*(void**) thisInst);
-    gcHandle.Target = (object) t;
+    gcHandle.Target = t;
     return thisInst;
   }
 
@@ -352,7 +352,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static NativeThunk18* AssignByteArray(NativeThunk18* pthis, byte[] t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -400,7 +400,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static UserDataHandle* AssignUserData(UserDataHandle* pthis, CUserDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -432,7 +432,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static DataPointsSetHandle* AssignDataPointsSet(DataPointsSetHandle* pthis, CDataPointsSetEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -464,7 +464,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static DataSetHandle* AssignDataSet(DataSetHandle* pthis, CDataSetEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -495,7 +495,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static ScheduleTaskHandle* AssignScheduleTask(ScheduleTaskHandle* pthis, CScheduleTaskEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -526,7 +526,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static ScheduleTimeHandle* AssignScheduleTime(ScheduleTimeHandle* pthis, CScheduleTimeEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -558,7 +558,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static ElnonoQuanDataHandle* AssignElnonoQuanData(ElnonoQuanDataHandle* pthis, CElnonoQuanDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -610,7 +610,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static DataUnitDataHandle* AssignDataUnitData(DataUnitDataHandle* pthis, CDataUnitDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -663,7 +663,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static PrimaryDeviceDataHandle* AssignPrimaryDeviceData(PrimaryDeviceDataHandle* pthis, CPrimaryDeviceDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -694,7 +694,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static PartitionDataHandle* AssignPartitionData(PartitionDataHandle* pthis, CPartitionDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -725,7 +725,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static NativeThunk21* AssignSysProcAddress(NativeThunk21* pthis, CSysProcAddressEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
@@ -756,7 +756,7 @@ internal partial class Module1
   /// </summary>
   internal unsafe static NativeThunk20* AssignSysProcData(NativeThunk20* pthis, CSysProcDataEx t)
   {
-    IntPtr thisInst = (IntPtr) GCHandle.Alloc((object) t);
+    IntPtr thisInst = (IntPtr) GCHandle.Alloc(t);
     *(void**) pthis = (void*) thisInst;
     return pthis;
   }
