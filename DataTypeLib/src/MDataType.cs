@@ -40,17 +40,14 @@ namespace DataTypeLib
 			conn_ = (conn);
 			m_bConversionIsValid = (false);
 			m_bUserResolution = (false);
-			GenericQuantityID genericQuantityID;
-			ElnonoQuantityID elnonoQuantityID = (new ElnonoQuantityID(0L));
-			m_uilElnonoQuantityID = elnonoQuantityID;
-			genericQuantityID = (new GenericQuantityID(0L));
-			m_uilGenericQuantityID = genericQuantityID;
+			m_uilElnonoQuantityID = new ElnonoQuantityID(0L);
+			m_uilGenericQuantityID = new GenericQuantityID(0L);
 			m_dSrcConversionMultiplier = (0.0);
 			m_dSrcConversionOffset = (0.0);
-			m_strSrcUnits = (System.Convert.ToString(@"")); m_strSrcUnitsAbbr = (System.Convert.ToString(@""));
+			m_strSrcUnits = (""); m_strSrcUnitsAbbr = ("");
 			m_dDstConversionMultiplier = (0.0);
 			m_dDstConversionOffset = (0.0);
-			m_strDstUnits = (System.Convert.ToString(@"")); m_strDstUnitsAbbr = (System.Convert.ToString(@""));
+			m_strDstUnits = (""); m_strDstUnitsAbbr = ("");
 			m_bHaveType = (false);
 			m_bHaveTypeInfo = (false);
 			m_dUserResolution = (0.0);
@@ -68,18 +65,12 @@ namespace DataTypeLib
 				m_bConversionIsValid = (cSrcDataType.m_bConversionIsValid);
 				m_bHaveType = (cSrcDataType.m_bHaveType);
 				m_bHaveTypeInfo = (cSrcDataType.m_bHaveTypeInfo);
-				DataTypeDef dataType;
-				dataType = cSrcDataType.m_dtDataType;       m_dtDataType = dataType;
-				CDataUnitDataEx dataUnit;
-				dataUnit = cSrcDataType.m_duDataUnit;       m_duDataUnit = dataUnit;
-				CElnonoQuanDataEx elnonoQuan;
-				elnonoQuan = cSrcDataType.m_iqElnonoQuan;       m_iqElnonoQuan = elnonoQuan;
-				CGenericQuanDataEx genericQuan;
-				genericQuan = cSrcDataType.m_gqGenericQuan;       m_gqGenericQuan = genericQuan;
-				ElnonoQuantityID m_uilElnonoQuantityID_1;
-				m_uilElnonoQuantityID_1 = cSrcDataType.m_uilElnonoQuantityID; m_uilElnonoQuantityID = m_uilElnonoQuantityID_1;
-				GenericQuantityID m_uilGenericQuantityID_2;
-				m_uilGenericQuantityID_2 = cSrcDataType.m_uilGenericQuantityID; m_uilGenericQuantityID = m_uilGenericQuantityID_2;
+				m_dtDataType = cSrcDataType.m_dtDataType;
+				m_duDataUnit = cSrcDataType.m_duDataUnit;
+				m_iqElnonoQuan = cSrcDataType.m_iqElnonoQuan;
+				m_gqGenericQuan = cSrcDataType.m_gqGenericQuan;
+				m_uilElnonoQuantityID = cSrcDataType.m_uilElnonoQuantityID;
+				m_uilGenericQuantityID = cSrcDataType.m_uilGenericQuantityID;
 				m_dSrcConversionMultiplier = (cSrcDataType.m_dSrcConversionMultiplier);
 
 				m_dSrcConversionOffset = (cSrcDataType.m_dSrcConversionOffset);
@@ -202,7 +193,7 @@ namespace DataTypeLib
 			// Values in "Sample Units" are counts, so they bypass the decimal formatter and are
 			// printed rounded to a whole number.
 			if (m_strSrcUnits == "Sample Units")  // integer value
-				return System.Convert.ToString($"{(double)(dValue):0}");
+				return $"{dValue:0}";
 
 			// The user's resolution and significant digits apply only after vSetUserResolution was
 			// called with bDefaultResolution false. Otherwise the defaults are 0.001 and 6.
@@ -267,10 +258,10 @@ namespace DataTypeLib
 			if ((iFlags & 2) != default(int))
 				dValue = dSrcValue;
 			else
-				dValue = ((double)(((m_dSrcConversionOffset + dSrcValue) *
+				dValue = (((m_dSrcConversionOffset + dSrcValue) *
 									m_dSrcConversionMultiplier) *
 								(1.0 / m_dDstConversionMultiplier) -
-								m_dDstConversionOffset));
+								m_dDstConversionOffset);
 
 			if ((iFlags & 1) != default(int))
 				return (dValue);
@@ -288,7 +279,7 @@ namespace DataTypeLib
 				dDstValue = dApplyResolution(dDstValue); // have to apply res in dst units since we 
 														 // are using res that is in the dst
 
-			double dValue = ((double)((dDstValue + m_dDstConversionOffset) *
+			double dValue = (((dDstValue + m_dDstConversionOffset) *
 									  m_dDstConversionMultiplier) /
 								m_dSrcConversionMultiplier - m_dSrcConversionOffset);
 
@@ -307,8 +298,7 @@ namespace DataTypeLib
 		{
 			bNew = (false);
 
-			DataTypeDef m_dtDataType_1;
-			m_dtDataType_1 = DataTypeData; m_dtDataType = m_dtDataType_1;
+			m_dtDataType = DataTypeData;
 			m_bHaveTypeInfo = (true);
 
 			if (bFind(trans, false) != default(bool))
@@ -322,10 +312,9 @@ namespace DataTypeLib
 			{
 				bNew = (true);
 
-				DataTypeDef m_dtDataType_2;
 				// bFind may have written into m_dtDataType during the failed lookup, so the
 				// caller's definition is restored before it is created.
-				m_dtDataType_2 = DataTypeData; m_dtDataType = m_dtDataType_2;
+				m_dtDataType = DataTypeData;
 				m_bHaveTypeInfo = (true);
 
 				// An empty quantity description falls back to the data label. The ref parameter
@@ -401,8 +390,7 @@ namespace DataTypeLib
 					return m_gqGenericQuan.m_nGenericQuantityID;
 				else
 				{
-					GenericQuantityID dummy = (new GenericQuantityID(0L));
-					return dummy;
+					return new GenericQuantityID(0L);
 				}
 			}
 		}
@@ -462,7 +450,7 @@ namespace DataTypeLib
 
 			// F15 gives a fixed 15-decimal text. tpos becomes the index of the first digit from 1
 			// to 9, or stays -1 if there is none.
-			String s = (System.Convert.ToString(String.Format("{0:F15}", dValue)));
+			String s = String.Format("{0:F15}", dValue);
 
 			int i;
 			int tpos = -1;
@@ -500,7 +488,7 @@ namespace DataTypeLib
 
 			var format = "{0:F" + numDigits.ToString("D") + "}";
 
-			String ss = (System.Convert.ToString(String.Format(format, dValue)));
+			String ss = String.Format(format, dValue);
 
 			// overflow
 			if (System.Math.Abs(System.Convert.ToDouble(ss)) >= 1.0)
@@ -530,7 +518,7 @@ namespace DataTypeLib
 					// exact halves and values just under a half, from floating error, upward. For
 					// example, 0.25 with a step of 0.5 becomes floor(1.00000000001) * 0.5 = 0.5,
 					// and -0.25 becomes 0. Halves round toward positive infinity.
-					dResValue = Math.Floor((double)(dValue / dRes + 0.50000000001)) * dRes;
+					dResValue = Math.Floor(dValue / dRes + 0.50000000001) * dRes;
 				}
 				return (dResValue);
 			}
@@ -543,7 +531,7 @@ namespace DataTypeLib
 				double dRes = 0.001;
 				// The reverse step is fixed at 0.001, whatever the user resolution, using the same
 				// half-up rounding. For example, 1.2345 becomes 1.235.
-				double dResValue = Math.Floor((double)(dValue / dRes + 0.50000000001)) * dRes;
+				double dResValue = Math.Floor(dValue / dRes + 0.50000000001) * dRes;
 
 				return (dResValue);
 			}
@@ -551,8 +539,7 @@ namespace DataTypeLib
 		}
 		protected void vSetType(ref DataTypeDef dtData)
 		{
-			DataTypeDef m_dtDataType_1;
-			m_dtDataType_1 = dtData; m_dtDataType = m_dtDataType_1;
+			m_dtDataType = dtData;
 			m_bHaveTypeInfo = (true);
 		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
