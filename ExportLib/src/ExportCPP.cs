@@ -74,7 +74,7 @@ namespace ExportLib
                         tw.WriteLine("#define __" + symbol + "__");
                         tw.WriteLine("class " + symbol + " : public FLDataSet {");
 
-                        int tempCount = 0;
+                        int rowsInFunc = 0;
                         int funcCount = 0;
 
                         // Values.
@@ -83,7 +83,7 @@ namespace ExportLib
                             // Data goes into numbered init functions of at most 250 push_back
                             // calls each, which keeps each generated function short for the C++
                             // compiler.
-                            if (tempCount == 0)
+                            if (rowsInFunc == 0)
                             {
                                 tw.WriteLine("void init" + funcCount.ToString() + "() {");
                                 funcCount++;
@@ -98,18 +98,18 @@ namespace ExportLib
                             // decimal separator is always a point.
                             double secondsSince1970 = (dateTime - new DateTime(1970, 1, 1)).TotalSeconds;
                             tw.WriteLine("_data.push_back(std::make_pair(" + secondsSince1970.ToString(CultureInfo.InvariantCulture) + "," + Convert.ToString(reading, CultureInfo.InvariantCulture) + "));");
-                            tempCount++;
+                            rowsInFunc++;
 
-                            if (tempCount == 250)
+                            if (rowsInFunc == 250)
                             {
                                 tw.WriteLine("}");
-                                tempCount = 0;
+                                rowsInFunc = 0;
                             }
                         }
 
                         // Closes the last init function when the row count is not a multiple of
                         // 250. With no rows, funcCount stays 0 and no function is opened.
-                        if (tempCount != 0)
+                        if (rowsInFunc != 0)
                         {
                             tw.WriteLine("}");
                         }

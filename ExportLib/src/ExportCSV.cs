@@ -206,17 +206,17 @@ namespace ExportLib
 
                 foreach (var siteID in dataSetSiteIDs)
                 {
-                    var dataSetsTemp = new List<DataSetInfo>();
+                    var siteDataSets = new List<DataSetInfo>();
                     foreach (var ds in dataSets)
                         if (ds.SiteID == siteID)
-                            dataSetsTemp.Add(ds);
+                            siteDataSets.Add(ds);
 
                     // Uses the first data set's site name as the file name, adding a number when an
                     // earlier site in this export already used that name.
-                    string fileName = Path.Combine(Path.GetDirectoryName(path), dataSetsTemp[0].SiteName + ".csv");
+                    string fileName = Path.Combine(Path.GetDirectoryName(path), siteDataSets[0].SiteName + ".csv");
                     for (int n = 2; !usedFileNames.Add(fileName); n++)
-                        fileName = Path.Combine(Path.GetDirectoryName(path), dataSetsTemp[0].SiteName + " (" + n + ").csv");
-                    Export(fileName, dataSetsTemp, timeInterval, gapHandling, errorHandling, emitDeviceName, emitSiteInfo, emitDeviceInfo);
+                        fileName = Path.Combine(Path.GetDirectoryName(path), siteDataSets[0].SiteName + " (" + n + ").csv");
+                    Export(fileName, siteDataSets, timeInterval, gapHandling, errorHandling, emitDeviceName, emitSiteInfo, emitDeviceInfo);
                 }
             }
             else

@@ -221,8 +221,7 @@ namespace ReportLib
       var dataset = GetDataSetFromPath(what);
       var id = dataset.m_nDataSetID;
 
-      long value = fn.CountData(null, id, _startDate, _endDate);
-      return value;
+      return fn.CountData(null, id, _startDate, _endDate);
     }
 
     public String StartDate(string format)

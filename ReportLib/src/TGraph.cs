@@ -78,13 +78,13 @@ namespace ReportLib
       contents.Append("$(function () {\n");
 
       List<String> series = new List<string>();
-      int c = 0;
+      int setCount = 0;
       foreach (String key in points_.Keys)
       {
         Console.WriteLine(key);
         series.Add(key);
-        contents.AppendFormat("  var set{0} = [", c);
-        c++;
+        contents.AppendFormat("  var set{0} = [", setCount);
+        setCount++;
         List<TPoint> ps = points_[key];
         for (int i = 0; i < ps.Count; i++)
         {
@@ -101,7 +101,7 @@ namespace ReportLib
       }
 
       contents.Append("  var data = [\n");
-      for (int i = 0; i < c; i++)
+      for (int i = 0; i < setCount; i++)
       {
         contents.Append("             {");
         // Labels are HTML-encoded because Flot puts them into the legend markup, then JS-escaped
@@ -114,7 +114,7 @@ namespace ReportLib
           contents.AppendFormat(", yaxis: {0}", i + 1);
         }
         contents.Append(" }");
-        if (i < c - 1)
+        if (i < setCount - 1)
         {
           contents.Append(",");
         }
@@ -129,7 +129,7 @@ namespace ReportLib
       // One axis entry per series in the same order, so series i pairs with axis i + 1 and its
       // units label.
       contents.Append("    yaxes: [");
-      for (int i = 0; i < c; ++i)
+      for (int i = 0; i < setCount; ++i)
       {
         var name = series[i];
         if (setUnits_.ContainsKey(name))
@@ -142,7 +142,7 @@ namespace ReportLib
         {
           contents.Append("{}");
         }
-        if (i < c - 1)
+        if (i < setCount - 1)
         {
           contents.Append(", ");
         }        
