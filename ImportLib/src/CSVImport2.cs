@@ -50,7 +50,7 @@ namespace ImportLib
             {
                 throw new ImportException(ImportError.IE_CSV_IMPORT_NOT_IN_HEADER);
             }
-            Module1.lo(fields, list);
+            Module1.AddStringFields(fields, list);
         }
         private void ReadDoubles(string[] fields, List<double> list)
         {
@@ -58,7 +58,7 @@ namespace ImportLib
             {
                 throw new ImportException(ImportError.IE_CSV_IMPORT_NOT_IN_HEADER);
             }
-            Module1.lp(fields, list);
+            Module1.AddDoubleFields(fields, list);
         }
         private void ReadDataTypeIDs(string[] fields, List<DataTypeID> list)
         {
@@ -66,7 +66,7 @@ namespace ImportLib
             {
                 throw new ImportException(ImportError.IE_CSV_IMPORT_NOT_IN_HEADER);
             }
-            Module1.lq(fields, list);
+            Module1.AddDataTypeIDFields(fields, list);
         }
 
         /// <summary>

@@ -118,11 +118,9 @@ namespace ImportLib
                             foreach (Tuple<DateTime, int, int> dataPoint in ddpEvent.parseEvent())
                             {
                                 DataSample dataSample = default(DataSample);
-                                DateTime time = dataPoint.Item1;
-                                dataSample.acquisitionTime = time;
+                                dataSample.acquisitionTime = dataPoint.Item1;
                                 dataSample.reading = dataPoint.Item2;
-                                DataTypeID dataTypeID = new DataTypeID(dataSetInfo.Item1.DataType);
-                                dataSample.dataType = dataTypeID;
+                                dataSample.dataType = new DataTypeID(dataSetInfo.Item1.DataType);
 
                                 if (!_flicAPI.createEvent(device.SiteName, device.ModuleName, device.ModelNumber, dataSample, extraData))
                                     success = false;
@@ -136,17 +134,15 @@ namespace ImportLib
                         dataSet.m_strSiteName = device.SiteName;
                         dataSet.m_strModuleName = device.ModuleName;
                         dataSet.m_strDataSetName = dataSetInfo.Item1.DataSetName;
-                        DataTypeID dataTypeID = new DataTypeID(dataSetInfo.Item1.DataType);
-                        dataSet.m_sDataTypeID = dataTypeID;
+                        dataSet.m_sDataTypeID = new DataTypeID(dataSetInfo.Item1.DataType);
                         // The handle collects the samples and writes them when commit is called
                         // below.
                         FLICDataSet dataSetHandle = _flicAPI.createDataSet(null, dataSet);
 
                         foreach (DDPDataSample sample in dataSetInfo.Item2.Values)
                         {
-                            DateTime time = sample.Time;
                             // A rejected sample marks the run failed but the rest are still added.
-                            if (!dataSetHandle.addDataSample(time, sample.Reading, sample.Status))
+                            if (!dataSetHandle.addDataSample(sample.Time, sample.Reading, sample.Status))
                                 success = false;
                         }
 

@@ -59,10 +59,10 @@ namespace ImportLib
                     (_eventRecordMap[key] as IDisposable).Dispose();
             }
 
-            FLICAPI fLICAPI = _flicAPI;
-            if (fLICAPI != null)
+            FLICAPI flicAPI = _flicAPI;
+            if (flicAPI != null)
             {   
-                fLICAPI.Dispose();
+                flicAPI.Dispose();
             }
         }
 

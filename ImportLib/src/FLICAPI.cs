@@ -36,10 +36,10 @@ namespace ImportLib
         /// </summary>
         private void disposeAPI()
         {
-            GalteLin.API tmp = _api;
-            if (tmp != null)
+            GalteLin.API api = _api;
+            if (api != null)
             {   
-                tmp.close();
+                api.close();
             }
 
            if (_api is IDisposable)
@@ -262,15 +262,15 @@ namespace ImportLib
         [return: MarshalAs(UnmanagedType.U1)]
         public bool createEvent(IDatabaseTransaction trans, DataSample dataSample)
         {
-            GalteLin.API tmp = _api;
-            if (tmp == null)
+            GalteLin.API api = _api;
+            if (api == null)
             {
                 Logger.LogError("ImportLib::FLICAPI::createEvent(): A successful connect must occur before performing this operation");
                 return false;
             }
 
             // A null event is treated as above: false with no log entry.
-            Event event_ = tmp.eventFromDataSample(trans, dataSample);
+            Event event_ = api.eventFromDataSample(trans, dataSample);
             if (event_ != null)
             {
                 Response response = _api.create(event_);
@@ -292,14 +292,14 @@ namespace ImportLib
         /// </summary>
         public FLICDataSet createDataSet(IDatabaseTransaction trans, CDataSetEx dataSet)
         {
-            GalteLin.API tmp = _api;
-            if (tmp == null)
+            GalteLin.API api = _api;
+            if (api == null)
             {
                 Logger.LogError("ImportLib::FLICAPI::createDataSet(): A successful connect must occur before performing this operation");
                 return null;
             }
             
-            return new FLICDataSet(tmp, trans, dataSet);
+            return new FLICDataSet(api, trans, dataSet);
         }
 
         /// <summary>

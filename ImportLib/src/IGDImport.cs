@@ -23,10 +23,9 @@ namespace ImportLib
             TransGuard transGuard = null;
             bool res = false;
             // get transaction guard
-            TransGuard tempOperVar = new TransGuard(conn_, trans_);
+            transGuard = new TransGuard(conn_, trans_);
             try
             {
-                transGuard = tempOperVar;
                 raise_OnCurrentFile(transGuard.Trans, fileName);
                 // create graph
                 Graph graph = new Graph(conn_);
@@ -39,10 +38,9 @@ namespace ImportLib
                 graph.Update(transGuard.Trans, graphDef);
                 // create node
                 COmegaNode node = new COmegaNode(conn_);
-                string tempLow = userName.ToLower();
                 // User nodes are looked up by the lower-case name with the "Local:" prefix, so
                 // "Bob" and "bob" reach the same node.
-                string canonicalUserName = "Local:" + tempLow;
+                string canonicalUserName = "Local:" + userName.ToLower();
                 NodeID parent = node.GetNodeID(transGuard.Trans, canonicalUserName);
                 NodeDef nodeDef = new NodeDef();
                 nodeDef.Name = graphDef.filename;
@@ -54,14 +52,13 @@ namespace ImportLib
                 if (cancelled_)
                 {
                     res = true;
-                    TransGuard temp = transGuard;
-                    temp.Dispose();
+                    transGuard.Dispose();
                     return;
                 }
                 // success
                 transGuard.makeValid();
                 res = true;
-                ((IDisposable)transGuard).Dispose();
+                transGuard.Dispose();
             }
             finally
             {
@@ -69,8 +66,7 @@ namespace ImportLib
                 // transaction rolled back.
                 if (!res)
                 {
-                    TransGuard temp = transGuard;
-                    temp.Dispose();
+                    transGuard.Dispose();
                 }
             }
         }

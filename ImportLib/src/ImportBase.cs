@@ -88,22 +88,22 @@ namespace ImportLib
         }
 
         public event SiteHandler OnSite;
-        protected void raise_OnSite(IDatabaseTransaction value0, String value1)
+        protected void raise_OnSite(IDatabaseTransaction trans, String siteName)
         {
             // Copying the event to a local before the null check keeps a handler removed on
             // another thread from causing a null call between check and invoke; the other raise
             // methods follow the same pattern.
             SiteHandler handler = OnSite;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, siteName);
         }
 
         public event DeviceHandler OnDevice;
-        protected void raise_OnDevice(IDatabaseTransaction value0, String value1)
+        protected void raise_OnDevice(IDatabaseTransaction trans, String deviceName)
         {
             DeviceHandler handler = OnDevice;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, deviceName);
         }
 
         public event DataSampleHandler OnDataSampleRead;
@@ -111,59 +111,59 @@ namespace ImportLib
         /// The sample is passed by reference, so a handler may change it and the change reaches the
         /// caller's variable.
         /// </summary>
-        protected void raise_OnDataSampleRead(IDatabaseTransaction value0, ref DataSample value1)
+        protected void raise_OnDataSampleRead(IDatabaseTransaction trans, ref DataSample sample)
         {
             DataSampleHandler handler = OnDataSampleRead;
             if (handler != null)
-                handler(value0, ref value1);
+                handler(trans, ref sample);
         }
 
         public event DataSampleHandler OnDataSampleWritten;
-        protected void raise_OnDataSampleWritten(IDatabaseTransaction value0, ref DataSample value1)
+        protected void raise_OnDataSampleWritten(IDatabaseTransaction trans, ref DataSample sample)
         {
             DataSampleHandler handler = OnDataSampleWritten;
             if (handler != null)
-                handler(value0, ref value1);
+                handler(trans, ref sample);
         }
 
         public event DataSetHandler OnDataSet;
-        protected void raise_OnDataSet(IDatabaseTransaction value0, String value1, int value2)
+        protected void raise_OnDataSet(IDatabaseTransaction trans, String dataSetName, int count)
         {
             DataSetHandler handler = OnDataSet;
             if (handler != null)
-                handler(value0, value1, value2);
+                handler(trans, dataSetName, count);
         }
 
         public event TotalSizeHandler OnTotalSize;
-        protected void raise_OnTotalSize(IDatabaseTransaction value0, int value1)
+        protected void raise_OnTotalSize(IDatabaseTransaction trans, int size)
         {
             TotalSizeHandler handler = OnTotalSize;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, size);
         }
 
         public event CurrentPositionHandler OnCurrentPosition;
-        protected void raise_OnCurrentPosition(IDatabaseTransaction value0, int value1)
+        protected void raise_OnCurrentPosition(IDatabaseTransaction trans, int pos)
         {
             CurrentPositionHandler handler = OnCurrentPosition;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, pos);
         }
 
         public event CurrentFileHandler OnCurrentFile;
-        protected void raise_OnCurrentFile(IDatabaseTransaction value0, String value1)
+        protected void raise_OnCurrentFile(IDatabaseTransaction trans, String fileName)
         {
             CurrentFileHandler handler = OnCurrentFile;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, fileName);
         }
 
         public event CurrentFileCompleteHandler OnCurrentFileComplete;
-        protected void raise_OnCurrentFileComplete(IDatabaseTransaction value0, String value1)
+        protected void raise_OnCurrentFileComplete(IDatabaseTransaction trans, String fileName)
         {
             CurrentFileCompleteHandler handler = OnCurrentFileComplete;
             if (handler != null)
-                handler(value0, value1);
+                handler(trans, fileName);
         }
 
         /// <summary>

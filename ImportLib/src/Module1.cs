@@ -10,20 +10,20 @@ namespace ImportLib
     /// </summary>
     internal static class Module1
     {
-        internal static void lo(string[] fields, List<string> list)
+        internal static void AddStringFields(string[] fields, List<string> list)
         {
             for (int i = 1; i < fields.Length; ++i)
                 list.Add(fields[i].Trim());
         }
 
         // Resolutions and significant digits are written with "." whatever the culture.
-        internal static void lp(string[] fields, List<double> list)
+        internal static void AddDoubleFields(string[] fields, List<double> list)
         {
             for (int i = 1; i < fields.Length; ++i)
                 list.Add(Convert.ToDouble(fields[i].Trim(), CultureInfo.InvariantCulture));
         }
 
-        internal static void lq(string[] fields, List<DataTypeID> list)
+        internal static void AddDataTypeIDFields(string[] fields, List<DataTypeID> list)
         {
             for (int i = 1; i < fields.Length; ++i)
                 list.Add(new DataTypeID(Convert.ToInt64(fields[i].Trim(), CultureInfo.InvariantCulture)));

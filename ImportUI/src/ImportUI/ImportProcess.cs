@@ -226,10 +226,10 @@ namespace ImportUI
                         int DataVersion;
                         DataVersion = br.ReadInt32();
                     }
-                    string NULL;
+                    string skipped;
                     // The first two strings are read only to move past them; the third is DataID.
-                    NULL = ReadMFCString(br);
-                    NULL = ReadMFCString(br);
+                    skipped = ReadMFCString(br);
+                    skipped = ReadMFCString(br);
                     string DataID;
                     DataID = ReadMFCString(br);
 
