@@ -40,7 +40,7 @@ namespace DBAnalyzer8Lib
 						if (byteSz > 0)
 						{
 							var blob = new byte[byteSz];
-							reader.GetBytes(2, 0, blob, 0, (int)blob.Length);
+							reader.GetBytes(2, 0, blob, 0, blob.Length);
 							reading = new Telnovex.NORVIVOIntegration.NORVIVODataReading();
 							for (int idx = 0; idx < blob.Length; ++idx)
 							{
@@ -61,26 +61,26 @@ namespace DBAnalyzer8Lib
 			}
 
 			// Preload siteid data for reference
-			Dictionary<long, string> m_siteIdCache = new Dictionary<long, string>();
+			Dictionary<long, string> siteIdCache = new Dictionary<long, string>();
 			sql = "SELECT UnitID, SiteID FROM MGDDevices";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
 				{
 					// Add throws if MGDDevices holds the same UnitID twice.
-					m_siteIdCache.Add(Convert.ToInt64(reader["UnitID"]), Convert.ToString(reader["SiteID"]));
+					siteIdCache.Add(Convert.ToInt64(reader["UnitID"]), Convert.ToString(reader["SiteID"]));
 				}
 			}
 
 			// Preload data set data for reference
-			Dictionary<long, string> m_dataSetCache = new Dictionary<long, string>();
+			Dictionary<long, string> dataSetCache = new Dictionary<long, string>();
 			sql = "SELECT tblDataSets.uilDataSetID AS ID, tblSysProcs.sSysProcName AS Name " +
 				"FROM tblDataSets, tblSysProcs WHERE tblDataSets.uilSysProcID = tblSysProcs.uilSysProcID";
 			using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
 			{
 				while (reader.Read())
 				{
-					m_dataSetCache.Add(Convert.ToInt64(reader["ID"]), Convert.ToString(reader["Name"]));
+					dataSetCache.Add(Convert.ToInt64(reader["ID"]), Convert.ToString(reader["Name"]));
 				}
 			}
 
@@ -116,8 +116,8 @@ namespace DBAnalyzer8Lib
 					{
 						// A unit or data set that was not preloaded is logged with an empty name.
 						string siteName, dataSetName;
-						m_siteIdCache.TryGetValue(unitId, out siteName);
-						m_dataSetCache.TryGetValue(dataSet, out dataSetName);
+						siteIdCache.TryGetValue(unitId, out siteName);
+						dataSetCache.TryGetValue(dataSet, out dataSetName);
 						log.Log("Data ID {0} acquisition time of {1} does not match ExtendedDataInfoMGD ID {3} time of {2}, for unitID {4}({5}), dataSetID {6}({7})",
 							id, ts, ensTS, mgdId, unitId, siteName, dataSet, dataSetName);
 						result = false;
