@@ -199,7 +199,7 @@ namespace Telnovex.Services
 			switch (time.m_eRepeatInterval)
 			{
 				case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_ONCE:
-					return time.m_dtStart > after ? time.m_dtStart : (DateTime?)null;
+					return time.m_dtStart > after ? time.m_dtStart : null;
 				case ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_HOURLY:
 					DateTime hour = new DateTime(after.Year, after.Month, after.Day, after.Hour, 0, 0).AddMinutes(time.m_sMinutesAfterHour);
 					return hour > after ? hour : hour.AddHours(1);
@@ -216,7 +216,7 @@ namespace Telnovex.Services
 						else if (time.m_eRepeatInterval == ENUM_SCHEDULE_REPEAT_EX.SCHEDULE_REPEAT_WEEKLY)
 							onDay = (int)day.DayOfWeek == (int)time.m_eDayOfWeek;
 						else
-							onDay = day.Day == Math.Min((int)time.m_sDayOfMonth, DateTime.DaysInMonth(day.Year, day.Month));
+							onDay = day.Day == Math.Min(time.m_sDayOfMonth, DateTime.DaysInMonth(day.Year, day.Month));
 						if (onDay && candidate > after)
 							return candidate;
 					}

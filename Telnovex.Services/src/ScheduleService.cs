@@ -230,9 +230,9 @@ namespace Telnovex.Services
 					{
 						Instrumentation.Fire(new Telnovex_TaskStatusChanged());
 					}
-					catch (Exception ex1)
+					catch (Exception ex)
 					{
-						Logger.LogError("Cannot fire from WMI: "+ex1);
+						Logger.LogError("Cannot fire from WMI: "+ex);
 					}
 				}
 			}
@@ -421,9 +421,9 @@ namespace Telnovex.Services
 				{
 					Instrumentation.Fire(new Telnovex_TaskQueued());
 				}
-				catch (Exception ex1)
+				catch (Exception ex)
 				{
-					Logger.LogError("Cannot fire from WMI: "+ex1);
+					Logger.LogError("Cannot fire from WMI: "+ex);
 				}
 			}
 			catch (Exception ex)
@@ -460,9 +460,9 @@ namespace Telnovex.Services
 					Instrumentation.Fire(new Telnovex_TaskStatusChanged());
 				}
 			}
-			catch (Exception ex1)
+			catch (Exception ex)
 			{
-				Logger.LogError("Cannot fire from WMI: "+ex1);
+				Logger.LogError("Cannot fire from WMI: "+ex);
 			}
 		}
 

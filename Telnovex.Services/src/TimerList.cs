@@ -93,10 +93,10 @@ namespace Telnovex.Services
 			}
 			else
 			{
-				List<TValue> m_itemsWithSameExpiration;
-				m_itemsWithSameExpiration = new List<TValue>();
-				m_itemsWithSameExpiration.Add(item);
-				m_itemList.Add(expiration, m_itemsWithSameExpiration);
+				List<TValue> itemsWithSameExpiration;
+				itemsWithSameExpiration = new List<TValue>();
+				itemsWithSameExpiration.Add(item);
+				m_itemList.Add(expiration, itemsWithSameExpiration);
 			}
 		}
 
@@ -133,18 +133,18 @@ namespace Telnovex.Services
 		{
                 if (logEnabled_)
                 {
-                    string m_list = "";
+                    string itemListText = "";
                     foreach (DateTime datetime in m_itemList.Keys)
                     {
                         string entries = "";
-                        foreach (TValue tdspsched in m_itemList[datetime])
+                        foreach (TValue item in m_itemList[datetime])
                         {
-                            entries += tdspsched + " ";
+                            entries += item + " ";
                         }
 
-                        m_list += "[" + datetime + ": " + entries + "] ";
+                        itemListText += "[" + datetime + ": " + entries + "] ";
                     }
-                    Logger.LogDebug("TimerList.ResetTimer(): m_itemList=" + m_list);
+                    Logger.LogDebug("TimerList.ResetTimer(): m_itemList=" + itemListText);
                 }
 
                 bool loopfortimediff = false;

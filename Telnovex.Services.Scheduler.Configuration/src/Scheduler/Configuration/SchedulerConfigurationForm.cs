@@ -217,11 +217,11 @@ namespace Telnovex.Services.Scheduler.Configuration
 
         private void OnConfigurePrinterClick(object sender, EventArgs e)
         {
-            PrintDialog pblankprintDialog = new PrintDialog();
-            pblankprintDialog.AllowSomePages = true;
-            pblankprintDialog.ShowHelp = true;
-            pblankprintDialog.Document = new PrintDocument();
-            pblankprintDialog.PrinterSettings = new PrinterSettings();
+            PrintDialog printDialog = new PrintDialog();
+            printDialog.AllowSomePages = true;
+            printDialog.ShowHelp = true;
+            printDialog.Document = new PrintDocument();
+            printDialog.PrinterSettings = new PrinterSettings();
 
             // Previously saved printer handles are loaded into the dialog. If that fails, default
             // printer settings are used instead.
@@ -231,23 +231,23 @@ namespace Telnovex.Services.Scheduler.Configuration
                 {
                     if ((m_model.PrintSettings.DevNames != null) && (!m_model.PrintSettings.DevNames.IsInvalid))
                     {
-                        pblankprintDialog.PrinterSettings.SetHdevnames(m_model.PrintSettings.DevNames.Handle);
-                        pblankprintDialog.PrinterSettings.SetHdevmode(m_model.PrintSettings.DevMode.Handle);
+                        printDialog.PrinterSettings.SetHdevnames(m_model.PrintSettings.DevNames.Handle);
+                        printDialog.PrinterSettings.SetHdevmode(m_model.PrintSettings.DevMode.Handle);
                     }
                 }
                 catch
                 {
-                    pblankprintDialog.PrinterSettings = new PrinterSettings();
+                    printDialog.PrinterSettings = new PrinterSettings();
                 }
             }
 
             //show the print page
-            if (pblankprintDialog.ShowDialog() == DialogResult.OK)
+            if (printDialog.ShowDialog() == DialogResult.OK)
             {
                 // GetHdevnames and GetHdevmode return newly allocated global memory handles, which
                 // are kept in the model's print settings.
-                m_model.PrintSettings.DevNames = new SafeGlobalHandle(pblankprintDialog.PrinterSettings.GetHdevnames());
-                m_model.PrintSettings.DevMode = new SafeGlobalHandle(pblankprintDialog.PrinterSettings.GetHdevmode());
+                m_model.PrintSettings.DevNames = new SafeGlobalHandle(printDialog.PrinterSettings.GetHdevnames());
+                m_model.PrintSettings.DevMode = new SafeGlobalHandle(printDialog.PrinterSettings.GetHdevmode());
             }
 
         }

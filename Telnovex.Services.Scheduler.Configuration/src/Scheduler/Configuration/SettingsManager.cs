@@ -217,7 +217,7 @@ namespace Telnovex.Services.Scheduler.Configuration {
         /// <param name="databaseInfo"></param>
         public void AddDatabase(IDatabaseInfo databaseInfo) {
             // Stores a copy, so later changes to the caller's object are never saved.
-            m_databases.Add(DBInfo.Copy(databaseInfo) as DBInfo);
+            m_databases.Add(DBInfo.Copy(databaseInfo));
             m_requiresSave = true;
         }
         /// <summary>
@@ -360,33 +360,33 @@ namespace Telnovex.Services.Scheduler.Configuration {
 
             // Relies on the Settings subkey created by SetupRegistry.
             RegistryKey schedulerKey = elnono.OpenSubKey("Settings");
-            object tmpVal1 = schedulerKey.GetValue("PollingInterval");
+            object registryValue = schedulerKey.GetValue("PollingInterval");
             // Accepts a DWORD or a numeric string; a missing value or any other type falls back to
             // the default.
-            if (tmpVal1 is int)
-                tmpInt = (int)tmpVal1;
-            else if (tmpVal1 is string)
-                tmpInt = int.Parse(tmpVal1.ToString());
+            if (registryValue is int)
+                tmpInt = (int)registryValue;
+            else if (registryValue is string)
+                tmpInt = int.Parse(registryValue.ToString());
             else
                 tmpInt = 30; //Default
 
             m_pollingInterval = TimeSpan.FromSeconds(tmpInt);
 
-            tmpVal1 = schedulerKey.GetValue("WakeProcessTimeout");
-            if (tmpVal1 is int)
-                tmpInt = (int)tmpVal1;
-            else if (tmpVal1 is string)
-                tmpInt = int.Parse(tmpVal1.ToString());
+            registryValue = schedulerKey.GetValue("WakeProcessTimeout");
+            if (registryValue is int)
+                tmpInt = (int)registryValue;
+            else if (registryValue is string)
+                tmpInt = int.Parse(registryValue.ToString());
             else
                 tmpInt = 120; //Default
 
             m_taskExecutionTimeout = tmpInt;
 
-            tmpVal1 = schedulerKey.GetValue("TaskRemovalTime");
-            if (tmpVal1 is int)
-                tmpInt = (int)tmpVal1;
-            else if (tmpVal1 is string)
-                tmpInt = int.Parse(tmpVal1.ToString());
+            registryValue = schedulerKey.GetValue("TaskRemovalTime");
+            if (registryValue is int)
+                tmpInt = (int)registryValue;
+            else if (registryValue is string)
+                tmpInt = int.Parse(registryValue.ToString());
             else
                 tmpInt = 60;//Default
 
