@@ -117,7 +117,7 @@ namespace WakeupMonitor
 		/// current state even when nothing reported the change. When the service cannot be queried,
 		/// both items are disabled.
 		/// </summary>
-		private void wms_Opening(object sender, CancelEventArgs e)
+		private void OnWakeMenuStripOpening(object sender, CancelEventArgs e)
 		{
 			try
 			{
@@ -173,7 +173,7 @@ namespace WakeupMonitor
 				exitMenuItem.Click += OnExitMenuItemClick;
 				m_wakeMenuStrip.Items.Add(exitMenuItem);
 
-				m_wakeMenuStrip.Opening += wms_Opening;
+				m_wakeMenuStrip.Opening += OnWakeMenuStripOpening;
 
 				m_wakeNotifyIcon = new NotifyIcon();
 				m_wakeNotifyIcon.DoubleClick += OnWakeNotifyIconDoubleClick;
