@@ -203,7 +203,7 @@ namespace CMLib
 
             // A port type other than serial or TCP leaves _cmp null, and Connect then returns
             // false below.
-            switch ((ENUM_COMM_PORT_TYPE_EX)this.Model.CommPortType)
+            switch (this.Model.CommPortType)
             {
                 case ENUM_COMM_PORT_TYPE_EX.COMM_PORT_TYPE_DIRECT:
                     DevSerial2 devSer2 = new DevSerial2();
@@ -865,7 +865,7 @@ namespace CMLib
                 if (m.Success)
                 {
                     refreshInterval = Convert.ToInt32(m.Groups["time"].Value);
-                    refreshURL = Convert.ToString(m.Groups["url"].Value);
+                    refreshURL = m.Groups["url"].Value;
                     response = response.Replace(m.Groups[0].Value, "<meta content=\"\" name=\"ignore\"");
                 }
             }
@@ -876,7 +876,7 @@ namespace CMLib
                 if (m.Success)
                 {
                     refreshInterval = Convert.ToInt32(m.Groups["time"].Value);
-                    refreshURL = Convert.ToString(m.Groups["url"].Value);
+                    refreshURL = m.Groups["url"].Value;
                     response = response.Replace(m.Groups[0].Value, "<meta content=\"\" name=\"ignore\"");
                 }
             }

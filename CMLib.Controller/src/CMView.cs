@@ -398,9 +398,9 @@ namespace CMLib
                     }
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                Logger.LogError("CMView.RefreshTimerElapsed(): " + e2);
+                Logger.LogError("CMView.RefreshTimerElapsed(): " + ex);
             }
             finally
             {
@@ -669,9 +669,9 @@ namespace CMLib
                             return "index.html"; // already shown... no navigate
                         }
                     }
-                    catch (Exception e1)
+                    catch (Exception ex)
                     {
-                        Logger.LogError(e1);
+                        Logger.LogError(ex);
                         return "";
                     }
 
@@ -682,9 +682,9 @@ namespace CMLib
                             return ""; // already shown... no navigate
                         }
                     }
-                    catch (Exception e1)
+                    catch (Exception ex)
                     {
-                        Logger.LogError(e1);
+                        Logger.LogError(ex);
                         return "";
                     }
 
@@ -695,9 +695,9 @@ namespace CMLib
                             return History.Count > 3 ? History[History.Count - 4].Item1 : "index.html"; // already shown... no navigate
                         }
                     }
-                    catch (Exception e1)
+                    catch (Exception ex)
                     {
-                        Logger.LogError(e1);
+                        Logger.LogError(ex);
                         return "";
                     }
 
@@ -931,9 +931,9 @@ namespace CMLib
                     {
                         alwaysLoad = !String.IsNullOrEmpty(Convert.ToString(img.getAttribute("dynamic", 0)));
                     }
-                    catch (Exception e1)
+                    catch (Exception ex)
                     {
-                        Logger.LogError("CMView.webBrowser_DocumentCompleted() (alwaysLoad): " + e1);
+                        Logger.LogError("CMView.webBrowser_DocumentCompleted() (alwaysLoad): " + ex);
                     }
 
                     if(Controller.HTTPLogEnabled)
@@ -957,9 +957,9 @@ namespace CMLib
                         {
                             fileName = Convert.ToString(img.getAttribute("alt", 0));
                         }
-                        catch (Exception e1)
+                        catch (Exception ex)
                         {
-                            Logger.LogError("CMView.webBrowser_DocumentCompleted() (alt): " + e1);
+                            Logger.LogError("CMView.webBrowser_DocumentCompleted() (alt): " + ex);
                         }
 
                         // capture the image from the device
@@ -1010,9 +1010,9 @@ namespace CMLib
                     _webBrowser.Invalidate();
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                Logger.LogError("CMView.webBrowser_DocumentCompleted(): " + e2);
+                Logger.LogError("CMView.webBrowser_DocumentCompleted(): " + ex);
             }
         }
 
