@@ -120,13 +120,13 @@ namespace Telnovex.UI
             }
             set
             {
-                collectSingleNumericUpDown.Maximum = (decimal)value;
-                collectRangeFromNumericUpDown.Maximum = (decimal)value;
-                collectRangeToNumericUpDown.Maximum = (decimal)value;
+                collectSingleNumericUpDown.Maximum = value;
+                collectRangeFromNumericUpDown.Maximum = value;
+                collectRangeToNumericUpDown.Maximum = value;
                 // Runs after the Maximum assignments, since setting a Value above the current
                 // Maximum throws. Setting To to the last deployment makes a range cover everything
                 // until the user narrows it.
-                collectRangeToNumericUpDown.Value = (decimal)value;
+                collectRangeToNumericUpDown.Value = value;
                 AvailableDeployments.Text = value.ToString();
             }
         }

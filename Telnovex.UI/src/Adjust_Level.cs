@@ -179,9 +179,9 @@ namespace Telnovex.UI
             this.UltraDepthTextBox.Text = "0.0";
             this.UltraOffsetTextBox.Text = "0.0";
             this.UltraNewOffsetTextBox.Text = "0.0";
-            // A SecSensor value of zero marks every secondary field NotApplicable, and the
+            // A SecSensor value of None marks every secondary field NotApplicable, and the
             // secondary calculations are skipped.
-            if (eSecsensor == 0)
+            if (eSecsensor == SecondaryDepthSensor.None)
             {
                 this.SecondaryDepthTextBox.Text = Properties.Resources.NotApplicable;
                 this.SecondaryOffsetTextBox.Text = Properties.Resources.NotApplicable;
@@ -217,7 +217,7 @@ namespace Telnovex.UI
                         m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL).Units.ConvertFromStandardUnits(m_ultraoffset));
 
                     this.eSecsensor = this.m_mgdConfiguration.SecSensor;
-                    if (eSecsensor == 0)
+                    if (eSecsensor == SecondaryDepthSensor.None)
                     {
                         this.SecondaryDepthTextBox.Text = Properties.Resources.NotApplicable;
                         this.SecondaryOffsetTextBox.Text = Properties.Resources.NotApplicable;
@@ -240,7 +240,7 @@ namespace Telnovex.UI
                             this.SecondaryOffsetTextBox.Text = "0.0";
                     }
                 }
-                if (eSecsensor != 0)
+                if (eSecsensor != SecondaryDepthSensor.None)
                 {
                     // A level equal to -32768 is shown as InvalidValue and takes no part in the
                     // offset calculation.
@@ -322,7 +322,7 @@ namespace Telnovex.UI
                 this.m_MeasuredDepth = 0;
             // The InvalidValue text marks a level that cannot be used. m_secondarylevel keeps the
             // value from the last valid reading.
-            if (eSecsensor != 0 && this.SecondaryDepthTextBox.Text != Properties.Resources.InvalidValue)
+            if (eSecsensor != SecondaryDepthSensor.None && this.SecondaryDepthTextBox.Text != Properties.Resources.InvalidValue)
             {
                 this.m_secondarynewoffset = m_MeasuredDepth - m_secondarylevel +
                     System.Convert.ToDouble(this.SecondaryOffsetTextBox.Text);

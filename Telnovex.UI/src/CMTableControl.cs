@@ -491,7 +491,7 @@ namespace Telnovex.UI
 				return;
 
 			// AllowUserToAddRows is false, so grid rows and table rows have the same count.
-			if ((int)_hitTestInfo.RowIndex >= _table.Rows.Count)
+			if (_hitTestInfo.RowIndex >= _table.Rows.Count)
 				return;		// can happen if uploading additional data while doing a table export
 
 			bool exportingHitTestRow = false;
@@ -527,7 +527,7 @@ namespace Telnovex.UI
 			if (_table == null)
 				return;
 
-			if ((int)_hitTestInfo.RowIndex >= _table.Rows.Count)
+			if (_hitTestInfo.RowIndex >= _table.Rows.Count)
 				return;		// can happen if uploading additional data while doing a table export
 
 			CMTableRow row = (CMTableRow)(dataGridView.Rows[_hitTestInfo.RowIndex].Tag);

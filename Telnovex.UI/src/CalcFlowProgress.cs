@@ -28,10 +28,10 @@ namespace Telnovex.UI
 		}
 
 		/// <summary>
-		/// val1 sets the bar maximum and val2 its position; val2 must lie within 0..val1 or the
+		/// maximum sets the bar maximum and position its position; position must lie within 0..maximum or the
 		/// Value setter throws. A state not listed keeps the previous label text.
 		/// </summary>
-		public void SetState(DataMgrLib.CalcFlow.State s, int val1, int val2)
+		public void SetState(DataMgrLib.CalcFlow.State s, int maximum, int position)
 		{
 			switch (s)
 			{
@@ -53,8 +53,8 @@ namespace Telnovex.UI
          }
 
 			progressBar.Minimum = 0;
-			progressBar.Maximum = val1;
-			progressBar.Value = val2;
+			progressBar.Maximum = maximum;
+			progressBar.Value = position;
 
         // Repaint now, so progress shows even if the caller does not return to the message loop
         // between calls.

@@ -96,7 +96,7 @@ namespace Telnovex.UI
 				// so a ComboBoxEntry is measured by its Text rather than its Value.
 				textWidth = Math.Max(textWidth, g.MeasureString(o.ToString(), cb.Font).Width);
 			}
-			textWidth += (int)15.0F;//15 pixels is the width of the vertical scroll bar 
+			textWidth += 15.0F;//15 pixels is the width of the vertical scroll bar 
 			// decimal.Round uses banker's rounding, so a widest text of 105.5 plus 15 gives 120.5,
 			// which rounds to 120.
 			int dropDownWidth = (int)decimal.Round((decimal)textWidth, 0);

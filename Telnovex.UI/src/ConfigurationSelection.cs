@@ -510,7 +510,7 @@ namespace Telnovex.UI
             // stop loading.
             try
             {
-                List<DataSetSelection> DSList = (List<DataSetSelection>)GetFilteredDataSet(name, m_filteredData);
+                List<DataSetSelection> DSList = GetFilteredDataSet(name, m_filteredData);
 
                 foreach (DataSetSelection ds in DSList)
                 {

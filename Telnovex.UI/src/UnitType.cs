@@ -189,8 +189,7 @@ namespace Telnovex.UI
 		{
 			get {
 				// The internal array itself is returned, so callers share its elements.
-				IDataSetSelection[]	theSet = m_dataSets;
-				return theSet;
+				return m_dataSets;
 			}
 		}
 
