@@ -26,11 +26,11 @@ namespace LorsaNor
         /// <summary>
         /// Stores the originating data
         /// </summary>
-        protected byte[] _a;
+        protected byte[] _data;
 
         /// <summary>
         /// Stores the identity of the record. Used only in the case
-        /// where _a is empty.
+        /// where _data is empty.
         /// </summary>
         protected ExtendedInfoID _id = new ExtendedInfoID(-1);
 
@@ -52,11 +52,11 @@ namespace LorsaNor
         /// <summary>
         /// Constructs an authenticatable object from the data within the object
         /// </summary>
-        /// <param name="a">The data to use to obtain the object.</param>
-        public AuthenticatedRecord( IDatabaseConnection conn, byte[] a )
+        /// <param name="data">The data to use to obtain the object.</param>
+        public AuthenticatedRecord( IDatabaseConnection conn, byte[] data )
         {
             _conn = conn;
-            _a = a;
+            _data = data;
         }
 
         /// <summary>
@@ -92,14 +92,14 @@ namespace LorsaNor
         {
             // The record is read from the database cache only when no raw event bytes were given;
             // otherwise the bytes passed to the constructor are parsed and _id is ignored.
-            if ( _a == null )
+            if ( _data == null )
             {
                 return _conn.Cache.GetEventInfo(trans,_id);
             }
 
             // This path needs no transaction, because the event contents and digest come from the
             // bytes passed to the constructor.
-            return Data.Read4300EventExtendedInfo(_a);
+            return Data.Read4300EventExtendedInfo(_data);
         }
     }
 }
