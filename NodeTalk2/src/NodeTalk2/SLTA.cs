@@ -82,7 +82,7 @@ namespace NodeTalk2
           }
       }
       // This represents the RECEIVE 'lane'
-      protected readonly List<SLTAMessage>                  imcomingSLTAMessages_        = new List<SLTAMessage>();
+      protected readonly List<SLTAMessage>                  incomingSLTAMessages_        = new List<SLTAMessage>();
       protected readonly System.Threading.Mutex             incomingSLTAMessagesMutex_   = new System.Threading.Mutex();
       protected readonly System.Threading.AutoResetEvent    incomingSLTAMessageWaiting_  = new System.Threading.AutoResetEvent(false);
 
@@ -308,15 +308,15 @@ namespace NodeTalk2
 
         // An empty queue is possible when the auto-reset event was set for messages an earlier
         // pass already took. Returning true keeps the loop running.
-        if (imcomingSLTAMessages_.Count == 0)
+        if (incomingSLTAMessages_.Count == 0)
             return true;
 
         do
         {
-            messages.Add(imcomingSLTAMessages_[0]);
-            imcomingSLTAMessages_.RemoveAt(0);
+            messages.Add(incomingSLTAMessages_[0]);
+            incomingSLTAMessages_.RemoveAt(0);
         }
-        while (imcomingSLTAMessages_.Count != 0);
+        while (incomingSLTAMessages_.Count != 0);
     }
 
 	if (messages.Count > 0)
@@ -339,7 +339,7 @@ namespace NodeTalk2
 	{
         using (MutexLock ml = new MutexLock(incomingSLTAMessagesMutex_, -1))
         {
-            imcomingSLTAMessages_.Add(message.Message);
+            incomingSLTAMessages_.Add(message.Message);
             lastActivity_ = DateTime.Now;
         }
 	// Signalled after the lock is released, so the woken thread can take the mutex at once.
@@ -403,7 +403,7 @@ namespace NodeTalk2
                 communicationsDevice_.dataReceivedEvent -= OnSerialData;
                 if (protocolStrategy_ != null)
                 	protocolStrategy_.Dispose();
-                foreach (var i in imcomingSLTAMessages_)
+                foreach (var i in incomingSLTAMessages_)
                 {
                     if (i != null)
                         i.Dispose();
