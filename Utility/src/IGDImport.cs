@@ -25,7 +25,7 @@ namespace Utility
 
             // Open the IGD file as an OLE docfile.
             int hr = Ole32.StgOpenStorage(
-                            fileName, null, Ole32.STGM.STGMSHARE_EXCLUSIVE, IntPtr.Zero, 0,
+                            fileName, null, Ole32.STGM.STGM_SHARE_EXCLUSIVE, IntPtr.Zero, 0,
                             out spStorage);
             // A failed open throws with the HRESULT in hex, for example "StgOpenStorage:
             // 80030003".
@@ -40,7 +40,7 @@ namespace Utility
             // never released; the same holds for Stat and Read below.
             spStorage.OpenStream(
                             "Contents", IntPtr.Zero,
-                            (uint)(Ole32.STGM.STGMSHARE_EXCLUSIVE | Ole32.STGM.STGM_READ), 0,
+                            (uint)(Ole32.STGM.STGM_SHARE_EXCLUSIVE | Ole32.STGM.STGM_READ), 0,
                             out spStream);
 
 

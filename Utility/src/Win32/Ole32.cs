@@ -12,7 +12,7 @@ namespace Utility.Win32
         public enum STGM : uint
         {
             STGM_READ = 0x00000000,
-            STGMSHARE_EXCLUSIVE = 0x00000010
+            STGM_SHARE_EXCLUSIVE = 0x00000010
         }
 
         [DllImport("ole32.dll")]
