@@ -189,11 +189,10 @@ namespace LorsaNor
                 {
                     if (r.Read())
                     {
-                        // Columns are cast straight to string here. LoadUser, by contrast, reads
-                        // the password and salt columns as byte arrays.
+                        // Password and salt are stored as bytes and come back as Base64 text.
                         name = (string)r["Name"];
-                        password = (string)r["UserPassword"];
-                        salt = (string)r["Salt"];
+                        password = Convert.ToBase64String((byte[])r["UserPassword"]);
+                        salt = Convert.ToBase64String((byte[])r["Salt"]);
                         role = (ENUM_ROLE_EX)Convert.ToInt16(r["Role"]);
 
                         return true;

@@ -118,15 +118,14 @@ namespace LorsaNor
             ds9a.Add(org);
             if (withEdit)
             {
-                // A time edit takes precedence. When editedAcquisitionTime is set, the child
-                // carries the edited time with the original reading, and any editedReading is not
-                // represented. Only a reading-only edit produces a child with the edited reading.
+                // The child carries the edited time and the edited reading, each falling back to
+                // the original when only the other was edited.
                 if (ds10.editedAcquisitionTime != null || ds10.editedReading != null)
                 {
                     DataSample med = new DataSample
                     {
                         id = ds10.id,
-                        reading = (ds10.editedAcquisitionTime != null) ? ds10.reading : ds10.editedReading.Value,
+                        reading = (ds10.editedReading != null) ? ds10.editedReading.Value : ds10.reading,
                         acquisitionTime = (ds10.editedAcquisitionTime != null) ? ds10.editedAcquisitionTime.Value : ds10.acquisitionTime,
                         collectionTime = (ds10.editedAcquisitionTime != null) ? ds10.editedAcquisitionTimeCTime.Value : ds10.editedReadingCTime.Value,
                         dataType = ds10.dataType,
@@ -335,7 +334,7 @@ namespace LorsaNor
                 }
             }
 
-            wasInserted = true;
+            wasInserted = hasNewTime || hasNewReading;
             string sql = "";
             if (hasNewTime)
             {
@@ -366,14 +365,12 @@ namespace LorsaNor
                     }
                 }
             }
-            // APPEND never replaces an existing edit. OVERWRITE goes on and replaces it.
-            if (!wasInserted && mode == InsertMode.APPEND)
+            // APPEND never replaces an existing edit. OVERWRITE goes on and replaces it. An
+            // unchanged time and reading write nothing.
+            if (!wasInserted && (mode == InsertMode.APPEND || sql == ""))
             {
                 return 0; //no need to overwrite existing data
             }
-            // If neither flag is set, sql is empty and the statement reads "UPDATE Data SET
-            // WHERE"; the database rejects it and the call throws. This happens when a row is
-            // found with an unchanged time and reading.
             ISQLCommand cmd = conn.CreateSQLCommand("UPDATE Data SET " + sql
                 + " WHERE " + targetRow
                 + " AND DataSetID = " + ds.dataSetID);

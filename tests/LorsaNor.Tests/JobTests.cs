@@ -155,6 +155,42 @@ namespace LorsaNor.Tests
         }
 
         [Fact]
+        public void DataSamples_EditOfTimeAndReading_IsReadBackWhole_AndAnEditWithoutChangeWritesNothing()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                SiteID siteID; ModuleDef module; DataSetID dataSetID;
+                MakeSiteModuleDataSet(t.Conn, out siteID, out module, out dataSetID);
+                Data data = new Data(t.Conn);
+                DateTime at = new DateTime(2020, 5, 1, 12, 0, 0), later = at.AddMinutes(5);
+                DataSample ds = new DataSample
+                {
+                    acquisitionTime = at, collectionTime = at, reading = 1.5,
+                    dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
+                    unitID = module.m_UnitID, dataSetID = dataSetID, extendedInfoID = new ExtendedInfoID(-1), source = DataSourceType.ORIGINAL
+                };
+                bool inserted;
+                data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+
+                DataSample same = data.ReadDataSamples(null, dataSetID, at).Single();
+                Assert.Equal(0, data.EditDataSample(null, ref same, out inserted, true));
+                Assert.False(inserted);
+
+                DataSample edit = data.ReadDataSamples(null, dataSetID, at).Single();
+                edit.acquisitionTime = later;
+                edit.reading = 2.5;
+                data.EditDataSample(null, ref edit, out inserted, true);
+                DataSample shown = data.ReadDataSamples(null, module.m_UnitID, edit.dataType, at, later).Single(s => s.source == DataSourceType.EDITED);
+                Assert.Equal(new object[] { later, 2.5 }, new object[] { shown.acquisitionTime, shown.reading });
+
+                // The edit read back and edited again keeps its reading.
+                shown.acquisitionTime = later.AddMinutes(1);
+                data.EditDataSample(null, ref shown, out inserted, true);
+                Assert.Equal(2.5, data.GetDataEditedSupersedesOriginal(null, dataSetID).Single().reading);
+            }
+        }
+
+        [Fact]
         public void Commands_AreTriedAgain_WhileAnotherConnectionLocksTheFile()
         {
             using (TempDatabase t = new TempDatabase())
@@ -281,6 +317,9 @@ namespace LorsaNor.Tests
 
                 CWebUserData user = webUsers.GetUsers(null).Single();
                 Assert.Equal(id, user.ID);
+                string name, password, salt; ENUM_ROLE_EX role;
+                Assert.True(webUsers.SelectUser(null, id, out name, out password, out salt, out role));
+                Assert.Equal(new[] { "web", "CQ==", "CA==" }, new[] { name, password, salt });
                 Assert.Equal(ENUM_ROLE_EX.ROLE_FIELD_HAND, user.role);
                 Assert.Equal(4, new webuiserialization.CSharpAdapter().deserializeUserProperties(user.details).defaultGraph().id());
 
