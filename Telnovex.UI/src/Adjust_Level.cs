@@ -350,8 +350,7 @@ namespace Telnovex.UI
                 //Range checking -.5m to 3m for ultrasonic offset.
                 //FL401-251:Ultrasonic sensor allows -.5m to 3 m and for secondary sensor allows -.5m to 10 m.
                 if (m_ultranewoffset < Convert.ToDouble(lowropechecker)
-                     || ((m_ultranewoffset > Convert.ToDouble(highropechecker))
-                    && (m_ultranewoffset < Convert.ToDouble(highchecker))))
+                     || m_ultranewoffset > Convert.ToDouble(highropechecker))
                 {
                     this.AdjustLevelErrorProvider.SetError(this.MeasuredDepthTextBox,
                         Properties.Resources.NewOffsetValueCanNotExceed + " " +
@@ -361,7 +360,8 @@ namespace Telnovex.UI
                         Properties.Resources.ForUltrasonicSensor);
 
                     this.UltraApplyButton.Enabled = false;
-                    this.SecondaryApplyButton.Enabled = true;
+                    this.SecondaryApplyButton.Enabled = m_secondarynewoffset >= Convert.ToDouble(lowropechecker)
+                        && m_secondarynewoffset <= Convert.ToDouble(highchecker);
                 }
                 else if (m_secondarynewoffset < Convert.ToDouble(lowropechecker)
                     || m_secondarynewoffset > Convert.ToDouble(highchecker))
@@ -396,26 +396,26 @@ namespace Telnovex.UI
             IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.Meters);
             IDataTypeDisplayUnits distanceUnits =
                     m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
+            double ultranewoffset = this.m_ultranewoffset, secondarynewoffset = this.m_secondarynewoffset;
 
             if (distanceUnits != null)
             {
-                // The new offsets are held in display units. They are converted to standard units,
-                // then expressed through the meter unit. Both are converted in place, whichever
-                // sensor is applied.
-                this.m_ultranewoffset = distanceUnits.Units.ConvertToStandardUnits(this.m_ultranewoffset);
-                this.m_secondarynewoffset = distanceUnits.Units.ConvertToStandardUnits(this.m_secondarynewoffset);
+                // The new offsets are held in display units. Copies of both are converted to
+                // standard units, then expressed through the meter unit, whichever sensor is applied.
+                ultranewoffset = distanceUnits.Units.ConvertToStandardUnits(ultranewoffset);
+                secondarynewoffset = distanceUnits.Units.ConvertToStandardUnits(secondarynewoffset);
             }
 
             if (standardDistanceUnits != null)
             {
-                this.m_ultranewoffset = standardDistanceUnits.ConvertFromStandardUnits(this.m_ultranewoffset);
-                this.m_secondarynewoffset = standardDistanceUnits.ConvertFromStandardUnits(this.m_secondarynewoffset);
+                ultranewoffset = standardDistanceUnits.ConvertFromStandardUnits(ultranewoffset);
+                secondarynewoffset = standardDistanceUnits.ConvertFromStandardUnits(secondarynewoffset);
             }
 
             // Apply handlers get no values in their EventArgs. They read UltraOffset and
             // SecondaryOffset, so both must be set before either event is raised.
-            m_ultraoffset = m_ultranewoffset;
-            m_secondaryoffset = m_secondarynewoffset;
+            m_ultraoffset = ultranewoffset;
+            m_secondaryoffset = secondarynewoffset;
 
             if (ApplyChangesAllSensorsCheckBox.Checked)
             {
@@ -468,20 +468,21 @@ namespace Telnovex.UI
             IUnits standardDistanceUnits = this.m_unitsMap.GetUnit(Units.Meters);
             IDataTypeDisplayUnits distanceUnits =
                      m_unitsMap.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
+            double ultranewoffset = this.m_ultranewoffset, secondarynewoffset = this.m_secondarynewoffset;
 
             if (distanceUnits != null)
             {
-                this.m_ultranewoffset = distanceUnits.Units.ConvertToStandardUnits(this.m_ultranewoffset);
-                this.m_secondarynewoffset = distanceUnits.Units.ConvertToStandardUnits(this.m_secondarynewoffset);
+                ultranewoffset = distanceUnits.Units.ConvertToStandardUnits(ultranewoffset);
+                secondarynewoffset = distanceUnits.Units.ConvertToStandardUnits(secondarynewoffset);
             }
 
             if (standardDistanceUnits != null)
             {
-                this.m_ultranewoffset = standardDistanceUnits.ConvertFromStandardUnits(this.m_ultranewoffset);
-                this.m_secondarynewoffset = standardDistanceUnits.ConvertFromStandardUnits(this.m_secondarynewoffset);
+                ultranewoffset = standardDistanceUnits.ConvertFromStandardUnits(ultranewoffset);
+                secondarynewoffset = standardDistanceUnits.ConvertFromStandardUnits(secondarynewoffset);
             }
-            m_ultraoffset = m_ultranewoffset;
-            m_secondaryoffset = m_secondarynewoffset;
+            m_ultraoffset = ultranewoffset;
+            m_secondaryoffset = secondarynewoffset;
 
             if (ApplyChangesAllSensorsCheckBox.Checked)
             {

@@ -191,6 +191,42 @@ namespace Telnovex.UI.Tests
                 communications.raise_MessageReceived(communications, new MGDCommunicationsEventArgs(CommunicationsMessages.MonitoringEventRecdMessage, 1));
                 Assert.Equal(1, communications.RealTimeData.Count);
             }
+
+            // In feet, with a pressure sensor: an ultrasonic offset far over 3 m is refused; with
+            // both offsets out of range both buttons are off; applying one sensor and then the
+            // other hands on the same offsets in metres.
+            using (var db = new TempDatabase())
+            using (var config = new MGDConfiguration(MGDMeterType.ADFM))
+            using (var communications = new NORVIVOCommunications(config))
+            using (var form = new Adjust_Level())
+            {
+                var units = new DisplayUnitsMap(db.Conn);
+                IDataTypeDisplayUnits level = units.GetDisplayUnits(ENUM_DATA_TYPE.LEVEL);
+                level.Units = level.AvailableUnits.Cast<IUnits>().Single(u => u.Abbreviation == "ft");
+                config.SecSensor = SecondaryDepthSensor.Pressure;
+                form.DisplayUnitsMap = units;
+                form.Configuration = config;
+                form.Communications = communications;
+                form.Show();
+                TextBox measured = Find<TextBox>(form, "MeasuredDepthTextBox");
+                Button ultra = Find<Button>(form, "UltraApplyButton");
+                Button secondary = Find<Button>(form, "SecondaryApplyButton");
+
+                measured.Text = "40";
+                Assert.False(ultra.Enabled);
+                measured.Text = "-2";
+                Assert.False(ultra.Enabled);
+                Assert.False(secondary.Enabled);
+
+                measured.Text = "2";
+                Find<CheckBox>(form, "ApplyChangesAllSensorsCheckBox").Checked = true;
+                form.UltraApply += (s, e) => config.ZeroOffset = form.UltraOffset;
+                form.SecondaryApply += (s, e) => config.SecOffset = form.SecondaryOffset;
+                ultra.PerformClick();
+                secondary.PerformClick();
+                Assert.Equal(0.6096, config.ZeroOffset, 9);
+                Assert.Equal(0.6096, config.SecOffset, 9);
+            }
         }
 
         // CalcFlow on level samples, reporting to the progress window: the label follows the
@@ -309,6 +345,18 @@ namespace Telnovex.UI.Tests
                 Assert.Equal(9600, config.SerialBaud);
                 Assert.Equal(0.25, config.ZeroOffset, 9);
                 Assert.False(flowRate.IsModified);
+
+                // The channel control drops and writes the edits of its own panels too.
+                var channel = All(flowRate).OfType<Telnovex.UI.ChannelCtrl.ChannelCtrl>().Single();
+                TextBox dimension = All(channel).OfType<TextBox>().First();
+                string shown = dimension.Text;
+                dimension.Text = "0.5";
+                channel.RevertChanges();
+                Assert.Equal(shown, dimension.Text);
+                dimension.Text = "0.5";
+                channel.ApplyChanges();
+                Assert.False(channel.IsModified);
+                Assert.Equal(0.5, config.CircDiameter, 9);
 
                 measurements.ConnectionState = DeviceConnectionState.Connected;
                 int sleeps = 0;

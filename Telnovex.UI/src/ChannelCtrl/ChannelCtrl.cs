@@ -167,6 +167,10 @@ namespace Telnovex.UI.ChannelCtrl
             {
                 m_multiPointChannelCtrl.RevertChanges();
             }
+            if (m_unitConversionBindingSource.IsModified)
+            {
+                m_unitConversionBindingSource.RevertChanges();
+            }
               
         }
 
@@ -178,6 +182,10 @@ namespace Telnovex.UI.ChannelCtrl
             if (m_multiPointChannelCtrl.IsModified)
             {
                 m_multiPointChannelCtrl.ApplyChanges();
+            }
+            if (m_unitConversionBindingSource.IsModified)
+            {
+                m_unitConversionBindingSource.ApplyChanges();
             }
         }
         #endregion 
