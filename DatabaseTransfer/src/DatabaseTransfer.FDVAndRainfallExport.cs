@@ -592,6 +592,13 @@ namespace DatabaseTransfer
                         nPreviousTime = rains[counter].AcquisitionTime.Ticks;
                     }
 
+                    // A lone sample, or samples all at one time, give no interval to spread the
+                    // rain over: the data set is skipped and its empty file removed.
+                    if (nSectionSpread == 0)
+                    {
+                        File.Delete(FileNameRain);
+                        continue;
+                    }
 
                     // we now have the largest interval time, now count all of items
                     int nNumSamples = Convert.ToInt32(nGlobalSpread / nSectionSpread);
@@ -693,8 +700,9 @@ namespace DatabaseTransfer
                     double nLastSum = rainfallSamples[rainfallSamples.GetLength(0) - 2].Reading;
                     nLastSum += rainfallSamples[rainfallSamples.GetLength(0) - 1].Reading;
 
+                    // The last raw sample is still queued; it is the last slot, already counted.
                     int nLastCount = 2;
-                    while (rawSamples.Count > 0)
+                    while (rawSamples.Count > 1)
                     {
                         nLastSum += rawSamples.Dequeue().Reading;
                         ++nLastCount;

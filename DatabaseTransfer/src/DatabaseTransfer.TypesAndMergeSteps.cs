@@ -641,9 +641,9 @@ namespace DatabaseTransfer
 				{
 					LorsaNor.DataID OriginalSampleID = SourceData[i].id;
 					PostDataPointUpdateOnInterval(new UIDataPointUpdateEventArgs(i+1, TotalNumberOfData, SourceData[i].acquisitionTime), 20);
-					this.MergeDataSampleToDataset(SourceData[i], DestinationDataset, DataSourceType.ORIGINAL);
-					// This relies on MergeDataSampleToDataset changing SourceData[i].id, which it
-					// receives by value. Add throws if a source id repeats.
+					this.MergeDataSampleToDataset(ref SourceData[i], DestinationDataset, DataSourceType.ORIGINAL);
+					// MergeDataSampleToDataset sets SourceData[i].id to the destination row's id.
+					// Add throws if a source id repeats.
 					OriginalSampleToParent.Add(OriginalSampleID, SourceData[i].id);
 				}
 
@@ -660,7 +660,7 @@ namespace DatabaseTransfer
 						SourceEvent[i].parentID = OriginalSampleToParent[SourceEvent[i].parentID];
 					}
 					PostDataPointUpdateOnInterval(new UIDataPointUpdateEventArgs(i+1, TotalNumberOfData, SourceEvent[i].acquisitionTime), 20);
-					this.MergeDataSampleToDataset(SourceEvent[i], DestinationDataset, DataSourceType.EDITED);
+					this.MergeDataSampleToDataset(ref SourceEvent[i], DestinationDataset, DataSourceType.EDITED);
 				}
 			
 				if(m_MoveData)
@@ -681,7 +681,7 @@ namespace DatabaseTransfer
 		/// same source and acquisition time. New samples are inserted, and data rows lose their
 		/// parent id.
 		/// </summary>
-		protected void MergeDataSampleToDataset(DataSample Sample, CDataSetEx DestinationDataset, DataSourceType SourceType)
+		protected void MergeDataSampleToDataset(ref DataSample Sample, CDataSetEx DestinationDataset, DataSourceType SourceType)
 		{
 			try
 			{
@@ -693,6 +693,7 @@ namespace DatabaseTransfer
 				
 				if(DuplicateSamples.Length > 0)
 				{
+					Sample.id = DuplicateSamples[0].id;
 					// Yes and No apply to one sample only, so the user is asked again. YesToAll
 					// and the other "to all" answers stop further prompts.
 					if(m_ReplaceDuplicateData == DataOverwriteType.No || m_ReplaceDuplicateData == DataOverwriteType.Yes)
@@ -706,20 +707,19 @@ namespace DatabaseTransfer
 						MergeDestinationDataReader.UpdateForMerge(m_TransDest, Sample, DestinationDataset.m_nDataSetID);
 					}
 
-					// Reference counts are moved from the source record to the destination record,
-					// and this happens whether or not the row was overwritten. The source update
-					// runs outside any transaction.
-					if (Sample.extendedInfoID != new ExtendedInfoID(-1))
+					// An overwritten row's reference moves from its old record to the sample's
+					// record.
+					if (Sample.extendedInfoID != new ExtendedInfoID(-1) && (m_ReplaceDuplicateData == DataOverwriteType.Yes || m_ReplaceDuplicateData == DataOverwriteType.YesToAll))
 					{
 						if (Sample.extendedInfoType == ExtendedDataInfoType.MGD)
 						{
 							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
-							this.m_DBSrc.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(null);
+							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
 						}
 						if (Sample.extendedInfoType == ExtendedDataInfoType.EVENT)
 						{
 							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
-							this.m_DBSrc.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(null);
+							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
 						}
 					}
 				}

@@ -206,8 +206,8 @@ namespace DatabaseTransfer
         }
 
         /// <summary>
-        /// Groups are matched by name across the whole destination; any exception silently ends the
-        /// rest of the transfer.
+        /// Groups are matched by name across the whole destination; any exception is logged and ends
+        /// the rest of the transfer.
         /// </summary>
         protected void TransferWebGroupsTable()
         {
@@ -261,7 +261,9 @@ namespace DatabaseTransfer
                         Utility.Logger.LogInfo("TransferWebGroupsTable: map src " + groupData.ID.ToString() + " to dest " + groupDestId.ToString() + (created ? " [created]" : ""));
                 }
             }
-            catch {
+            catch (Exception ex)
+            {
+                Utility.Logger.LogError(ex);
             }
         }
 

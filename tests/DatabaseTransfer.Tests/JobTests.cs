@@ -58,6 +58,29 @@ namespace DatabaseTransfer.Tests
             }
         }
 
+        // A source group whose details cannot be read ends the group step with a logged error.
+        [Fact]
+        public void TransferWithGlobalTables_LogsGroupFailure()
+        {
+            using (TempDatabase src = new TempDatabase())
+            using (TempDatabase dest = new TempDatabase())
+            {
+                UnitID unitID;
+                SiteID siteID = MakeSite(src.Conn, "Site A", out unitID, ENUM_DATA_TYPE.LEVEL);
+                long id;
+                Assert.True(new CWebGroups(src.Conn).InsertGroup(null, "Group", null, out id));
+                src.Conn.CreateSQLCommand("UPDATE web_Groups SET Details = X'7B' WHERE ID = " + id).ExecuteNonQuery(null);
+                string marker = "groups " + Guid.NewGuid().ToString("N");
+                Utility.Logger.LogError(marker);
+
+                Assert.True(new DatabaseTransfer().Archive(new[] { siteID }, true, true, false, true, DateRangeType.AllData,
+                    DateTime.MinValue, DateTime.MaxValue, src.Db, dest.Db));
+
+                string log = Directory.GetFiles(Utility.Logger.tempPath(), "*FLLog_*.log").Select(File.ReadAllText).Single(l => l.Contains(marker));
+                Assert.Contains(" - TransferWebGroupsTable - ", log.Substring(log.IndexOf(marker)));
+            }
+        }
+
         // Site A merged into site B of the same database: B's data set gains A's readings.
         [Fact]
         public void MergeSiteToSite_AddsSourceReadings()
@@ -74,6 +97,72 @@ namespace DatabaseTransfer.Tests
 
                 Assert.Equal(new[] { 1.0, 2.0, 30.0 }, Readings(t.Conn, siteB, ENUM_DATA_TYPE.LEVEL));
                 Assert.Equal(new[] { 1.0, 2.0 }, Readings(t.Conn, siteA, ENUM_DATA_TYPE.LEVEL));
+            }
+        }
+
+        // The answer the progress dialog gives to each overwrite question.
+        private static DatabaseTransfer Answering(DataOverwriteType answer)
+        {
+            DatabaseTransfer transfer = new DatabaseTransfer();
+            typeof(DatabaseTransfer).GetField("m_ReplaceDuplicateData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(transfer, answer);
+            return transfer;
+        }
+
+        // A's edits follow its readings into B, onto B's overwritten reading at 0 and onto the new one at 1.
+        [Fact]
+        public void MergeSiteToSite_CarriesEdits()
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID a, b;
+                SiteID siteA = MakeSite(t.Conn, "Site A", out a, ENUM_DATA_TYPE.LEVEL);
+                SiteID siteB = MakeSite(t.Conn, "Site B", out b, ENUM_DATA_TYPE.LEVEL);
+                Write(t.Conn, a, ENUM_DATA_TYPE.LEVEL, new[] { 0, 1 }, new[] { 1.0, 2.0 });
+                Write(t.Conn, b, ENUM_DATA_TYPE.LEVEL, new[] { 0 }, new[] { 30.0 });
+                Data data = new Data(t.Conn);
+                foreach (DataSample sample in data.GetAllData(null, DataSet(t.Conn, a, ENUM_DATA_TYPE.LEVEL)))
+                {
+                    DataSample edit = sample;
+                    edit.reading *= 10;
+                    bool inserted;
+                    data.EditDataSample(null, ref edit, out inserted, true);
+                }
+
+                Assert.True(Answering(DataOverwriteType.YesToAll).Merge(new MergeDataStruct { SiteIDSource = siteA, SiteIDDestination = siteB }, t.Db, false));
+
+                Assert.Equal(new[] { 10.0, 20.0 }, data.GetDataEditedSupersedesOriginal(null, DataSet(t.Conn, b, ENUM_DATA_TYPE.LEVEL)).OrderBy(d => d.acquisitionTime).Select(d => d.reading));
+            }
+        }
+
+        // A and B each hold an ensemble at the same time (two references each): declining the
+        // overwrite leaves both counts alone, an overwrite moves one from B's ensemble to A's.
+        [Theory]
+        [InlineData(DataOverwriteType.NoToAll, 2, 2)]
+        [InlineData(DataOverwriteType.YesToAll, 3, 1)]
+        public void MergeSiteToSite_DuplicateEnsemble_KeepsReferenceCounts(DataOverwriteType answer, long countA, long countB)
+        {
+            using (TempDatabase t = new TempDatabase())
+            {
+                UnitID a, b;
+                SiteID siteA = MakeSite(t.Conn, "Site A", out a, ENUM_DATA_TYPE.VELOCITY);
+                SiteID siteB = MakeSite(t.Conn, "Site B", out b, ENUM_DATA_TYPE.VELOCITY);
+                Data data = new Data(t.Conn);
+                foreach (UnitID unitID in new[] { a, b })
+                {
+                    DataSample ds = new DataSample
+                    {
+                        acquisitionTime = T0, collectionTime = T0, reading = 1, dataType = new DataTypeID(ENUM_DATA_TYPE.VELOCITY),
+                        parentID = new DataID(-1), unitID = unitID, dataSetID = DataSet(t.Conn, unitID, ENUM_DATA_TYPE.VELOCITY), source = DataSourceType.ORIGINAL,
+                        extendedInfoType = ExtendedDataInfoType.MGD, extendedInfoID = data.WriteMGDExtendedData(null, new byte[] { 1 }, 0)
+                    };
+                    bool inserted;
+                    data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+                }
+
+                Assert.True(Answering(answer).Merge(new MergeDataStruct { SiteIDSource = siteA, SiteIDDestination = siteB }, t.Db, false));
+
+                Func<long, long> count = id => Convert.ToInt64(t.Conn.CreateSQLCommand("SELECT ReferenceCount FROM ExtendedDataInfoMGD WHERE ID = " + id).ExecuteScalar(null));
+                Assert.Equal(new[] { countA, countB }, new[] { count(1), count(2) });
             }
         }
 
@@ -129,19 +218,28 @@ namespace DatabaseTransfer.Tests
         {
             using (TempDatabase t = new TempDatabase())
             {
-                UnitID unitID;
+                UnitID unitID, lone;
                 SiteID siteID = MakeSite(t.Conn, "Site A", out unitID, ENUM_DATA_TYPE.RAINFALL);
                 Write(t.Conn, unitID, ENUM_DATA_TYPE.RAINFALL, new[] { 0, 5, 10, 15 }, new[] { 0.001, 0.002, 0.0, 0.001 });
+                SiteID loneSite = MakeSite(t.Conn, "Site B", out lone, ENUM_DATA_TYPE.RAINFALL);
+                Write(t.Conn, lone, ENUM_DATA_TYPE.RAINFALL, new[] { 0 }, new[] { 0.001 });
 
                 List<string> files = new List<string>();
                 new DatabaseTransfer().ExportSiteRainfall(t.Db, siteID, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files);
 
                 Assert.Equal(new[] { dir_ + "Site A.Module.r" }, files);
-                // Readings in mm (1, 2, 0, 1) averaged per 5-minute slot into mm/hr.
+                // Readings in mm (1, 2, 0, 1) averaged per 5-minute slot into mm/hr; the last slot
+                // averages 0 and 1.
                 string[] lines = File.ReadAllLines(files[0]);
                 Assert.Equal("**RECORD_LENGTH:             I2, 3", lines[5]);
                 Assert.Equal("2103011000 2103011015", lines[11]);
-                Assert.Equal("012.0 008.0 008.0 ", lines[13]);
+                Assert.Equal("012.0 008.0 006.0 ", lines[13]);
+
+                // A single reading has no interval: no file.
+                files.Clear();
+                new DatabaseTransfer().ExportSiteRainfall(t.Db, loneSite, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files);
+                Assert.Empty(files);
+                Assert.False(File.Exists(dir_ + "Site B.Module.r"));
             }
         }
 
