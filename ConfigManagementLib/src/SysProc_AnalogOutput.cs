@@ -184,12 +184,13 @@ namespace ConfigManagementLib {
         #region SPA Updating
 
         /// <summary>
-        /// changeAuxData is only passed to the base. The sensor input address below is updated
-        /// whatever its value.
+        /// changeAuxData is only passed to the base. The sensor input address below, when there
+        /// is a SENSORINPUT section, is updated whatever its value.
         /// </summary>
         public override void ChangeSPAIfMatch(SysProcAddress srcSPA, SysProcAddress destSPA,
             bool changeAuxData) {
             base.ChangeSPAIfMatch(srcSPA, destSPA, changeAuxData);
+            if (!ConfigSectionExists<SysProcSection_SENSORINPUT>()) return;
             // A property can't be passed by ref, so the address is copied out, passed to the
             // helper and written back.
             SysProcAddress tempSPA = SPA;

@@ -592,10 +592,11 @@ namespace ConfigManagementLib
 		public override void ChangeSPAIfMatch(SysProcAddress srcSPA, SysProcAddress destSPA, bool changeAuxData)
 		{
 			base.ChangeSPAIfMatch(srcSPA, destSPA, changeAuxData);
+			if (!ConfigSectionExists<SysProcSection_FI>()) return;
 
 			// C# cannot pass a property by ref, so each address is copied to a local, changed
 			// there if it matches srcSPA, and always written back. The base addresses are handled
-			// first, then level, then velocity.
+			// first, then level, then velocity, when there is an FI section.
 			SysProcAddress tempSPA = this.LevelSPA;
 			ChangeSPAIfMatch(ref tempSPA, srcSPA, destSPA);
 			this.LevelSPA = tempSPA;

@@ -194,9 +194,9 @@ namespace ConfigManagementLib
         public override void ChangeSPAIfMatch(SysProcAddress srcSPA, SysProcAddress destSPA, bool changeAuxData)
         {
             base.ChangeSPAIfMatch(srcSPA, destSPA, changeAuxData);
+            if (!ConfigSectionExists<SysProcSection_SAMP_PACE>()) return;
             // A property cannot be passed by ref, so PaceSource is copied out, remapped and
-            // written back. Its getter passes true, so a sampler without a SAMP_PACE section fails
-            // here.
+            // written back.
             var paceSource = this.PaceSource;
             ChangeSPAIfMatch(ref paceSource, srcSPA, destSPA);
             this.PaceSource = paceSource;

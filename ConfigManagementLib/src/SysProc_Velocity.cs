@@ -230,11 +230,12 @@ namespace ConfigManagementLib
         }
         /// <summary>
         /// The base remaps its own addresses first; then the level and temperature addresses held
-        /// in VELI are remapped here.
+        /// in VELI are remapped here, when the process has a VELI section.
         /// </summary>
         public override void ChangeSPAIfMatch(SysProcAddress srcSPA, SysProcAddress destSPA, bool changeAuxData)
         {
             base.ChangeSPAIfMatch(srcSPA, destSPA, changeAuxData);
+            if (!ConfigSectionExists<SysProcSection_VELI>()) return;
 
             // A property cannot be passed by ref, so each address is copied to a local, remapped
             // and written back.

@@ -168,11 +168,13 @@ namespace ConfigManagementLib
             set { GetConfigSection<SysProcSection_BC>(false).BCLevel = value; }
         }
         /// <summary>
-        /// After the base remaps its addresses, the VI address is remapped as well.
+        /// After the base remaps its addresses, the VI address is remapped as well, when there is
+        /// a VI section.
         /// </summary>
         public override void ChangeSPAIfMatch(SysProcAddress srcSPA, SysProcAddress destSPA, bool changeAuxData)
         {
             base.ChangeSPAIfMatch(srcSPA, destSPA, changeAuxData);
+            if (!ConfigSectionExists<SysProcSection_VI>()) return;
 
             // Copied to a local because a property cannot be passed by ref.
             SysProcAddress SPA_tmp = SPA;

@@ -281,8 +281,8 @@ internal partial class Module1 {
             }
         }
         else {
-            // Depths above every level use the width slot just past the last scanned one.
-            return (*((double*)c + (nint)112 / 8 + levelCount) * 2.0);
+            // Depths past every level use the width of the last level.
+            return (*((double*)c + (nint)104 / 8 + levelCount) * 2.0);
         }
     }
 

@@ -114,6 +114,23 @@ namespace ConfigManagementLib.Tests
         }
 
         [Fact]
+        public void AddressRemap_AddsNoInputSectionToASensorWithoutOne()
+        {
+            // Moving addresses to another module adds no input section to a sensor that has none.
+            SysProcFactory factory = new SysProcFactory();
+            var sysProcs = new[] { ENUM_SUB_QUAL.VELOCITY_SENSOR, ENUM_SUB_QUAL.FLOW_SENSOR, ENUM_SUB_QUAL.VOLUME_SENSOR, ENUM_SUB_QUAL.SAMPLER_EVENT }
+                .Select(sub => factory.Create(6, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, sub, "", "", ""))
+                .Select(empty => factory.Create(6, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, empty.SubQual, empty.DefaultConfigFile, empty.DefaultCalibFile, ""))
+                .Append(factory.Create(6, ENUM_PRIMARY_QUAL.SENSOR_SYS_PRO, ENUM_SUB_QUAL.ANALOG_4_20_OUT_14, "!SPN\n\"Output\"\n", "", ""));
+            foreach (SysProcBase sp in sysProcs)
+            {
+                string config = sp.ConfigFile;
+                sp.ChangeSPAIfMatch(new ConfigManagementSPALib.SysProcAddress(1, 2, 3, 0), new ConfigManagementSPALib.SysProcAddress(4, 5, 6, 0), false);
+                Assert.Equal(config, sp.ConfigFile);
+            }
+        }
+
+        [Fact]
         public void DataPush_KeepsItsNetworkSettingsInTheCalibrationFile()
         {
             string config = "!SPN\n\"Data Push\"\n";

@@ -78,6 +78,8 @@ namespace Telnovex.MGDIntegration.Tests
             Native<InitGeometryFn>("InitGeometry")(&geometry, &config);
             Assert.Equal(2.0, Native<GeometryFn>("GetMaxRange")(&geometry));
             Assert.Equal(2.0, Native<GeometryAtDepthFn>("GetSpreadAtDepth")(&geometry, 0.0));
+            // A depth past the last level takes the last level's width.
+            Assert.Equal(6.0, Native<GeometryAtDepthFn>("GetSpreadAtDepth")(&geometry, 5.0));
         }
 
         [Fact]

@@ -31,6 +31,9 @@ public class TelnovexAPITests
                 Assert.Equal("Schedules", db.Model.NodeTree.SchedulesRoot.NodeDef.Name);
                 // A node found by name leads on to its parent.
                 Assert.Equal(db.Model.NodeTree.Root.NodeDef.ID, db.Model.NodeTree.FindNode("Schedules").Parent.NodeDef.ID);
+                // A site and a child node are found in their collections.
+                Assert.True(db.Model.Sites.Contains(db.Model.Sites.Single()));
+                Assert.True(db.Model.NodeTree.Root.Children.Contains(db.Model.NodeTree.SchedulesRoot));
                 db.Disconnect();
                 Assert.False(db.IsConnected);
             }
