@@ -705,21 +705,21 @@ namespace DatabaseTransfer
 					if(m_ReplaceDuplicateData == DataOverwriteType.Yes || m_ReplaceDuplicateData == DataOverwriteType.YesToAll)
 					{
 						MergeDestinationDataReader.UpdateForMerge(m_TransDest, Sample, DestinationDataset.m_nDataSetID);
-					}
 
-					// An overwritten row's reference moves from its old record to the sample's
-					// record.
-					if (Sample.extendedInfoID != new ExtendedInfoID(-1) && (m_ReplaceDuplicateData == DataOverwriteType.Yes || m_ReplaceDuplicateData == DataOverwriteType.YesToAll))
-					{
-						if (Sample.extendedInfoType == ExtendedDataInfoType.MGD)
+						// The overwritten row's reference moves from its old record to the
+						// sample's record.
+						if (Sample.extendedInfoID != new ExtendedInfoID(-1))
 						{
-							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
-							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
-						}
-						if (Sample.extendedInfoType == ExtendedDataInfoType.EVENT)
-						{
-							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
-							this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
+							if (Sample.extendedInfoType == ExtendedDataInfoType.MGD)
+							{
+								this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
+								this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
+							}
+							if (Sample.extendedInfoType == ExtendedDataInfoType.EVENT)
+							{
+								this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount + 1 WHERE ID = " + Sample.extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
+								this.m_DBDest.Connection.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 WHERE ID = "+ DuplicateSamples[0].extendedInfoID.ToString()).ExecuteNonQuery(m_TransDest);
+							}
 						}
 					}
 				}
