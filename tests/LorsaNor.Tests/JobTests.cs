@@ -123,6 +123,19 @@ namespace LorsaNor.Tests
             }
         }
 
+        // One original level reading of the module's data set.
+        private static void WriteLevelSample(Data data, ModuleDef module, DataSetID dataSetID, DateTime time, double reading)
+        {
+            DataSample ds = new DataSample
+            {
+                acquisitionTime = time, collectionTime = time, reading = reading,
+                dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
+                unitID = module.m_UnitID, dataSetID = dataSetID, extendedInfoID = new ExtendedInfoID(-1), source = DataSourceType.ORIGINAL
+            };
+            bool inserted;
+            data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+        }
+
         [Fact]
         public void DataSamples_EditOfTheTime_MovesThatSampleOnly()
         {
@@ -132,21 +145,13 @@ namespace LorsaNor.Tests
                 MakeSiteModuleDataSet(t.Conn, out siteID, out module, out dataSetID);
                 Data data = new Data(t.Conn);
                 DateTime at = new DateTime(2020, 5, 1, 12, 0, 0), later = at.AddMinutes(5);
-                bool inserted;
-                foreach (DateTime time in new[] { at, later })
-                {
-                    DataSample ds = new DataSample
-                    {
-                        acquisitionTime = time, collectionTime = time, reading = (time == at) ? 1.5 : 3.0,
-                        dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
-                        unitID = module.m_UnitID, dataSetID = dataSetID, extendedInfoID = new ExtendedInfoID(-1), source = DataSourceType.ORIGINAL
-                    };
-                    data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
-                }
+                WriteLevelSample(data, module, dataSetID, at, 1.5);
+                WriteLevelSample(data, module, dataSetID, later, 3.0);
 
                 // The first sample is moved onto the second one's time; the second keeps its reading.
                 DataSample first = data.ReadDataSamples(null, dataSetID, at).Single();
                 first.acquisitionTime = later;
+                bool inserted;
                 data.EditDataSample(null, ref first, out inserted, true);
                 DataSample[] shown = data.GetDataEditedSupersedesOriginal(null, dataSetID);
                 Assert.All(shown, s => Assert.Equal(later, s.acquisitionTime));
@@ -163,15 +168,9 @@ namespace LorsaNor.Tests
                 MakeSiteModuleDataSet(t.Conn, out siteID, out module, out dataSetID);
                 Data data = new Data(t.Conn);
                 DateTime at = new DateTime(2020, 5, 1, 12, 0, 0), later = at.AddMinutes(5);
-                DataSample ds = new DataSample
-                {
-                    acquisitionTime = at, collectionTime = at, reading = 1.5,
-                    dataType = new DataTypeID(ENUM_DATA_TYPE.LEVEL), parentID = new DataID(-1),
-                    unitID = module.m_UnitID, dataSetID = dataSetID, extendedInfoID = new ExtendedInfoID(-1), source = DataSourceType.ORIGINAL
-                };
-                bool inserted;
-                data.WriteDataSample(null, ref ds, InsertMode.APPEND, out inserted, true);
+                WriteLevelSample(data, module, dataSetID, at, 1.5);
 
+                bool inserted;
                 DataSample same = data.ReadDataSamples(null, dataSetID, at).Single();
                 Assert.Equal(0, data.EditDataSample(null, ref same, out inserted, true));
                 Assert.False(inserted);
