@@ -645,7 +645,6 @@ namespace DatabaseTransfer
                         if (rawSamples.Peek().AcquisitionTime == rainfallSamples[k].AcquisitionTime)
                         {
                             rainfallSamples[k].Reading = rawSamples.Dequeue().Reading;
-                            ++nCount;
                         }
                         else
                         {

@@ -228,12 +228,12 @@ namespace DatabaseTransfer.Tests
                 new DatabaseTransfer().ExportSiteRainfall(t.Db, siteID, DateTime.MinValue, DateTime.MaxValue, DateRangeType.AllData, dir_, ref files);
 
                 Assert.Equal(new[] { dir_ + "Site A.Module.r" }, files);
-                // Readings in mm (1, 2, 0, 1) averaged per 5-minute slot into mm/hr; the last slot
-                // averages 0 and 1.
+                // Readings in mm (1, 2, 0, 1) averaged per 5-minute slot into mm/hr: each slot on a
+                // reading averages it with the one before (1 and 2, 2 and 0, 0 and 1).
                 string[] lines = File.ReadAllLines(files[0]);
                 Assert.Equal("**RECORD_LENGTH:             I2, 3", lines[5]);
                 Assert.Equal("2103011000 2103011015", lines[11]);
-                Assert.Equal("012.0 008.0 006.0 ", lines[13]);
+                Assert.Equal("018.0 012.0 006.0 ", lines[13]);
 
                 // A single reading has no interval: no file.
                 files.Clear();
