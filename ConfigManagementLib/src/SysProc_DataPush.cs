@@ -148,9 +148,9 @@ public class SysProc_DataPush : SysProcBase
 	private EnumDataPushType DataPushType
 	{
 		get {
-			// Any config without !PUSHIP reports MODEM, including one that has no push section at
-			// all.
-			if (configFile_.ContainsKey("!PUSHIP")) {
+			// !PUSHIP and !PUSHINET report IP. Any other config reports MODEM, including one that has
+			// no push section at all.
+			if (configFile_.ContainsKey("!PUSHIP") || configFile_.ContainsKey("!PUSHINET")) {
 				return EnumDataPushType.IP;
 			}
 			return EnumDataPushType.MODEM;
@@ -205,12 +205,16 @@ public class SysProc_DataPush : SysProcBase
 	/// <summary>
 	/// Get or set the remote host IP address.
 	/// </summary>
-	/// <value>The IP address as a dotted-decimal string (e.g., "192.168.0.102").</value>
+	/// <value>The IP address as a dotted-decimal string (e.g., "192.168.0.102"). A !PUSHINET section's host string is returned as it is.</value>
 	/// <exception cref="ArgumentException">An invalid IP address format was passed.</exception>
 	public string IPAddress
 	{
 		get
 		{ ConfirmIP();
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				return this.GetConfigSection<SysProcSection_PUSHINET>(true).IPAddress;
+			}
 			byte [] bytes = this.GetConfigSection<SysProcSection_PUSHIP>(true).IPAddress;
 			return bytes[0] + "." + bytes[1] + "." + bytes[2] + "." + bytes[3];
 		}
@@ -234,6 +238,11 @@ public class SysProc_DataPush : SysProcBase
 				throw new ArgumentException("Malformed IP address: " + value, ex);
 			}
 
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				this.GetConfigSection<SysProcSection_PUSHINET>(true).IPAddress = value;
+				return;
+			}
 			this.GetConfigSection<SysProcSection_PUSHIP>(true).IPAddress = bytes;
 		}
 	}
@@ -245,10 +254,19 @@ public class SysProc_DataPush : SysProcBase
 	public int PortNumber
 	{
 		get { ConfirmIP();
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				return this.GetConfigSection<SysProcSection_PUSHINET>(true).PortNumber;
+			}
 			return this.GetConfigSection<SysProcSection_PUSHIP>(true).PortNumber;
 		}
 		
 		set{ ConfirmIP();
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				this.GetConfigSection<SysProcSection_PUSHINET>(true).PortNumber = value;
+				return;
+			}
 			this.GetConfigSection<SysProcSection_PUSHIP>(true).PortNumber = value;
 		}
 	}
@@ -262,7 +280,10 @@ public class SysProc_DataPush : SysProcBase
 		get {
 			// Unlike the IP and phone properties, the rates work for either push type, and they
 			// read whichever section is active.
-			if (DataPushType == EnumDataPushType.IP)
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				return this.GetConfigSection<SysProcSection_PUSHINET>(true).PrimaryTransmitRate;
+			} else if (DataPushType == EnumDataPushType.IP)
 			{
 				return this.GetConfigSection<SysProcSection_PUSHIP>(true).PrimaryTransmitRate;
 			} else {
@@ -271,7 +292,10 @@ public class SysProc_DataPush : SysProcBase
 		}
 
 		set {
-			if (DataPushType == EnumDataPushType.IP)
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				this.GetConfigSection<SysProcSection_PUSHINET>(true).PrimaryTransmitRate = value;
+			} else if (DataPushType == EnumDataPushType.IP)
 			{
 				this.GetConfigSection<SysProcSection_PUSHIP>(true).PrimaryTransmitRate = value;
 			} else {
@@ -287,7 +311,10 @@ public class SysProc_DataPush : SysProcBase
 	public int SecondaryTransmitRate
 	{
 		get {
-			if (DataPushType == EnumDataPushType.IP)
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				return this.GetConfigSection<SysProcSection_PUSHINET>(true).SecondaryTransmitRate;
+			} else if (DataPushType == EnumDataPushType.IP)
 			{
 				return this.GetConfigSection<SysProcSection_PUSHIP>(true).SecondaryTransmitRate;
 			} else {
@@ -296,7 +323,10 @@ public class SysProc_DataPush : SysProcBase
 		}
 		
 		set {
-			if (DataPushType == EnumDataPushType.IP)
+			if (configFile_.ContainsKey("!PUSHINET"))
+			{
+				this.GetConfigSection<SysProcSection_PUSHINET>(true).SecondaryTransmitRate = value;
+			} else if (DataPushType == EnumDataPushType.IP)
 			{
 				this.GetConfigSection<SysProcSection_PUSHIP>(true).SecondaryTransmitRate = value;
 			} else {

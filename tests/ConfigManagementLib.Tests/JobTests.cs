@@ -144,6 +144,11 @@ namespace ConfigManagementLib.Tests
             SysProc_DataPush read = new SysProc_DataPush(4, push.ConfigFile, push.CalibFile, "");
             Assert.Equal(EnumNetType.GSM, read.NetType);
             Assert.Equal(new[] { "internet", "meter", "secret" }, new[] { read.APNField, read.USRField, read.PWDField });
+
+            SysProc_DataPush inet = new SysProc_DataPush(4, config + "!PUSHINET\nhost.example,8080,60,300\n", "", "");
+            Assert.Equal(60, inet.PrimaryTransmitRate);
+            Assert.DoesNotContain("!PUSHMD", inet.ConfigFile);
+            Assert.Throws<InvalidOperationException>(() => inet.PhoneNumber);
         }
 
         [Fact]
