@@ -1100,18 +1100,22 @@ namespace LorsaNor
 
         /// <summary>
         /// where must end in a form that can take a further condition, such as "WHERE x AND ". It
-        /// is used both as the filter of the row count and inside the EXISTS subquery.
+        /// is used as the filter of the row count and inside the COUNT and EXISTS subqueries.
         /// </summary>
         private void UpdateExtendedInfoReferenceCounts(IDatabaseTransaction trans, string where)
         {
             ISQLCommand cmd = conn.CreateSQLCommand("SELECT COUNT(*) FROM Data " +
                 where + " Data.ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.MGD));
             // The UPDATE is skipped when no matching row references MGD data. Each referenced MGD
-            // row is decremented once, however many deleted rows point at it.
+            // row loses one reference per matching row that points at it. Jet (Access) takes no
+            // subquery in SET, so there it is decremented once, however many rows point at it.
             if (Convert.ToInt64(cmd.ExecuteScalar(trans)) > 0)
             {
-                cmd = conn.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - 1 " +
-                    "WHERE EXISTS (SELECT ID FROM Data " + where + " ExtendedDataInfoMGD.ID = Data.ExtendedInfoID AND " +
+                cmd = conn.CreateSQLCommand("UPDATE ExtendedDataInfoMGD SET ReferenceCount = ReferenceCount - " +
+                    (conn.DatabaseType == DatabaseType.Access ? "1" : "(SELECT COUNT(*) FROM Data " + where +
+                    " ExtendedDataInfoMGD.ID = Data.ExtendedInfoID AND Data.ExtendedInfoType = " +
+                    Convert.ToInt16(ExtendedDataInfoType.MGD) + ")") +
+                    " WHERE EXISTS (SELECT ID FROM Data " + where + " ExtendedDataInfoMGD.ID = Data.ExtendedInfoID AND " +
                     "Data.ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.MGD) + ")");
                 cmd.ExecuteNonQuery(trans);
                 queryTiming_ = cmd.QueryTiming;
@@ -1121,8 +1125,11 @@ namespace LorsaNor
                 where + " Data.ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.EVENT));
             if (Convert.ToInt64(cmd.ExecuteScalar(trans)) > 0)
             {
-                cmd = conn.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - 1 " +
-                    "WHERE EXISTS (SELECT ID FROM Data " + where + " ExtendedEventInfo.ID = Data.ExtendedInfoID AND " +
+                cmd = conn.CreateSQLCommand("UPDATE ExtendedEventInfo SET ReferenceCount = ReferenceCount - " +
+                    (conn.DatabaseType == DatabaseType.Access ? "1" : "(SELECT COUNT(*) FROM Data " + where +
+                    " ExtendedEventInfo.ID = Data.ExtendedInfoID AND Data.ExtendedInfoType = " +
+                    Convert.ToInt16(ExtendedDataInfoType.EVENT) + ")") +
+                    " WHERE EXISTS (SELECT ID FROM Data " + where + " ExtendedEventInfo.ID = Data.ExtendedInfoID AND " +
                     "Data.ExtendedInfoType = " + Convert.ToInt16(ExtendedDataInfoType.EVENT) + ")");
                 cmd.ExecuteNonQuery(trans);
                 queryTiming_ += cmd.QueryTiming;
@@ -3006,9 +3013,7 @@ namespace LorsaNor
                     " AND Source <> " + Convert.ToInt16(DataSourceType.HIDDEN) +
                     " ORDER BY AcquisitionTime ASC";
 
-            // This query runs outside any transaction (null), and so may not see rows that the
-            // caller's open transaction has written but not committed.
-            using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(null))
+            using (IDataReader reader = conn.CreateSQLCommand(sql).ExecuteReader(trans))
             {
                 while (reader.Read())
                 {

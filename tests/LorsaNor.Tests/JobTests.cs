@@ -117,6 +117,11 @@ namespace LorsaNor.Tests
                 Assert.Null(data.ReadEventExtendedInfo(null, orphan));
                 Assert.Equal(new byte[] { 2, 3 }, data.ReadEventExtendedInfo(null, info));
 
+                // A second sample on the same info: deleting both releases both references, so the
+                // info is purged.
+                DataSample ds2 = ds;
+                ds2.acquisitionTime = ds2.collectionTime = at.AddHours(1);
+                data.WriteDataSample(null, ref ds2, InsertMode.APPEND, out inserted, true);
                 data.DeleteDataSamples(null, dataSetID, true);
                 Assert.Equal(0, data.CountData(null, dataSetID));
                 Assert.Null(data.ReadEventExtendedInfo(null, info));
