@@ -135,7 +135,7 @@ internal partial class Module1 {
         switch(shape) {
             case 0:
             case 4: {
-                return (1.0-Math.Cos(*((double*)c + (nint)72 / 8))) * *((double*)c + (nint)48 / 8) + *((double*)c + (nint)16 / 8);
+                return *((double*)c + (nint)24 / 8);
             }
         }
         if ((shape == 3) && (*((byte*)c + 4) == 3)) {

@@ -80,6 +80,12 @@ namespace Telnovex.MGDIntegration.Tests
             Assert.Equal(2.0, Native<GeometryAtDepthFn>("GetSpreadAtDepth")(&geometry, 0.0));
             // A depth past the last level takes the last level's width.
             Assert.Equal(6.0, Native<GeometryAtDepthFn>("GetSpreadAtDepth")(&geometry, 5.0));
+
+            // Arc shapes reach the depth at the end of the third arc (half-angles 30/60/90).
+            config.nAvgCellHighSelect = (byte)ChannelType.CustomElliptical;
+            for (int i = 0; i < 3; i++) { config.nManSLEllipArrayMJR[i] = 1.0; config.nManSLEllipArrayAngle[i] = 30.0; }
+            Native<InitGeometryFn>("InitGeometry")(&geometry, &config);
+            Assert.Equal(1.0, Native<GeometryFn>("GetMaxRange")(&geometry), 6);
         }
 
         [Fact]
